@@ -1,0 +1,178 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using LormeVik.Library.CoolButton;
+using LormeVik.Dialogs.SubscriptionSuccess;
+
+namespace LormeVik.ContentPanels.CoolWorld
+{
+	/// <summary>
+	/// Summary description for AmusementPanel.
+	/// </summary>
+	public class AmusementPanel : System.Windows.Forms.UserControl
+	{
+		
+		private System.ComponentModel.Container components = null;
+        private LormeVik.Library.CoolButton.CoolButton coolButton2;		
+		private LormeVik.Library.CoolButton.CoolButton coolButton1;
+		private LormeVik.Library.CoolButton.CoolButton coolButton3;
+        private LormeVik.Library.CoolButton.CoolButton homeCoolButton;
+        private Label label1;
+
+		#region Constructor and OnDispose
+		public AmusementPanel()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing && components != null )
+			{
+				components.Dispose();
+			}
+			base.Dispose( disposing );
+		}
+		#endregion Constructor and OnDispose
+		
+		#region Component Designer generated code
+		private void InitializeComponent() {
+            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AmusementPanel));
+            this.coolButton2 = new LormeVik.Library.CoolButton.CoolButton();
+            this.coolButton1 = new LormeVik.Library.CoolButton.CoolButton();
+            this.coolButton3 = new LormeVik.Library.CoolButton.CoolButton();
+            this.homeCoolButton = new LormeVik.Library.CoolButton.CoolButton();
+            this.label1 = new Label();
+            this.SuspendLayout();
+            // 
+            // coolButton2
+            // 
+            this.coolButton2.BorderImage = null;
+            this.coolButton2.DisableImage = null;
+            this.coolButton2.EnableBtn = true;
+            this.coolButton2.Location = new System.Drawing.Point(152, 8);
+            this.coolButton2.MouseDownImage = null;
+            this.coolButton2.MouseOverImage = null;
+            this.coolButton2.Name = "coolButton2";
+            this.coolButton2.OriginalImage = ((System.Drawing.Image)(resources.GetObject("coolButton2.OriginalImage")));
+            this.coolButton2.Size = new System.Drawing.Size(133, 130);
+            this.coolButton2.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
+            this.coolButton2.TabIndex = 4;
+            this.coolButton2.DoubleClick += new System.EventHandler(this.coolButton2_DoubleClick);
+            // 
+            // coolButton1
+            // 
+            this.coolButton1.BorderImage = null;
+            this.coolButton1.DisableImage = null;
+            this.coolButton1.EnableBtn = true;
+            this.coolButton1.Location = new System.Drawing.Point(8, 8);
+            this.coolButton1.MouseDownImage = null;
+            this.coolButton1.MouseOverImage = null;
+            this.coolButton1.Name = "coolButton1";
+            this.coolButton1.OriginalImage = ((System.Drawing.Image)(resources.GetObject("coolButton1.OriginalImage")));
+            this.coolButton1.Size = new System.Drawing.Size(133, 130);
+            this.coolButton1.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
+            this.coolButton1.TabIndex = 3;
+            this.coolButton1.DoubleClick += new System.EventHandler(this.coolButton1_DoubleClick);
+            // 
+            // coolButton3
+            // 
+            this.coolButton3.BorderImage = null;
+            this.coolButton3.DisableImage = null;
+            this.coolButton3.EnableBtn = true;
+            this.coolButton3.Location = new System.Drawing.Point(296, 8);
+            this.coolButton3.MouseDownImage = null;
+            this.coolButton3.MouseOverImage = null;
+            this.coolButton3.Name = "coolButton3";
+            this.coolButton3.OriginalImage = ((System.Drawing.Image)(resources.GetObject("coolButton3.OriginalImage")));
+            this.coolButton3.Size = new System.Drawing.Size(133, 130);
+            this.coolButton3.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
+            this.coolButton3.TabIndex = 5;
+            this.coolButton3.DoubleClick += new System.EventHandler(this.coolButton3_DoubleClick);
+            // 
+            // homeCoolButton
+            // 
+            this.homeCoolButton.BorderImage = null;
+            this.homeCoolButton.DisableImage = null;
+            this.homeCoolButton.EnableBtn = true;
+            this.homeCoolButton.Location = new System.Drawing.Point(8, 296);
+            this.homeCoolButton.MouseDownImage = ((System.Drawing.Image)(resources.GetObject("homeCoolButton.MouseDownImage")));
+            this.homeCoolButton.MouseOverImage = ((System.Drawing.Image)(resources.GetObject("homeCoolButton.MouseOverImage")));
+            this.homeCoolButton.Name = "homeCoolButton";
+            this.homeCoolButton.OriginalImage = ((System.Drawing.Image)(resources.GetObject("homeCoolButton.OriginalImage")));
+            this.homeCoolButton.Size = new System.Drawing.Size(67, 30);
+            this.homeCoolButton.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
+            this.homeCoolButton.TabIndex = 6;
+            this.homeCoolButton.Click += new System.EventHandler(this.homeCoolButton_Click);
+            // 
+            // label1
+            // 
+            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.label1.BackColor = Color.FromArgb(185, 220, 245);
+            this.label1.Location = new System.Drawing.Point(0, 288);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(560, 40);
+            this.label1.TabIndex = 7;
+            // 
+            // AmusementPanel
+            // 
+            this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(204)), ((System.Byte)(234)), ((System.Byte)(254)));
+            this.Controls.Add(this.homeCoolButton);
+            this.Controls.Add(this.coolButton3);
+            this.Controls.Add(this.coolButton2);
+            this.Controls.Add(this.coolButton1);
+            this.Controls.Add(this.label1);
+            this.Name = "AmusementPanel";
+            this.Size = new System.Drawing.Size(552, 328);
+            this.Load += new System.EventHandler(this.AmusementPanel_Load);
+            this.ResumeLayout(false);
+        }
+		#endregion
+		
+        /// <summary>
+        /// Subscription tiles react to a double-click, not a single click; all three handlers
+        /// behave the same.
+        /// </summary>
+        private void coolButton1_DoubleClick(object sender, System.EventArgs e)
+        {
+            SubscriptionSuccessDialog successDialog = new SubscriptionSuccessDialog();
+            successDialog.ShowDialog(this);
+            // ShowDialog is modal, so this runs only once the confirmation dialog is closed,
+            // returning the user to the hub.
+            this.Visible = false;
+        }
+
+        private void coolButton2_DoubleClick(object sender, System.EventArgs e)
+        {
+            SubscriptionSuccessDialog successDialog = new SubscriptionSuccessDialog();
+            successDialog.ShowDialog(this);
+            this.Visible = false;
+        }
+
+        private void coolButton3_DoubleClick(object sender, System.EventArgs e)
+        {
+            SubscriptionSuccessDialog successDialog = new SubscriptionSuccessDialog();
+            successDialog.ShowDialog(this);
+            this.Visible = false;
+        }
+
+        private void homeCoolButton_Click(object sender, System.EventArgs e)
+        {
+            // Only hides this section; the hub hides every section again whenever its own
+            // visibility changes.
+            this.Visible = false ;
+        }
+
+        private void AmusementPanel_Load(object sender, System.EventArgs e)
+        {
+           this.Focus();
+        }
+
+	}
+}
