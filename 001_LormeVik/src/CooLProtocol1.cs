@@ -23,6 +23,19 @@ namespace LormeVik
 
     public class CooLProtocol1
     {
+        /// <summary>
+        /// Results of login(mobileNo, password).
+        /// </summary>
+        public enum LoginConst
+        {
+            LOGINOK = 1,
+            WRONGPASSWORD = 0,
+            LOGINIGNORE = 2,
+            UNABLETOCONNECTCOOLSERVER = -1,
+            ACCOUNTDISABLE = -3,
+            POPSERVERLOSES = -23
+        }
+
         public byte[] header;
         public uint version = 2;
         public byte[] authentication;

@@ -188,6 +188,7 @@ namespace LormeVik.Library
 			}
 		}
 
+	}
 		/// <summary>
 		/// This class will convert a System.Drawing.Bitmap object into a GDI region.
 		/// It traverses the Bitmap object, testing the transparency of each pixel.
@@ -275,5 +276,4 @@ namespace LormeVik.Library
 			ColorKeyTransparent,
 			ColorKeyOpaque
 		}
-	}
 }

@@ -1,7 +1,6 @@
 namespace LormeVik.MainForm
 {
 	using System;
-	using LormeVik.Supports.SupportsManager;
 	using System.Media;
 	using System.Runtime.InteropServices;
 	using System.Drawing;
@@ -21,25 +20,18 @@ namespace LormeVik.MainForm
 	using LormeVik.AddressBook.Dialog;
 	using LormeVik.BillingHistory.Dialog;
 	using LormeVik.Dialogs.AuthenticationDialog;
-	using LormeVik.Dialogs.ConfirmationDialog;
 	using LormeVik.Dialogs.ErrorMessages.AccountDisable;
 	using LormeVik.Dialogs.ErrorMessages.CannotConnectToServer;
 	using LormeVik.Dialogs.ErrorMessages.MobileNumberInCorrect;
 	using LormeVik.Dialogs.ErrorMessages.WrongPassword;
 	using LormeVik.Dialogs.PasswordRequest;
-	using LormeVik.Messenger.window.Base.Script;
 	using LormeVik.Library;
 	using LormeVik.AboutBox;
-	using LormeVik.Mediators.PopIMMediator;
 	using LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer;
 	using LormeVik.INI;
 	using LormeVik.Setting;
-	using LormeVik.SMS.Encoding.UCS2;
-	using LormeVik.SMS.FreeSMS;
 	using LormeVik.DIYDialog;
 	using LormeVik.UsersForm;
-	using LormeVik.HomeForm;
-	using CoolProtocol_dotNet;
 
 
 	public partial class MainForm : System.Windows.Forms.Form

@@ -5,22 +5,11 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Diagnostics;
-using LormeVik.Definitions;
-using LormeVik.DataAccess.DBManger;
 using LormeVik.Library;
-using LormeVik.SimpleCryptions;
-using LormeVik.DataAccess.DataObj;
-using LormeVik.DataAccess.DataAccessLayer;
-using LormeVik.PlatformImplementations;
-using LormeVik.PlatformImplementations.MediaPlayerImplementation;
 using System.Runtime.InteropServices;
 using System.Management;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using LormeVik.Dialogs.MessageDecision;
-using LormeVik.Dialogs.POP;
-using LormeVik.MainForm.AddressBookPanels;
-using LormeVik.Dialogs.AddressEntry;
 
 
 namespace LormeVik.MainForm
@@ -612,6 +601,7 @@ namespace LormeVik.MainForm
 
                 // Also delete file in temp folder if it exists.
                 DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + "\\temp\\");
+                if (dir.Exists)
                 foreach (FileInfo file in dir.GetFiles())
                 {
                     File.Delete(file.FullName);

@@ -6,11 +6,8 @@ using System.Drawing.Drawing2D;
 using System.Management;
 using System.IO;
 
-using AxWMPLib;
-using WMPLib;
 
 using Hook;
-using LormeVik.Aspect;
 using LormeVik.Library;
 using LormeVik.Library.CoolButton;
 

@@ -8,20 +8,11 @@ using System.Windows.Forms;
 using LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.Util;
 
 using LormeVik.Library.CoolButton;
-using LormeVik.Library.Console;
-using LormeVik.Library.Framework;
-using LormeVik.Library.ScorllLabel;
-using LormeVik.Red5.Protocols;
-using LormeVik.Red5.Threads;
 using LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer;
 
 using LormeVik.Dialogs.ErrorMessages;
-using LormeVik.Dialogs.LogOutDialog;
-using LormeVik.Dialogs.TransparentUI;
 using LormeVik.INI;
-using LormeVik.Lmi;
 
-using MyCutomConsoleTemplate;
 
 namespace LormeVik.Dialogs.ContentNotExist
 {

@@ -7,7 +7,6 @@ using System.Threading;
 using System.IO;
 using System.Diagnostics;
 using LormeVik.Library;
-using LormeVik.Marvin;
 using LormeVik.INI;
 
 namespace LormeVik.Dialogs.Upgrade
@@ -285,7 +284,7 @@ namespace LormeVik.Dialogs.Upgrade
 				}
 				else
 				{
-					MessageBox.Show("無法下載文件，請稍後再試。", LormeVik.Library.Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show("無法下載文件，請稍後再試。", Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				}
 			}
 			catch(Exception ex)
@@ -297,7 +296,7 @@ namespace LormeVik.Dialogs.Upgrade
 				}
 				else
 				{
-					MessageBox.Show("無法下載文件，請稍後再試。", LormeVik.Library.Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show("無法下載文件，請稍後再試。", Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				}
 			}
 		}
@@ -345,7 +344,7 @@ namespace LormeVik.Dialogs.Upgrade
 		{
 			if ((string)this.upgradeInfo["MandatoryUpgrade"] == "1")
 			{
-				DialogResult dr = MessageBox.Show(LormeVik.Library.Global.Text_AutoUpdateMesg, LormeVik.Library.Global.Text_CoOL, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+				DialogResult dr = MessageBox.Show(Global.Text_AutoUpdateMesg, Global.Text_CoOL, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				if (dr == DialogResult.Yes) 
 				{
 					Global.ini.IniWriteValue("Updates", "AutoUpdateLastCheckDate", DateTime.Now.AddDays(-4).ToString("yyyyMMdd"));

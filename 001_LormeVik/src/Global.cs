@@ -1,0 +1,395 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using LormeVik.INI;
+
+namespace LormeVik
+{
+	/// <summary>
+	/// Settings, state and texts shared by the whole program.
+	/// </summary>
+	public class Global
+	{
+		#region Types
+
+		/// <summary>
+		/// IM presence. The value is sent to the server and picks the tray icon.
+		/// </summary>
+		public enum NotifyIconsState
+		{
+			offline = 0,
+			online = 1,
+			away = 2,
+			busy = 3,
+			hidden = 4,
+			meeting = 5,
+			meal = 6,
+			idle = 7
+		}
+
+		/// <summary>
+		/// The page DIYFormDialog opens on.
+		/// </summary>
+		public enum DIYDialogState
+		{
+			DIYSMS,
+			DIYWallpaper,
+			DIYRingTone,
+			ColorSMS,
+			DIYVoiceRecord,
+			SendFile
+		}
+
+		/// <summary>
+		/// NORMAL manages the address book, SELECTPEOPLE picks recipients.
+		/// </summary>
+		public enum AddrBookState
+		{
+			NORMAL,
+			SELECTPEOPLE
+		}
+
+		public enum BillingFormState
+		{
+			NORMAL
+		}
+
+		/// <summary>
+		/// One scheduled SMS as the server lists it.
+		/// </summary>
+		public class ScheduleEntry
+		{
+			public uint id;
+			public int type;
+			public int repeat;
+			public int repeatDOW;
+			public string starttime;
+			public string lastsent;
+			public string nextsent;
+			public string endtime;
+			public string receiver;
+			public string url;
+			public string message;
+		}
+
+		#endregion
+
+		#region Files
+
+		public static string File_SettingINI = Path.Combine(Application.StartupPath, "CoOL.ini");
+		public static string File_AutoLogin = Path.Combine(Application.StartupPath, "AutoLogin.dat");
+		public static string File_MobileType = Path.Combine(Application.StartupPath, Path.Combine("user", "MobileType.txt"));
+		public static string File_MobileTypeOrg = Path.Combine(Application.StartupPath, Path.Combine("user", "MobileTypeOri.txt"));
+		public static string File_ConfBanner = Path.Combine(Application.StartupPath, Path.Combine("banners", "banner.conf"));
+
+		#endregion
+
+		#region Settings
+
+		public static INIFile ini = new INIFile(File_SettingINI);
+
+		public static int Debug = 0;
+		public static bool DebugMode = false;
+		/// <summary>1 = Hong Kong, otherwise China.</summary>
+		public static int clientLocation = 1;
+		public static string server1 = readSetting("server1", "127.0.0.1");
+		public static string server2 = readSetting("server2", "127.0.0.1");
+		public static string server = server1;
+		public static int port = readPort();
+		public static bool useHTTP = ini.IniReadValue("CoOL!", "useHTTP") == "1";
+		/// <summary>Seconds of no input before the idle control fires.</summary>
+		public static int idleIntervalCheck = 60;
+		/// <summary>Idle seconds before the presence turns idle (0 = never).</summary>
+		public static uint idleSecond = 600;
+		/// <summary>Idle seconds before the automatic logout (0 = never).</summary>
+		public static uint logoutSecond = 0;
+
+		#endregion
+
+		#region Constants
+
+		public const string neverUpdateBefore = "20080101";
+		public const string encryptionPassword = "LormeVik user data";
+		public const string encryptionPasswordPrefix = "LormeVik auto login";
+
+		public const int loginRetryStartTimerInterval = 100;
+		public const int Delay_LoginRetry = 5000;
+		public const int Delay_Banner = 10000;
+
+		public const int Timeout_Conn = 5000;
+		public const int SENDTIMETOUT = 30000;
+		public const int RECEIVETIMEOUT = 30000;
+		public const int BLOCKSIZE = 4096;
+		public const int SENDBLOCKSIZE = 4096;
+		public const int ACKBLOCK = SENDBLOCKSIZE * 16;
+		public const uint MAX_DOWNLOAD_SIZE = 10 * 1024 * 1024;
+		public const uint MAX_UPLOAD_FILESIZE = 100 * 1024 * 1024;
+		public const int MAX_MMS_SIZE = 100 * 1024;
+		public const int MobileTypeSize = 100;
+
+		public static readonly byte[] DELIMITER = new byte[] { 0x23, 0x1C, 0x23 };
+		public const string InviteString = "#CoOL!Invite#";
+
+		public static readonly Point Location_ChargeNotes1 = new Point(8, 8);
+		public static readonly Point Location_ChargeNotes2 = new Point(8, 40);
+		public static readonly Point Location_ChargeNotes3 = new Point(8, 72);
+
+		#endregion
+
+		#region State
+
+		public static LormeVik.MainForm.MainForm mainform;
+		public static LormeVik.UsersForm.UsersPanel UsersPanel;
+		public static LormeVik.IM.IMAdmin imAdmin;
+		public static LormeVik.IM.CoOLPadManager coOLPadManager;
+		public static LormeVik.IM.FileTransfer fileTransfer;
+		public static LormeVik.IM.IMFileTreeView fileTreeView;
+		public static CooLProtocol1 ccp;
+		public static CooLProtocol1 ccp2 = new CooLProtocol1();
+		public static Thread IMThread;
+		public static int IMPacketLoss = 0;
+		public static string IMSENDER = "";
+
+		public static bool isLogin = false;
+		public static string mobileNo;
+		public static string password;
+		public static string nickname;
+		public static string clientID;
+		public static NotifyIconsState imState = NotifyIconsState.offline;
+		public static NotifyIconsState imStatePrevious = NotifyIconsState.offline;
+		public static bool loginTriedOnce = false;
+		public static bool showedReLoginDialog = false;
+		public static bool boolCanOpenBillingDialog = false;
+		public static bool updateNow = false;
+		public static string RunningDate;
+		public static bool cancelSend = false;
+		public static int progress = 0;
+		public static int intNoOfRecipientsHasSent = 0;
+		public static string bannerLink = "";
+		public static bool isNewBannerProtocol = true;
+		public static ArrayList objMobileBrandNameList;
+		public static ArrayList objMobileTypeList;
+
+		/// <summary>Today as yyyyMMdd.</summary>
+		public static string Today
+		{
+			get { return DateTime.Now.ToString("yyyyMMdd"); }
+		}
+
+		#endregion
+
+		#region Web pages
+
+		public const string URL_passwordHK = "http://www.cool.example/password.htm";
+		public const string URL_Authcode = "http://www.cool.example/authcode.htm";
+		public const string URL_accountFreezed = "http://www.cool.example/service.htm";
+		public const string URL_Bugreport = "http://www.cool.example/bugreport.htm";
+		public const string URL_BuycreditHK = "http://www.cool.example/buycredit_hk.htm";
+		public const string URL_BuycreditCQ = "http://www.cool.example/buycredit_cq.htm";
+		public const string URL_Helpmenu = "http://www.cool.example/help/index.htm";
+		public const string URL_HelpmenuBasic = "http://www.cool.example/help/basic.htm";
+		public const string URL_HelpmenuConfirmcode = "http://www.cool.example/help/confirmcode.htm";
+		public const string URL_HelpmenuDemo = "http://www.cool.example/help/demo.htm";
+		public const string URL_HelpmenuLogin = "http://www.cool.example/help/login.htm";
+		public const string URL_HelpmenuReg = "http://www.cool.example/help/registration.htm";
+
+		#endregion
+
+		#region Texts
+
+		public const string Text_CoOL = "CoOL!";
+		public const string Text_OK = "OK";
+		public const string Text_Cancel = "Cancel";
+		public const string Text_Close = "Exit";
+		public const string Text_Reset = "Reset";
+		public const string Text_Error = "Error";
+		public const string Text_Warning = "Warning";
+		public const string Text_Success = "Done.";
+		public const string Text_Register = "Register";
+		public const string Text_About = "About";
+		public const string Text_Basic = "Basic";
+		public const string Text_ColorSMS = "Colour SMS";
+		public const string Text_CustomerService = "Customer service";
+		public const string Text_Email = "Email";
+		public const string Text_ErrorReport = "Error report";
+		public const string Text_File = "Send file";
+		public const string Text_ImageViewer = "Image viewer";
+		public const string Text_MusicPlayer = "Music player";
+		public const string Text_Office = "Office";
+		public const string Text_PhoneBook = "Address book";
+		public const string Text_RingTone = "Ring tone";
+		public const string Text_SMS = "SMS";
+		public const string Text_Schedule = "Schedule";
+		public const string Text_UserManual = "User manual";
+		public const string Text_Voice = "Voice";
+		public const string Text_Wallpaper = "Wallpaper";
+		public const string Text_NotGrouped = "Not grouped";
+		public const string Text_IsEmpty = "is empty.";
+		public const string Text_Portout = "Port number (80 - 65535):";
+		public const string Text_useHTTP = "Use HTTP proxy";
+		public const string Text_InvaildCharacterInput = "The name holds a character that is not allowed.";
+		public const string Text_IncorrectEndTime = "The end time must be later than the start time.";
+		public const string Text_FormatNotSupported = "This format is not supported.";
+		public const string Text_MaxMMSSize = "The MMS is too large. The largest size is ";
+		public const string Text_NotAuthorizedSendFile = "You may not send this file.";
+		public const string Text_CannotDownloadMobile = "The mobile type list cannot be downloaded.";
+		public const string Text_CannotDownloadPhonebook = "The address book cannot be downloaded.";
+		public const string Text_CannotDownloadSetting = "The settings cannot be downloaded.";
+		public const string Text_AutoUpdateMesg = "Do you want to leave the upgrade for now?";
+		public const string Text_UpgradeTitle = "A new version is ready.";
+		public const string Text_UpgradeTitleMandatory = "This new version must be installed.";
+		public const string Text_UpgradeNow = "Upgrade now";
+		public const string Text_UpgradeLater = "Later";
+		public const string Text_UpgradeNo = "No";
+		public const string Text_E0012 = "The server refused the request (E0012).";
+		public const string Text_E0014 = "The server refused the request (E0014).";
+		public const string Text_E0016 = "The request failed: ";
+		public const string Text_E0017 = "The server refused the request (E0017).";
+		public const string Text_E0020 = "The server refused the request (E0020).";
+		public const string Text_E0023 = "The mail server cannot be reached (E0023).";
+
+		public const string Text_CannotConnectToServer = "Cannot connect to the server. Retrying...";
+		public const string Text_MobileNumberInCorrect = "The mobile number is not correct.";
+		public const string Text_MobileNumberTooShort = "The mobile number is too short.";
+		public const string Text_PasswordTooShort = "The password must have at least 5 characters.";
+		public const string Text_PasswordNotMatch = "The two passwords do not match.";
+		public const string Text_AccountDisable = "This account is disabled.";
+		public const string Text_UserExist = "This mobile number is already registered.";
+		public const string Text_Kickout = "You have logged in somewhere else, so this session has ended.";
+		public const string Text_WrongAuthenticationCode = "The confirmation code is wrong.";
+		public const string Text_WrongPassword = "The password is wrong.";
+		public const string Text_WrongPasswordWithRegister = "The mobile number or the password is wrong. Register a new account?";
+		public const string Text_RegistrationSuccess = "Registered. The password comes to your mobile by SMS.";
+		public const string Text_RegistrationFail = "The registration failed.";
+		public const string Text_Uploading = "Uploading...";
+
+		public const string ToolTips_homeCoolButton = "Home";
+		public const string ToolTips_mp3CoolButton = "Music player";
+		public const string ToolTips_IMCoolButton = "IM";
+		public const string ToolTips_diyCoolButton = "Settings";
+		public const string ToolTips_addressBookCoolButton = "Address book";
+		public const string ToolTips_historyCoolButton = "Billing history";
+		public const string ToolTips_closeCoolButton = "Log out";
+		public const string ToolTips_logout = "Log out";
+		public const string ToolTips_aboutBoxCoolButton = "About";
+		public const string ToolTips_updateCoolButton = "Update";
+		public const string ToolTips_coolButton1 = "Music player without login";
+		public const string ToolTips_schedule = "Schedule";
+		public const string ToolTips_minimize = "Minimise";
+		public const string ToolTips_top = "Always on top";
+		public const string ToolTips_VolumeUp = "Volume up";
+		public const string ToolTips_VolumeDown = "Volume down";
+
+		public const string Telco_CQChinaMobileUserOnly = "China Mobile";
+		public const string Telco_ChinaMobileCQ = "China Mobile";
+		public const string Telco_CSL = "CSL";
+		public const string Telco_Smartone = "SmarTone";
+		public const string Telco_3 = "3";
+		public const string Telco_Sunday = "Sunday";
+		public const string Telco_NWT = "New World";
+		public const string Telco_Peoples = "Peoples";
+
+		#endregion
+
+		#region Methods
+
+		private static string readSetting(string key, string defaultValue)
+		{
+			string value = ini.IniReadValue("CoOL!", key);
+			return value == string.Empty ? defaultValue : value;
+		}
+
+		/// <summary>
+		/// The stored port when it lies in 80..65535, else 80.
+		/// </summary>
+		private static int readPort()
+		{
+			string strPortNo = ini.IniReadValue("CoOL!", "port");
+			if (IsIntegerNumber(strPortNo) && strPortNo.Length < 6)
+			{
+				int intPortNo = int.Parse(strPortNo);
+				if (intPortNo >= 80 && intPortNo <= 65535)
+					return intPortNo;
+			}
+			return 80;
+		}
+
+		/// <summary>
+		/// True for a non-empty string of digits.
+		/// </summary>
+		public static bool IsIntegerNumber(string text)
+		{
+			if (text == null || text.Length == 0)
+				return false;
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (!char.IsDigit(text[i]))
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// A mobile number: 8 to 11 digits.
+		/// </summary>
+		public static bool verifyMobileNoInput(string mobileNo)
+		{
+			return verifyMobileNoInput(mobileNo, 0);
+		}
+
+		/// <summary>
+		/// A mobile number (type 0: 8 to 11 digits) or a CoOL id (any other type: digits).
+		/// </summary>
+		public static bool verifyMobileNoInput(string mobileNo, int type)
+		{
+			if (!IsIntegerNumber(mobileNo))
+				return false;
+			if (type == 0)
+				return mobileNo.Length >= 8 && mobileNo.Length <= 11;
+			return true;
+		}
+
+		/// <summary>
+		/// A number that may register: 11 digits starting 13 or 15 (China), or 8 digits (Hong Kong).
+		/// </summary>
+		public static bool verifyRegisterMobileNoInput(string mobileNo)
+		{
+			if (!IsIntegerNumber(mobileNo))
+				return false;
+			if (mobileNo.StartsWith("13") || mobileNo.StartsWith("15"))
+				return mobileNo.Length == 11;
+			return mobileNo.Length == 8;
+		}
+
+		/// <summary>
+		/// Keeps the digits and the separators , and ; of a number list.
+		/// </summary>
+		public static string filterRecipientList(string text)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (char.IsDigit(text[i]) || text[i] == ',' || text[i] == ';')
+					sb.Append(text[i]);
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>
+		/// Fills objMobileBrandNameList and objMobileTypeList from File_MobileType.
+		/// </summary>
+		public static void loadGlobalMobileBrandNameList()
+		{
+			SortedList mobileBrandList = new SortedList();
+			LormeVik.AddressBook.AddrBookGlobal.readMobileBrandList(mobileBrandList, File_MobileType);
+			objMobileBrandNameList = new ArrayList(mobileBrandList.Keys);
+			objMobileTypeList = new ArrayList();
+			LormeVik.AddressBook.AddrBookGlobal.readMobileTypeFile(objMobileTypeList);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,340 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Forms;
+
+namespace LormeVik.Library
+{
+	/// <summary>
+	/// Shared helpers: encryption of the user's data files, the upgrade information,
+	/// starting other programs, logging and small formatting jobs.
+	/// </summary>
+	public class Common
+	{
+		/// <summary>
+		/// Length of the random salt that starts every encrypted block.
+		/// </summary>
+		private const int saltLength = 8;
+
+		/// <summary>
+		/// Encrypts data with Rijndael; the key and IV come from the password and a random salt,
+		/// which is written in front of the result.
+		/// </summary>
+		public static byte[] Encrypt(byte[] data, string password)
+		{
+			byte[] salt = new byte[saltLength];
+			new RNGCryptoServiceProvider().GetBytes(salt);
+			RijndaelManaged rijndael = createRijndael(password, salt);
+			using(MemoryStream ms = new MemoryStream())
+			{
+				ms.Write(salt, 0, salt.Length);
+				using(CryptoStream cs = new CryptoStream(ms, rijndael.CreateEncryptor(), CryptoStreamMode.Write))
+				{
+					cs.Write(data, 0, data.Length);
+					cs.FlushFinalBlock();
+					return ms.ToArray();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Reverses Encrypt(byte[], string).
+		/// </summary>
+		private static byte[] Decrypt(byte[] data, string password)
+		{
+			byte[] salt = new byte[saltLength];
+			Array.Copy(data, 0, salt, 0, saltLength);
+			RijndaelManaged rijndael = createRijndael(password, salt);
+			using(MemoryStream ms = new MemoryStream())
+			{
+				using(CryptoStream cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write))
+				{
+					cs.Write(data, saltLength, data.Length - saltLength);
+					cs.FlushFinalBlock();
+					return ms.ToArray();
+				}
+			}
+		}
+
+		private static RijndaelManaged createRijndael(string password, byte[] salt)
+		{
+			Rfc2898DeriveBytes keyBytes = new Rfc2898DeriveBytes(password, salt, 1000);
+			RijndaelManaged rijndael = new RijndaelManaged();
+			rijndael.Key = keyBytes.GetBytes(32);
+			rijndael.IV = keyBytes.GetBytes(16);
+			return rijndael;
+		}
+
+		/// <summary>
+		/// Encrypts a text into a base64 string (one line of the auto-login file).
+		/// </summary>
+		public static string Encrypt(string text, string password)
+		{
+			return Convert.ToBase64String(Encrypt(Encoding.UTF8.GetBytes(text), password));
+		}
+
+		/// <summary>
+		/// Reverses Encrypt(string, string); "" when the text cannot be decrypted.
+		/// </summary>
+		public static string Decrypt(string text, string password)
+		{
+			try
+			{
+				return Encoding.UTF8.GetString(Decrypt(Convert.FromBase64String(text), password));
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("Decrypt: " + exp.ToString());
+				}
+				return "";
+			}
+		}
+
+		/// <summary>
+		/// Encrypts a file in place.
+		/// </summary>
+		public static void EncryptFile(string fileName, string password)
+		{
+			try
+			{
+				byte[] data = File.ReadAllBytes(fileName);
+				File.WriteAllBytes(fileName, Encrypt(data, password));
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("EncryptFile: " + exp.ToString());
+				}
+			}
+		}
+
+		/// <summary>
+		/// Returns the decrypted contents of a file made by EncryptFile; null when the file is
+		/// missing, empty or cannot be decrypted.
+		/// </summary>
+		public static byte[] DecryptFileBytes(string fileName, string password)
+		{
+			try
+			{
+				if(!File.Exists(fileName))
+				{
+					return null;
+				}
+				byte[] data = File.ReadAllBytes(fileName);
+				if(data.Length <= saltLength)
+				{
+					return null;
+				}
+				return Decrypt(data, password);
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("DecryptFileBytes: " + exp.ToString());
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Reads the upgrade information sent by the server: one "Key=Value" line per item
+		/// (VersionDate, MandatoryUpgrade, UpgradeURLLanguage1/2, DescriptionLanguage1/2); a
+		/// line without a known key continues the value before it. Null when no version is given.
+		/// </summary>
+		public static SortedList extractUpgradeInfo(string info)
+		{
+			try
+			{
+				string[] keys = new string[] {"VersionDate", "MandatoryUpgrade", "UpgradeURLLanguage1", "UpgradeURLLanguage2", "DescriptionLanguage1", "DescriptionLanguage2"};
+				SortedList upgradeInfo = new SortedList();
+				string lastKey = null;
+				string[] lines = info.Replace("\r", "").TrimEnd('\n').Split('\n');
+				for(int i = 0; i < lines.Length; i++)
+				{
+					string key = null;
+					int pos = lines[i].IndexOf('=');
+					if(pos > 0 && Array.IndexOf(keys, lines[i].Substring(0, pos).Trim()) >= 0)
+					{
+						key = lines[i].Substring(0, pos).Trim();
+					}
+					if(key != null)
+					{
+						upgradeInfo[key] = lines[i].Substring(pos + 1).Trim();
+						lastKey = key;
+					}
+					else if(lastKey != null)
+					{
+						upgradeInfo[lastKey] = (string)upgradeInfo[lastKey] + "\n" + lines[i];
+					}
+				}
+				if(upgradeInfo["VersionDate"] == null || ((string)upgradeInfo["VersionDate"]).Length != 8)
+				{
+					return null;
+				}
+				if(upgradeInfo["MandatoryUpgrade"] == null)
+				{
+					upgradeInfo["MandatoryUpgrade"] = "0";
+				}
+				return upgradeInfo;
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("extractUpgradeInfo: " + exp.ToString());
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Starts a program, document or web link.
+		/// </summary>
+		public static void ProgramRun(string program)
+		{
+			try
+			{
+				Process.Start(program);
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("ProgramRun: " + exp.ToString());
+				}
+			}
+		}
+
+		/// <summary>
+		/// Appends a line to error.log beside the program.
+		/// </summary>
+		public static void log(string text)
+		{
+			try
+			{
+				using(StreamWriter sw = new StreamWriter(Path.Combine(Application.StartupPath, "error.log"), true))
+				{
+					sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + text);
+				}
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("log: " + exp.ToString());
+				}
+			}
+		}
+
+		/// <summary>
+		/// Number of times c occurs in text.
+		/// </summary>
+		public static int CountSubString(string text, char c)
+		{
+			int count = 0;
+			if(text != null)
+			{
+				for(int i = 0; i < text.Length; i++)
+				{
+					if(text[i] == c)
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		/// <summary>
+		/// A byte count as text in Bytes, KB or MB.
+		/// </summary>
+		public static string byteFormat(long bytes)
+		{
+			if(bytes < 1024)
+			{
+				return string.Format("{0} Bytes", bytes);
+			}
+			else if(bytes < 1024 * 1024)
+			{
+				return string.Format("{0:0.##} KB", bytes / 1024d);
+			}
+			return string.Format("{0:0.##} MB", bytes / (1024d * 1024d));
+		}
+
+		/// <summary>
+		/// The next send time ("yyyy-MM-dd HH:mm:ss") of a schedule entry, counted from now, or
+		/// from the last send time when fromLastSent is true; "" when none is left before the end
+		/// date. repeatIdx is the repeat combo-box index (0 or over 29 once, 1 daily, 2 weekly, 3 every two
+		/// weeks, 4 monthly, 5..29 every repeatIdx-3 days); a non-zero repeatDOW (1 Monday ... 64
+		/// Sunday) limits the sending to those week days.
+		/// </summary>
+		public static string calNextSentTime(uint recordId, int repeatIdx, int repeatDOW, string startDate, string endDate, string lastSentTime, string hour, string minute, bool fromLastSent)
+		{
+			try
+			{
+				DateTime start = DateTime.ParseExact(startDate + " " + hour + ":" + minute, "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
+				DateTime end = DateTime.ParseExact(endDate + " 23:59:59", "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+				DateTime from = DateTime.Now;
+				if(fromLastSent && lastSentTime != null && lastSentTime.Length > 0)
+				{
+					from = DateTime.Parse(lastSentTime).AddMinutes(1);
+				}
+				if(repeatIdx < 1 || repeatIdx > 29)
+				{
+					return start.ToString("yyyy-MM-dd HH:mm:ss");
+				}
+
+				int days = repeatIdx - 3;
+				if(repeatIdx == 1)
+				{
+					days = 1;
+				}
+				else if(repeatIdx == 2)
+				{
+					days = 7;
+				}
+				else if(repeatIdx == 3)
+				{
+					days = 14;
+				}
+				int[] dayBits = new int[] {64, 1, 2, 4, 8, 16, 32};
+				DateTime next = start;
+				for(int k = 1; next <= end; k++)
+				{
+					if(next >= from && (repeatDOW == 0 || (repeatDOW & dayBits[(int)next.DayOfWeek]) != 0))
+					{
+						return next.ToString("yyyy-MM-dd HH:mm:ss");
+					}
+					if(repeatDOW != 0)
+					{
+						next = start.AddDays(k);
+					}
+					else if(repeatIdx == 4)
+					{
+						next = start.AddMonths(k);
+					}
+					else
+					{
+						next = start.AddDays(k * days);
+					}
+				}
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("calNextSentTime: " + exp.ToString());
+				}
+			}
+			return "";
+		}
+	}
+}

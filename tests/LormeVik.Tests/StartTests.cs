@@ -1,0 +1,124 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using LormeVik.SetPortNumberForm;
+using Xunit;
+
+namespace LormeVik.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void MainWindowStartsBorderlessOnTheLoginPanel()
+		{
+			using (MainForm.MainForm form = new MainForm.MainForm())
+			{
+				form.Show();
+				Application.DoEvents();
+				Assert.Same(form, Global.mainform);
+				Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
+				Assert.Equal("CoOL!", form.Text);
+				Assert.True(((Panel)Ui.Get(form, "loginPanel")).Visible);
+				Assert.NotNull(form.Region);
+			}
+		}
+
+		[Fact]
+		public void WindowPositionIsSavedAndRestoredWithinTheScreen()
+		{
+			using (MainForm.MainForm form = new MainForm.MainForm())
+			{
+				form.Location = new Point(100, 120);
+				Ui.Call(form, "MainForm_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			}
+			using (Form next = new Form())
+			{
+				MainForm.MainForm.restoreLocation(next, "MainFormX", "MainFormY");
+				Assert.Equal(new Point(100, 120), next.Location);
+
+				Global.ini.IniWriteValue("Position", "MainFormX", "-5000");
+				MainForm.MainForm.restoreLocation(next, "MainFormX", "MainFormY");
+				Assert.Equal(-next.Width / 2, next.Location.X);
+			}
+		}
+
+		[Fact]
+		public void PortDialogSavesPortAndProxyAndFallsBackOutOfRange()
+		{
+			using (SetPortNumberDialog dialog = new SetPortNumberDialog())
+			{
+				dialog.Show();
+				((TextBox)Ui.Get(dialog, "textBoxPortNo")).Text = "8080";
+				((CheckBox)Ui.Get(dialog, "checkBox1")).Checked = true;
+				Ui.Call(dialog, "btnOK_Click", null, EventArgs.Empty);
+			}
+			Assert.Equal("8080", Global.ini.IniReadValue("CoOL!", "port"));
+			Assert.Equal("1", Global.ini.IniReadValue("CoOL!", "useHTTP"));
+			Assert.Equal(8080, Global.port);
+
+			using (SetPortNumberDialog dialog = new SetPortNumberDialog())
+			{
+				dialog.Show();
+				((TextBox)Ui.Get(dialog, "textBoxPortNo")).Text = "99999";
+				((CheckBox)Ui.Get(dialog, "checkBox1")).Checked = false;
+				Ui.Call(dialog, "btnOK_Click", null, EventArgs.Empty);
+			}
+			Assert.Equal("80", Global.ini.IniReadValue("CoOL!", "port"));
+			Assert.Equal("0", Global.ini.IniReadValue("CoOL!", "useHTTP"));
+			Assert.False(Global.useHTTP);
+		}
+
+		[Fact]
+		public void LoginChecksTheNumberAndThePasswordBeforeTrying()
+		{
+			using (MainForm.MainForm form = new MainForm.MainForm())
+			{
+				form.mobileTextBox.Text = "12ab";
+				form.passwordTextBox.Text = "secret1";
+				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "loginCoolButton_Click", null, EventArgs.Empty); });
+				Assert.Equal(new object[] { "MobileNumberInCorrectDialogDialog" }, seen.ToArray());
+
+				form.mobileTextBox.Text = "91234567";
+				form.passwordTextBox.Text = "abc";
+				seen = Ui.Dialogs(delegate { Ui.Call(form, "loginCoolButton_Click", null, EventArgs.Empty); });
+				Assert.Equal(new object[] { "PasswordTooShortDialog" }, seen.ToArray());
+				Assert.False(form.loginRetryTimer.Enabled);
+
+				form.passwordTextBox.Text = "secret1";
+				seen = Ui.Dialogs(delegate { Ui.Call(form, "loginCoolButton_Click", null, EventArgs.Empty); });
+				Assert.Empty(seen);
+				Assert.True(form.loginRetryTimer.Enabled);
+				form.loginRetryTimer.Stop();
+			}
+		}
+
+		[Fact]
+		public void LoginWithNoServerShowsCannotConnectOnceAndKeepsRetrying()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Global.port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+
+			using (MainForm.MainForm form = new MainForm.MainForm())
+			{
+				form.mobileTextBox.Text = "91234567";
+				form.passwordTextBox.Text = "secret1";
+				Global.loginTriedOnce = false;
+				form.loginRetryTimer.Enabled = true;
+				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "loginRetryTimer_Tick", null, EventArgs.Empty); });
+				Assert.Equal(new object[] { "CannotConnectToServerDialog" }, seen.ToArray());
+				Assert.True(form.loginRetryTimer.Enabled);
+
+				seen = Ui.Dialogs(delegate { Ui.Call(form, "loginRetryTimer_Tick", null, EventArgs.Empty); });
+				Assert.Empty(seen);
+				Assert.True(form.loginRetryTimer.Enabled);
+				Assert.False(Global.isLogin);
+				form.loginRetryTimer.Stop();
+			}
+		}
+	}
+}

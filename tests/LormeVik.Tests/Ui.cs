@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace LormeVik.Tests
+{
+	/// <summary>
+	/// Reaches the program's private handlers and records the dialogs they open, closing each one.
+	/// </summary>
+	public static class Ui
+	{
+		const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		public static object Get(object o, string name)
+		{
+			return o.GetType().GetField(name, All).GetValue(o);
+		}
+
+		public static void Set(object o, string name, object value)
+		{
+			o.GetType().GetField(name, All).SetValue(o, value);
+		}
+
+		public static object Call(object o, string name, params object[] args)
+		{
+			return o.GetType().GetMethod(name, All).Invoke(o, args);
+		}
+
+		/// <summary>
+		/// Runs the action; every form that opens meanwhile is recorded by type name and closed.
+		/// </summary>
+		public static ArrayList Dialogs(Action action)
+		{
+			ArrayList seen = new ArrayList();
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+				{
+					if (!f.InvokeRequired && f.Modal)
+					{
+						seen.Add(f.GetType().Name);
+						f.Close();
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			return seen;
+		}
+	}
+}
