@@ -27,48 +27,67 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
-		public void WindowPositionIsSavedAndRestoredWithinTheScreen()
+		public void WindowPositionIsRestoredAtTheNextStartWithinTheScreen()
 		{
 			using (MainForm.MainForm form = new MainForm.MainForm())
 			{
 				form.Location = new Point(100, 120);
 				Ui.Call(form, "MainForm_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			}
+			using (MainForm.MainForm form = new MainForm.MainForm())
+			{
+				form.Show();
+				Assert.Equal(new Point(100, 120), form.Location);
+			}
+			Global.ini.IniWriteValue("Position", "MainFormX", "-5000");
 			using (Form next = new Form())
 			{
-				MainForm.MainForm.restoreLocation(next, "MainFormX", "MainFormY");
-				Assert.Equal(new Point(100, 120), next.Location);
-
-				Global.ini.IniWriteValue("Position", "MainFormX", "-5000");
 				MainForm.MainForm.restoreLocation(next, "MainFormX", "MainFormY");
 				Assert.Equal(-next.Width / 2, next.Location.X);
 			}
 		}
 
 		[Fact]
-		public void PortDialogSavesPortAndProxyAndFallsBackOutOfRange()
+		public void TitleBarKeepsTheWindowOnTop()
 		{
-			using (SetPortNumberDialog dialog = new SetPortNumberDialog())
+			using (MainForm.MainForm form = new MainForm.MainForm())
 			{
-				dialog.Show();
-				((TextBox)Ui.Get(dialog, "textBoxPortNo")).Text = "8080";
-				((CheckBox)Ui.Get(dialog, "checkBox1")).Checked = true;
-				Ui.Call(dialog, "btnOK_Click", null, EventArgs.Empty);
+				form.Show();
+				Ui.Call(form, "topButton_Click", null, EventArgs.Empty);
+				Assert.True(form.TopMost);
+				Ui.Call(form, "topButton_Click", null, EventArgs.Empty);
+				Assert.False(form.TopMost);
 			}
-			Assert.Equal("8080", Global.ini.IniReadValue("CoOL!", "port"));
-			Assert.Equal("1", Global.ini.IniReadValue("CoOL!", "useHTTP"));
-			Assert.Equal(8080, Global.port);
+		}
 
-			using (SetPortNumberDialog dialog = new SetPortNumberDialog())
+		static void enterPort(Form dialog, string port, bool useHTTP)
+		{
+			((TextBox)Ui.Get(dialog, "textBoxPortNo")).Text = port;
+			((CheckBox)Ui.Get(dialog, "checkBox1")).Checked = useHTTP;
+			Ui.Call(dialog, "btnOK_Click", null, EventArgs.Empty);
+		}
+
+		[Fact]
+		public void PortDialogOfTheLoginPanelSavesPortAndProxyAndFallsBackOutOfRange()
+		{
+			using (MainForm.MainForm form = new MainForm.MainForm())
 			{
-				dialog.Show();
-				((TextBox)Ui.Get(dialog, "textBoxPortNo")).Text = "99999";
-				((CheckBox)Ui.Get(dialog, "checkBox1")).Checked = false;
-				Ui.Call(dialog, "btnOK_Click", null, EventArgs.Empty);
+				form.Show();
+				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "coolButtonSetPortNo_Click", null, EventArgs.Empty); },
+					delegate(Form dialog) { enterPort(dialog, "8080", true); });
+				Assert.Equal(new object[] { "SetPortNumberDialog" }, seen.ToArray());
+				Assert.Equal("8080", Global.ini.IniReadValue("CoOL!", "port"));
+				Assert.Equal("1", Global.ini.IniReadValue("CoOL!", "useHTTP"));
+				Assert.Equal(8080, Global.port);
+				Application.RaiseIdle(EventArgs.Empty);
+				Assert.True(form.Enabled);
+
+				Ui.Dialogs(delegate { Ui.Call(form, "coolButtonSetPortNo_Click", null, EventArgs.Empty); },
+					delegate(Form dialog) { enterPort(dialog, "99999", false); });
+				Assert.Equal("80", Global.ini.IniReadValue("CoOL!", "port"));
+				Assert.Equal("0", Global.ini.IniReadValue("CoOL!", "useHTTP"));
+				Assert.False(Global.useHTTP);
 			}
-			Assert.Equal("80", Global.ini.IniReadValue("CoOL!", "port"));
-			Assert.Equal("0", Global.ini.IniReadValue("CoOL!", "useHTTP"));
-			Assert.False(Global.useHTTP);
 		}
 
 		[Fact]

@@ -27,10 +27,21 @@ namespace LormeVik.Tests
 			return o.GetType().GetMethod(name, All).Invoke(o, args);
 		}
 
+		public delegate void Answer(Form dialog);
+
 		/// <summary>
 		/// Runs the action; every form that opens meanwhile is recorded by type name and closed.
 		/// </summary>
 		public static ArrayList Dialogs(Action action)
+		{
+			return Dialogs(action, delegate(Form f) { f.Close(); });
+		}
+
+		/// <summary>
+		/// Runs the action; every modal form that opens meanwhile is recorded and handed to answer,
+		/// which must end it.
+		/// </summary>
+		public static ArrayList Dialogs(Action action, Answer answer)
 		{
 			ArrayList seen = new ArrayList();
 			Timer timer = new Timer();
@@ -42,7 +53,7 @@ namespace LormeVik.Tests
 					if (!f.InvokeRequired && f.Modal)
 					{
 						seen.Add(f.GetType().Name);
-						f.Close();
+						answer(f);
 					}
 				}
 			};

@@ -186,6 +186,30 @@ namespace LormeVik.MainForm
 		}
 
 		/// <summary>
+		/// Mono leaves the other forms disabled when a modal dialog ends by Dispose(), as this program's
+		/// dialogs do. The topmost open modal dialog, or with none open every form, is enabled again.
+		/// </summary>
+		private void Application_Idle(object sender, EventArgs e)
+		{
+			Form top = null;
+			foreach (Form f in Application.OpenForms)
+			{
+				if (f.Modal && !f.InvokeRequired)
+					top = f;
+			}
+			if (top != null)
+			{
+				top.Enabled = true;
+				return;
+			}
+			foreach (Form f in Application.OpenForms)
+			{
+				if (!f.InvokeRequired)
+					f.Enabled = true;
+			}
+		}
+
+		/// <summary>
 		/// Logs out; reason 0 before an upgrade, 1 when the server ends the session, 2 after the idle time.
 		/// </summary>
 		public void offline(int reason, bool showLoginPanel)

@@ -172,7 +172,11 @@ namespace LormeVik.MainForm
 			setTopMenuBarVisible(false);
 			changeNotifyIconState(Global.NotifyIconsState.offline);
 			notifyIcon1.Visible = true;
+			// A saved position replaces the centred start.
+			Point centre = this.Location;
 			restoreLocation(this, "MainFormX", "MainFormY");
+			if (this.Location != centre)
+				this.StartPosition = FormStartPosition.Manual;
 
 			try
 			{
@@ -545,6 +549,7 @@ namespace LormeVik.MainForm
 			this.DragLeave += new System.EventHandler(this.MainForm_DragLeave);
 			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(this.UnhandledExceptions);
 			AppDomain.CurrentDomain.DomainUnload += new EventHandler(this.DomainUnloadHandler);
+			Application.Idle += new EventHandler(this.Application_Idle);
 			this.loginPanel.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}
