@@ -79,11 +79,13 @@ namespace LormeVik
 
 		#region Files
 
-		public static string File_SettingINI = Path.Combine(Application.StartupPath, "CoOL.ini");
-		public static string File_AutoLogin = Path.Combine(Application.StartupPath, "AutoLogin.dat");
-		public static string File_MobileType = Path.Combine(Application.StartupPath, Path.Combine("user", "MobileType.txt"));
-		public static string File_MobileTypeOrg = Path.Combine(Application.StartupPath, Path.Combine("user", "MobileTypeOri.txt"));
-		public static string File_ConfBanner = Path.Combine(Application.StartupPath, Path.Combine("banners", "banner.conf"));
+		/// <summary>The folder of the program.</summary>
+		private static string folder = Path.GetDirectoryName(typeof(Global).Assembly.Location);
+		public static string File_SettingINI = Path.Combine(folder, "CoOL.ini");
+		public static string File_AutoLogin = Path.Combine(folder, "AutoLogin.dat");
+		public static string File_MobileType = Path.Combine(folder, Path.Combine("user", "MobileType.txt"));
+		public static string File_MobileTypeOrg = Path.Combine(folder, Path.Combine("user", "MobileTypeOri.txt"));
+		public static string File_ConfBanner = Path.Combine(folder, "banner.conf");
 
 		#endregion
 

@@ -39,21 +39,24 @@ namespace LormeVik.Tests
 
 		/// <summary>
 		/// Runs the action; every modal form that opens meanwhile is recorded and handed to answer,
-		/// which must end it.
+		/// which must end it; the answer may open further dialogs.
 		/// </summary>
 		public static ArrayList Dialogs(Action action, Answer answer)
 		{
 			ArrayList seen = new ArrayList();
+			ArrayList handled = new ArrayList();
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
 				foreach (Form f in new ArrayList(Application.OpenForms))
 				{
-					if (!f.InvokeRequired && f.Modal)
+					if (!f.InvokeRequired && f.Modal && !handled.Contains(f))
 					{
+						handled.Add(f);
 						seen.Add(f.GetType().Name);
-						answer(f);
+						Form dialog = f;
+						f.BeginInvoke(new MethodInvoker(delegate { answer(dialog); }));
 					}
 				}
 			};

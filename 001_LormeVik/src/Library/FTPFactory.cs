@@ -77,6 +77,7 @@ namespace LormeVik.Library
 			FtpWebResponse response = this.request(WebRequestMethods.Ftp.DownloadFile, remFileName);
 			try
 			{
+				Directory.CreateDirectory(Path.GetDirectoryName(locFileName));
 				using(Stream input = response.GetResponseStream())
 				{
 					using(FileStream output = new FileStream(locFileName, FileMode.Create, FileAccess.Write))

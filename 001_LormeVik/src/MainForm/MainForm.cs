@@ -735,7 +735,7 @@ namespace LormeVik.MainForm
                                     {
                                         if (Global.Debug > 1)
                                             Console.WriteLine(bannerFile);
-                                        string path = Application.StartupPath + "\\banners\\" + bannerFile;
+                                        string path = Application.StartupPath + "/banners/" + bannerFile;
                                         if (File.Exists(path))
                                         {
                                             // Images are cached by path, so each file is read from

@@ -262,9 +262,9 @@ namespace LormeVik.Dialogs.Upgrade
 				{
 					ff.debug = true;
 				}
-				ff.setRemoteHost("ftp.updates.example");
-				ff.setRemoteUser("<FTP_USER>");				
-				ff.setRemotePass("<FTP_PASSWORD>");
+				ff.setRemoteHost(Global.ini.IniReadValue("CoOL!", "ftpServer"));
+				ff.setRemoteUser(Global.ini.IniReadValue("CoOL!", "ftpUser"));				
+				ff.setRemotePass(Global.ini.IniReadValue("CoOL!", "ftpPassword"));
 				ff.login();
 				if (ff.logined)
 				{

@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace LormeVik.Tests
+{
+	/// <summary>
+	/// Runs the gateway stand-in on a free port over a fresh data folder and points the program at it.
+	/// </summary>
+	public class GatewayProcess : IDisposable
+	{
+		public readonly string Data = Path.Combine(Path.GetTempPath(), "gateway-" + Guid.NewGuid().ToString("N"));
+		public readonly int Port = FreePort();
+		public readonly int FtpPort = FreePort();
+		Process process;
+
+		public GatewayProcess()
+		{
+			Start();
+		}
+
+		static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		public void Start()
+		{
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Gateway.exe");
+			ProcessStartInfo info = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" {2} {3}", exe, Data, Port, FtpPort));
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			process = Process.Start(info);
+			while (!process.StandardOutput.ReadLine().StartsWith("Gateway listening"))
+			{
+			}
+			Process started = process;
+			new System.Threading.Thread(delegate() { started.StandardOutput.ReadToEnd(); }).Start();
+			Global.server = Global.server1 = Global.server2 = "127.0.0.1";
+			Global.port = Port;
+			Global.useHTTP = false;
+			Global.ini.IniWriteValue("CoOL!", "ftpServer", "127.0.0.1:" + FtpPort);
+		}
+
+		public void Stop()
+		{
+			process.Kill();
+			process.WaitForExit();
+		}
+
+		/// <summary>
+		/// A value of an account's file, as the operator reads it.
+		/// </summary>
+		public string Account(string mobile, string key)
+		{
+			foreach (string line in File.ReadAllLines(Path.Combine(Path.Combine(Data, "accounts"), mobile + ".txt")))
+			{
+				if (line.StartsWith(key + "="))
+					return line.Substring(key.Length + 1);
+			}
+			return null;
+		}
+
+		public void Dispose()
+		{
+			Stop();
+			Directory.Delete(Data, true);
+		}
+	}
+}
