@@ -264,7 +264,7 @@ namespace LormeVik
 		public const string Text_WrongAuthenticationCode = "The confirmation code is wrong.";
 		public const string Text_WrongPassword = "The password is wrong.";
 		public const string Text_WrongPasswordWithRegister = "The mobile number or the password is wrong. Register a new account?";
-		public const string Text_RegistrationSuccess = "Registered. The password comes to your mobile by SMS.";
+		public const string Text_RegistrationSuccess = "Registered. Your confirmation code comes to your mobile by SMS.";
 		public const string Text_RegistrationFail = "The registration failed.";
 		public const string Text_Uploading = "Uploading...";
 
