@@ -131,6 +131,7 @@ namespace LormeVik
 		public const uint MAX_UPLOAD_FILESIZE = 100 * 1024 * 1024;
 		public const int MAX_MMS_SIZE = 100 * 1024;
 		public const int MobileTypeSize = 100;
+		public const int MAX_PHONE_BOOK_ENTRY = 500;
 
 		public static readonly byte[] DELIMITER = new byte[] { 0x23, 0x1C, 0x23 };
 		public const string InviteString = "#CoOL!Invite#";
@@ -151,6 +152,7 @@ namespace LormeVik
 		public static LormeVik.IM.IMFileTreeView fileTreeView;
 		public static CooLProtocol1 ccp;
 		public static CooLProtocol1 ccp2 = new CooLProtocol1();
+		public static CooLProtocol1 cydevex2 = new CooLProtocol1();
 		public static Thread IMThread;
 		public static int IMPacketLoss = 0;
 		public static string IMSENDER = "";
@@ -197,6 +199,7 @@ namespace LormeVik
 		public const string URL_HelpmenuDemo = "http://www.cool.example/help/demo.htm";
 		public const string URL_HelpmenuLogin = "http://www.cool.example/help/login.htm";
 		public const string URL_HelpmenuReg = "http://www.cool.example/help/registration.htm";
+		public const string URL_HelpPhonebook = "http://www.cool.example/help/phonebook.htm";
 
 		#endregion
 
@@ -211,6 +214,30 @@ namespace LormeVik
 		public const string Text_Warning = "Warning";
 		public const string Text_Success = "Done.";
 		public const string Text_Register = "Register";
+		public const string Text_Help = "Help";
+		public const string Text_Add = "Add";
+		public const string Text_Edit = "Edit";
+		public const string Text_Delete = "Remove";
+		public const string Text_MoveToGroup = "Move to group";
+		public const string Text_Rename = "Rename group";
+		public const string Text_Import = "Import";
+		public const string Text_Export = "Export";
+		public const string Text_Group = "Group";
+		public const string Text_Nickname = "Nickname";
+		public const string Text_MobileNo = "Mobile no.";
+		public const string Text_Telco = "Telco";
+		public const string Text_Brand = "Brand";
+		public const string Text_Model = "Model";
+		public const string Text_Fail = "Failed.";
+		public const string Text_PhoneBookFull = "The address book is full. The most contacts it holds is ";
+		public const string Text_FinishImportAddrBook = "The contacts are imported.";
+		public const string Text_NoChangeInRecord = "Nothing was changed.";
+		public const string Text_UnknownEncoding = "The file's text encoding is not known.";
+		public const string Text_SelectImportFileFormat = "Choose the format of the file to import";
+		public const string Text_ImportEXCEL = "Excel (.xls)";
+		public const string Text_ImportTXT = "Text (.txt)";
+		public const string Text_ImportCSV = "CSV (.csv)";
+		public const string Text_ImportMSOutlook = "Outlook contacts";
 		public const string Text_About = "About";
 		public const string Text_Basic = "Basic";
 		public const string Text_ColorSMS = "Colour SMS";
@@ -364,6 +391,20 @@ namespace LormeVik
 			if (mobileNo.StartsWith("13") || mobileNo.StartsWith("15"))
 				return mobileNo.Length == 11;
 			return mobileNo.Length == 8;
+		}
+
+		/// <summary>
+		/// Strips the country code from a number: +852/852 before 8 digits, +86/86 before 11 digits.
+		/// </summary>
+		public static string removeAreaCode(string mobileNo)
+		{
+			if (mobileNo.StartsWith("+"))
+				mobileNo = mobileNo.Substring(1);
+			if (mobileNo.StartsWith("852") && mobileNo.Length == 11)
+				return mobileNo.Substring(3);
+			if (mobileNo.StartsWith("86") && mobileNo.Length == 13)
+				return mobileNo.Substring(2);
+			return mobileNo;
 		}
 
 		/// <summary>

@@ -27,6 +27,7 @@ namespace LormeVik.UsersForm.TreeView
 	{
 		public Color defaultColor;
 		public Color onlineColor;
+		public System.Windows.Forms.TreeView treeView1;
 		public void destory() { }
 		public void setStyle(string uid, Color c, int imageIndex, bool blinkMode) { }
 	}
@@ -101,30 +102,6 @@ namespace LormeVik.AboutBox
 {
 	public class AboutBoxDialog : Form
 	{
-	}
-}
-
-namespace LormeVik.AddressBook.Data
-{
-	public class AddrBookData
-	{
-		public string Nickname;
-		public string Email;
-		public string Company;
-		public string Group;
-	}
-
-	public class AddrBookDataManager
-	{
-		public void loadAddressBookFile() { }
-	}
-}
-
-namespace LormeVik.AddressBook.Dialog
-{
-	public class AddrBookForm : Form
-	{
-		public AddrBookForm(Global.AddrBookState state) { }
 	}
 }
 

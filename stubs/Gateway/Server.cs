@@ -36,6 +36,7 @@ namespace Gateway
 
 			AccountServices.Register();
 			InfoServices.Register();
+			AddressBookServices.Register();
 
 			if (args.Length > 2)
 				FtpServer.Start(Path.Combine(DataFolder, "ftp"), int.Parse(args[2]));

@@ -145,6 +145,79 @@ namespace LormeVik.Library
 		}
 
 		/// <summary>
+		/// The text encoding of a file: "utf16_le" or "utf16_be" (by the byte order mark), "utf_8" (a UTF-8 mark,
+		/// or valid UTF-8 with characters beyond ASCII), "ascii" (only 7-bit bytes), "ansi" (other 8-bit text);
+		/// "" when the file cannot be read.
+		/// </summary>
+		public static string detectFileEncoding(string fileName)
+		{
+			try
+			{
+				byte[] data = File.ReadAllBytes(fileName);
+				if(data.Length >= 2 && data[0] == 0xFF && data[1] == 0xFE)
+				{
+					return "utf16_le";
+				}
+				if(data.Length >= 2 && data[0] == 0xFE && data[1] == 0xFF)
+				{
+					return "utf16_be";
+				}
+				if(data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF)
+				{
+					return "utf_8";
+				}
+
+				bool ascii = true;
+				int i = 0;
+				while(i < data.Length)
+				{
+					int follow = 0;
+					if(data[i] >= 0xC2 && data[i] <= 0xDF)
+					{
+						follow = 1;
+					}
+					else if(data[i] >= 0xE0 && data[i] <= 0xEF)
+					{
+						follow = 2;
+					}
+					else if(data[i] >= 0xF0 && data[i] <= 0xF4)
+					{
+						follow = 3;
+					}
+					else if(data[i] >= 0x80)
+					{
+						return "ansi";
+					}
+					if(follow > 0)
+					{
+						ascii = false;
+						if(i + follow >= data.Length)
+						{
+							return "ansi";
+						}
+						for(int k = 1; k <= follow; k++)
+						{
+							if(data[i + k] < 0x80 || data[i + k] > 0xBF)
+							{
+								return "ansi";
+							}
+						}
+					}
+					i += follow + 1;
+				}
+				return ascii ? "ascii" : "utf_8";
+			}
+			catch(Exception exp)
+			{
+				if(Global.Debug > 0)
+				{
+					MessageBox.Show("detectFileEncoding: " + exp.ToString());
+				}
+				return "";
+			}
+		}
+
+		/// <summary>
 		/// Reads the upgrade information sent by the server: one "Key=Value" line per item
 		/// (VersionDate, MandatoryUpgrade, UpgradeURLLanguage1/2, DescriptionLanguage1/2); a
 		/// line without a known key continues the value before it. Null when no version is given.

@@ -781,13 +781,13 @@ namespace LormeVik.AddressBook.Data
 
                     objApp.Workbooks.Close();
                     objApp.Quit();
+                    done = true;
 
                     Marshal.ReleaseComObject(workRange);                   
                     Marshal.ReleaseComObject(workSheet);
                     Marshal.ReleaseComObject(workBook);
                     Marshal.ReleaseComObject(objApp);
 
-                    done = true;
                 }
                 catch(Exception exp)
                 {
