@@ -312,6 +312,111 @@ namespace LormeVik
 		public const string ToolTips_VolumeUp = "Volume up";
 		public const string ToolTips_VolumeDown = "Volume down";
 
+		// SMS composer, DIY dialog, send file
+		public const string Text_DIY_SMS = "SMS";
+		public const string Text_DIY_ColorSMS = "Colour SMS";
+		public const string Text_DIY_Wallpaper = "Wallpaper";
+		public const string Text_DIY_RingTone = "Ring tone";
+		public const string Text_DIY_Animation = "Animation";
+		public const string Text_DIY_VoiceRecord = "Voice";
+		public const string Text_DIY_SendFile = "Send file";
+		public const string Text_SMS_Recipients = "To:";
+		public const string Text_SMS_Message = "Message:";
+		public const string Text_SMS_Send = "Send";
+		public const string Text_SMS_Save = "Save";
+		public const string Text_SMS_SavedMessages = "Saved messages";
+		public const string Text_SMS_Clear = "Clear";
+		public const string Text_SMS_Count = "{0} characters, {1} SMS";
+		public const string Text_SMS_EmptyMessage = "Please write a message.";
+		public const string Text_SMS_NoRecipient = "Please enter or pick at least one recipient.";
+		public const string Text_SMS_InvalidMobileNo = "This is not a valid mobile number: ";
+		public const string Text_SMS_Saved = "The message has been saved.";
+		public const uint MAX_UPLOAD_SIZE = 1024 * 1024;
+		public const string Text_MaxUploadSize = "The file is larger than 1 MB and cannot be sent.";
+		public const string Text_SENDFILE_FILE_NOT_FOUND = "The file cannot be found.";
+		public const string Text_Filter_All = "All files (*.*)|*.*";
+		public const string ToolTips_SendFileButton = "Choose a file";
+		public const string URL_HelpmenuFile = "http://www.cool.example/help/sendfile.htm";
+
+		/// <summary>
+		/// The numbers of a typed recipient list (separated by , or ;), each without its area code and
+		/// followed by a comma ("a,b,c,"), without repeats. With includeAll false only valid mobile numbers
+		/// (verifyMobileNoInput) are kept; with true every entry of digits is kept.
+		/// </summary>
+		public static string returnRecipientList(string text, bool includeAll)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			ArrayList seen = new ArrayList();
+			if (text == null)
+				return string.Empty;
+			string[] items = text.Split(new char[] { ',', ';' });
+			for (int i = 0; i < items.Length; i++)
+			{
+				string no = removeAreaCode(items[i].Trim());
+				if (no.Length == 0 || seen.Contains(no))
+					continue;
+				if (includeAll ? IsIntegerNumber(no) : verifyMobileNoInput(no))
+				{
+					seen.Add(no);
+					sb.Append(no);
+					sb.Append(",");
+				}
+			}
+			return sb.ToString();
+		}
+
+		// colour SMS
+		public const string Text_COLORSMS_FONT_TOO_SMALL = "This font is small; the text may be hard to read on the phone.";
+		public const string Text_COLORSMS_IMAGE_NOT_FOUND = "The colour SMS image could not be made.";
+		public const string Text_DefaultWAPMesgImage = "A picture for you";
+		public const string Text_FileBeingUsed = "The file is being used by another program.";
+		public const string Text_FileSizeKB = "Size: {0} KB";
+		public const string Text_FileSizeKBTooLarge = "Size: {0} KB (too large)";
+		public const string Text_Filter_AllImage = "Image files (*.jpg;*.jpeg;*.gif;*.bmp;*.png)|*.jpg;*.jpeg;*.gif;*.bmp;*.png|All files (*.*)|*.*";
+		public const string Text_Filter_TXT_GIF_RTF = "GIF image (*.gif)|*.gif|Rich text (*.rtf)|*.rtf|Text (*.txt)|*.txt";
+		public const string Text_SENDFILE_SIZE_TOO_LARGE = "The file is too large to send.";
+		public const string Text_WapPushMessageLabel = "Message:";
+		public const string Text_WontSendJPG = " cannot receive pictures and will not be sent to.";
+		public const string Text_SaveWarningMessage = "The content has changed. Save it first?";
+		public const string Text_SaveWarningSave = "Save";
+		public const string Text_SaveWarningNotSave = "Don't save";
+		public const string Text_SaveWarningCancel = "Cancel";
+		public const string ToolTips_ColorSMSBgColor = "Background colour";
+		public const string ToolTips_ColorSMSBulletin = "Bullets";
+		public const string ToolTips_ColorSMSClearContent = "New";
+		public const string ToolTips_ColorSMSFontColor = "Font colour";
+		public const string ToolTips_ColorSMSSaveContent = "Save";
+		public const string ToolTips_bold = "Bold";
+		public const string ToolTips_centreAlign = "Centre";
+		public const string ToolTips_copy = "Copy";
+		public const string ToolTips_cut = "Cut";
+		public const string ToolTips_emotion = "Emoticons";
+		public const string ToolTips_font = "Font";
+		public const string ToolTips_insertImage = "Insert picture";
+		public const string ToolTips_italic = "Italic";
+		public const string ToolTips_leftAlign = "Align left";
+		public const string ToolTips_paste = "Paste";
+		public const string ToolTips_rightAlign = "Align right";
+		public const string ToolTips_strikeout = "Strikeout";
+		public const string ToolTips_subscript = "Subscript";
+		public const string ToolTips_superscript = "Superscript";
+		public const string ToolTips_underline = "Underline";
+		public const string URL_HelpmenuColorSMS = "http://www.cool.example/help/colorsms.htm";
+		public const int COLORSMS_MIN_FONTHEIGHT = 24;
+		public const int wapPushMessageMaxLen = 60;
+		public const int SendButtonRestoreTime = 5000;
+		public const int WM_KEYDOWN = 0x100;
+		public const int WM_SYSKEYDOWN = 0x104;
+		public static bool AutoComplete = true;
+		public static bool IMUsePictureBox = true;
+		public static System.Drawing.Color ColorTransparent = System.Drawing.Color.FromArgb(255, 0, 255);
+		public static System.Drawing.Image[] IMEmotionIcon;
+		public static int IMEmotionIconCount = 0;
+		public const int IMEmotionIconWidth = 19;
+		public const int IMEmotionIconHeight = 19;
+		public static int IMEmotionIconClickedIndex = -1;
+
+
 		public const string Telco_CQChinaMobileUserOnly = "China Mobile";
 		public const string Telco_ChinaMobileCQ = "China Mobile";
 		public const string Telco_CSL = "CSL";

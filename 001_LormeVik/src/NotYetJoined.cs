@@ -47,6 +47,8 @@ namespace LormeVik.IM
 {
 	public class IMAdmin
 	{
+		public struct SMILEYICON { public int index; public string file; public string tooltips; public string shortcut; public string uid; }
+		public ArrayList imIcons = new ArrayList();
 		public void closeAll() { }
 		public void popIMWindow(string mobileNo, string datatype, string mesg, bool atTop) { }
 	}
@@ -70,23 +72,6 @@ namespace LormeVik.HomePanel
 	public class HomePanel : UserControl
 	{
 		public void setEnable(bool enable) { }
-	}
-}
-
-namespace LormeVik.DIYDialog
-{
-	public class SMSMessageBoxPanel : UserControl
-	{
-		public void setMessageText(string text) { }
-	}
-
-	public class DIYFormDialog : Form
-	{
-		public DIYFormDialog(Global.DIYDialogState state) { }
-		public void showDIYWallpaperPanel(string fileName) { }
-		public void showDIYSMSPanel(string text) { }
-		public void picBoxDIYSMS_Click(object sender, EventArgs e) { }
-		public SMSMessageBoxPanel getSMSMessageBoxPanel() { return null; }
 	}
 }
 

@@ -37,6 +37,8 @@ namespace Gateway
 			AccountServices.Register();
 			InfoServices.Register();
 			AddressBookServices.Register();
+			SmsServices.Register();
+			UploadServices.Register();
 
 			if (args.Length > 2)
 				FtpServer.Start(Path.Combine(DataFolder, "ftp"), int.Parse(args[2]));

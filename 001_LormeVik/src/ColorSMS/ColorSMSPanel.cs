@@ -1053,7 +1053,7 @@ namespace LormeVik.ColorSMS
 			
 			// Every render and send uses this single temporary file in the application folder,
 			// overwriting it each time.
-			finalImagePath = Application.StartupPath + @"\temp.gif";
+			finalImagePath = Application.StartupPath + "/temp.gif";
 				
 
 			// Setting all the events
@@ -1578,7 +1578,7 @@ namespace LormeVik.ColorSMS
 				// The image is rendered again at send time, so the file on disk reflects the
 				// current content even if the preview thread has not yet caught up with the latest
 				// edit.
-				finalImagePath = Application.StartupPath + @"\temp.gif";
+				finalImagePath = Application.StartupPath + "/temp.gif";
 				saveRTFtoBitmap(finalImagePath);
 				
 				// Send the image

@@ -409,5 +409,110 @@ namespace LormeVik.Library
 			}
 			return "";
 		}
+	
+		/// <summary>
+		/// The models that can take content of a kind (getDataType bits, e.g. 256 pictures, 1 text), each as
+		/// "BrandCode,ModelName" from the mobile-type list. A fourth column, when present, is the model's bit
+		/// mask; without it every listed model counts as able.
+		/// </summary>
+		public static ArrayList readSupportMobile(int flag)
+		{
+			ArrayList list = new ArrayList();
+			try
+			{
+				if (!File.Exists(Global.File_MobileType))
+					return list;
+				string[] lines = File.ReadAllLines(Global.File_MobileType, Encoding.UTF8);
+				for (int i = 1; i < lines.Length; i++)
+				{
+					string[] fields = lines[i].Split(',');
+					if (fields.Length < 3)
+						continue;
+					if (fields.Length > 3 && fields[3].Trim().Length > 0 && (int.Parse(fields[3].Trim()) & flag) == 0)
+						continue;
+					list.Add(fields[2].Trim() + "," + fields[1].Trim());
+				}
+			}
+			catch (Exception exp)
+			{
+				if (Global.Debug > 0) MessageBox.Show("readSupportMobile: " + exp.ToString());
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// True when the number's phone can take the content: a number not in the address book, or whose
+		/// brand or model is unknown ("-1" / "-"), is allowed; otherwise its "brand,model" must be listed.
+		/// </summary>
+		public static bool checkRecipientSupport(string mobileNo, ArrayList supportList)
+		{
+			try
+			{
+				string no = Global.removeAreaCode(mobileNo.Trim());
+				SortedList book = LormeVik.AddressBook.AddrBookGlobal.addrBookDataList;
+				if (!book.ContainsKey(no))
+					return true;
+				LormeVik.AddressBook.Data.AddrBookData data = (LormeVik.AddressBook.Data.AddrBookData)book[no];
+				if (data.MobileBrand == "-1" || data.MobileType == "-" || data.MobileBrand == "" || data.MobileType == "")
+					return true;
+				return supportList.Contains(data.MobileBrand + "," + data.MobileType);
+			}
+			catch (Exception exp)
+			{
+				if (Global.Debug > 0) MessageBox.Show("checkRecipientSupport: " + exp.ToString());
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// True when another program holds the file open so that it cannot be read.
+		/// </summary>
+		public static bool isFileOpened(string fileName)
+		{
+			try
+			{
+				using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+				{
+				}
+				return false;
+			}
+			catch (IOException)
+			{
+				return true;
+			}
+		}
+		/// <summary>
+		/// A UTF-8 copy of a text file (read in its detected encoding) in the temp folder; its path.
+		/// </summary>
+		public static string convertTXTFileToUTF8(string fileName)
+		{
+			try
+			{
+				string encoding = detectFileEncoding(fileName);
+				Encoding source;
+				if (encoding == "utf16_le")
+					source = Encoding.Unicode;
+				else if (encoding == "utf16_be")
+					source = Encoding.BigEndianUnicode;
+				else if (encoding == "utf_8" || encoding == "ascii")
+					source = Encoding.UTF8;
+				else
+					source = Encoding.Default;
+				StreamReader sr = new StreamReader(fileName, source, true);
+				string text = sr.ReadToEnd();
+				sr.Close();
+				string utf8File = Path.Combine(Path.GetTempPath(), Path.GetFileName(fileName));
+				StreamWriter sw = new StreamWriter(utf8File, false, new UTF8Encoding(true));
+				sw.Write(text);
+				sw.Close();
+				return utf8File;
+			}
+			catch (Exception exp)
+			{
+				if (Global.Debug > 0)
+					MessageBox.Show("convertTXTFileToUTF8: " + exp.ToString());
+				return fileName;
+			}
+		}
 	}
 }
