@@ -93,6 +93,7 @@ namespace LormeVik.Tests
 		[Fact]
 		public void LoginChecksTheNumberAndThePasswordBeforeTrying()
 		{
+			Global.isLogin = false;
 			using (MainForm.MainForm form = new MainForm.MainForm())
 			{
 				form.mobileTextBox.Text = "12ab";
@@ -121,6 +122,7 @@ namespace LormeVik.Tests
 			listener.Start();
 			Global.port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			listener.Stop();
+			Global.isLogin = false;
 
 			using (MainForm.MainForm form = new MainForm.MainForm())
 			{
