@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using LormeVik.INI;
@@ -122,6 +123,7 @@ namespace LormeVik
 		public const int Delay_Banner = 10000;
 
 		public const int Timeout_Conn = 5000;
+		public const int IMPollInterval = 3000;
 		public const int SENDTIMETOUT = 30000;
 		public const int RECEIVETIMEOUT = 30000;
 		public const int BLOCKSIZE = 4096;
@@ -135,6 +137,14 @@ namespace LormeVik
 
 		public static readonly byte[] DELIMITER = new byte[] { 0x23, 0x1C, 0x23 };
 		public const string InviteString = "#CoOL!Invite#";
+		/// <summary>InviteString as sendIM's UTF-16LE bytes read one char per byte.</summary>
+		public static readonly string InviteStringISO = Encoding.GetEncoding("iso-8859-1").GetString(Encoding.Unicode.GetBytes(InviteString));
+		public const string ApprovedString = "#CoOL!Approved#";
+		public const string DeclinedString = "#CoOL!Declined#";
+		public const string UploadFileString = "#CoOL!File#";
+		public const string UploadCoOLPadString = "#CoOL!Pad#";
+		public const string DELIMITERSTRING = "#\x1C#";
+		public const string DELIMITERSTRING2 = "#\x1E#";
 
 		public static readonly Point Location_ChargeNotes1 = new Point(8, 8);
 		public static readonly Point Location_ChargeNotes2 = new Point(8, 40);
@@ -156,11 +166,13 @@ namespace LormeVik
 		public static Thread IMThread;
 		public static int IMPacketLoss = 0;
 		public static string IMSENDER = "";
+		public static Hashtable friendImageIndex = new Hashtable();
+		public static Hashtable friendImageIcon = new Hashtable();
 
 		public static bool isLogin = false;
 		public static string mobileNo;
 		public static string password;
-		public static string nickname;
+		public static string nickname = "";
 		public static string clientID;
 		public static NotifyIconsState imState = NotifyIconsState.offline;
 		public static NotifyIconsState imStatePrevious = NotifyIconsState.offline;
@@ -415,6 +427,17 @@ namespace LormeVik
 		public const int IMEmotionIconWidth = 19;
 		public const int IMEmotionIconHeight = 19;
 		public static int IMEmotionIconClickedIndex = -1;
+		public static System.Drawing.Bitmap[] IMEmotionIconBitmap;
+		public static ArrayList IMEmotionIconIsAnimated = new ArrayList();
+		public static LormeVik.IM.FindReplace findReplaceDialog;
+		public static LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.MelrerelMusicPlayerPanel musicPlayer;
+		/// <summary>Where the IM photos are fetched from: the server's web site.</summary>
+		public static string PhotoURL = "http://" + server1 + "/photo/";
+		public const int PhotoNo = 3;
+		public const int IMPhotoSize = 96;
+		public const string Text_Emotion = "Smiley";
+		public const string Text_Find = "Find";
+		public const string Text_Send = "Send";
 
 
 		public const string Telco_CQChinaMobileUserOnly = "China Mobile";
@@ -539,5 +562,123 @@ namespace LormeVik
 		}
 
 		#endregion
+
+		#region IM contact tree
+
+		public static readonly Color Color_IM_Login = Color.FromArgb(0, 102, 204);
+		public static readonly Color Color_IM_Logoff = Color.Gray;
+		public static readonly Color Color_IM_nonMember = Color.DarkGray;
+		/// <summary>The IM panel: the tree, its borders and the menu button fill it.</summary>
+		public static readonly Size Size_TreeViewSize = new Size(286, 450);
+		public static readonly Point Location_UsersPanel_Picture_Expand = new Point(8, 5);
+
+		/// <summary>Own telco code, phone brand and model, sent with a friend request.</summary>
+		public static string telco = "";
+		public static string mobileBrand = "";
+		public static string mobileType = "";
+		/// <summary>Text the SMS composer starts with; empty when it starts blank.</summary>
+		public static string Text_Buffer = "";
+
+		public const string URL_EditIMPhoto = "http://www.cool.example/myprofile.htm";
+
+		/// <summary>"Send message" for a contact online, offline, and not a CoOL! member.</summary>
+		public static readonly string[] Text_MenuSendMesg = new string[] {
+			"Send message", "Send offline message", "Invite by SMS"};
+		public const string Text_MMS = "MMS";
+		public const string Text_MenuSendFile = "Send file";
+		public const string Text_CoOLFileTreeView = "CoOL! drive";
+		public const string ToolTips_coolPad = "CoOL!Pad";
+		public const string ToolTips_history = "History";
+		public const string Text_More = "More";
+		public const string Text_ImageEditandTransfer = "Edit and send an image";
+		public const string Text_CaptureScreen = "Capture the screen";
+		public const string Text_ViewProfile = "View profile";
+		public const string Text_EditMyProfile = "Edit my profile";
+		public const string Text_AddToFriend = "Add as friend";
+		public const string Text_ReleaseBlackList = "Remove from blacklist";
+		public const string Text_AddToBlackList = "Add to blacklist";
+		public const string Text_NewFriend = "New friend";
+		public const string Text_ExpandAll = "Expand all";
+		public const string Text_CollapseAll = "Collapse all";
+		public const string Text_Personal = "Single";
+		public const string Text_State = "State";
+		public const string Text_StateNormal = "Online";
+		public const string Text_StateAway = "Away";
+		public const string Text_StateBusy = "Busy";
+		public const string Text_StateHide = "Appear offline";
+		public const string Text_StateMeeting = "In a meeting";
+		public const string Text_StateMeal = "Out to lunch";
+		public const string Text_View = "View";
+		public const string Text_ViewByGroup = "By group";
+		public const string Text_ViewByOnline = "By online state";
+		public const string Text_Online = "Online";
+		public const string Text_Offline = "Offline";
+		public const string Text_NonCoOLMember = "Not CoOL! members";
+		public const string Text_Friend = "Friend";
+		public const string Text_Stranger = "Stranger";
+		public const string Text_WaitForApproval = "Waiting for approval";
+		public const string Text_heIsNotAFriend = "This contact is not your friend yet. Send an SMS instead.";
+		public const string Text_heIsNotACoOLMember = "This contact is not a CoOL! member. Send an SMS instead.";
+		public const string Text_heIsOffline = "This contact is offline. Send an SMS instead?";
+		public const string Text_TreeViewDoubleClickMessage = "A chat is with one contact. Choose only one contact.";
+		public const string Text_InviteMesg = "Join me on CoOL! to chat for free.";
+		public const string Text_YesNo = "Do you want to ";
+		public const string Text_Upload = "send";
+		public const string Text_To = " to ";
+		public const string Text_WaitApproval = "The request is sent. The contact becomes your friend after approving it.";
+		public const string Text_FailSendRequest = "The request could not be sent. ";
+		public const string Text_AskForAddingToBlackList = "Add this contact to the blacklist? The contact will not see you online.";
+		public const string Text_ConfirmDelete = "Remove this contact from the address book?";
+		public const string Text_ConfirmDeleteGroup = "Remove this group and all its contacts from the address book?";
+
+		/// <summary>
+		/// The comma list of the section's tree groups that were left open.
+		/// </summary>
+		public static string readLastSelectedGroup(string section)
+		{
+			return ini.IniReadValue(section, "LastSelectedGroup");
+		}
+
+		public static void writeLastSelectedGroup(string section, string groups)
+		{
+			ini.IniWriteValue(section, "LastSelectedGroup", groups);
+		}
+
+		#endregion
+
+
+		/// <summary>The requester's profile page, opened with ?m=requester&amp;u=own number.</summary>
+		public const string URL_ViewProfile = "http://www.cool.example/profile.htm";
+
+		public const string Text_AboutHim = "About this member";
+		public const string Text_Reject = "Reject";
+		public const string Text_Block = "Block this member";
+		public const string Text_WantAddYou = " wants to add you as a friend.";
+		public const string Text_ApproveYou = " accepted you as a friend.";
+		public const string Text_DeclineYou = " declined to be your friend.";
+		public const string Text_FailedToAcceptRequest = "The request could not be accepted.";
+		public const string Text_BlackList = "Blacklist";
+
+		public const string Text_FindContent = "Find what:";
+		public const string Text_ReplaceWith = "Replace with:";
+		public const string Text_CaseSensitive = "Match case";
+		public const string Text_MatchWholeWord = "Whole word";
+		public const string Text_ReplaceIt = "Replace";
+		public const string Text_ReplaceAll = "Replace all";
+		public const string Text_Option = "Options";
+		public const string Text_FindDirection = "Direction";
+		public const string Text_Up = "Up";
+		public const string Text_Down = "Down";
+		public const string Text_SearchComplete2 = "The search reached the end of the text.";
+
+
+		public const string Text_IMHistory = "Message history";
+		public const string Text_Reply = "Reply by ";
+		public const string Text_Search = "Find";
+		public const string Text_PleaseSelectContent = "Please select some text first.";
+		public const string Text_AreYouSureClearContent = "Clear the whole message history with this contact?";
+		public const string Text_Filter_TXT_UNICODE_HTML_WORD = "Text (*.txt)|*.txt|Unicode text (*.txt)|*.txt|Web page (*.html)|*.html|Word document (*.doc)|*.doc";
+		public const string ToolTips_clearContent = "Clear the history";
+		public const string ToolTips_save = "Save";
 	}
 }

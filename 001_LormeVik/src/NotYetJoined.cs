@@ -21,49 +21,31 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
 	}
 }
 
-namespace LormeVik.UsersForm.TreeView
-{
-	public class Tree : Control
-	{
-		public Color defaultColor;
-		public Color onlineColor;
-		public System.Windows.Forms.TreeView treeView1;
-		public void destory() { }
-		public void setStyle(string uid, Color c, int imageIndex, bool blinkMode) { }
-	}
-}
-
-namespace LormeVik.UsersForm
-{
-	public class UsersPanel : UserControl
-	{
-		public bool runBackground;
-		public LormeVik.UsersForm.TreeView.Tree tree;
-		public void initIMTreeView(bool a, bool b, bool c) { }
-	}
-}
-
 namespace LormeVik.IM
 {
-	public class IMAdmin
-	{
-		public struct SMILEYICON { public int index; public string file; public string tooltips; public string shortcut; public string uid; }
-		public ArrayList imIcons = new ArrayList();
-		public void closeAll() { }
-		public void popIMWindow(string mobileNo, string datatype, string mesg, bool atTop) { }
-	}
-
 	public class CoOLPadManager
 	{
+		public SortedList CoOLPads = new SortedList();
 		public void closeAll() { }
+		public CoOLPad getCoOLPadObject(String owner, String name) { return null; }
+		public void changeStatus(String mobileNo, Image img) { }
+	}
+
+	public class CoOLPad : Form
+	{
+		public PictureBox picBoxIcon;
+		public Timer flashWindowTimer;
+		public void appendText(string text) { }
 	}
 
 	public class FileTransfer : Form
 	{
+		public bool upload(String target, String file) { return false; }
 	}
 
 	public class IMFileTreeView : Form
 	{
+		public void Expand(string group, string member) { }
 	}
 }
 
@@ -117,6 +99,12 @@ namespace LormeVik.ImageViewer
 	public class ImageViewer : Form
 	{
 		public ImageViewer(string target, string file, bool captureMode) { }
+		public void btnCapture_Click(object sender, System.EventArgs e) { }
+	}
+
+	public class CaptureForm : Form
+	{
+		public bool capture = false;
 	}
 }
 

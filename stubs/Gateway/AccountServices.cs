@@ -86,7 +86,7 @@ namespace Gateway
 			{
 				Hashtable account = Accounts.Load(request.Mobile);
 				string status = request.Text.Trim();
-				if (status.Length != 1 || status[0] < '1' || status[0] > '9')
+				if (status.Length != 1 || status[0] < '1' || status[0] > '8')
 					status = "1";
 
 				if (account == null || Accounts.Value(account, "password") != request.Password)

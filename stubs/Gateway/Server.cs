@@ -39,6 +39,7 @@ namespace Gateway
 			AddressBookServices.Register();
 			SmsServices.Register();
 			UploadServices.Register();
+			ImServices.Register();
 
 			if (args.Length > 2)
 				FtpServer.Start(Path.Combine(DataFolder, "ftp"), int.Parse(args[2]));

@@ -17,12 +17,7 @@ namespace LormeVik.Tests
 	{
 		static void logIn(GatewayProcess gateway, string mobile)
 		{
-			Assert.Equal(0, new CooLProtocol1().registration(mobile, "secret", "101", "2", "V3"));
-			Global.password = "secret";
-			Assert.True(new CooLProtocol1().auth(mobile, gateway.Account(mobile, "code")));
-			Assert.Equal((int)CooLProtocol1.LoginConst.LOGINOK, new CooLProtocol1().login(mobile, "secret"));
-			Global.mobileNo = mobile;
-			Global.isLogin = true;
+			gateway.LogIn(mobile);
 			Directory.CreateDirectory(Path.Combine(Application.StartupPath, "user"));
 			AddrBookGlobal.addrBookDataList = new SortedList();
 		}

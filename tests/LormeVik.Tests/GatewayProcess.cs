@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Xunit;
 
 namespace LormeVik.Tests
 {
@@ -65,6 +66,19 @@ namespace LormeVik.Tests
 					return line.Substring(key.Length + 1);
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Registers and confirms the number with the password "secret", logs it in and makes it the program's account.
+		/// </summary>
+		public void LogIn(string mobile)
+		{
+			Assert.Equal(0, new CooLProtocol1().registration(mobile, "secret", "101", "2", "V3"));
+			Global.password = "secret";
+			Assert.True(new CooLProtocol1().auth(mobile, Account(mobile, "code")));
+			Assert.Equal((int)CooLProtocol1.LoginConst.LOGINOK, new CooLProtocol1().login(mobile, "secret"));
+			Global.mobileNo = mobile;
+			Global.isLogin = true;
 		}
 
 		public void Dispose()

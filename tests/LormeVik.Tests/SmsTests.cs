@@ -20,12 +20,7 @@ namespace LormeVik.Tests
 		/// </summary>
 		static void logIn(GatewayProcess gateway, string mobile)
 		{
-			Assert.Equal(0, new CooLProtocol1().registration(mobile, "secret", "101", "2", "V3"));
-			Global.password = "secret";
-			Assert.True(new CooLProtocol1().auth(mobile, gateway.Account(mobile, "code")));
-			Assert.Equal((int)CooLProtocol1.LoginConst.LOGINOK, new CooLProtocol1().login(mobile, "secret"));
-			Global.mobileNo = mobile;
-			Global.isLogin = true;
+			gateway.LogIn(mobile);
 			Directory.CreateDirectory(Path.Combine(Application.StartupPath, "user"));
 			AddrBookGlobal.addrBookDataList = new SortedList();
 			AddrBookGlobal.addrBookDataList.Add("91230601", new AddrBookData("Family", "Ann", "91230601", "101", "2", "V3", 0, 0, 0, "", "Ann", "", ""));

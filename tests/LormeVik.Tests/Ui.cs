@@ -30,6 +30,23 @@ namespace LormeVik.Tests
 		public delegate void Answer(Form dialog);
 
 		/// <summary>
+		/// Waits until the start-up logos of earlier main windows have gone: their thread shares the X
+		/// connection, and a text box that scrolls meanwhile can wait forever for its expose event.
+		/// </summary>
+		public static void WaitForLogo()
+		{
+			DateTime until = DateTime.Now.AddSeconds(15);
+			bool logo = true;
+			while (logo && DateTime.Now < until)
+			{
+				logo = false;
+				foreach (Form f in new ArrayList(Application.OpenForms))
+					logo |= f is LormeVik.Library.StartingLogo && f.Visible && !f.IsDisposed;
+				System.Threading.Thread.Sleep(100);
+			}
+		}
+
+		/// <summary>
 		/// Runs the action; every form that opens meanwhile is recorded by type name and closed.
 		/// </summary>
 		public static ArrayList Dialogs(Action action)

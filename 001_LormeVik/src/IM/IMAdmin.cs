@@ -11,10 +11,9 @@ using System.Text.RegularExpressions;
 using LormeVik.IM;
 using AddrBookData=LormeVik.AddressBook.Data.AddrBookData;
 using LormeVik.IM.Library;
-using LormeVik.Library.CoOLFetionEngine;
 using LormeVik.AddressBook;
 using LormeVik.Library;
-using LormeVik.Library.MusicClass.MusicPlayer;
+using MusicPlayerPanel = LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.MelrerelMusicPlayerPanel;
 
 namespace LormeVik.IM
 {
@@ -163,7 +162,7 @@ namespace LormeVik.IM
 				    // A bare file name has an empty directory part and is resolved under the
 				    // smiley folder.
 				    if (Path.GetDirectoryName(lineSplitted[0]).Length < 1) {
-						lineSplitted[0] = Application.StartupPath + "\\smiley\\"+lineSplitted[0];
+						lineSplitted[0] = Application.StartupPath + "/smiley/"+lineSplitted[0];
 				    }
 				    if (File.Exists(lineSplitted[0])) {
 						SMILEYICON theIcon = new SMILEYICON();

@@ -66,6 +66,7 @@ namespace LormeVik.IM
 		private CoolButton btnClear;
 		private CoolButton btnCopy;
 		private CoolButton btnExport;
+		private System.Windows.Forms.DataGrid dataGridHistory;
 		private LormeVik.AddressBook.Data.AddrBookData addrBookData;
 
 		protected override void Dispose( bool disposing )
@@ -103,6 +104,8 @@ namespace LormeVik.IM
 			this.btnClear = new CoolButton();
 			this.btnCopy = new CoolButton();
 			this.btnExport = new CoolButton();
+			this.dataGridHistory = new System.Windows.Forms.DataGrid();
+			((System.ComponentModel.ISupportInitialize)(this.dataGridHistory)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// labelInfo
@@ -124,7 +127,7 @@ namespace LormeVik.IM
 			this.richTextBox1.Location = new System.Drawing.Point(27, 86);
 			this.richTextBox1.Name = "richTextBox1";
 			this.richTextBox1.ReadOnly = true;
-			this.richTextBox1.Size = new System.Drawing.Size(585, 260);
+			this.richTextBox1.Size = new System.Drawing.Size(585, 130);
 			this.richTextBox1.TabIndex = 18;
 			this.richTextBox1.TabStop = false;
 			this.richTextBox1.Text = "";
@@ -324,11 +327,25 @@ namespace LormeVik.IM
 			this.btnExport.ToolTips = "";
 			this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
 			// 
+			// dataGridHistory
+			// 
+			this.dataGridHistory.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+				| System.Windows.Forms.AnchorStyles.Right)));
+			this.dataGridHistory.BackColor = System.Drawing.Color.White;
+			this.dataGridHistory.BackgroundColor = System.Drawing.Color.White;
+			this.dataGridHistory.CaptionVisible = false;
+			this.dataGridHistory.ForeColor = System.Drawing.Color.Black;
+			this.dataGridHistory.Location = new System.Drawing.Point(27, 222);
+			this.dataGridHistory.Name = "dataGridHistory";
+			this.dataGridHistory.Size = new System.Drawing.Size(585, 124);
+			this.dataGridHistory.TabIndex = 69;
+			// 
 			// IMHistory
 			// 
 			this.AutoScale = false;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 15);
 			this.ClientSize = new System.Drawing.Size(640, 366);
+			this.Controls.Add(this.dataGridHistory);
 			this.Controls.Add(this.btnExport);
 			this.Controls.Add(this.btnCopy);
 			this.Controls.Add(this.btnClear);
@@ -346,6 +363,7 @@ namespace LormeVik.IM
 			this.Name = "IMHistory";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.IMHistory_Closing);
 			this.Load += new System.EventHandler(this.IMHistory_Load);
+			((System.ComponentModel.ISupportInitialize)(this.dataGridHistory)).EndInit();
 			this.ResumeLayout(false);
 		}
 		#endregion
@@ -417,7 +435,7 @@ namespace LormeVik.IM
 						{
 							// Incoming text is stored as one char per raw byte. ISO-8859-1 maps
 							// bytes 0 to 255 to the same char codes, so this recovers the original
-							// bytes before they are decoded as UTF-8 here or as UTF-16 big-endian
+							// bytes before they are decoded as UTF-8 here or as UTF-16 little-endian
 							// below.
 							byte[] buf = System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(content);
 							content = System.Text.Encoding.UTF8.GetString(buf);
@@ -432,7 +450,7 @@ namespace LormeVik.IM
 						else
 						{
 							byte[] buf = System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(content);
-							content = System.Text.Encoding.BigEndianUnicode.GetString(buf);
+							content = System.Text.Encoding.Unicode.GetString(buf);
 						}
 					}
 					string tmpName = "";
@@ -561,6 +579,7 @@ namespace LormeVik.IM
 				this.MouseMove += new MouseEventHandler(this.IMHistory_MouseMove);
 				this.SizeChanged += new EventHandler(this.IMHistory_SizeChanged);
 				this.LocationChanged += new EventHandler(this.IMHistory_LocationChanged);
+				this.checkBoxSaveHistory.CheckedChanged += new EventHandler(this.checkBoxSaveHistory_CheckedChanged);
 			}
 			catch
 			{

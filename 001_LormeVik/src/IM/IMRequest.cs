@@ -171,7 +171,7 @@ namespace LormeVik.IM
 				int startPos=0;
 				string data="";
 
-				if(dataString.IndexOf(Global.InviteStringISO) >= 0){
+				if(dataString.IndexOf(Global.InviteStringISO, StringComparison.Ordinal) >= 0){
 					startPos = dataString.LastIndexOf(Global.InviteStringISO)+Global.InviteStringISO.Length;
 					data = dataString.Substring(startPos);
 					// The ISO text is turned back into Latin-1 bytes and reread as UTF-16, so

@@ -116,6 +116,18 @@ namespace LormeVik.Library
 		}
 
 		/// <summary>
+		/// Decrypts a file made by EncryptFile in place.
+		/// </summary>
+		public static void DecryptFile(string fileName, string password)
+		{
+			byte[] data = DecryptFileBytes(fileName, password);
+			if(data != null)
+			{
+				File.WriteAllBytes(fileName, data);
+			}
+		}
+
+		/// <summary>
 		/// Returns the decrypted contents of a file made by EncryptFile; null when the file is
 		/// missing, empty or cannot be decrypted.
 		/// </summary>
@@ -324,6 +336,23 @@ namespace LormeVik.Library
 				}
 			}
 			return count;
+		}
+
+		/// <summary>
+		/// byteFormat of a size written as text; text that is no number is returned as it is.
+		/// </summary>
+		public static string byteFormat(string bytes)
+		{
+			long n;
+			return long.TryParse(bytes.Trim(), out n) ? byteFormat(n) : bytes;
+		}
+
+		/// <summary>
+		/// The text split at every occurrence of the separator.
+		/// </summary>
+		public static string[] Explode(string text, string separator)
+		{
+			return text.Split(new string[] { separator }, StringSplitOptions.None);
 		}
 
 		/// <summary>

@@ -154,10 +154,14 @@ namespace LormeVik.MainForm
 					this.Controls.Add(usersPanel);
 				}
 				Global.UsersPanel = usersPanel;
+				Global.imAdmin = new LormeVik.IM.IMAdmin();
+				if (Global.findReplaceDialog == null)
+					Global.findReplaceDialog = new LormeVik.IM.FindReplace();
 				connectIM();
 				synAddressBook(mobile);
 				if (Global.imState == Global.NotifyIconsState.offline)
 					Global.imState = Global.NotifyIconsState.online;
+				usersPanel.initIMTreeView(true, true, true);
 				changeNotifyIconState(Global.imState);
 				homeCoolButton.EnableBtn = true;
 				IMCoolButton.EnableBtn = true;
@@ -176,13 +180,78 @@ namespace LormeVik.MainForm
 		}
 
 		/// <summary>
-		/// Opens the IM connection that checkIMConnectedTimer watches.
+		/// Opens the IM connection that checkIMConnectedTimer watches, and the IM thread.
 		/// </summary>
 		private void connectIM()
 		{
 			Global.IMPacketLoss = 0;
 			Global.ccp = new CooLProtocol1();
 			Global.ccp.connect(Global.RECEIVETIMEOUT);
+			if (Global.IMThread != null)
+				Global.IMThread.Abort();
+			Global.IMThread = new Thread(new ThreadStart(IMThreadFunction));
+			Global.IMThread.Name = "IMThread";
+			Global.IMThread.IsBackground = true;
+			Global.IMThread.Start();
+		}
+
+		private delegate void PresenceHandler(string list);
+		private delegate void PopIMWindowHandler(string mobileNo, string datatype, string mesg, bool atTop);
+
+		/// <summary>
+		/// While logged in: the friends' presence (service 38) goes to the tree and the waiting messages
+		/// (service 42, through IMAdmin) to their chat windows; a reply from the server clears IMPacketLoss.
+		/// </summary>
+		private void IMThreadFunction()
+		{
+			while (Global.isLogin)
+			{
+				try
+				{
+					string list = Global.ccp.getOnlineFriendList();
+					if (list.StartsWith("M0001"))
+					{
+						Global.IMPacketLoss = 0;
+						this.BeginInvoke(new PresenceHandler(showPresence), new object[] { list.Substring(5) });
+						this.BeginInvoke(new PopIMWindowHandler(Global.imAdmin.popIMWindow), new object[] { null, null, null, false });
+					}
+				}
+				catch (ThreadAbortException)
+				{
+					return;
+				}
+				catch (Exception ex)
+				{
+					if (Global.Debug > 0)
+						MessageBox.Show("IMThreadFunction: " + ex.ToString());
+				}
+				Thread.Sleep(Global.IMPollInterval);
+			}
+		}
+
+		/// <summary>
+		/// Lines "number,state": a contact whose state changed gets the state's icon (state + 3), in the
+		/// online colour unless offline; one coming online blinks.
+		/// </summary>
+		private void showPresence(string list)
+		{
+			if (usersPanel == null)
+				return;
+			bool changed = false;
+			foreach (string line in list.Split('\n'))
+			{
+				string[] item = line.Split(',');
+				if (item.Length < 2 || !Global.IsIntegerNumber(item[1]))
+					continue;
+				int imageIndex = int.Parse(item[1]) + 3;
+				if (Global.friendImageIndex.Contains(item[0]) && (int)Global.friendImageIndex[item[0]] == imageIndex)
+					continue;
+				Color c = imageIndex == 3 ? usersPanel.tree.defaultColor : usersPanel.tree.onlineColor;
+				usersPanel.tree.setStyle(item[0], c, imageIndex, imageIndex == 4);
+				changed = true;
+			}
+			if (changed)
+				usersPanel.tree.refreshGroupList();
 		}
 
 		/// <summary>

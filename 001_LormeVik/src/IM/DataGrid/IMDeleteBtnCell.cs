@@ -42,6 +42,17 @@ namespace LormeVik.IM.DataGrid
         IMDataManager objDataManager;
         ArrayList objSelectedRowList;
 
+        /// <summary>
+        /// A delete rewrites the history file, then reloads objDataManager and refills the grid
+        /// through objDataGridManager.
+        /// </summary>
+        public IMDeleteBtnCell(IMDataManager objDataManager, IMDataGridManager objDataGridManager)
+        {
+            this.objDataManager = objDataManager;
+            this.objDataGridManager = objDataGridManager;
+            objSelectedRowList = new ArrayList();
+        }
+
         private Rectangle destRect;
 
         private DataGridColumnStylePadding m_padding;
@@ -206,15 +217,14 @@ namespace LormeVik.IM.DataGrid
                                 this.SetColumnValueAtRow(source, source.Position, 0);
                             }
 
+                            // Update IM Value to File
+                            updateIMValueFromCell(hti.Row);
                         }
                     }
                     // The pending press is cleared on every release, so a later release cannot act
                     // on an old press.
                     m_depressedBounds = Rectangle.Empty;
                     DataGridTableStyle.DataGrid.Invalidate(cellBounds);
-
-                    // Update IM Value to File
-                    updateIMValueFromCell(hti.Row);
 
                 }
                 catch (Exception ex)

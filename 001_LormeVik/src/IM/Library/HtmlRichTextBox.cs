@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace LormeVik.IM.Library
@@ -228,6 +230,78 @@ namespace LormeVik.IM.Library
 				box.Location = new Point(at.X, at.Y + Math.Max(0, lineHeight - image.Height));
 				this.Controls.Add(box);
 			}
+		}
+
+		/// <summary>
+		/// Appends markup at the end: &lt;p&gt; starts a paragraph, the text of &lt;a&gt; is underlined,
+		/// &lt;img src="n"&gt; puts emotion icon n; &amp;lt; &amp;gt; &amp;amp; stand for their characters.
+		/// </summary>
+		public void AddHTML(string html, bool usePictureBox)
+		{
+			try
+			{
+				int at = 0;
+				bool link = false;
+				foreach (Match m in Regex.Matches(html, "<(/?)(\\w+)([^>]*)>"))
+				{
+					appendText(html.Substring(at, m.Index - at), link);
+					at = m.Index + m.Length;
+					string tag = m.Groups[2].Value.ToLower();
+					if (tag == "p" && this.TextLength > 0 && !this.Text.EndsWith("\n"))
+						appendText("\n", false);
+					else if (tag == "a")
+						link = m.Groups[1].Value.Length == 0;
+					else if (tag == "img")
+					{
+						Match src = Regex.Match(m.Groups[3].Value, "\\d+");
+						this.Select(this.TextLength, 0);
+						if (src.Success)
+							InsertImage(int.Parse(src.Value), usePictureBox);
+					}
+				}
+				appendText(html.Substring(at), link);
+			}
+			catch (Exception exp)
+			{
+				if (Global.Debug > 0) MessageBox.Show("AddHTML: " + exp.ToString());
+			}
+		}
+
+		private void appendText(string text, bool link)
+		{
+			if (text.Length == 0)
+				return;
+			this.Select(this.TextLength, 0);
+			this.SelectionFont = new Font(this.Font, link ? FontStyle.Underline : FontStyle.Regular);
+			this.SelectedText = text.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&");
+		}
+
+		/// <summary>
+		/// The content as the markup AddHTML reads: each of the objects that is an emotion icon as its
+		/// &lt;img&gt; (withIcons), the whole in one paragraph (asParagraph).
+		/// </summary>
+		public string GetHTML(SortedList objects, bool withIcons, bool asParagraph)
+		{
+			StringBuilder html = new StringBuilder(asParagraph ? "<p align=\"left\">" : "");
+			string text = this.Text;
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (text[i] == ObjectMarker)
+				{
+					int icon = (objects.Contains(i) && Global.IMEmotionIcon != null) ? Array.IndexOf(Global.IMEmotionIcon, objects[i]) : -1;
+					if (withIcons && icon >= 0)
+						html.Append("<img src=\"" + icon + "\">");
+				}
+				else if (text[i] == '<')
+					html.Append("&lt;");
+				else if (text[i] == '>')
+					html.Append("&gt;");
+				else if (text[i] == '&')
+					html.Append("&amp;");
+				else
+					html.Append(text[i]);
+			}
+			return html.ToString();
 		}
 
 		protected override void OnTextChanged(EventArgs e)

@@ -1,0 +1,63 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using LormeVik.AddressBook;
+using LormeVik.AddressBook.Data;
+using LormeVik.UsersForm;
+using LormeVik.UsersForm.TreeView;
+using Xunit;
+
+namespace LormeVik.Tests
+{
+	/// <summary>
+	/// The IM contact list (UsersPanel and its Tree) built from the address book.
+	/// </summary>
+	public class ImTreeTests
+	{
+		static void contact(string group, string nickname, string mobile)
+		{
+			AddrBookGlobal.addrBookDataList.Add(mobile, new AddrBookData(group, nickname, mobile, "101", "2", "V3", 3, 0, 1, "", nickname, "", ""));
+		}
+
+		[Fact]
+		public void ContactListShowsTheBookByGroupWithTheOnlineContactMarkedOnline()
+		{
+			using (MainForm.MainForm form = new MainForm.MainForm())
+			{
+				Global.mobileNo = "91239900";
+				Global.ini.IniWriteValue("IM", "viewMode", "1");
+				Global.friendImageIndex.Clear();
+				Global.friendImageIcon.Clear();
+				AddrBookGlobal.addrBookDataList = new SortedList();
+				contact("Work", "Bob", "91239903");
+				contact("Family", "Cat", "91239902");
+				contact("Family", "Ann", "91239901");
+
+				UsersPanel panel = new UsersPanel();
+				Global.UsersPanel = panel;
+				panel.initIMTreeView(true, false, false);
+				TreeNodeCollection groups = panel.tree.treeView1.Nodes;
+				Assert.Equal(2, groups.Count);
+				Assert.Equal("Family (0 / 2)", groups[0].Text);
+				Assert.Equal("Ann", groups[0].Nodes[0].Text);
+				Assert.Equal("Cat", groups[0].Nodes[1].Text);
+				Assert.Equal("Work (0 / 1)", groups[1].Text);
+				Assert.Equal("Bob", groups[1].Nodes[0].Text);
+				Assert.Equal(3, groups[0].Nodes[1].ImageIndex);
+
+				panel.tree.setStyle("91239902", panel.tree.onlineColor, 4, false);
+				Assert.Equal(4, groups[0].Nodes[1].ImageIndex);
+				Assert.Equal(4, Global.friendImageIndex["91239902"]);
+
+				// Saving the book redraws the list; Cat stays online.
+				panel.initIMTreeView(true, false, false);
+				groups = panel.tree.treeView1.Nodes;
+				Assert.Equal("Family (1 / 2)", groups[0].Text);
+				Assert.Equal(4, groups[0].Nodes[1].ImageIndex);
+				Assert.Equal(3, groups[0].Nodes[0].ImageIndex);
+				panel.Dispose();
+				Global.UsersPanel = null;
+			}
+		}
+	}
+}
