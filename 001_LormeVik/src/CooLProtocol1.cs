@@ -1213,7 +1213,7 @@ namespace LormeVik
             }
 
 
-            int index = file.LastIndexOf("\\");
+            int index = file.LastIndexOf(Path.DirectorySeparatorChar);
             string temp = file.Substring(index + 1);
 
             this.mobileNo = Global.mobileNo;

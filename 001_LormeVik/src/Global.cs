@@ -680,5 +680,54 @@ namespace LormeVik
 		public const string Text_Filter_TXT_UNICODE_HTML_WORD = "Text (*.txt)|*.txt|Unicode text (*.txt)|*.txt|Web page (*.html)|*.html|Word document (*.doc)|*.doc";
 		public const string ToolTips_clearContent = "Clear the history";
 		public const string ToolTips_save = "Save";
+
+		public const int MaxSimultaneousFileTransfer = 4;
+
+		public const string Text_FileTransfer = "File transfer";
+		public const string Text_AutoOpenAfterSend = "Open when done";
+		public const string Text_AutoCloseAfterSend = "Close when done";
+		public const string Text_TransferInProgress = "A transfer is still running. Stop it and close?";
+		public const string Text_MaxFileTransfer = "Too many transfers at once. Please wait until one is done.";
+		public const string Text_Download = "Download";
+		public const string Text_DownloadOverwrite = "Batch download (replace existing files)";
+		public const string Text_ConfirmDownloadOverwrite = "Files of the same name in the chosen folder will be replaced. Continue?";
+		public const string Text_NoFileInServerORDownloadFailure = "There is no file on the CoOL! drive, or the list could not be read.";
+		public const string Text_Refresh = "Refresh";
+		public const string Text_SortbyName2 = "Sort by name";
+		public const string Text_SortbyDate2 = "Sort by time";
+		public const string Text_SortbySize2 = "Sort by size";
+		public const string Text_Menu = "Help";
+		public const string Text_Report = "Bug report";
+		public const string Text_Forward = "Forward";
+		public const string Title_OpenDirect = "Open";
+		public const string Title_OpenFile = "Open";
+		public const string Title_OpenFolder = "Folder";
+
+		#region Image viewer texts
+
+		public const string Text_CoOLDrive = "CoOL!Drive";
+		public const string Text_CropNow = "Crop now";
+		public const string Text_CutSquare = "\nCrop: ";
+		public const string Text_Display = "Display";
+		public const string Text_DisplayFull = "Fit to window";
+		public const string Text_DisplayFullWhenLarge = "Fit when larger than the window";
+		public const string Text_DisplayFullWhenSmall = "Fit when smaller than the window";
+		public const string Text_DoYouWantToSaveLocalBeforeExit = "The picture has changed. Save it first?";
+		public const string Text_Filesize = "Size";
+		public const string Text_Screen = "Screen";
+		public const string Text_SendFile = "Send file";
+		public const string Text_SendTo = "Send to ";
+		public const string Text_labelJPEGQuality = "JPEG";
+		public const string Text_labelQuality = "Low   High";
+		public const string Title_OpenWallpaperFile = "Open picture";
+		public const string ToolTips_Zoomin = "Zoom in";
+		public const string ToolTips_Zoomout = "Zoom out";
+		public const string ToolTips_capture = "Capture the screen";
+		public const string ToolTips_crop = "Crop";
+		public const string ToolTips_pencil = "Brush";
+		public const string ToolTips_redo = "Redo";
+		public const string ToolTips_undo = "Undo";
+
+		#endregion
 	}
 }

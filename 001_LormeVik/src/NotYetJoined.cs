@@ -21,34 +21,6 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
 	}
 }
 
-namespace LormeVik.IM
-{
-	public class CoOLPadManager
-	{
-		public SortedList CoOLPads = new SortedList();
-		public void closeAll() { }
-		public CoOLPad getCoOLPadObject(String owner, String name) { return null; }
-		public void changeStatus(String mobileNo, Image img) { }
-	}
-
-	public class CoOLPad : Form
-	{
-		public PictureBox picBoxIcon;
-		public Timer flashWindowTimer;
-		public void appendText(string text) { }
-	}
-
-	public class FileTransfer : Form
-	{
-		public bool upload(String target, String file) { return false; }
-	}
-
-	public class IMFileTreeView : Form
-	{
-		public void Expand(string group, string member) { }
-	}
-}
-
 namespace LormeVik.HomePanel
 {
 	public class HomePanel : UserControl
@@ -91,20 +63,6 @@ namespace LormeVik.Scheduler
 {
 	public class ScheduleForm : Form
 	{
-	}
-}
-
-namespace LormeVik.ImageViewer
-{
-	public class ImageViewer : Form
-	{
-		public ImageViewer(string target, string file, bool captureMode) { }
-		public void btnCapture_Click(object sender, System.EventArgs e) { }
-	}
-
-	public class CaptureForm : Form
-	{
-		public bool capture = false;
 	}
 }
 

@@ -63,7 +63,7 @@ namespace Gateway
 		/// <summary>
 		/// Appends one record for the recipient: the header line, the content, the delimiter.
 		/// </summary>
-		private static void Enqueue(string recipient, string sender, int dataType, byte[] content)
+		internal static void Enqueue(string recipient, string sender, int dataType, byte[] content)
 		{
 			string header = string.Format("{0},{1},{2},{3},{4}\n", sender, "", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
 				dataType, content.Length);

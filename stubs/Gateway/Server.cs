@@ -40,6 +40,7 @@ namespace Gateway
 			SmsServices.Register();
 			UploadServices.Register();
 			ImServices.Register();
+			FileServices.Register();
 
 			if (args.Length > 2)
 				FtpServer.Start(Path.Combine(DataFolder, "ftp"), int.Parse(args[2]));

@@ -582,8 +582,8 @@ namespace LormeVik.IM {
 					this.treeView.Enabled=false;
 				}
 				this.Text = Global.Text_CoOLFileTreeView+" - "
-					+Library.Common.byteFormat(fileSize)+" / "
-					+Library.Common.byteFormat(quota);
+					+LormeVik.Library.Common.byteFormat(fileSize)+" / "
+					+LormeVik.Library.Common.byteFormat(quota);
 				
 				// The handlers are attached only after restoreSize and restoreLoc, so restoring
 				// the saved size and position does not write it straight back.
@@ -673,7 +673,7 @@ namespace LormeVik.IM {
 					if(activeNode.FullPath.IndexOf("\\")>0) {
 						String n =this.getMobileNo(activeNode.Parent.Text)+"#"+activeNode.Text;
 						String size = (String) this.fileList[n];
-						mn+="     ("+Library.Common.byteFormat(size)+")     "+this.fileTime[n];
+						mn+="     ("+LormeVik.Library.Common.byteFormat(size)+")     "+this.fileTime[n];
 					}
 					
 					SizeF size1 =g.MeasureString(mn, this.treeView.Font);
@@ -771,7 +771,7 @@ namespace LormeVik.IM {
 						}
 						successNode.Add(n);
 						n.ForeColor=Color.LightGray;
-						Library.Common.ProgramRun(savedFile, this.getMobileNo(n.Parent.Text));
+						LormeVik.Library.Common.ProgramRun(savedFile, this.getMobileNo(n.Parent.Text));
 					}
 				}
 				// The transfer window is closed again once nothing is transferring.
@@ -1000,7 +1000,7 @@ namespace LormeVik.IM {
 		}
 
 		private void menuHelp_Click(object sender, EventArgs e) {
-			Library.Common.ProgramRun(Global.URL_Helpmenu);
+			LormeVik.Library.Common.ProgramRun(Global.URL_Helpmenu);
 		}
 
 
@@ -1116,15 +1116,15 @@ namespace LormeVik.IM {
 		}
 
 		private void submenuCS_Click(object sender, EventArgs e) {
-			Library.Common.ProgramRun(Global.URL_accountFreezed);
+			LormeVik.Library.Common.ProgramRun(Global.URL_accountFreezed);
 		}
 
 		private void submenuMenu_Click(object sender, EventArgs e) {
-			Library.Common.ProgramRun(Global.URL_Helpmenu);
+			LormeVik.Library.Common.ProgramRun(Global.URL_Helpmenu);
 		}
 
 		private void submenuBugReport_Click(object sender, EventArgs e) {
-			Library.Common.ProgramRun(Global.URL_Bugreport);
+			LormeVik.Library.Common.ProgramRun(Global.URL_Bugreport);
 		}
 		
 		private void rememberSelectedNode() {
@@ -1325,7 +1325,7 @@ namespace LormeVik.IM {
 				fileSize+=(uint) int.Parse(s);
 			}
 			this.Text = Global.Text_CoOLFileTreeView+" - "
-				+Library.Common.byteFormat(fileSize);
+				+LormeVik.Library.Common.byteFormat(fileSize);
 						
 		}
 

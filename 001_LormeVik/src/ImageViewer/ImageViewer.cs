@@ -909,24 +909,15 @@ namespace LormeVik.ImageViewer
 				// Gives the hidden window time to leave the screen before the desktop is copied.
 				System.Threading.Thread.Sleep(100);
 
-				int hwnd = LormeVik.Library.User32.GetWindowDC(LormeVik.Library.User32.GetDesktopWindow());
-				int hdest = GDI32.CreateCompatibleDC(hwnd);
-                // GetDeviceCaps indexes 8 and 10 are HORZRES and VERTRES, the primary display's
-                // pixel size.
-                int hbitmap = GDI32.CreateCompatibleBitmap(hwnd, GDI32.GetDeviceCaps(hwnd, 8), GDI32.GetDeviceCaps(hwnd, 10));
-				GDI32.SelectObject(hdest, hbitmap);
-				// 13369376 is SRCCOPY (0x00CC0020), a plain pixel copy.
-				GDI32.BitBlt(hdest, 0, 0, GDI32.GetDeviceCaps(hwnd, 8), GDI32.GetDeviceCaps(hwnd, 10), hwnd, 0, 0, 13369376);
+				// The primary display is copied before the window moves and grows.
+				Image myImage = new Bitmap(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
+				Graphics screenG = Graphics.FromImage(myImage);
+				screenG.CopyFromScreen(Screen.PrimaryScreen.Bounds.Location, Point.Empty, myImage.Size);
+				screenG.Dispose();
 				
 				this.Location = new Point(0, 0);
 				this.Width = Screen.PrimaryScreen.Bounds.Width - 70;
 				this.Height = Screen.PrimaryScreen.Bounds.Height - 100;
-				// The window is moved to the corner and enlarged only after the copy, so its new
-				// size does not appear in the capture.
-				Image myImage = Image.FromHbitmap((IntPtr)hbitmap);
-				// The GDI handles are released only after Image.FromHbitmap has built the managed
-				// image from them.
-				Cleanup(hbitmap, hwnd, hdest);
 				labelScreen.Text = myImage.Width + " X " + myImage.Height;
 				panel1.Height = Height - 40;
 				panel1.Width = Width - 30 - btnCapture.Width;
@@ -1291,8 +1282,8 @@ namespace LormeVik.ImageViewer
 				mouseDownPt.X = e.X;
 				mouseDownPt.Y = e.Y;
 				// The scroll position at mouse down is the base for panning by dragging the image.
-				panelScrollPt.X = LormeVik.Library.User32.GetScrollPos(panel1.Handle, SB_HORZ);
-				panelScrollPt.Y = LormeVik.Library.User32.GetScrollPos(panel1.Handle, SB_VERT);
+				panelScrollPt.X = -panel1.AutoScrollPosition.X;
+				panelScrollPt.Y = -panel1.AutoScrollPosition.Y;
 			}
 			catch(Exception me)
 			{
@@ -1737,7 +1728,7 @@ namespace LormeVik.ImageViewer
 		{
 			// Delta is positive when the wheel turns away from the user. Example: position 300
 			// with delta 120 scrolls to 180.
-			panelScrollPt.Y = LormeVik.Library.User32.GetScrollPos(panel1.Handle, SB_VERT) - e.Delta;
+			panelScrollPt.Y = -panel1.AutoScrollPosition.Y - e.Delta;
 			panel1.AutoScrollPosition = new Point(panel1.AutoScrollPosition.X, panelScrollPt.Y);
 		}
 		#region 改善畫面閃爍現象
@@ -2693,21 +2684,6 @@ namespace LormeVik.ImageViewer
 				if ( Global.Debug > 0 )
 					MessageBox.Show("SaveImageAs: " + me.ToString());
 			}		
-		}
-
-		private void Cleanup(int hBitmap, int hdcSrc, int hdcDest)
-		{
-			try
-			{
-				LormeVik.Library.User32.ReleaseDC(LormeVik.Library.User32.GetDesktopWindow(), hdcSrc);
-				LormeVik.Library.GDI32.DeleteDC(hdcDest);
-				LormeVik.Library.GDI32.DeleteObject(hBitmap);
-			}
-			catch(Exception me)
-			{
-				if ( Global.Debug > 0 )
-					MessageBox.Show("Cleanup: " + me.ToString());
-			}
 		}
 
 		private static ImageCodecInfo GetEncoderInfo(String mimeType)

@@ -47,6 +47,26 @@ namespace LormeVik.ImageViewer
 		public int width, height;
 		public Size originalSize;
 
+		/// <summary>
+		/// w x h is the picture's size; resizeMode false asks for a crop size. The last values come
+		/// back from the ini.
+		/// </summary>
+		public SizeForm(int w, int h, bool resizeMode)
+		{
+			InitializeComponent();
+			originalSize = new Size(w, h);
+			reSizemode = resizeMode;
+			cancel = true;
+			this.Text = reSizemode ? Global.Text_Filesize : Global.ToolTips_crop;
+			this.textBoxWidth.Text = Global.ini.IniReadValue("ImageViewer", reSizemode ? "SizeW" : "CropX");
+			this.textBoxHeight.Text = Global.ini.IniReadValue("ImageViewer", reSizemode ? "SizeH" : "CropY");
+			if (reSizemode)
+			{
+				this.textBoxWidth2.Text = Global.ini.IniReadValue("ImageViewer", "SizeWP");
+				this.textBoxHeight2.Text = Global.ini.IniReadValue("ImageViewer", "SizeHP");
+			}
+		}
+
 
 		protected override void Dispose( bool disposing )
 		{

@@ -281,6 +281,14 @@ namespace LormeVik.Library
 		}
 
 		/// <summary>
+		/// Opens a file received from mobileNo.
+		/// </summary>
+		public static void ProgramRun(string program, string mobileNo)
+		{
+			ProgramRun(program);
+		}
+
+		/// <summary>
 		/// Starts a program, document or web link.
 		/// </summary>
 		public static void ProgramRun(string program)

@@ -155,6 +155,7 @@ namespace LormeVik.MainForm
 				}
 				Global.UsersPanel = usersPanel;
 				Global.imAdmin = new LormeVik.IM.IMAdmin();
+				Global.coOLPadManager = new LormeVik.IM.CoOLPadManager();
 				if (Global.findReplaceDialog == null)
 					Global.findReplaceDialog = new LormeVik.IM.FindReplace();
 				connectIM();

@@ -79,8 +79,7 @@ namespace LormeVik.WallPaperForm
         }
         private static void DrawCircleOverLine(Graphics g, Pen pen, Point a, Point b)
         {
-            // Uses DrawLine's copy of the line stepping, not the one in this class.
-            Point[] pts = DrawLine.GetLinePoints(a, b);
+            Point[] pts = GetLinePoints(a, b);
             int penDiameter = (int)pen.Width;
 
             // Example: width 6 gives diameter 6 and offset 3, a box from -3 to 2 around each
