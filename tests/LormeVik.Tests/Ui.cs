@@ -30,19 +30,31 @@ namespace LormeVik.Tests
 		public delegate void Answer(Form dialog);
 
 		/// <summary>
-		/// Waits until the start-up logos of earlier main windows have gone: their thread shares the X
-		/// connection, and a text box that scrolls meanwhile can wait forever for its expose event.
+		/// Ends the start-up logos of earlier main windows: each runs a message loop on its own thread that shares
+		/// the X connection, and a text box that scrolls meanwhile can wait forever for its expose event.
 		/// </summary>
 		public static void WaitForLogo()
 		{
-			DateTime until = DateTime.Now.AddSeconds(15);
+			DateTime until = DateTime.Now.AddSeconds(10);
 			bool logo = true;
 			while (logo && DateTime.Now < until)
 			{
 				logo = false;
 				foreach (Form f in new ArrayList(Application.OpenForms))
-					logo |= f is LormeVik.Library.StartingLogo && f.Visible && !f.IsDisposed;
-				System.Threading.Thread.Sleep(100);
+				{
+					if (f is LormeVik.Library.StartingLogo)
+					{
+						logo = true;
+						try
+						{
+							f.BeginInvoke(new MethodInvoker(f.Dispose));
+						}
+						catch (Exception)
+						{
+						}
+					}
+				}
+				System.Threading.Thread.Sleep(200);
 			}
 		}
 
