@@ -729,5 +729,107 @@ namespace LormeVik
 		public const string ToolTips_undo = "Undo";
 
 		#endregion
+
+		#region Music player
+
+		/// <summary>
+		/// Auto-generated folder lists: -1 until read from ini [mp3player] IntelligentLoad, then 1 on, 0 off.
+		/// </summary>
+		public static int MP3AutoSearch = -1;
+
+		/// <summary>
+		/// The ring-tone DIY panel may be shown (the music player's ring button sets it).
+		/// </summary>
+		public static bool boolCanShowRingTonePanel = false;
+
+		public const string URL_HelpmenuMP3 = "http://www.cool.example/help/mp3.htm";
+
+		public const string ToolTips_random = "Shuffle";
+		public const string ToolTips_repeat = "Repeat";
+		public const string Title_OpenMusicFile = "Open music files";
+		public const string Title_OpenPlayList = "Open playlist";
+
+		public const string Text_Album = "Album";
+		public const string Text_Artiste = "Artist";
+		public const string Text_AutoGeneratePlayList = "Auto generate playlists";
+		public const string Text_Bitrate = "Bit rate";
+		public const string Text_Category = "Genre";
+		public const string Text_Coding = "Codec";
+		public const string Text_CreatePList = "Create playlist";
+		public const string Text_DeleteFile = "Remove entry";
+		public const string Text_DeletePEntry = "Remove this entry from the playlist?";
+		public const string Text_DeletePList = "Delete playlist";
+		public const string Text_DeletePlayList = "Delete this playlist?";
+		public const string Text_DeletePlayListFromHDD = "The playlist file will be deleted from the disk.";
+		public const string Text_EditMusicFname = "Rename music file";
+		public const string Text_EditMusicInfo = "Edit music information";
+		public const string Text_Filename = "File name";
+		public const string Text_FilenameDuplicated = "A file with this name already exists.";
+		public const string Text_Filter_AllM3U = "Playlists (*.m3u)|*.m3u|All files (*.*)|*.*";
+		public const string Text_Filter_All_AllMusic = "All music (*.mp3;*.wav;*.mid;*.midi;*.wma;*.m3u)|*.mp3;*.wav;*.mid;*.midi;*.wma;*.m3u|MP3 (*.mp3)|*.mp3|WAV (*.wav)|*.wav|MIDI (*.mid;*.midi)|*.mid;*.midi|WMA (*.wma)|*.wma|Playlists (*.m3u)|*.m3u";
+		public const string Text_Filter_M3U = "Playlists (*.m3u)|*.m3u";
+		public const string Text_Format = "Format";
+		public const string Text_Frequency = "Frequency";
+		public const string Text_ID3V1 = "ID3v1";
+		public const string Text_Length = "Length";
+		public const string Text_next = "Next";
+		public const string Text_notExistCoOLWillUse = "] does not exist. CoOL! will use [";
+		public const string Text_Off = "Off";
+		public const string Text_On = "On";
+		public const string Text_OpenPList = "Open playlist";
+		public const string Text_Pause = "Pause";
+		public const string Text_Play = "Play";
+		public const string Text_PlayListControl = "Playlists";
+		public const string Text_PlayListExist = "A playlist with this name already exists.";
+		public const string Text_playPlayList = "The playlist folder [";
+		public const string Text_Previous = "Previous";
+		public const string Text_Reread = "Reread";
+		public const string Text_Save = "Save";
+		public const string Text_SavePList = "Save playlist as";
+		public const string Text_SearchAllMusic = "Search all music";
+		public const string Text_SearchComplete = "Search complete";
+		public const string Text_Songname = "Title";
+		public const string Text_SortbyArtiste = "By artist";
+		public const string Text_SortbyName = "By file name";
+		public const string Text_SortbyTime = "By length";
+		public const string Text_SortbyTitle = "By title";
+		public const string Text_SortPList = "Sort playlist";
+		public const string Text_SoundChannel = "Channels";
+		public const string Text_Stop = "Stop";
+		public const string Text_Track = "Track";
+		public const string Text_Unknown = "Unknown";
+		public const string Text_Year = "Year";
+
+		#endregion
+
+		/// <summary>
+		/// Prompt of the music player's "create playlist" dialog.
+		/// </summary>
+		public const string Text_NewPListName = "Name of the new playlist:";
+
+		/// <summary>
+		/// ID3v1 genre names; the index is the genre byte of the tag (0-79 ID3v1, 80-147 Winamp).
+		/// </summary>
+		public static string[] MP3Genre = new string[] {
+			"Blues", "Classic Rock", "Country", "Dance", "Disco", "Funk", "Grunge", "Hip-Hop",
+			"Jazz", "Metal", "New Age", "Oldies", "Other", "Pop", "R&B", "Rap",
+			"Reggae", "Rock", "Techno", "Industrial", "Alternative", "Ska", "Death Metal", "Pranks",
+			"Soundtrack", "Euro-Techno", "Ambient", "Trip-Hop", "Vocal", "Jazz+Funk", "Fusion", "Trance",
+			"Classical", "Instrumental", "Acid", "House", "Game", "Sound Clip", "Gospel", "Noise",
+			"AlternRock", "Bass", "Soul", "Punk", "Space", "Meditative", "Instrumental Pop", "Instrumental Rock",
+			"Ethnic", "Gothic", "Darkwave", "Techno-Industrial", "Electronic", "Pop-Folk", "Eurodance", "Dream",
+			"Southern Rock", "Comedy", "Cult", "Gangsta", "Top 40", "Christian Rap", "Pop/Funk", "Jungle",
+			"Native American", "Cabaret", "New Wave", "Psychadelic", "Rave", "Showtunes", "Trailer", "Lo-Fi",
+			"Tribal", "Acid Punk", "Acid Jazz", "Polka", "Retro", "Musical", "Rock & Roll", "Hard Rock",
+			"Folk", "Folk-Rock", "National Folk", "Swing", "Fast Fusion", "Bebob", "Latin", "Revival",
+			"Celtic", "Bluegrass", "Avantgarde", "Gothic Rock", "Progressive Rock", "Psychedelic Rock", "Symphonic Rock", "Slow Rock",
+			"Big Band", "Chorus", "Easy Listening", "Acoustic", "Humour", "Speech", "Chanson", "Opera",
+			"Chamber Music", "Sonata", "Symphony", "Booty Bass", "Primus", "Porn Groove", "Satire", "Slow Jam",
+			"Club", "Tango", "Samba", "Folklore", "Ballad", "Power Ballad", "Rhythmic Soul", "Freestyle",
+			"Duet", "Punk Rock", "Drum Solo", "A capella", "Euro-House", "Dance Hall", "Goa", "Drum & Bass",
+			"Club-House", "Hardcore", "Terror", "Indie", "BritPop", "Negerpunk", "Polsk Punk", "Beat",
+			"Christian Gangsta Rap", "Heavy Metal", "Black Metal", "Crossover", "Contemporary Christian", "Christian Rock", "Merengue", "Salsa",
+			"Thrash Metal", "Anime", "JPop", "Synthpop"
+		};
 	}
 }

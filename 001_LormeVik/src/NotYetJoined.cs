@@ -5,22 +5,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
-{
-	public class MelrerelMusicPlayerPanel : UserControl
-	{
-		public int NumOfFile { get { return 0; } }
-		public int CurrentPlayNum { get { return 0; } }
-		public bool IsPlaying() { return false; }
-		public bool IsPaused() { return false; }
-		public bool IsStoped() { return true; }
-		public void PlaySelectMusic(int selectNum) { }
-		public void setVolumeFromScrollBar(int scrollbarValue) { }
-		public void dragAndDrop(string[] inputFileName) { }
-		public void rightClickM3UFile(string m3uFilename) { }
-	}
-}
-
 namespace LormeVik.HomePanel
 {
 	public class HomePanel : UserControl
@@ -66,6 +50,5 @@ namespace LormeVik.Scheduler
 	}
 }
 
-namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.Util { }
 namespace LormeVik.Scheduler.Dialog { }
 namespace LormeVik.HomePanel.HomePanelPicture { }

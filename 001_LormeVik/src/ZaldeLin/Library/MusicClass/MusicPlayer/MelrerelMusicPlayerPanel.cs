@@ -2390,7 +2390,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     if ( tmp != null && tmp.Length > 0 ) {
                         // Remembered as the start folder for the next dialog, and saved on close.
                         string nnn = tmp[0];
-                        nnn = nnn.Substring(0, nnn.LastIndexOf("\\"));
+                        nnn = nnn.Substring(0, nnn.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                         P_LastOpenDir = nnn;
                     }
 			
@@ -3201,7 +3201,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     if ( System.IO.Path.GetExtension(filename).ToLower() == ".m3u" 
                         && filename != P_LastPlayListPath
                         ) {
-                        string listname = filename.Substring(filename.LastIndexOf("\\")+1);
+                        string listname = filename.Substring(filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
                         listname = listname.Substring(0, listname.LastIndexOf("."));
                         PlayListInfo plif = new PlayListInfo();
                         plif.PlayListName = listname;
@@ -3260,12 +3260,12 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         || this.P_CurrentPlayListName.Length == 0 
                         || this.P_CurrentPlayListName == P_DefaultPlayListName 
                         || this.P_CurrentPlayListName.IndexOf("TMP") == 0 ) {
-                        string nnn = filename.Substring(filename.LastIndexOf("\\")+1);
+                        string nnn = filename.Substring(filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
                         P_CurrentPlayListName = nnn.Substring(0, nnn.Length-4);
                     }
 
                     string listStr = "#EXTM3U\r\n";
-                    string tmpFileFolder = filename.Substring(0, filename.LastIndexOf("\\"));
+                    string tmpFileFolder = filename.Substring(0, filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                     string tmpAutoCreateFolder = playlistLocation;
                     if ( tmpFileFolder == tmpAutoCreateFolder ) {
                         bool need2readTemp = true;
@@ -3988,7 +3988,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 string[] tmp = inputFileName;
                 if ( tmp != null && tmp.Length > 0 ) {
                     string nnn = tmp[0];
-                    nnn = nnn.Substring(0, nnn.LastIndexOf("\\"));
+                    nnn = nnn.Substring(0, nnn.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                     P_LastOpenDir = nnn;
                 }
                 try {

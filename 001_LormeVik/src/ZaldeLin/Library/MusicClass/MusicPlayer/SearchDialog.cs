@@ -130,7 +130,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
             this.Cancel.Name = "Cancel";
             this.Cancel.Size = new System.Drawing.Size(55, 29);
             this.Cancel.TabIndex = 0;
-            this.Cancel.Text = LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.Global.Text_Cancel;
+            this.Cancel.Text = Global.Text_Cancel;
             this.Cancel.Click += new System.EventHandler(this.Cancel_Click);
             // 
             // SearchFolder
@@ -157,7 +157,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
             this.MinimumSize = new System.Drawing.Size(400, 130);
             this.Name = "SearchDialog";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.Global.Text_Search;
+            this.Text = Global.Text_Search;
             this.ResumeLayout(false);
 
         }
