@@ -1072,7 +1072,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         private string getPlayListNameByPath(string listpath) {
             string nameStr = "";
             try {
-                nameStr = listpath.Substring(listpath.LastIndexOf("\\")+1);
+                nameStr = listpath.Substring(listpath.LastIndexOfAny(new char[]{'\\','/'})+1);
                 if ( nameStr.IndexOf(".") >= 0 ) {
                     nameStr = nameStr.Substring(0, nameStr.LastIndexOf("."));
                 }
@@ -3698,8 +3698,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 }
                 System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(tmpFilePath);
                 string playlistName = "";
-                if ( tmpFilePath.LastIndexOf("\\") != -1 ) {
-                    playlistName = tmpFilePath.Substring(tmpFilePath.LastIndexOf("\\")+1, tmpFilePath.Length-tmpFilePath.LastIndexOf("\\")-1);
+                if ( tmpFilePath.LastIndexOfAny(new char[]{'\\','/'}) != -1 ) {
+                    playlistName = tmpFilePath.Substring(tmpFilePath.LastIndexOfAny(new char[]{'\\','/'})+1, tmpFilePath.Length-tmpFilePath.LastIndexOfAny(new char[]{'\\','/'})-1);
                 }
                 if ( playlistName.Length == 0 ) {
                     playlistName = tmpFilePath.Substring(0,1);

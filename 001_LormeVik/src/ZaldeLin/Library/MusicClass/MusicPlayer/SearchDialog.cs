@@ -248,7 +248,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 int FoundFileNumber = 0;
                 DirectoryInfo dirfrom = new DirectoryInfo(filePath);
                 // Takes the last path segment as the list name, e.g. "c:\music\jazz" gives "jazz".
-                string fileName = filePath.Substring(filePath.LastIndexOf("\\") + 1, filePath.Length - filePath.LastIndexOf("\\") - 1);
+                string fileName = filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1, filePath.Length - filePath.LastIndexOf(Path.DirectorySeparatorChar) - 1);
 
                 if (fileName.Length == 0)
                 {
@@ -492,23 +492,38 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 int pos = SystemRootPath.LastIndexOf(@"\");
                 // Parent of the system directory, e.g. "c:\windows\system32" becomes "c:\windows",
                 // so the whole Windows tree is skipped.
-                SystemRootPath = SystemRootPath.Substring(0, pos);  // e.g. c:\windows
+                // Mono has no system directory; there the process tree /proc is skipped instead.
+                SystemRootPath = pos > 0 ? SystemRootPath.Substring(0, pos) : "/proc/";  // e.g. c:\windows
 
                 string programFolderFilter = @"Program Files";
                 string systemFolderFilter = @"System";
 
                 // Search for the local hard discs
-                ManagementObjectSearcher query = new ManagementObjectSearcher("SELECT * From Win32_LogicalDisk ");
-                ManagementObjectCollection queryCollection = query.Get();
-
-                foreach (ManagementObject mo in queryCollection)
+                try
                 {
-                    // In Win32_LogicalDisk, DriveType 3 is a local disk. Removable, network and
-                    // optical drives are not scanned.
-                    if (mo["DriveType"].ToString() == "3")
+                    ManagementObjectSearcher query = new ManagementObjectSearcher("SELECT * From Win32_LogicalDisk ");
+                    ManagementObjectCollection queryCollection = query.Get();
+
+                    foreach (ManagementObject mo in queryCollection)
                     {
-                        // A local disk drive (hardisk).
-                        st.Push(mo["Name"].ToString() + @"\");
+                        // In Win32_LogicalDisk, DriveType 3 is a local disk. Removable, network and
+                        // optical drives are not scanned.
+                        if (mo["DriveType"].ToString() == "3")
+                        {
+                            // A local disk drive (hardisk).
+                            st.Push(mo["Name"].ToString() + @"\");
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // Without WMI (Mono) the fixed drives stand for the local hard discs.
+                    foreach (DriveInfo drive in DriveInfo.GetDrives())
+                    {
+                        if (drive.DriveType == DriveType.Fixed)
+                        {
+                            st.Push(drive.Name);
+                        }
                     }
                 }
 
@@ -517,13 +532,10 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 {
                     // Pop the top of stack.
                     string search_dir = (string)st.Pop();
-                    // Lowercased, so the "temporary" test and the saved playlist header both see
-                    // lowercase paths.
-                    search_dir = search_dir.ToLower();
-
                     // A folder whose path contains "temporary" is skipped together with all its
-                    // subfolders, because they are never pushed.
-                    if (search_dir.IndexOf("temporary") > 0)
+                    // subfolders, because they are never pushed. SavePlayListByPath lowercases the
+                    // saved playlist header itself.
+                    if (search_dir.ToLower().IndexOf("temporary") > 0)
                     {
                         // Search these temporary directory spent shorter time.
                         if (Global.Debug > 0)
@@ -554,11 +566,13 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     foreach (DirectoryInfo dirInfo in dir_to_search)
                     {
                         // The system-root test ignores case. The "Program Files" and "System"
-                        // tests are case-sensitive substring matches on the full path. Once the
+                        // tests are case-sensitive substring matches on the full path. Links and
+                        // junctions are not followed, as they can lead back up the tree. Once the
                         // stack holds MAXSTACKSIZE entries, further subfolders are dropped.
                         if ((dirInfo.FullName.ToLower().IndexOf(SystemRootPath.ToLower()) == -1)
                             && (dirInfo.FullName.IndexOf(programFolderFilter) == -1)
                             && (dirInfo.FullName.IndexOf(systemFolderFilter) == -1)
+                            && ((dirInfo.Attributes & FileAttributes.ReparsePoint) == 0)
                             && (st.Count < MAXSTACKSIZE))
                         {
                             st.Push(dirInfo.FullName);

@@ -169,11 +169,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.PlayListBox
 
 				// The extension is appended unless the name already ends with it: "song" with
 				// ".mp3" checks folder\song.mp3, and "song.mp3" checks the same file.
-				string newFileName=musicPath+"\\"+ newTextFileName+musicType;
+				string newFileName=musicPath+"/"+ newTextFileName+musicType;
 
 				if(newTextFileName.EndsWith(musicType))
 				{
-					newFileName=musicPath+"\\"+ newTextFileName;
+					newFileName=musicPath+"/"+ newTextFileName;
 				}
 							
 				// An existing file leaves HasChanged false, so the caller applies nothing; the
