@@ -65,6 +65,9 @@ namespace LormeVik.Tests
 		static IMHistory open(out System.Windows.Forms.DataGrid grid, out RichTextBox text)
 		{
 			Ui.WaitForLogo();
+			// tall enough that the three messages need no scrolling (see Ui.WaitForLogo)
+			Global.ini.IniWriteValue("IM", "IMHistoryWidth" + Me, "640");
+			Global.ini.IniWriteValue("IM", "IMHistoryHeight" + Me, "600");
 			IMHistory history = new IMHistory(Ann, "Ann");
 			history.Show();
 			Application.DoEvents();
