@@ -68,6 +68,26 @@ namespace Gateway
 		}
 
 		/// <summary>
+		/// Whether the request's number is an account and its password is the account's.
+		/// </summary>
+		public static bool Authorized(Request request)
+		{
+			lock (Sync)
+			{
+				Hashtable account = Load(request.Mobile);
+				return account != null && Value(account, "password") == request.Password;
+			}
+		}
+
+		public static bool Exists(string mobile)
+		{
+			lock (Sync)
+			{
+				return Load(mobile) != null;
+			}
+		}
+
+		/// <summary>
 		/// The value of a key, "" when absent.
 		/// </summary>
 		public static string Value(Hashtable values, string key)

@@ -24,21 +24,13 @@ namespace Gateway
 		/// <summary>
 		/// True when the auth block names an account and its password.
 		/// </summary>
-		private static bool Authorized(Request request)
-		{
-			lock (Accounts.Sync)
-			{
-				Hashtable account = Accounts.Load(request.Mobile);
-				return account != null && Accounts.Value(account, "password") == request.Password;
-			}
-		}
 
 		/// <summary>
 		/// 39: data (dataType 4) = the whole book; it replaces the account's copy. "M0001" when stored.
 		/// </summary>
 		private static void Upload(Connection connection, Request request)
 		{
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 			{
 				connection.ReplyText(request, "E0001");
 				return;
@@ -59,7 +51,7 @@ namespace Gateway
 		private static void Download(Connection connection, Request request)
 		{
 			byte[] book = new byte[0];
-			if (Authorized(request))
+			if (Accounts.Authorized(request))
 			{
 				lock (sync)
 				{

@@ -40,23 +40,6 @@ namespace Gateway
 			return Path.Combine(Path.Combine(Path.Combine(Server.DataFolder, "pads"), dest), sender + ".txt");
 		}
 
-		private static bool Authorized(Request request)
-		{
-			lock (Accounts.Sync)
-			{
-				Hashtable account = Accounts.Load(request.Mobile);
-				return account != null && Accounts.Value(account, "password") == request.Password;
-			}
-		}
-
-		private static bool Exists(string mobile)
-		{
-			lock (Accounts.Sync)
-			{
-				return Accounts.Load(mobile) != null;
-			}
-		}
-
 		/// <summary>
 		/// A name that can be a file of the store: not empty, no path separators, not "." or "..".
 		/// </summary>
@@ -106,12 +89,12 @@ namespace Gateway
 			string recipient = request.Destination.Trim();
 			string name = request.Text.Trim();
 			name = name.Substring(name.LastIndexOfAny(new char[] { '/', '\\' }) + 1);
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 			{
 				connection.ReplyText(request, "E0001");
 				return;
 			}
-			if (!Exists(recipient) || !ValidName(name))
+			if (!Accounts.Exists(recipient) || !ValidName(name))
 			{
 				connection.ReplyText(request, "E0011");
 				return;
@@ -150,7 +133,7 @@ namespace Gateway
 		/// </summary>
 		private static void FileList(Connection connection, Request request)
 		{
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 			{
 				connection.ReplyText(request, "E0001");
 				return;
@@ -182,7 +165,7 @@ namespace Gateway
 		{
 			string key = ValidKey(request.Text);
 			byte[] bytes = new byte[0];
-			if (Authorized(request) && key != null)
+			if (Accounts.Authorized(request) && key != null)
 			{
 				lock (sync)
 				{
@@ -203,7 +186,7 @@ namespace Gateway
 		{
 			string key = ValidKey(request.Text);
 			string reply = "E0011";
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
 			else if (key != null)
 			{
@@ -229,7 +212,7 @@ namespace Gateway
 		{
 			string[] keys = request.Text.Split('\n');
 			string reply = "E0011";
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
 			else if (keys.Length == 2 && ValidKey(keys[0]) != null && ValidKey(keys[1]) != null)
 			{
@@ -260,12 +243,12 @@ namespace Gateway
 		private static void UploadPad(Connection connection, Request request)
 		{
 			string dest = request.Destination.Trim();
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 			{
 				connection.ReplyText(request, "E0001");
 				return;
 			}
-			if (!Exists(dest))
+			if (!Accounts.Exists(dest))
 			{
 				connection.ReplyText(request, "E0011");
 				return;
@@ -298,7 +281,7 @@ namespace Gateway
 		{
 			string friend = request.Destination.Trim();
 			byte[] bytes = new byte[0];
-			if (Authorized(request) && Accounts.ValidNumber(friend))
+			if (Accounts.Authorized(request) && Accounts.ValidNumber(friend))
 			{
 				lock (sync)
 				{

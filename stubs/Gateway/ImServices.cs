@@ -43,23 +43,6 @@ namespace Gateway
 			return Path.Combine(Path.Combine(Server.DataFolder, "im"), mobile + ".offline.txt");
 		}
 
-		private static bool Authorized(Request request)
-		{
-			lock (Accounts.Sync)
-			{
-				Hashtable account = Accounts.Load(request.Mobile);
-				return account != null && Accounts.Value(account, "password") == request.Password;
-			}
-		}
-
-		private static bool Exists(string mobile)
-		{
-			lock (Accounts.Sync)
-			{
-				return Accounts.Load(mobile) != null;
-			}
-		}
-
 		/// <summary>
 		/// Appends one record for the recipient: the header line, the content, the delimiter.
 		/// </summary>
@@ -109,9 +92,9 @@ namespace Gateway
 		{
 			string recipient = request.Destination.Trim();
 			string reply;
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
-			else if (!Exists(recipient))
+			else if (!Accounts.Exists(recipient))
 				reply = "E0003";
 			else
 			{
@@ -128,7 +111,7 @@ namespace Gateway
 		private static void Messages(Connection connection, Request request)
 		{
 			byte[] waiting = new byte[0];
-			if (Authorized(request))
+			if (Accounts.Authorized(request))
 			{
 				lock (sync)
 				{
@@ -151,9 +134,9 @@ namespace Gateway
 			string requester = request.Destination.Trim();
 			bool decline = request.Text.Trim() == "1";
 			string reply;
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
-			else if (!Exists(requester))
+			else if (!Accounts.Exists(requester))
 				reply = "E0011";
 			else
 			{
@@ -193,7 +176,7 @@ namespace Gateway
 					}
 				}
 			}
-			else if (!Authorized(request))
+			else if (!Accounts.Authorized(request))
 				reply = "E0001";
 			else if (!Accounts.ValidNumber(target))
 				reply = "E0011";
@@ -237,7 +220,7 @@ namespace Gateway
 		/// </summary>
 		private static void OnlineFriends(Connection connection, Request request)
 		{
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 			{
 				connection.ReplyText(request, "E0001");
 				return;
@@ -252,7 +235,7 @@ namespace Gateway
 				if (fields.Length < 3)
 					continue;
 				string number = fields[2].Trim();
-				if (seen.Contains(number) || !Exists(number))
+				if (seen.Contains(number) || !Accounts.Exists(number))
 					continue;
 				seen.Add(number);
 				list.Append(number + "," + StateSeenBy(number, request.Mobile) + "\n");
@@ -269,7 +252,7 @@ namespace Gateway
 			if (target.Length == 0)
 				target = request.Mobile;
 			string reply;
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
 			else
 			{
@@ -289,9 +272,9 @@ namespace Gateway
 		{
 			string recipient = request.Destination.Trim();
 			string reply;
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
-			else if (!Exists(recipient))
+			else if (!Accounts.Exists(recipient))
 				reply = "E0011";
 			else
 			{
@@ -312,9 +295,9 @@ namespace Gateway
 		{
 			string number = request.Destination.Trim();
 			string reply;
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 				reply = "E0001";
-			else if (!Exists(number))
+			else if (!Accounts.Exists(number))
 				reply = "E0011";
 			else
 				reply = "M0001" + number;

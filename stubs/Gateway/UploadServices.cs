@@ -30,15 +30,6 @@ namespace Gateway
 			return Path.Combine(Path.Combine(Server.DataFolder, "sent"), mobile + ".txt");
 		}
 
-		private static bool Authorized(Request request)
-		{
-			lock (Accounts.Sync)
-			{
-				Hashtable account = Accounts.Load(request.Mobile);
-				return account != null && Accounts.Value(account, "password") == request.Password;
-			}
-		}
-
 		/// <summary>
 		/// The recipients of a destination field ("a,b,c"), or null when one of them is not a number.
 		/// </summary>
@@ -80,7 +71,7 @@ namespace Gateway
 		/// </summary>
 		private static string Begin(Connection connection, Request request)
 		{
-			if (!Authorized(request))
+			if (!Accounts.Authorized(request))
 			{
 				connection.ReplyText(request, "E0001");
 				return null;

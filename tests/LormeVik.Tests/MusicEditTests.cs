@@ -14,24 +14,6 @@ namespace LormeVik.Tests
 	/// </summary>
 	public class MusicEditTests
 	{
-		/// <summary>
-		/// Silent MPEG-1 Layer III frames, 128 kbps, 48000 Hz, stereo, 24 ms each.
-		/// </summary>
-		static void silentMp3(string file, int frames)
-		{
-			using (FileStream fs = new FileStream(file, FileMode.Create))
-			{
-				for (int i = 0; i < frames; i++)
-				{
-					byte[] frame = new byte[384];
-					frame[0] = 0xFF;
-					frame[1] = 0xFB;
-					frame[2] = 0x94;
-					fs.Write(frame, 0, frame.Length);
-				}
-			}
-		}
-
 		static void selectTrack(object box, int track)
 		{
 			int row = (int)Ui.Call(box, "GetRowOfTrack", track);
@@ -51,9 +33,9 @@ namespace LormeVik.Tests
 			string song = Path.Combine(music, "song.mp3");
 			string other = Path.Combine(music, "other.mp3");
 			string taken = Path.Combine(music, "taken.mp3");
-			silentMp3(song, 100);
-			silentMp3(other, 100);
-			silentMp3(taken, 10);
+			MusicTagTests.silentMp3(song, 100);
+			MusicTagTests.silentMp3(other, 100);
+			MusicTagTests.silentMp3(taken, 10);
 			string list = Path.Combine(lists, "edit.m3u");
 			File.WriteAllText(list, "#EXTM3U\r\n" + song + "\r\n" + other + "\r\n");
 

@@ -14,47 +14,6 @@ namespace LormeVik.Tests
 	/// </summary>
 	public class MusicMainWindowTests
 	{
-		/// <summary>
-		/// Silent MPEG-1 Layer III frames: 128 kbps, 48000 Hz, 24 ms a frame.
-		/// </summary>
-		static void silentMp3(string file, int frames)
-		{
-			using (FileStream fs = new FileStream(file, FileMode.Create))
-			{
-				for (int i = 0; i < frames; i++)
-				{
-					byte[] frame = new byte[384];
-					frame[0] = 0xFF;
-					frame[1] = 0xFB;
-					frame[2] = 0x94;
-					fs.Write(frame, 0, frame.Length);
-				}
-			}
-		}
-
-		/// <summary>
-		/// A silent 8 kHz mono 16-bit WAV file of one second.
-		/// </summary>
-		static void silentWav(string path)
-		{
-			int data = 16000;
-			BinaryWriter w = new BinaryWriter(File.Create(path));
-			w.Write(Encoding.ASCII.GetBytes("RIFF"));
-			w.Write(36 + data);
-			w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
-			w.Write(16);
-			w.Write((short)1);
-			w.Write((short)1);
-			w.Write(8000);
-			w.Write(16000);
-			w.Write((short)2);
-			w.Write((short)16);
-			w.Write(Encoding.ASCII.GetBytes("data"));
-			w.Write(data);
-			w.Write(new byte[data]);
-			w.Close();
-		}
-
 		static void drop(MainForm.MainForm form, string file)
 		{
 			DataObject data = new DataObject(DataFormats.FileDrop, new string[] { file });
@@ -84,8 +43,8 @@ namespace LormeVik.Tests
 			string mp3 = Path.Combine(dir, "harbour.mp3");
 			string wav = Path.Combine(dir, "bell.wav");
 			string list = Path.Combine(dir, "evening.m3u");
-			silentMp3(mp3, 250);
-			silentWav(wav);
+			MusicTagTests.silentMp3(mp3, 250);
+			MusicPlayerTests.WriteWav(wav, 1.0);
 			File.WriteAllText(list, "#EXTM3U\r\n" + wav + "\r\n");
 			try
 			{

@@ -16,7 +16,7 @@ namespace LormeVik.Tests
 		/// <summary>
 		/// Writes a silent 8 kHz mono 16-bit WAV file of the given length.
 		/// </summary>
-		static void WriteWav(string path, double seconds)
+		internal static void WriteWav(string path, double seconds)
 		{
 			int rate = 8000;
 			int data = (int)(rate * seconds) * 2;

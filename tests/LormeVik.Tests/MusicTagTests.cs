@@ -11,7 +11,7 @@ namespace LormeVik.Tests
 		/// Writes an MP3 of silent MPEG-1 Layer III frames: 128 kbps, 48000 Hz, stereo, 384 bytes and
 		/// 24 ms a frame, so 500 frames last 12 seconds.
 		/// </summary>
-		static void silentMp3(string file, int frames)
+		internal static void silentMp3(string file, int frames)
 		{
 			using (FileStream fs = new FileStream(file, FileMode.Create))
 			{
