@@ -831,5 +831,48 @@ namespace LormeVik
 			"Christian Gangsta Rap", "Heavy Metal", "Black Metal", "Crossover", "Contemporary Christian", "Christian Rock", "Merengue", "Salsa",
 			"Thrash Metal", "Anime", "JPop", "Synthpop"
 		};
+
+		#region Wallpaper editor
+		public const string URL_HelpmenuImage = "http://www.cool.example/help/wallpaper.htm";
+
+		public const string Text_NewFile = "New";
+		public const string Text_Filter_BMP_GIF_JPG_PNG_TIFF_IMAGE_All = "Bitmap (*.bmp)|*.bmp|GIF image (*.gif)|*.gif|JPEG image (*.jpg)|*.jpg|PNG image (*.png)|*.png|TIFF image (*.tif)|*.tif|All files (*.*)|*.*";
+		public const string Text_Filter_MIDI = "MIDI files (*.mid;*.midi)|*.mid;*.midi";
+		public const string Text_OnlyChinaMobileUserCanAcceptMMS = "Only China Mobile users can receive a picture with a ring tone by MMS; others get the picture only.";
+		public const string Text_WALLPAPERPANEL_MIDI_NOT_FOUND = "The MIDI file cannot be found.";
+		public const string Text_WALLPAPERPANEL_MIDI_NOT_SELECTED = "Please choose a MIDI file (*.mid, *.midi).";
+		public const string Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE = "The picture and the MIDI file together are too large for an MMS.";
+
+		public const string ToolTips_select = "Select";
+		public const string ToolTips_eraser = "Eraser";
+		public const string ToolTips_colorSelect = "Pick a colour";
+		public const string ToolTips_fill = "Fill";
+		public const string ToolTips_text = "Text";
+		public const string ToolTips_straightLine = "Line";
+		public const string ToolTips_rectangular = "Rectangle";
+		public const string ToolTips_circle = "Ellipse";
+		public const string ToolTips_brightness = "Brightness and contrast";
+		public const string ToolTips_DefaultImage = "Frames";
+		public const string ToolTips_flipH = "Mirror";
+		public const string ToolTips_flipV = "Flip";
+		public const string ToolTips_colorReverse = "Negative";
+		public const string ToolTips_rotate = "Rotate";
+		public const string ToolTips_soften = "Soften";
+		public const string ToolTips_sharpen = "Sharpen";
+		public const string ToolTips_color = "Foreground colour";
+		public const string ToolTips_bgcolor = "Background colour";
+		public const string ToolTips_colorSwap = "Swap the colours";
+		public const string ToolTips_PlayMidi = "Play the MIDI file";
+		public const string ToolTips_PauseMidi = "Stop the MIDI file";
+		public const string Text_DoesNotSupportColorWallPaper = "This mobile model does not support colour wallpapers.";
+		public const string Text_SelectMobileModel = "Please select the mobile brand and model first.";
+		public const string Title_Template = "Frames";
+		public const string Text_TemplateList = "Frames:";
+		public const string Text_TemplatePreview = "Preview:";
+		public const string Text_NoTemplate = "No frames are installed.";
+		public const string Title_AdjustBrightness = "Brightness and contrast";
+		public const string Text_Brightness = "Brightness:";
+		public const string Text_Contrast = "Contrast:";
+		#endregion
 	}
 }

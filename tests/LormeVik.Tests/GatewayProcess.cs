@@ -81,8 +81,13 @@ namespace LormeVik.Tests
 			Global.isLogin = true;
 		}
 
+		/// <summary>
+		/// Stops the gateway; an account logged in through it is logged out with it, so that no later main window
+		/// keeps talking to a server that is gone.
+		/// </summary>
 		public void Dispose()
 		{
+			Global.isLogin = false;
 			Stop();
 			Directory.Delete(Data, true);
 		}

@@ -18,8 +18,6 @@ namespace LormeVik.Tests
 	/// </summary>
 	public class ImageViewerTests
 	{
-		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic;
-
 		static string folder()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "imageviewer-tests");
@@ -36,16 +34,6 @@ namespace LormeVik.Tests
 			foreach (string key in new string[] { "SizeW", "SizeH", "SizeWP", "SizeHP", "CropX", "CropY" })
 				Global.ini.IniWriteValue("ImageViewer", key, "");
 			Global.ini.IniWriteValue("ImageViewer", "ZoomMode", "0");
-		}
-
-		/// <summary>
-		/// Types the path into Mono's open/save dialog and presses its Open/Save button.
-		/// </summary>
-		static void answerFileDialog(Form dialog, string path)
-		{
-			FileDialog owner = (FileDialog)typeof(CommonDialog).GetNestedType("DialogForm", Fields).GetField("owner", Fields).GetValue(dialog);
-			((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Fields).GetValue(owner)).Text = path;
-			((Button)typeof(FileDialog).GetField("openSaveButton", Fields).GetValue(owner)).PerformClick();
 		}
 
 		static ArrayList messages(Action action)
@@ -106,7 +94,7 @@ namespace LormeVik.Tests
 				Application.DoEvents();
 
 				Assert.Equal(new string[] { "DialogForm" }, (string[])Ui.Dialogs(delegate { Ui.Call(viewer, "btnOpenFile_Click", null, EventArgs.Empty); },
-					delegate(Form d) { answerFileDialog(d, picture); }).ToArray(typeof(string)));
+					delegate(Form d) { Ui.AnswerFileDialog(d, picture); }).ToArray(typeof(string)));
 				Assert.Equal(new Size(400, 300), shown(viewer).Size);
 				Assert.Equal(picture, viewer.Text);
 
@@ -146,7 +134,7 @@ namespace LormeVik.Tests
 				Assert.True((bool)Ui.Get(viewer, "dirtyBit"));
 
 				Ui.Dialogs(delegate { Ui.Call(viewer, "btnSave_Click", null, EventArgs.Empty); },
-					delegate(Form d) { answerFileDialog(d, saved); });
+					delegate(Form d) { Ui.AnswerFileDialog(d, saved); });
 				Assert.False((bool)Ui.Get(viewer, "dirtyBit"));
 				using (Image result = Image.FromFile(saved))
 					Assert.Equal(new Size(125, 100), result.Size);

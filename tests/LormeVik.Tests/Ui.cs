@@ -30,6 +30,17 @@ namespace LormeVik.Tests
 		public delegate void Answer(Form dialog);
 
 		/// <summary>
+		/// Types the path into Mono's open/save dialog and presses its Open/Save button.
+		/// </summary>
+		public static void AnswerFileDialog(Form dialog, string path)
+		{
+			const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic;
+			FileDialog owner = (FileDialog)typeof(CommonDialog).GetNestedType("DialogForm", Fields).GetField("owner", Fields).GetValue(dialog);
+			((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Fields).GetValue(owner)).Text = path;
+			((Button)typeof(FileDialog).GetField("openSaveButton", Fields).GetValue(owner)).PerformClick();
+		}
+
+		/// <summary>
 		/// Ends the start-up logos of earlier main windows: each runs a message loop on its own thread that shares
 		/// the X connection, and a text box that scrolls meanwhile can wait forever for its expose event.
 		/// </summary>

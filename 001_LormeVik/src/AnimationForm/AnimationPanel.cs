@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Resources;
 
-using LormeVik.Victor;
 using LormeVik.INI;
-using LormeVik.Library.DebugMdl;
-using LormeVik.Library.CoolTheme;
 using LormeVik.Library.CoolButton;
 
 
@@ -38,6 +35,65 @@ namespace LormeVik.AnimationForm
             boolCanDisposeAnimation = true;
             boolSaveAnimation = false;
         }
+        /// <summary>
+        /// A blank white picture of the canvas size becomes the image.
+        /// </summary>
+        private unsafe void newImage()
+        {
+            Bitmap blank = new Bitmap(mainPicturePanel.Width, mainPicturePanel.Height);
+            Graphics g = Graphics.FromImage(blank);
+            g.Clear(Color.White);
+            g.Dispose();
+            showNewImage(blank);
+        }
+
+        /// <summary>
+        /// Opens a picture from the last folder used and makes it the image.
+        /// </summary>
+        private void openPictureBox_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog openFileDialog1 = new OpenFileDialog();
+            openFileDialog1.Filter = Global.Text_Filter_AllImage;
+            openFileDialog1.InitialDirectory = pathAnimationFile;
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                pathAnimationFile = openFileDialog1.FileName;
+                boolCanChangeFilePath = true;
+                Bitmap picture = new Bitmap(openFileDialog1.FileName);
+                showNewImage(new Bitmap(picture));
+                picture.Dispose();
+                boolCanDisposeAnimation = false;
+                boolSaveAnimation = false;
+            }
+        }
+
+        private unsafe void showNewImage(Bitmap picture)
+        {
+            vicwin.imgdes timage;
+            timage.hBitmap = picture.GetHbitmap().ToInt64();
+            picture.Dispose();
+            updateglobal_vimage(&timage);
+        }
+
+        /// <summary>
+        /// Operations that give an image of another size: 1 rotates by angle.
+        /// </summary>
+        private unsafe void menu_processToNewImage(int index)
+        {
+            int res = 0;
+            vicwin.imgdes timage;
+            timage.hBitmap = 0;
+            fixed (vicwin.imgdes* pvimage = &vimage)
+            {
+                if (index == 1)
+                    res = vicwin.rotate(angle, pvimage, &timage);
+            }
+            if (res == 0)
+                updateglobal_vimage(&timage);
+            else
+                error_handler(res, "");
+        }
+
         private void negativePictureBox_Click(object sender, EventArgs e)
         {
             menu_processInPlace(3);
@@ -203,7 +259,7 @@ namespace LormeVik.AnimationForm
         {
             // The dialog opens with the last angle used. angle is static, so every panel instance
             // shares it.
-            inputform myform = new inputform("rotate", angle);
+            LormeVik.WallPaperForm.frmRotate myform = new LormeVik.WallPaperForm.frmRotate("rotate", angle);
 
             if (myform.ShowDialog(this) == DialogResult.OK)
             {

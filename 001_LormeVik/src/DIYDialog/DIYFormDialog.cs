@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using LormeVik.SMSMessage;
 using LormeVik.ColorSMS;
 using LormeVik.SendFile;
+using LormeVik.WallPaperForm;
+using LormeVik.AnimationForm;
 
 namespace LormeVik.DIYDialog
 {
@@ -30,7 +32,9 @@ namespace LormeVik.DIYDialog
 		private SMSMessageBoxPanel smsMessageBoxPanel;
 		private ColorSMSPanel colorSMSPanel;
 		private SendFilePanel sendFilePanel;
-		/// <summary>The page of the states whose panels have not joined yet (wallpaper, ring tone, animation, voice).</summary>
+		private WallPaperPanel wallPaperPanel;
+		private AnimationPanel animationPanel;
+		/// <summary>The page of the states whose panels have not joined yet (ring tone, voice).</summary>
 		private System.Windows.Forms.Panel emptyPanel;
 		private Global.DIYDialogState state;
 
@@ -174,6 +178,8 @@ namespace LormeVik.DIYDialog
 						colorSMSPanel = new ColorSMSPanel();
 					showPanel(colorSMSPanel);
 				}
+				else if (state == Global.DIYDialogState.DIYWallpaper)
+					showPanel(getWallPaperPanel());
 				else if (state == Global.DIYDialogState.SendFile)
 				{
 					if (sendFilePanel == null)
@@ -209,7 +215,7 @@ namespace LormeVik.DIYDialog
 		}
 
 		/// <summary>
-		/// The page of the editors that have not joined (wallpaper, ring tone, animation) and of voice
+		/// The page of the editor that has not joined (ring tone) and of voice
 		/// record, which has no panel: empty.
 		/// </summary>
 		private void showEmptyPage()
@@ -247,10 +253,19 @@ namespace LormeVik.DIYDialog
 			}
 		}
 
-		/// <summary>The wallpaper page (the wallpaper editor joins later; the page is empty until then).</summary>
+		/// <summary>The wallpaper editor of this dialog.</summary>
+		public WallPaperPanel getWallPaperPanel()
+		{
+			if (wallPaperPanel == null)
+				wallPaperPanel = new WallPaperPanel();
+			return wallPaperPanel;
+		}
+
+		/// <summary>The wallpaper page with the picture opened.</summary>
 		public void showDIYWallpaperPanel(string fileName)
 		{
 			showPage(Global.DIYDialogState.DIYWallpaper);
+			getWallPaperPanel().openFile(fileName);
 		}
 
 		/// <summary>The ring-tone page (the ring-tone editor joins later; the page is empty until then).</summary>
@@ -259,10 +274,12 @@ namespace LormeVik.DIYDialog
 			showPage(Global.DIYDialogState.DIYRingTone);
 		}
 
-		/// <summary>The animation page (the animation editor joins later; the page is empty until then).</summary>
+		/// <summary>The animation page.</summary>
 		public void showVideoPanel()
 		{
-			showEmptyPage();
+			if (animationPanel == null)
+				animationPanel = new AnimationPanel();
+			showPanel(animationPanel);
 		}
 
 		/// <summary>The send-file page with the file chosen.</summary>

@@ -449,8 +449,8 @@ namespace LormeVik.Library
 	
 		/// <summary>
 		/// The models that can take content of a kind (getDataType bits, e.g. 256 pictures, 1 text), each as
-		/// "BrandCode,ModelName" from the mobile-type list. A fourth column, when present, is the model's bit
-		/// mask; without it every listed model counts as able.
+		/// "BrandCode,ModelName" from the mobile-type list. The seventh column (Function), when present, is the
+		/// model's bit mask; without it every listed model counts as able.
 		/// </summary>
 		public static ArrayList readSupportMobile(int flag)
 		{
@@ -465,7 +465,7 @@ namespace LormeVik.Library
 					string[] fields = lines[i].Split(',');
 					if (fields.Length < 3)
 						continue;
-					if (fields.Length > 3 && fields[3].Trim().Length > 0 && (int.Parse(fields[3].Trim()) & flag) == 0)
+					if (fields.Length > 6 && fields[6].Trim().Length > 0 && (int.Parse(fields[6].Trim()) & flag) == 0)
 						continue;
 					list.Add(fields[2].Trim() + "," + fields[1].Trim());
 				}

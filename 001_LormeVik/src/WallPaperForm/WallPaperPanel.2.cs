@@ -760,7 +760,7 @@ namespace LormeVik.WallPaperForm
             string matchedFilename;
             string transparentColor = null;
             string tempString = filename.ToString();
-            string[] fileSegment = tempString.Split('\\');
+            string[] fileSegment = tempString.Split(new char[] {'\\', '/'});
             // The path and the last four characters are dropped. For example, "C:\t\sun.bmp" gives
             // "sun". A file name shorter than four characters throws here.
             string templateFileName = fileSegment[fileSegment.Length - 1].Substring(0, fileSegment[fileSegment.Length - 1].ToString().Length - 4);

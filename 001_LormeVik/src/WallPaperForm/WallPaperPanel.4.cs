@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using RalnoTra;
-using LormeVik.Util;
 
 namespace LormeVik.WallPaperForm
 {

@@ -6,10 +6,8 @@ using System.Threading;
 
 using LormeVik.Library;
 using LormeVik.Library.CoolButton;
-using LormeVik.Library.CoolComboBox;
-using LormeVik.Library.MusicClass.MusicPlayer;
+using LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer;
 using LormeVik.INI;
-using LormeVik.AddressBook.DAO;
 using LormeVik.AddressBook.Dialog;
 
 namespace LormeVik.WallPaperForm

@@ -11,19 +11,13 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using RalnoTra;
 using LormeVik.INI;
-using vicwin;
 using System.Globalization;
 using System.Timers;
-using LormeVik.Dialogs.Connect;
-using XPButton;
 using LormeVik.AddressBook;
 using LormeVik.AddressBook.Data;
 using LormeVik.Library;
 using LormeVik.Library.CoolButton;
 using LormeVik.Library.ChargeNotes;
-using LormeVik.Library.SetText;
-using LormeVik.Library.MobileColor;
-using LormeVik.Library.Templates;
 
 #endregion
 
@@ -224,7 +218,7 @@ namespace LormeVik.WallPaperForm
 				bitmap = newbitmap;
 				// vimage is pinned so its address can go to the native image routines. The round
 				// trip leaves bitmap and vimage holding the same picture.
-				fixed (imgdes* img = &vimage)
+				fixed (vicwin.imgdes* img = &vimage)
 				{
 					bitmapToVicimage(bitmap, img);
 					bitmap = vicimagetoBitmap(img);
@@ -305,12 +299,12 @@ namespace LormeVik.WallPaperForm
 					return;
 				}
 
-				filename = Application.StartupPath + "\\" + filename;
+				filename = Application.StartupPath + "/" + filename;
 				// An edited picture is saved as result.jpg beside the program and deleted once
 				// sending ends. A loaded animated GIF is sent from its own file and never deleted.
 				if (!isAnimatedGifLoaded)
 				{
-					fixed (imgdes* img = &vimage)
+					fixed (vicwin.imgdes* img = &vimage)
 					{
 						bitmap = new Bitmap(coolImage.TheBitmap, coolImage.Width, coolImage.Height);
 						Graphics g = Graphics.FromImage(bitmap);
@@ -582,12 +576,8 @@ namespace LormeVik.WallPaperForm
 
 		private void mainPictureBox_Click(object sender, System.EventArgs e)
 		{
-			mainPictureBox.Focus();			
-		}
-
-		private void button1_Click(object sender, System.EventArgs e)
-		{
-			saveAnimation();			
+			if (intActiveToolNo != ACTIVETYPETOOL)
+				mainPictureBox.Focus();			
 		}
 
 		private void colorLabel_Click(object sender, System.EventArgs e)

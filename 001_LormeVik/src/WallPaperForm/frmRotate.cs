@@ -43,6 +43,14 @@ namespace LormeVik.WallPaperForm
         /// <summary>
         /// Constructor.
         /// </summary>
+        public frmRotate()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
         /// <param name="funcname">Function on form.</param>
         /// <param name="amt">Input value.</param>
         public frmRotate(String funcname, double amt)

@@ -200,6 +200,98 @@ namespace LormeVik.WallPaperForm
 			}
 		}
 
+		/// <summary>
+		/// In select mode a press on a handle resizes the selection, a press inside moves it, and a
+		/// press elsewhere starts a new selection there.
+		/// </summary>
+		private void selectionPictureBox_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if (e.Button != MouseButtons.Left || this.radioOptions[1] == null || this.radioOptions[1].Checked == false)
+				return;
+			this.isMouseDown = true;
+			this.ptStart = new Point(e.X, e.Y);
+			this.intActiveHandle = this.drawSelectionRect.HitTest(this.ptStart);
+			if (this.intActiveHandle == 0)
+			{
+				this.isAllowMove = true;
+				this.selectionPictureBox.Cursor = this.drawSelectionRect.CursorForMoveDown;
+			}
+			else if (this.intActiveHandle < 0)
+			{
+				this.drawSelectionRect.StartX = e.X;
+				this.drawSelectionRect.StartY = e.Y;
+				this.drawSelectionRect.EndX = e.X;
+				this.drawSelectionRect.EndY = e.Y;
+			}
+			this.selectionPictureBox.Refresh();
+		}
+
+		/// <summary>
+		/// Without a button down this only sets the cursor for what lies under the mouse; with one,
+		/// it moves the selection, drags the pressed handle, or stretches the new selection.
+		/// </summary>
+		private void selectionPictureBox_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if (this.drawSelectionRect == null || this.radioOptions[1] == null || this.radioOptions[1].Checked == false)
+				return;
+			this.ptEnd = new Point(e.X, e.Y);
+			if (this.isMouseDown == false)
+			{
+				int handle = this.drawSelectionRect.HitTest(this.ptEnd);
+				if (handle >= 0)
+					this.selectionPictureBox.Cursor = this.drawSelectionRect.GetHandleCursor(handle);
+				else
+					this.selectionPictureBox.Cursor = Cursors.Default;
+				return;
+			}
+			if (this.isAllowMove)
+			{
+				int dx = this.ptEnd.X - this.ptStart.X;
+				int dy = this.ptEnd.Y - this.ptStart.Y;
+				this.drawSelectionRect.StartX += dx;
+				this.drawSelectionRect.EndX += dx;
+				this.drawSelectionRect.StartY += dy;
+				this.drawSelectionRect.EndY += dy;
+				this.ptStart = this.ptEnd;
+			}
+			else
+			{
+				// The rectangle was normalized on the last mouse-up, so Start is the top-left corner.
+				switch (this.intActiveHandle)
+				{
+					case 1:
+						this.drawSelectionRect.StartX = e.X;
+						this.drawSelectionRect.StartY = e.Y;
+						break;
+					case 2:
+						this.drawSelectionRect.StartY = e.Y;
+						break;
+					case 3:
+						this.drawSelectionRect.EndX = e.X;
+						this.drawSelectionRect.StartY = e.Y;
+						break;
+					case 4:
+						this.drawSelectionRect.EndX = e.X;
+						break;
+					case 6:
+						this.drawSelectionRect.EndY = e.Y;
+						break;
+					case 7:
+						this.drawSelectionRect.StartX = e.X;
+						this.drawSelectionRect.EndY = e.Y;
+						break;
+					case 8:
+						this.drawSelectionRect.StartX = e.X;
+						break;
+					default:
+						this.drawSelectionRect.EndX = e.X;
+						this.drawSelectionRect.EndY = e.Y;
+						break;
+				}
+			}
+			this.selectionPictureBox.Refresh();
+		}
+
 		private void selectionPictureBox_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			this.isMouseDown=false;

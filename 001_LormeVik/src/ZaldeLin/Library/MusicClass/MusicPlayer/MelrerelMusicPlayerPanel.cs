@@ -1997,6 +1997,18 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
             }catch{}
         }
 		
+        /// <summary>
+        /// Stops the MIDI file and lets go of it, so that it can be changed or deleted.
+        /// </summary>
+        public void releaseMidi() {
+            try {
+                if( filetype == FileType.mid ) {
+                    stopMusic();
+                    objAxMediaPlayer.FileName = string.Empty;
+                }
+            }catch{}
+        }
+		
         public void setPosition(double position) {
             try {
                 if( filetype == FileType.wav || filetype == FileType.mid ) {
