@@ -311,6 +311,8 @@ namespace LormeVik.Tests
 		[Fact]
 		public void SentAsWallpaperToTwoNumbersAndAsMmsWithATune()
 		{
+			// The recipients as the contact list's MMS item hands them over.
+			Global.IMSENDER = "91230902,91230903";
 			using (GatewayProcess gateway = new GatewayProcess())
 			using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYWallpaper))
 			{
@@ -320,8 +322,9 @@ namespace LormeVik.Tests
 				click(panel, "lineToggleButton_Click");
 				drag(panel, 10, 10, 60, 40);
 				TextBox people = (TextBox)Ui.Get(panel, "txtBoxPeople");
+				Assert.Equal("91230902,91230903", people.Text);
+				Assert.Equal("", Global.IMSENDER);
 
-				people.Text = "91230902,91230903";
 				click(panel, "btnConfirmSend_Click");
 				Assert.Equal("SendSuccessDialog", workerDialog("SendSuccessDialog"));
 

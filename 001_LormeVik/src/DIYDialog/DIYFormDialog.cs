@@ -43,6 +43,29 @@ namespace LormeVik.DIYDialog
 			InitializeComponent();
 			this.Icon = new Icon(this.GetType().Assembly.GetManifestResourceStream("LormeVik.App.ico"));
 			showPage(state);
+			handOver(state);
+		}
+
+		/// <summary>
+		/// The recipients the contact list, a chat history or the image viewer put in Global.IMSENDER go to the
+		/// page's recipient box (once), and an invitation text in Global.Text_Buffer to the SMS text.
+		/// </summary>
+		private void handOver(Global.DIYDialogState state)
+		{
+			if (Global.IMSENDER != null && Global.IMSENDER.Length > 0)
+			{
+				if (state == Global.DIYDialogState.DIYSMS)
+					getSMSMessageBoxPanel().setTxtBoxPeople(Global.IMSENDER);
+				else if (state == Global.DIYDialogState.ColorSMS)
+					colorSMSPanel.setTxtBoxPeople(Global.IMSENDER);
+				else if (state == Global.DIYDialogState.DIYWallpaper)
+					getWallPaperPanel().setTxtBoxPeople(Global.IMSENDER);
+				else if (state == Global.DIYDialogState.SendFile)
+					sendFilePanel.setTxtBoxPeople(Global.IMSENDER);
+				Global.IMSENDER = "";
+			}
+			if (state == Global.DIYDialogState.DIYSMS && Global.Text_Buffer.Length > 0)
+				getSMSMessageBoxPanel().setMessageText(Global.Text_Buffer);
 		}
 
 		protected override void Dispose( bool disposing )
