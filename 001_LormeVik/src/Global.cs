@@ -874,5 +874,44 @@ namespace LormeVik
 		public const string Text_Brightness = "Brightness:";
 		public const string Text_Contrast = "Contrast:";
 		#endregion
+
+		#region Billing history texts
+		public const string Text_Pending = "Pending";
+		public const string Text_DIY = "DIY";
+		public const string Text_PasswordRequest = "Please enter your password again.";
+		public const string Text_PasswordRequestWrong = "The password is wrong. The billing history stays closed.";
+		public const string Text_BillingTime = "Time";
+		public const string Text_BillingService = "Service";
+		public const string Text_BillingRecipient = "Recipient";
+		public const string Text_BillingStatus = "Status";
+		public const string Text_BillingContent = "Content";
+		public const string Text_BillingCharge = "Charge";
+		#endregion
+
+		#region Schedule
+		/// <summary>
+		/// Week day names; the scheduler shows them without their first two characters.
+		/// </summary>
+		public const string Text_Monday = "1 Mon";
+		public const string Text_Tuesday = "2 Tue";
+		public const string Text_Wednesday = "3 Wed";
+		public const string Text_Thursday = "4 Thu";
+		public const string Text_Friday = "5 Fri";
+		public const string Text_Saturday = "6 Sat";
+		public const string Text_Sunday = "7 Sun";
+
+		/// <summary>
+		/// The repeat choices of the scheduler, by repeat combo-box index: 0 once, 1 daily, 2 weekly,
+		/// 3 every two weeks, 4 monthly, 5..32 every 2..29 days.
+		/// </summary>
+		public static string[] calendarString = new string[] {
+			"Once", "Daily", "Weekly", "Every 2 weeks", "Monthly",
+			"Every 2 days", "Every 3 days", "Every 4 days", "Every 5 days", "Every 6 days",
+			"Every 7 days", "Every 8 days", "Every 9 days", "Every 10 days", "Every 11 days",
+			"Every 12 days", "Every 13 days", "Every 14 days", "Every 15 days", "Every 16 days",
+			"Every 17 days", "Every 18 days", "Every 19 days", "Every 20 days", "Every 21 days",
+			"Every 22 days", "Every 23 days", "Every 24 days", "Every 25 days", "Every 26 days",
+			"Every 27 days", "Every 28 days", "Every 29 days" };
+		#endregion
 	}
 }

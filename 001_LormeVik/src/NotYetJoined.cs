@@ -28,27 +28,4 @@ namespace LormeVik.AboutBox
 	}
 }
 
-namespace LormeVik.BillingHistory.Dialog
-{
-	public class BillingForm : Form
-	{
-		public BillingForm(Global.BillingFormState state) { }
-	}
-}
-
-namespace LormeVik.Dialogs.PasswordRequest
-{
-	public class PasswordRequestDialog : Form
-	{
-	}
-}
-
-namespace LormeVik.Scheduler
-{
-	public class ScheduleForm : Form
-	{
-	}
-}
-
-namespace LormeVik.Scheduler.Dialog { }
 namespace LormeVik.HomePanel.HomePanelPicture { }

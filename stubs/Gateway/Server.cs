@@ -41,6 +41,8 @@ namespace Gateway
 			UploadServices.Register();
 			ImServices.Register();
 			FileServices.Register();
+			ScheduleServices.Register();
+			HistoryServices.Register();
 
 			if (args.Length > 2)
 				FtpServer.Start(Path.Combine(DataFolder, "ftp"), int.Parse(args[2]));

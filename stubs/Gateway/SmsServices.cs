@@ -30,7 +30,7 @@ namespace Gateway
 		/// The recipients of a comma-separated list, or null when one of them is not a mobile number (8 to 11
 		/// digits) or there are none.
 		/// </summary>
-		private static ArrayList Recipients(string destination)
+		public static ArrayList Recipients(string destination)
 		{
 			ArrayList list = new ArrayList();
 			foreach (string item in (destination == null ? "" : destination).Split(','))
@@ -81,19 +81,27 @@ namespace Gateway
 					reply = "E0011";
 				else
 				{
-					string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "|" + request.Service + "|"
-						+ string.Join(",", (string[])recipients.ToArray(typeof(string))) + "|"
-						+ text.Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\n") + "\n";
-					lock (sync)
-					{
-						Directory.CreateDirectory(Path.GetDirectoryName(FileOf(request.Mobile)));
-						File.AppendAllText(FileOf(request.Mobile), line, new UTF8Encoding(false));
-					}
+					Record(request.Mobile, request.Service, recipients, text);
 					reply = "M0002";
 				}
 			}
 			Server.Log("sms " + request.Service + " from " + request.Mobile + " to " + request.Destination + ": " + reply);
 			connection.ReplyText(request, reply);
+		}
+
+		/// <summary>
+		/// Keeps one sent SMS in the account's send history.
+		/// </summary>
+		public static void Record(string mobile, int service, ArrayList recipients, string text)
+		{
+			string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "|" + service + "|"
+				+ string.Join(",", (string[])recipients.ToArray(typeof(string))) + "|"
+				+ text.Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\n") + "\n";
+			lock (sync)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(FileOf(mobile)));
+				File.AppendAllText(FileOf(mobile), line, new UTF8Encoding(false));
+			}
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace LormeVik.Tests
 		public void RegistrationFromThePanelThenTheSameNumberAgain()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				fillRegistration(form, "91230001", "secret1");
@@ -74,7 +74,7 @@ namespace LormeVik.Tests
 		public void LoginAsksForTheConfirmationCodeOnceThenWrongPasswordOffersRegistration()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				Assert.Equal(0, new CooLProtocol1().registration("91230002", "secret2", "101", "2", "V3"));
@@ -110,7 +110,7 @@ namespace LormeVik.Tests
 			using (GatewayProcess gateway = new GatewayProcess())
 			{
 				registerConfirmed(gateway, "91230003", "secret3");
-				using (MainForm.MainForm form = new MainForm.MainForm())
+				using (MainForm.MainForm form = Ui.MainWindow())
 				{
 					logIn(form, "91230003", "secret3");
 					Ui.Call(form, "autoLoginPictureBox_Click", null, EventArgs.Empty);
@@ -121,7 +121,7 @@ namespace LormeVik.Tests
 				Assert.True(File.Exists(Global.File_AutoLogin));
 				Global.isLogin = false;
 
-				using (MainForm.MainForm form = new MainForm.MainForm())
+				using (MainForm.MainForm form = Ui.MainWindow())
 				{
 					Assert.Equal("91230003", form.mobileTextBox.Text);
 					form.Show();
@@ -142,7 +142,7 @@ namespace LormeVik.Tests
 		public void DisabledAccountAndAStoppedGatewayThatComesBack()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				registerConfirmed(gateway, "91230004", "secret4");
 				string file = Path.Combine(Path.Combine(gateway.Data, "accounts"), "91230004.txt");

@@ -138,7 +138,7 @@ namespace LormeVik.Tests
 			string local = bookFile(mobile);
 			File.Delete(local);
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				try
 				{

@@ -27,11 +27,10 @@ namespace LormeVik.Tests
 		public void PadWrittenAndSentOpensOnTheFriendsSideWithTheText()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				gateway.LogIn("91231201");
 				gateway.LogIn("91231202");
-				Ui.WaitForLogo();
 				Ui.Set(form, "usersPanel", new UsersPanel());
 
 				actAs("91231201", "91231202", "Ben");

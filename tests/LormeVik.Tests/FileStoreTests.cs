@@ -122,7 +122,6 @@ namespace LormeVik.Tests
 				actAs("91232001");
 				AddrBookGlobal.addrBookDataList = new SortedList();
 				Global.ini.IniWriteValue("CoOL!", "AutoOpenAfterSend", "0");
-				Ui.WaitForLogo();
 				string dir = folder();
 				string first = file(dir, "notes.txt", 5000, 1);
 				string second = file(dir, "photo.bin", 12345, 2);
@@ -200,7 +199,7 @@ namespace LormeVik.Tests
 		public void FileDroppedOnAFriendReachesItsChatAndStore()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				gateway.LogIn("91232011");
 				gateway.LogIn("91232012");
@@ -211,7 +210,6 @@ namespace LormeVik.Tests
 				Global.friendImageIcon.Clear();
 				AddrBookGlobal.addrBookDataList = new SortedList();
 				AddrBookGlobal.addrBookDataList.Add("91232012", new AddrBookData("Friends", "Bob", "91232012", "101", "2", "V3", 3, 0, 1, "", "Bob", "", ""));
-				Ui.WaitForLogo();
 				string dir = folder();
 				string dropped = file(dir, "plan.doc", 9000, 3);
 				UsersPanel panel = new UsersPanel();

@@ -64,8 +64,7 @@ namespace LormeVik.Tests
 
 		static IMHistory open(out System.Windows.Forms.DataGrid grid, out RichTextBox text)
 		{
-			Ui.WaitForLogo();
-			// tall enough that the three messages need no scrolling (see Ui.WaitForLogo)
+			// tall enough that the three messages need no scrolling (see Ui.MainWindow)
 			Global.ini.IniWriteValue("IM", "IMHistoryWidth" + Me, "640");
 			Global.ini.IniWriteValue("IM", "IMHistoryHeight" + Me, "600");
 			IMHistory history = new IMHistory(Ann, "Ann");

@@ -38,7 +38,6 @@ namespace LormeVik.Tests
 				actAs("91231001");
 				book("91231002");
 				Global.imAdmin = new IMAdmin();
-				Ui.WaitForLogo();
 				File.Delete(Global.imAdmin.mesgFile);
 				Global.imAdmin.popIMWindow("91231002", null, null, true);
 				IMChat chat = (IMChat)Global.imAdmin.imForms["91231002"];
@@ -69,7 +68,7 @@ namespace LormeVik.Tests
 		public void BusyFriendIsShownBusyAndIdleTimeTurnsTheStateIdleUntilTheMouseMoves()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				gateway.LogIn("91231011");
 				gateway.LogIn("91231012");
@@ -80,7 +79,6 @@ namespace LormeVik.Tests
 				new AddrBookDataManager().saveAddressBookFile(false);
 				Global.friendImageIndex.Clear();
 				Global.imState = Global.NotifyIconsState.offline;
-				Ui.WaitForLogo();
 				form.Show();
 				Ui.Dialogs(delegate { Ui.Call(form, "afterSuccessfulLogin", "91231011", "secret"); });
 				DateTime until = DateTime.Now.AddSeconds(10);

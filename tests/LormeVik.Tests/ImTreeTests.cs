@@ -22,7 +22,7 @@ namespace LormeVik.Tests
 		[Fact]
 		public void ContactListShowsTheBookByGroupWithTheOnlineContactMarkedOnline()
 		{
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				Global.mobileNo = "91239900";
 				Global.ini.IniWriteValue("IM", "viewMode", "1");

@@ -85,8 +85,7 @@ namespace LormeVik.Tests
 			string saved = Path.Combine(folder(), "cropped.png");
 			File.Delete(saved);
 
-			Ui.WaitForLogo();
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				Ui.Call(form, "menuItemImageViewer_Click", null, EventArgs.Empty);
 				ImageViewer.ImageViewer viewer = openedViewer();
@@ -149,7 +148,6 @@ namespace LormeVik.Tests
 			string notes = Path.Combine(folder(), "notes.txt");
 			File.WriteAllText(notes, "no picture here");
 
-			Ui.WaitForLogo();
 			ImageViewer.ImageViewer viewer = new ImageViewer.ImageViewer("", notes, false);
 			ArrayList texts = messages(delegate { viewer.Show(); Application.DoEvents(); });
 			Assert.Equal(new string[] { Global.Text_FormatNotSupported }, (string[])texts.ToArray(typeof(string)));
@@ -161,8 +159,7 @@ namespace LormeVik.Tests
 		public void CaptureTheScreenFromTheContactList()
 		{
 			freshSettings();
-			Ui.WaitForLogo();
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			using (Form marker = new Form())
 			{
 				// A magenta window that the capture must show where it stands.

@@ -35,7 +35,7 @@ namespace LormeVik.Tests
 					"a1.png|100|7|http://example.com/a1|2020-01-01|2099-12-31|1\na2.png|100|7|http://example.com/a2|2020-01-01|2099-12-31|1\n");
 				File.Delete(Global.File_ConfBanner);
 
-				using (MainForm.MainForm form = new MainForm.MainForm())
+				using (MainForm.MainForm form = Ui.MainWindow())
 				{
 					PictureBox box = (PictureBox)Ui.Get(form, "bannerPictureBox");
 					for (int i = 0; i < 100 && box.Image == null; i++)
@@ -52,7 +52,7 @@ namespace LormeVik.Tests
 		public void UpgradeOfferedLaterAndSkipped()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				Thread.Sleep(1000);
 				File.WriteAllText(Path.Combine(gateway.Data, "upgrade.txt"),

@@ -48,7 +48,7 @@ namespace LormeVik.Tests
 			File.WriteAllText(list, "#EXTM3U\r\n" + wav + "\r\n");
 			try
 			{
-				using (MainForm.MainForm form = new MainForm.MainForm())
+				using (MainForm.MainForm form = Ui.MainWindow())
 				{
 					form.Show();
 					Assert.Equal(7, (int)Ui.Get(form, "volume"));
@@ -81,7 +81,7 @@ namespace LormeVik.Tests
 					// The legacy control takes 100 units a step below 0: step 6 is 12, so -1200.
 					Assert.Equal(-1200, panel.Volume);
 				}
-				using (MainForm.MainForm next = new MainForm.MainForm())
+				using (MainForm.MainForm next = Ui.MainWindow())
 				{
 					Assert.Equal(6, (int)Ui.Get(next, "volume"));
 				}

@@ -202,7 +202,7 @@ namespace LormeVik.Tests
 			string file = Path.Combine(Path.GetTempPath(), "sms-drop-" + Guid.NewGuid().ToString("N") + ".txt");
 			File.WriteAllText(file, "Text from a file", Encoding.ASCII);
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				logIn(gateway, "91230640");

@@ -14,7 +14,7 @@ namespace LormeVik.Tests
 		[Fact]
 		public void MainWindowStartsBorderlessOnTheLoginPanel()
 		{
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				Application.DoEvents();
@@ -29,12 +29,12 @@ namespace LormeVik.Tests
 		[Fact]
 		public void WindowPositionIsRestoredAtTheNextStartWithinTheScreen()
 		{
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Location = new Point(100, 120);
 				Ui.Call(form, "MainForm_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			}
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				Assert.Equal(new Point(100, 120), form.Location);
@@ -50,7 +50,7 @@ namespace LormeVik.Tests
 		[Fact]
 		public void TitleBarKeepsTheWindowOnTop()
 		{
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				Ui.Call(form, "topButton_Click", null, EventArgs.Empty);
@@ -70,7 +70,7 @@ namespace LormeVik.Tests
 		[Fact]
 		public void PortDialogOfTheLoginPanelSavesPortAndProxyAndFallsBackOutOfRange()
 		{
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.Show();
 				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "coolButtonSetPortNo_Click", null, EventArgs.Empty); },
@@ -94,7 +94,7 @@ namespace LormeVik.Tests
 		public void LoginChecksTheNumberAndThePasswordBeforeTrying()
 		{
 			Global.isLogin = false;
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.mobileTextBox.Text = "12ab";
 				form.passwordTextBox.Text = "secret1";
@@ -124,7 +124,7 @@ namespace LormeVik.Tests
 			listener.Stop();
 			Global.isLogin = false;
 
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				form.mobileTextBox.Text = "91234567";
 				form.passwordTextBox.Text = "secret1";

@@ -41,32 +41,29 @@ namespace LormeVik.Tests
 		}
 
 		/// <summary>
-		/// Ends the start-up logos of earlier main windows: each runs a message loop on its own thread that shares
-		/// the X connection, and a text box that scrolls meanwhile can wait forever for its expose event.
+		/// A new main window whose start-up logo has ended: the logo runs a message loop on its own thread that
+		/// shares the X connection and draws with GDI+ for 15 seconds, which the test's own windows and pictures
+		/// must not meet (a scrolling text box can wait forever for its expose event, GDI+ can fail).
 		/// </summary>
-		public static void WaitForLogo()
+		public static LormeVik.MainForm.MainForm MainWindow()
 		{
-			DateTime until = DateTime.Now.AddSeconds(10);
-			bool logo = true;
-			while (logo && DateTime.Now < until)
+			LormeVik.MainForm.MainForm form = new LormeVik.MainForm.MainForm();
+			System.Threading.Thread logo = (System.Threading.Thread)Get(form, "StartingLogoThread");
+			Form splash = (Form)Get(form, "startingLogo");
+			DateTime until = DateTime.Now.AddSeconds(20);
+			while (logo.IsAlive && DateTime.Now < until)
 			{
-				logo = false;
-				foreach (Form f in new ArrayList(Application.OpenForms))
+				try
 				{
-					if (f is LormeVik.Library.StartingLogo)
-					{
-						logo = true;
-						try
-						{
-							f.BeginInvoke(new MethodInvoker(f.Dispose));
-						}
-						catch (Exception)
-						{
-						}
-					}
+					if (splash.IsHandleCreated && !splash.IsDisposed)
+						splash.BeginInvoke(new MethodInvoker(splash.Dispose));
 				}
-				System.Threading.Thread.Sleep(200);
+				catch (Exception)
+				{
+				}
+				System.Threading.Thread.Sleep(100);
 			}
+			return form;
 		}
 
 		/// <summary>

@@ -72,7 +72,9 @@ namespace LormeVik.Tests
 		}
 
 		/// <summary>
-		/// Waits for a form of the type that a worker thread opens, returns its message (if a message box) and closes it.
+		/// Waits for a form of the type that the upload thread opens, returns its message (if a message box) and
+		/// closes it on that thread. This thread pumps no messages meanwhile: the upload thread draws and sets the
+		/// panel's text boxes itself, and the two must not meet in GDI+.
 		/// </summary>
 		static string workerDialog(string type)
 		{
@@ -81,15 +83,15 @@ namespace LormeVik.Tests
 			{
 				foreach (Form f in new ArrayList(Application.OpenForms))
 				{
-					if (f.GetType().Name == type)
+					if (f.GetType().Name == type && f.IsHandleCreated)
 					{
 						Form found = f;
 						string text = type == "MessageBoxForm" ? (string)Ui.Get(found, "msgbox_text") : type;
 						found.Invoke(new MethodInvoker(delegate { found.Close(); }));
+						Thread.Sleep(500);
 						return text;
 					}
 				}
-				Application.DoEvents();
 				Thread.Sleep(100);
 			}
 			return null;
@@ -98,9 +100,8 @@ namespace LormeVik.Tests
 		[Fact]
 		public void ServiceMenuOpensTheEditorOnABlankCanvasAndTheToolsDraw()
 		{
-			Ui.WaitForLogo();
 			Bitmap blank = null;
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				Ui.Dialogs(delegate { click(form, "menuItemWallpaper_Click"); }, delegate(Form d)
 				{
@@ -205,9 +206,8 @@ namespace LormeVik.Tests
 					g.Clear(Color.Green);
 				bmp.Save(picture, ImageFormat.Png);
 			}
-			Ui.WaitForLogo();
 			Color centre = Color.Empty;
-			using (MainForm.MainForm form = new MainForm.MainForm())
+			using (MainForm.MainForm form = Ui.MainWindow())
 			{
 				Ui.Dialogs(delegate { Ui.Call(form, "openDIY", new object[] { new string[] { picture } }); }, delegate(Form d)
 				{
@@ -311,13 +311,13 @@ namespace LormeVik.Tests
 		[Fact]
 		public void SentAsWallpaperToTwoNumbersAndAsMmsWithATune()
 		{
-			// The recipients as the contact list's MMS item hands them over.
-			Global.IMSENDER = "91230902,91230903";
 			using (GatewayProcess gateway = new GatewayProcess())
-			using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYWallpaper))
 			{
 				gateway.LogIn("91230901");
 				AddrBookGlobal.addrBookDataList = new SortedList();
+				// The recipients as the contact list's MMS item hands them over.
+				Global.IMSENDER = "91230902,91230903";
+				DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYWallpaper);
 				WallPaperPanel panel = show(dialog);
 				click(panel, "lineToggleButton_Click");
 				drag(panel, 10, 10, 60, 40);
@@ -354,6 +354,7 @@ namespace LormeVik.Tests
 				click(panel, "btnConfirmSend_Click");
 				Assert.Equal(Global.Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE, workerDialog("MessageBoxForm"));
 				Assert.Equal(3, File.ReadAllLines(log, Encoding.UTF8).Length);
+				dialog.Dispose();
 			}
 		}
 	}

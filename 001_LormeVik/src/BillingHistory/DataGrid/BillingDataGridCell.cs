@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
 using LormeVik;
-using LormeVik.ScrollBar;
 
 namespace LormeVik.BillingHistory.DataGrid
 {
