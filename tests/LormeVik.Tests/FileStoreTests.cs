@@ -47,6 +47,8 @@ namespace LormeVik.Tests
 		{
 			ArrayList texts = new ArrayList();
 			ArrayList closed = new ArrayList();
+			// The window closes itself (and leaves Global.fileTransfer null) once all is done.
+			FileTransfer transfers = Global.fileTransfer;
 			DateTime until = DateTime.Now.AddSeconds(30);
 			bool busy = true;
 			while (busy && DateTime.Now < until)
@@ -64,8 +66,8 @@ namespace LormeVik.Tests
 						box.BeginInvoke(new MethodInvoker(delegate { if (box.Visible) box.Close(); }));
 					}
 				}
-				busy = Global.fileTransfer.totalTransferring > 0;
-				foreach (Control unit in ((Panel)Ui.Get(Global.fileTransfer, "panel1")).Controls)
+				busy = transfers.totalTransferring > 0;
+				foreach (Control unit in ((Panel)Ui.Get(transfers, "panel1")).Controls)
 					busy |= ((Thread)Ui.Get(unit, "updownloadThread")).IsAlive;
 				Application.DoEvents();
 				Thread.Sleep(100);

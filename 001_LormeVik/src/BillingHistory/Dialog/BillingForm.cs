@@ -107,12 +107,10 @@ namespace LormeVik.BillingHistory.Dialog
 			this.ClientSize = new System.Drawing.Size(700, 420);
 			this.Controls.Add(this.vScrollBar1);
 			this.Controls.Add(this.objBillingDataGrid);
-			this.KeyPreview = true;
 			this.MinimumSize = new System.Drawing.Size(BillingGlobal.FormMinWidth, BillingGlobal.FormMinHeight);
 			this.Name = "BillingForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = Global.ToolTips_historyCoolButton;
-			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.BillingForm_KeyDown);
 			this.Load += new System.EventHandler(this.BillingForm_Load);
 			((System.ComponentModel.ISupportInitialize)(this.objBillingDataGrid)).EndInit();
 			this.ResumeLayout(false);
@@ -286,12 +284,6 @@ namespace LormeVik.BillingHistory.Dialog
 			this.objSelectedRowList.Clear();
 			this.objSelectedRowList.Add(this.objBillingDataGrid.CurrentRowIndex);
 			this.objBillingDataGrid.Invalidate();
-		}
-
-		private void BillingForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.Escape)
-				this.Close();
 		}
 	}
 }
