@@ -68,13 +68,21 @@ namespace LormeVik.Scheduler.DataGrid
 				// text.
 				string strNextSent = this.GetColumnValueAtRow(source, rowNum).ToString();
 
-				string strLocalNextSent = ScheduleGlobal.displayNextSentCellString(strNextSent);				
+				string strLocalNextSent = displayString(strNextSent);				
 			
 				g.DrawString(strLocalNextSent, DataGridTableStyle.DataGrid.Font, foreBrush, bounds, sf);				
 			}
 			catch (		Exception	)
 			{
 			}
+		}
+
+		/// <summary>
+		/// The text shown for a value of the column.
+		/// </summary>
+		protected virtual string displayString(string value)
+		{
+			return ScheduleGlobal.displayNextSentCellString(value);
 		}
 
 		private Rectangle GetControlBounds(Rectangle cellBounds)

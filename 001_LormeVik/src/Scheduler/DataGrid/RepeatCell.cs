@@ -68,13 +68,21 @@ namespace LormeVik.Scheduler.DataGrid
 				// non-numeric value throws, and the cell keeps its fill with no text.
 				int intRepeat = int.Parse(this.GetColumnValueAtRow(source, rowNum).ToString());
 
-				string strLocalRepeat = ScheduleGlobal.displayRepeatCellString(intRepeat);
+				string strLocalRepeat = displayString(intRepeat);
 
 				g.DrawString(strLocalRepeat, DataGridTableStyle.DataGrid.Font, foreBrush, bounds, sf);
 			}
 			catch (		Exception	)
 			{
 			}
+		}
+
+		/// <summary>
+		/// The text shown for a value of the column.
+		/// </summary>
+		protected virtual string displayString(int value)
+		{
+			return ScheduleGlobal.displayRepeatCellString(value);
 		}
 
 		private Rectangle GetControlBounds(Rectangle cellBounds)
