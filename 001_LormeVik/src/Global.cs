@@ -742,6 +742,24 @@ namespace LormeVik
 		/// </summary>
 		public static bool boolCanShowRingTonePanel = false;
 
+		#region Ring tone editor
+		public const string URL_HelpmenuRingtone = "http://www.cool.example/help/ringtone.htm";
+		/// <summary>Seconds in a minute, for the editor's "m : ss.ss" times.</summary>
+		public const int MIN = 60;
+		/// <summary>Milliseconds a worker sleeps while it waits for the waiting dialog to show.</summary>
+		public const int WAITINGSLEEP = 50;
+		/// <summary>Bit rate (kbps) an MP3 ring tone is encoded at before sending.</summary>
+		public static uint MP3kbps = 64;
+		public const string Text_Filter_All_MP3_MIDI_WAV = "Ring tones (*.mp3;*.mid;*.midi;*.wav)|*.mp3;*.mid;*.midi;*.wav|MP3 (*.mp3)|*.mp3|MIDI (*.mid;*.midi)|*.mid;*.midi|WAV (*.wav)|*.wav";
+		public const string Text_Filter_MP3_WAV = "MP3 (*.mp3)|*.mp3|WAV (*.wav)|*.wav";
+		public const string Text_Filter_WAV_MP3 = "WAV (*.wav)|*.wav|MP3 (*.mp3)|*.mp3";
+		public const string Text_MusicTooLong = "The music is too long (30 minutes or more) to edit.";
+		public const string Text_MP3MinCut = "Select at least 1 second to cut.";
+		public const string Text_MP3MinDel = "Select at least 1 second to delete.";
+		public const string Text_MP3MinDelLeft = "At least 1 second of music must be left after deleting.";
+		public const string Text_WontSend = "cannot receive this ring tone and will not be sent to.";
+		#endregion
+
 		public const string URL_HelpmenuMP3 = "http://www.cool.example/help/mp3.htm";
 
 		public const string ToolTips_random = "Shuffle";

@@ -18,8 +18,15 @@ namespace LormeVik.Tests
 		/// </summary>
 		internal static void WriteWav(string path, double seconds)
 		{
-			int rate = 8000;
-			int data = (int)(rate * seconds) * 2;
+			WriteWav(path, (int)(8000 * seconds), 8000, 0);
+		}
+
+		/// <summary>
+		/// A 16-bit mono WAV; second n is a square wave of amplitude step * (n + 1) (silence for step 0).
+		/// </summary>
+		internal static void WriteWav(string path, int samples, int rate, int step)
+		{
+			int data = samples * 2;
 			BinaryWriter w = new BinaryWriter(File.Create(path));
 			w.Write(Encoding.ASCII.GetBytes("RIFF"));
 			w.Write(36 + data);
@@ -33,7 +40,8 @@ namespace LormeVik.Tests
 			w.Write((short)16);
 			w.Write(Encoding.ASCII.GetBytes("data"));
 			w.Write(data);
-			w.Write(new byte[data]);
+			for (int i = 0; i < samples; i++)
+				w.Write((short)((i / 20 % 2 == 0 ? 1 : -1) * step * (i / rate + 1)));
 			w.Close();
 		}
 

@@ -76,7 +76,7 @@ namespace LormeVik.Tests
 		/// closes it on that thread. This thread pumps no messages meanwhile: the upload thread draws and sets the
 		/// panel's text boxes itself, and the two must not meet in GDI+.
 		/// </summary>
-		static string workerDialog(string type)
+		internal static string workerDialog(string type)
 		{
 			DateTime until = DateTime.Now.AddSeconds(20);
 			while (DateTime.Now < until)

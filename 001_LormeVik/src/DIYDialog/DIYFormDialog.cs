@@ -9,6 +9,7 @@ using LormeVik.ColorSMS;
 using LormeVik.SendFile;
 using LormeVik.WallPaperForm;
 using LormeVik.AnimationForm;
+using LormeVik.RingTone;
 
 namespace LormeVik.DIYDialog
 {
@@ -34,7 +35,8 @@ namespace LormeVik.DIYDialog
 		private SendFilePanel sendFilePanel;
 		private WallPaperPanel wallPaperPanel;
 		private AnimationPanel animationPanel;
-		/// <summary>The page of the states whose panels have not joined yet (ring tone, voice).</summary>
+		private RingTonePanel ringTonePanel;
+		/// <summary>The page of voice record, which has no panel.</summary>
 		private System.Windows.Forms.Panel emptyPanel;
 		private Global.DIYDialogState state;
 
@@ -60,6 +62,8 @@ namespace LormeVik.DIYDialog
 					colorSMSPanel.setTxtBoxPeople(Global.IMSENDER);
 				else if (state == Global.DIYDialogState.DIYWallpaper)
 					getWallPaperPanel().setTxtBoxPeople(Global.IMSENDER);
+				else if (state == Global.DIYDialogState.DIYRingTone)
+					ringTonePanel.setTxtBoxPeople(Global.IMSENDER);
 				else if (state == Global.DIYDialogState.SendFile)
 					sendFilePanel.setTxtBoxPeople(Global.IMSENDER);
 				Global.IMSENDER = "";
@@ -203,6 +207,12 @@ namespace LormeVik.DIYDialog
 				}
 				else if (state == Global.DIYDialogState.DIYWallpaper)
 					showPanel(getWallPaperPanel());
+				else if (state == Global.DIYDialogState.DIYRingTone)
+				{
+					if (ringTonePanel == null)
+						ringTonePanel = new RingTonePanel();
+					showPanel(ringTonePanel);
+				}
 				else if (state == Global.DIYDialogState.SendFile)
 				{
 					if (sendFilePanel == null)
@@ -238,8 +248,7 @@ namespace LormeVik.DIYDialog
 		}
 
 		/// <summary>
-		/// The page of the editor that has not joined (ring tone) and of voice
-		/// record, which has no panel: empty.
+		/// The page of voice record, which has no panel: empty.
 		/// </summary>
 		private void showEmptyPage()
 		{
@@ -291,10 +300,11 @@ namespace LormeVik.DIYDialog
 			getWallPaperPanel().openFile(fileName);
 		}
 
-		/// <summary>The ring-tone page (the ring-tone editor joins later; the page is empty until then).</summary>
+		/// <summary>The ring-tone page with the music file opened.</summary>
 		public void showDIYRingTonePanel(string fileName)
 		{
 			showPage(Global.DIYDialogState.DIYRingTone);
+			ringTonePanel.openFile(fileName);
 		}
 
 		/// <summary>The animation page.</summary>

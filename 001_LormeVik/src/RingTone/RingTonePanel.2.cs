@@ -6,12 +6,8 @@ using System.Threading;
 using System.IO;
 using PriData;
 using LormeVik.Library;
-using LormeVik.Library.MusicClass.MusicPlayer;
 using LormeVik.Library.MusicClass.MusicFile;
-using LormeVik.Library.MusicClass.BinaryToFile;
-using LormeVik.Library.MusicClass.FileToBinary;
 using LormeVik.Waiting;
-using LormeVik.Logging;
 using Arbingersys.Audio.Aumplib;
 
 namespace LormeVik.RingTone

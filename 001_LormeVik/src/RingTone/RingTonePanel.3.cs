@@ -5,13 +5,10 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using System.Diagnostics;
-using System.Management;
 using LormeVik.Library.CoolButton;
 using LormeVik.Library.MusicClass.MusicFile;
-using LormeVik.Library.MusicClass.MusicPlayer;
 using LormeVik.SaveWarning;
 using LormeVik.Waiting;
-using AxWMPLib; //(CompactWrapper) ╣w¦n Windows Media Player 9 Series ñ╬ Windows Media Player 11 ·L╔│┼Û
 
 namespace LormeVik.RingTone
 {

@@ -2,24 +2,16 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using System.Data.SqlClient;
 using System.IO;
 using System.Threading;
 
 using Microsoft.Win32;
 
-using AxMediaPlayer;
-using AxWMPLib;
-using WMPLib;
 using AxMidifileLib;
 using MidifileLib;
-using RalnoTra;
 
-using LormeVik.Library.Button;
 using LormeVik.Library.CoolButton;
 using LormeVik.Library.MusicClass.MusicFile;
-using LormeVik.Library.MusicClass.MusicPlayer;
-using LormeVik.Library.MusicClass.MusicOperation;
 using LormeVik.Waiting;
 
 namespace LormeVik.RingTone

@@ -7,15 +7,9 @@ using System.IO;
 using System.Threading;
 using LormeVik.AddressBook;
 using LormeVik.Library;
-using LormeVik.RecordRingtone;
 using LormeVik.AddressBook.Dialog;
-using System.Media;
-using System.Management;
-using System.Data.OleDb;
-using LormeVik.Language;
 using System.Timers;
 using Timer = System.Windows.Forms.Timer;
-using LormeVik.Library.web;
 
 namespace LormeVik.RingTone
 {
@@ -824,7 +818,6 @@ namespace LormeVik.RingTone
         #endregion
 
         #region ======nvWaveCurveImage.cs======
-        double doubleSamplesPerPixel = 0;
         /// <summary>
         /// Draw computes the rate only while it is zero, so drawWaveCurveBitmap resets it before
         /// each redraw to pick up a new width.
@@ -1010,6 +1003,9 @@ namespace LormeVik.RingTone
                 if (bitmapWaveCurve == null)
                 {
                     bitmapWaveCurve = new Bitmap(picBoxWave.Width, picBoxWave.Height);
+                    // A new picture gets the loaded wave's curve, even when a paint that came
+                    // before the reset has already used the flag.
+                    boolDrawWaveCurve |= objWaveFile != null;
                 }
                 Graphics g = Graphics.FromImage(bitmapWaveCurve);
                 g.DrawLine(new Pen(System.Drawing.Color.FromArgb(50, 255, 50)), 0, picBoxWave.Height / 2, picBoxWave.Width, picBoxWave.Height / 2);

@@ -2,12 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
-using System.Media;
-using System.Management;
 
-using AxWMPLib;
-using WMPLib;
-using AxMidifile;
 
 using LormeVik.Library;
 
@@ -1042,6 +1037,10 @@ namespace LormeVik.RingTone
 			MP3=1,
 			WAV=2,
 			MIDI=3,
+			// The other names callers use for a file that is not mp3, wav or midi.
+			NotSupport=ErrorType,
+			NoSupport=ErrorType,
+			Default=ErrorType,
 		}
 
 		/// <summary>

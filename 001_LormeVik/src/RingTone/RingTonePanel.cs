@@ -5,12 +5,7 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 
-using LormeVik.Library.MusicClass;
-using LormeVik.Library.Message;
 using LormeVik.Library.ChargeNotes;
-using LormeVik.Library.WorkingDirectory;
-using LormeVik.Library.Share;
-using LormeVik.Library.UIHelp;
 using LormeVik.Library.MusicClass.MusicFile;
 using LormeVik.Library;
 using LormeVik.Waiting;
@@ -22,8 +17,8 @@ namespace LormeVik.RingTone {
     public partial class RingTonePanel : UserControl {
         private AxMidifileLib.AxMidifile objAxMidifile;
         private LormeVik.RingTone.midiPanel midiPanel1;
-        private LormeVik.Library.MusicClass.MusicPlayer.ScrollBar.VolumeScrollBar objVolumeScrollBar;
-        private LormeVik.Library.MusicClass.MusicPlayer.MusicPlayerPanel objMusicPlayer;
+        private LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar.ListScrollBar objVolumeScrollBar;
+        private LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.MelrerelMusicPlayerPanel objMusicPlayer;
         private LormeVik.Library.AutoCompleteTextBox txtBoxPeople;
         private System.Windows.Forms.TextBox txtBoxFile;
         private System.Windows.Forms.TextBox txtBoxDuration;
@@ -133,6 +128,8 @@ namespace LormeVik.RingTone {
             public bool IsRecordEnabled;
             public bool IsMuted;
             public System.Drawing.Color Color;
+            public long longNoteNo;
+            public PriData.MidiNote[] mMidiNote;
         }
 
         private MidiTrack[] midiTrack;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using LormeVik.Library;
-using LormeVik.ImageViewer;
-using LormeVik.DIYDialog;
 
 using System.Windows.Forms.Design;
 

@@ -17,6 +17,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
         private const int MAXBOXNUM = 14;
 
         private PlayListBox.PlayListBox playListBox;
+        private MelrerelMusicPlayerPanel objMusicPlayer;
         public enum ControlEvents
         {
             None,
@@ -225,6 +226,23 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// Makes the bar the volume bar of a player: each move sets the player's volume from
+        /// Value (0 loudest, 20 mute).
+        /// </summary>
+        public void setMusicPlayerObj(MelrerelMusicPlayerPanel objMusicPlayer)
+        {
+            if (this.objMusicPlayer == null)
+                this.Scroll += new ScrollEventHandler(setPlayerVolume);
+            this.objMusicPlayer = objMusicPlayer;
+            setPlayerVolume();
+        }
+
+        private void setPlayerVolume()
+        {
+            objMusicPlayer.setVolumeFromScrollBar(Value);
         }
 
         /// <summary>
