@@ -12,6 +12,14 @@ namespace LormeVik.Tests
 	{
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
+		static Ui()
+		{
+			// The program's workers set texts and buttons while a window's loop paints, and libgdiplus can then
+			// fail a paint. With no handler, Mono takes that for an error of the program and closes every window;
+			// the tests check what the jobs leave.
+			Application.ThreadException += delegate { };
+		}
+
 		public static object Get(object o, string name)
 		{
 			return o.GetType().GetField(name, All).GetValue(o);
