@@ -5,14 +5,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace LormeVik.HomePanel
-{
-	public class HomePanel : UserControl
-	{
-		public void setEnable(bool enable) { }
-	}
-}
-
 namespace LormeVik.Setting
 {
 	public class SettingDialog : Form
@@ -27,5 +19,3 @@ namespace LormeVik.AboutBox
 	{
 	}
 }
-
-namespace LormeVik.HomePanel.HomePanelPicture { }

@@ -35,6 +35,23 @@ namespace LormeVik.Tests
 			return o.GetType().GetMethod(name, All).Invoke(o, args);
 		}
 
+		/// <summary>
+		/// Copies the content folder shipped with the program to the program's folder, where the pages read it.
+		/// </summary>
+		public static void Content()
+		{
+			copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "content"), System.IO.Path.Combine(Application.StartupPath, "content"));
+		}
+
+		static void copy(string from, string to)
+		{
+			System.IO.Directory.CreateDirectory(to);
+			foreach (string file in System.IO.Directory.GetFiles(from))
+				System.IO.File.Copy(file, System.IO.Path.Combine(to, System.IO.Path.GetFileName(file)), true);
+			foreach (string dir in System.IO.Directory.GetDirectories(from))
+				copy(dir, System.IO.Path.Combine(to, System.IO.Path.GetFileName(dir)));
+		}
+
 		public delegate void Answer(Form dialog);
 
 		/// <summary>

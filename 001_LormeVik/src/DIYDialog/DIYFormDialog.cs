@@ -315,6 +315,18 @@ namespace LormeVik.DIYDialog
 			showPanel(animationPanel);
 		}
 
+		/// <summary>
+		/// A content page of the home screen; the dialog grows to hold it, and the page's double-clicks open
+		/// this dialog's editors.
+		/// </summary>
+		public void showContentPage(Control page)
+		{
+			contentPanel.AutoScroll = true;
+			this.ClientSize = new Size(Math.Max(this.ClientSize.Width, page.Width), Math.Max(this.ClientSize.Height, contentPanel.Top + Math.Min(page.Height, 660)));
+			contentPanel.Size = new Size(this.ClientSize.Width, this.ClientSize.Height - contentPanel.Top);
+			showPanel(page);
+		}
+
 		/// <summary>The send-file page with the file chosen.</summary>
 		public void showSendFilePanel(string fileName)
 		{

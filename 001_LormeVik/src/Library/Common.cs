@@ -551,5 +551,33 @@ namespace LormeVik.Library
 				return fileName;
 			}
 		}
+
+		/// <summary>
+		/// The whole text of a file (UTF-8, or as its byte order mark says); "" when it cannot be read.
+		/// </summary>
+		public static string readFile(string fileName)
+		{
+			return readFile(fileName, Encoding.UTF8);
+		}
+
+		/// <summary>
+		/// The whole text of a file in the given encoding; "" when it cannot be read.
+		/// </summary>
+		public static string readFile(string fileName, Encoding encoding)
+		{
+			try
+			{
+				StreamReader sr = new StreamReader(fileName, encoding, true);
+				string text = sr.ReadToEnd();
+				sr.Close();
+				return text;
+			}
+			catch (Exception exp)
+			{
+				if (Global.Debug > 0)
+					MessageBox.Show("readFile: " + exp.ToString());
+				return "";
+			}
+		}
 	}
 }

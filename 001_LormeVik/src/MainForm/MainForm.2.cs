@@ -629,6 +629,7 @@ namespace LormeVik.MainForm
 				Global.mobileNo = null;
 				Global.isLogin = false;
 				this.showHomeScreen();
+				this.disableFeatures();
 				this.Refresh();
 				this.connectingPictureBox.Visible = false;
 				this.connectPictureBox.Visible = false;

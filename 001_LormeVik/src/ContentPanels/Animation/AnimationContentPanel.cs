@@ -434,7 +434,7 @@ namespace LormeVik.ContentPanels.Animation
 			try
 			{
 				// GetFiles returns full paths and throws if the folder does not exist.
-				ArrayList res = new ArrayList(Directory.GetFiles(Application.StartupPath + "\\content\\Animation\\latest\\intro"));
+				ArrayList res = new ArrayList(Directory.GetFiles(Application.StartupPath + "/content/Animation/latest/intro"));
 				// Columns and rows are cleared first, so a second Load does not duplicate the
 				// column or the rows.
 				latestDataTable.Columns.Clear();
@@ -457,7 +457,7 @@ namespace LormeVik.ContentPanels.Animation
 			}
 			try
 			{
-				ArrayList res = new ArrayList(Directory.GetFiles(Application.StartupPath + "\\content\\Animation\\hot\\intro"));
+				ArrayList res = new ArrayList(Directory.GetFiles(Application.StartupPath + "/content/Animation/hot/intro"));
 				hotDataTable.Columns.Clear();
 				hotDataTable.Columns.Add(new DataColumn(hotDataTable.TableName, Type.GetType("System.String")));
 				hotDataTable.DefaultView.AllowNew = false;
@@ -677,7 +677,7 @@ namespace LormeVik.ContentPanels.Animation
 			// The grid row number is used directly as a table row index. Sorting is turned off in
 			// the style, so the two stay aligned. With no rows this index throws.
 			string strFile = latestDataTable.Rows[latestDataGrid.CurrentCell.RowNumber][0].ToString();
-			strFile = strFile.Substring(strFile.LastIndexOf("\\"));
+			strFile = strFile.Substring(strFile.LastIndexOf(Path.DirectorySeparatorChar));
 			// diyDialog must be set through setDiyDialog before any double-click, or this call
 			// fails on null.
 			diyDialog.showVideoPanel();
@@ -686,7 +686,7 @@ namespace LormeVik.ContentPanels.Animation
 		private void hotDataGrid_DoubleClick(object sender, System.EventArgs e)
 		{
 			string strFile = hotDataTable.Rows[hotDataGrid.CurrentCell.RowNumber][0].ToString();
-			strFile = strFile.Substring(strFile.LastIndexOf("\\"));
+			strFile = strFile.Substring(strFile.LastIndexOf(Path.DirectorySeparatorChar));
 			diyDialog.showVideoPanel();
 
 		}

@@ -657,7 +657,7 @@ namespace LormeVik.ContentPanels.Animation
 				// front.
 				starPanel1.SendToBack();
 				pageNumber=1;
-        filename=System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath+"\\content\\Animation\\"+state);
+        filename=System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state);
 
 				refreshData();
 
@@ -676,11 +676,11 @@ namespace LormeVik.ContentPanels.Animation
 					// Keeps the leading backslash, so "...\girlStar\abc.jpg" becomes "\abc.jpg"
 					// and then "\abc", and the star panel directory is
 					// content\Animation\girlStar\abc.
-					temp=temp.Substring(temp.LastIndexOf("\\"));
+					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 					// Cuts at the first dot, so "a.b.jpg" yields "\a"; a name with no dot makes
 					// Substring throw, and the catch below ignores the click.
 					temp=temp.Substring(0,temp.IndexOf("."));
-					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"\\content\\Animation\\"+state+temp;
+					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
 					starPanel1.Visible=true;
 					starPanel1.BringToFront();
 				} else {
@@ -695,9 +695,9 @@ namespace LormeVik.ContentPanels.Animation
 			try{
 				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
 					string temp=(string)realFilename[1];
-					temp=temp.Substring(temp.LastIndexOf("\\"));
+					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 					temp=temp.Substring(0,temp.IndexOf("."));
-					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"\\content\\Animation\\"+state+temp;
+					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
 					starPanel1.BringToFront();
 					starPanel1.Visible=true;
 				} else {
@@ -714,9 +714,9 @@ namespace LormeVik.ContentPanels.Animation
 	  try{
 				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
 					string temp=(string)realFilename[2];
-					temp=temp.Substring(temp.LastIndexOf("\\"));
+					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 					temp=temp.Substring(0,temp.IndexOf("."));
-					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"\\content\\Animation\\"+state+temp;
+					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
 					starPanel1.BringToFront();
 					starPanel1.Visible=true;
 				} else {

@@ -1744,7 +1744,7 @@ namespace LormeVik.ContentPanels.CoolPeople{
             // Any failure to list the folder or load the first page is swallowed, and the panel
             // just shows empty slots.
             try{
-                filepath = Directory.GetFiles(Application.StartupPath  + "\\content\\coolpeople\\female\\", "*.jpg");            
+                filepath = Directory.GetFiles(Application.StartupPath  + "/content/coolpeople/female/", "*.jpg");            
                 loadData();
             }
             catch{}
@@ -1968,7 +1968,7 @@ namespace LormeVik.ContentPanels.CoolPeople{
 
         private void searchCoolButton_Click(object sender, EventArgs e) {
             try{
-                filepath = Directory.GetFiles(Application.StartupPath + "\\content\\coolpeople\\female", "*.bmp");
+                filepath = Directory.GetFiles(Application.StartupPath + "/content/coolpeople/female", "*.jpg");
                 ArrayList tmpArr = new ArrayList();
                 // The page resets before filtering because the old page number may lie past the
                 // end of the shorter result list.

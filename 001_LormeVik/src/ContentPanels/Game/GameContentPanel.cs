@@ -319,7 +319,7 @@ namespace LormeVik.ContentPanels.Game
 			{
 				// Each file in the intro folder becomes one row holding its full path. A missing
 				// folder throws, the catch swallows it, and the grid stays unbound.
-				ArrayList aryList = new ArrayList(Directory.GetFiles(Application.StartupPath + @"\content\game\latest\intro"));			
+				ArrayList aryList = new ArrayList(Directory.GetFiles(Application.StartupPath + "/content/game/latest/intro"));			
 
 				latestDataTable.Columns.Clear();
 				// The one column is named after the table, because createDataTableStyle maps both
@@ -346,7 +346,7 @@ namespace LormeVik.ContentPanels.Game
 			// cannot be read neither grid gets its custom row style.
 			try
 			{
-				ArrayList aryList = new ArrayList(Directory.GetFiles(Application.StartupPath + @"\content\game\hot\intro"));		
+				ArrayList aryList = new ArrayList(Directory.GetFiles(Application.StartupPath + "/content/game/hot/intro"));		
 
 				hotDataTable.Columns.Clear();
 				hotDataTable.Columns.Add(new DataColumn(hotDataTable.TableName, typeof(string)));				
@@ -490,10 +490,10 @@ namespace LormeVik.ContentPanels.Game
 			string sourcePath =  latestDataTable.Rows[latestDataGrid.CurrentCell.RowNumber][0].ToString();
 			// The leading backslash is kept: "...\latest\intro\a.jpg" gives "\a.jpg". So the
 			// detail picture must have the same file name as its intro picture.
-			string targetPath=sourcePath.Substring(sourcePath.LastIndexOf("\\"));
+			string targetPath=sourcePath.Substring(sourcePath.LastIndexOf(Path.DirectorySeparatorChar));
 			// setImage swallows a missing or unreadable file, and the panel is then shown with its
 			// old or empty picture.
-			this.gameInfoPanel1.setImage((Application.StartupPath + @"\content\game\latest\detail\") + targetPath);
+			this.gameInfoPanel1.setImage((Application.StartupPath + "/content/game/latest/detail") + targetPath);
 			
 			this.gameInfoPanel1.Visible = true;
 			this.gameInfoPanel1.BringToFront();
@@ -504,9 +504,9 @@ namespace LormeVik.ContentPanels.Game
 			if (hotDataGrid.CurrentCell.RowNumber >= hotDataTable.Rows.Count)
 				return;
 			string sourcePath =  hotDataTable.Rows[hotDataGrid.CurrentCell.RowNumber][0].ToString();
-			string targetPath=sourcePath.Substring(sourcePath.LastIndexOf("\\"));
+			string targetPath=sourcePath.Substring(sourcePath.LastIndexOf(Path.DirectorySeparatorChar));
 			// Same naming rule as the latest list, read from the hot detail folder.
-			this.gameInfoPanel1.setImage((Application.StartupPath + @"\content\game\hot\detail\") + targetPath);
+			this.gameInfoPanel1.setImage((Application.StartupPath + "/content/game/hot/detail") + targetPath);
 			
 			this.gameInfoPanel1.Visible = true;
 			this.gameInfoPanel1.BringToFront();

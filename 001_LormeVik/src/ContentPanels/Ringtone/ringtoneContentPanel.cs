@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using LormeVik.Library.Language ;
 
 namespace LormeVik.ContentPanels.Ringtone
 {
@@ -47,7 +46,7 @@ namespace LormeVik.ContentPanels.Ringtone
 		private DataTable RingtoneContentDataTable = new DataTable("RingtoneContentDataTable");
 		private string[] filenames;
 		private int pageNumber = 1;
-		private string currentDir = Application.StartupPath + "\\content\\ringtone";
+		private string currentDir = Application.StartupPath + "/content/ringtone";
 		private ArrayList dirnames = new ArrayList();
 		private ArrayList dirImageNames = new ArrayList();
 		private ArrayList buttonList = new ArrayList();
@@ -510,7 +509,7 @@ namespace LormeVik.ContentPanels.Ringtone
 			// load latest group to grid widget
 			try
 			{
-				string strResult=Library.Common.readFile(Application.StartupPath+@"\content\Ringtone\latest.txt");
+				string strResult=Library.Common.readFile(Application.StartupPath+@"\content\ringtone\latest.txt");
 
 				// Splits on '\n' only, so a line ending in "\r\n" keeps its '\r' in the text.
 				ArrayList latestList = new ArrayList(strResult.Split('\n'));
@@ -527,10 +526,9 @@ namespace LormeVik.ContentPanels.Ringtone
 
 				latestArray = new ArrayList();
 
-				// Every line but the last becomes a grid row, and the line after it goes into
-				// latestArray at the same index. For lines a, b, c the rows are a, b and
-				// latestArray holds b, c.
-				for (int i = 0; i < latestList.Count; i++)
+				// The file holds pairs of lines: a display name, then its item. For lines a, b,
+				// c, d the rows are a, c and latestArray holds b, d.
+				for (int i = 0; i < latestList.Count; i+=2)
 				{
 					if ((i+1)<latestList.Count)
 					{
@@ -547,7 +545,7 @@ namespace LormeVik.ContentPanels.Ringtone
 			// load the hot ringtone
 			try
 			{
-				string strResult=Library.Common.readFile(Application.StartupPath+@"\content\Ringtone\hot.txt");
+				string strResult=Library.Common.readFile(Application.StartupPath+@"\content\ringtone\hot.txt");
 
 				ArrayList latestList = new ArrayList(strResult.Split('\n'));
 
@@ -561,9 +559,9 @@ namespace LormeVik.ContentPanels.Ringtone
 
 				hotArray = new ArrayList();
 
-				// Same pairing as the latest list: row i shows line i and hotArray[i] holds line
-				// i+1.
-				for (int i = 0; i < latestList.Count; i++)
+				// Same pairing as the latest list: row i shows line 2i and hotArray[i] holds
+				// line 2i+1.
+				for (int i = 0; i < latestList.Count; i+=2)
 				{
 					if ((i+1)<latestList.Count)
 					{
@@ -589,7 +587,7 @@ namespace LormeVik.ContentPanels.Ringtone
 			buttonList.Add(coolButton7);
 
 			vis(true);
-			currentDir = Application.StartupPath + "\\content\\ringtone";
+			currentDir = Application.StartupPath + "/content/ringtone";
 			loadData();
 			RingtoneContentDataGrid.Visible=false;
 		}
@@ -660,6 +658,7 @@ namespace LormeVik.ContentPanels.Ringtone
 		{
 			try
 			{
+				RingtoneContentDataGrid.DataSource = null;
 				RingtoneContentDataTable.Columns.Clear();
 				RingtoneContentDataTable.Columns.Add(new DataColumn("RingtoneCell", typeof(string)));
 
@@ -673,7 +672,7 @@ namespace LormeVik.ContentPanels.Ringtone
 				for (int i = 0; i < filenames.Length; i++)
 				{
 					string strPath2 = filenames[i];
-					RingtoneContentDataTable.Rows.Add(new object[]{strPath2.Substring((strPath2.LastIndexOf("\\")+1))});
+					RingtoneContentDataTable.Rows.Add(new object[]{strPath2.Substring((strPath2.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1))});
 				}
 				RingtoneContentDataGrid.DataSource = RingtoneContentDataTable;
 			}
@@ -925,7 +924,7 @@ namespace LormeVik.ContentPanels.Ringtone
 		private void homeCoolButton_Click(object sender, System.EventArgs e)
 		{
 			RingtoneContentDataGrid.Visible=false;
-			currentDir = Application.StartupPath + "\\content\\ringtone";
+			currentDir = Application.StartupPath + "/content/ringtone";
 			coolButton0.Visible=true;
 			coolButton1.Visible=true;
 			coolButton2.Visible=true;

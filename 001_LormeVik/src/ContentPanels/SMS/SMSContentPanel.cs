@@ -618,7 +618,7 @@ namespace LormeVik.ContentPanels.SMS
 
         public void setDIYDialog(LormeVik.DIYDialog.DIYFormDialog objDIYDialog)
         {
-            this.objDIYDialog = objDIYDialog;
+            this.diyDialog = objDIYDialog;
         }
 
         /// <summary>
@@ -801,6 +801,7 @@ namespace LormeVik.ContentPanels.SMS
         {
             // The schema is rebuilt on every refresh; removing the old column first keeps a second
             // "smsCell" column from being added.
+            this.smsContentDataGrid.DataSource = null;
             smsContentDataTable.Columns.Clear();
             smsContentDataTable.Columns.Add(new System.Data.DataColumn("smsCell", typeof(string)));
             smsContentDataTable.DefaultView.AllowNew = false;

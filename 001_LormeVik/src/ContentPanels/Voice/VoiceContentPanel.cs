@@ -8,25 +8,11 @@ using System.Text;
 using System.IO;
 using System.Resources;
 using System.Runtime.CompilerServices;
-using LormeVik.Connection;
-using LormeVik.Connection.OutBoundCall;
-using LormeVik.VOIP.CodeC;
-using LormeVik.Library.SynchronizedProcess;
-using LormeVik.Library.UDPPoolForPJSIP;
-using LormeVik.Library.PortPool;
-using LormeVik.Library.UDPPool;
-using LormeVik.ToolWindow;
-using LormeVik.OutBoundNSOIP;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Media;
-using LormeVik.ContentPanels.VideoCall;
 using LormeVik.ContentPanels.Voice.DataGrid;
-using LormeVik.ContentPanels.Voice.SupportWeb;
-using LormeVik.VOIP.Crypto;
 using LormeVik.DIYDialog;
-using LormeVik.ContentPanels.Voice.RemingForm;
-using LormeVik.Library.Text;
 using LormeVik.Library.CoolButton;
 
 

@@ -558,9 +558,9 @@ namespace LormeVik.ContentPanels.Wallpaper
 				string temp = (string) realFilename[0];
 				// Keeps the file name from its last backslash up to its first dot. For example,
 				// "...\\ab.jpg" becomes "\\ab", so dir ends in "Wallpaper\\<state>\\ab".
-				temp = temp.Substring(temp.LastIndexOf("\\"));
+				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 				temp = temp.Substring(0,temp.IndexOf("."));
-				starPanel1.dir = Application.StartupPath+"\\content\\Wallpaper\\"+state+temp;
+				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
 				this.starPanel1.BringToFront();
 				this.starPanel1.Visible = true;
 			}
@@ -576,9 +576,9 @@ namespace LormeVik.ContentPanels.Wallpaper
 			if(state=="manStar"||state=="girlStar"||state=="com")
 			{
 				string temp = (string) realFilename[1];
-				temp = temp.Substring(temp.LastIndexOf("\\"));
+				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 				temp = temp.Substring(0,temp.IndexOf("."));
-				starPanel1.dir = Application.StartupPath+"\\content\\Wallpaper\\"+state+temp;
+				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
 				this.starPanel1.BringToFront();
 				this.starPanel1.Visible = true;
 			}
@@ -594,9 +594,9 @@ namespace LormeVik.ContentPanels.Wallpaper
 			if(state=="manStar"||state=="girlStar"||state=="com")
 			{
 				string temp = (string) realFilename[2];
-				temp = temp.Substring(temp.LastIndexOf("\\"));
+				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 				temp = temp.Substring(0,temp.IndexOf("."));
-				starPanel1.dir = Application.StartupPath+"\\content\\Wallpaper\\"+state+temp;
+				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
 				this.starPanel1.BringToFront();
 				this.starPanel1.Visible = true;
 			}
@@ -670,7 +670,7 @@ namespace LormeVik.ContentPanels.Wallpaper
 				// The folder is re-read every time the panel is shown or hidden, so the page
 				// always restarts at 1 with the current state's files. Any exception is swallowed
 				// and leaves filename and the buttons as they were.
-				filename = System.IO.Directory.GetFiles(Application.StartupPath+"\\content\\Wallpaper\\"+state);
+				filename = System.IO.Directory.GetFiles(Application.StartupPath+"/content/Wallpaper/"+state);
 				refreshData();
 			}
 			catch

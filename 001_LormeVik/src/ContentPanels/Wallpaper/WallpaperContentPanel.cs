@@ -3,18 +3,11 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using LormeVik.Controllers;
 using System.Data;
 using System.IO;
-using LormeVik.Global;
 using LormeVik.ContentPanels.Wallpaper.DataGrid;
-using LormeVik.Mp3Player;
 using AxWMPLib;
-using LormeVik.Library.RoundBorderedTextBox;
 using LormeVik.Library.CoolButton;
-using LormeVik.LeftBoardPanel;
-using LormeVik.Browser;
-using LormeVik.MessageDialog;
 using LormeVik.DIYDialog;
 
 namespace LormeVik.ContentPanels.Wallpaper
@@ -463,7 +456,7 @@ namespace LormeVik.ContentPanels.Wallpaper
                 ArrayList latestContents = new ArrayList();
                 // GetFiles returns full paths. Rows appear in whatever order it returns them,
                 // because nothing here sorts them.
-                latestContents.AddRange(Directory.GetFiles(System.Windows.Forms.Application.StartupPath + "\\content\\Wallpaper\\latest\\intro"));
+                latestContents.AddRange(Directory.GetFiles(System.Windows.Forms.Application.StartupPath + "/content/Wallpaper/latest/intro"));
 
                 this.latestDataTable.Columns.Clear();
                 // The single column is named after the table. createDataTableStyle uses that one
@@ -488,7 +481,7 @@ namespace LormeVik.ContentPanels.Wallpaper
             {
                 //Init hotDataTable
                 ArrayList hotContents = new ArrayList();
-                hotContents.AddRange(Directory.GetFiles(System.Windows.Forms.Application.StartupPath + "\\content\\Wallpaper\\hot\\intro"));
+                hotContents.AddRange(Directory.GetFiles(System.Windows.Forms.Application.StartupPath + "/content/Wallpaper/hot/intro"));
 
                 this.hotDataTable.Columns.Clear();
                 this.hotDataTable.Columns.Add(new DataColumn(this.hotDataTable.TableName, typeof(System.String)));
@@ -669,18 +662,18 @@ namespace LormeVik.ContentPanels.Wallpaper
             // Substring keeps the leading backslash, so "...\latest\intro\a.jpg" becomes "\a.jpg"
             // and is appended directly to the detail folder. A detail file must therefore share
             // its intro file's name.
-            path = path.Substring(path.LastIndexOf(@"\"));
+            path = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar));
             // diyDialog is null until setDiyDialog has been called, so a double-click before that
             // throws. The lower-case folder name still resolves because Windows paths are
             // case-insensitive.
-            diyDialog.showDIYWallpaperPanel(System.Windows.Forms.Application.StartupPath + @"\content\wallpaper\latest\detail" + path);
+            diyDialog.showDIYWallpaperPanel(System.Windows.Forms.Application.StartupPath + "/content/Wallpaper/latest/detail" + path);
         }
 
         private void hotDataGrid_DoubleClick(object sender, System.EventArgs e)
         {
             string path = this.hotDataTable.Rows[this.hotDataGrid.CurrentCell.RowNumber][0].ToString();
-            path = path.Substring(path.LastIndexOf(@"\"));
-            diyDialog.showDIYWallpaperPanel(System.Windows.Forms.Application.StartupPath + @"\content\wallpaper\hot\detail" + path);
+            path = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar));
+            diyDialog.showDIYWallpaperPanel(System.Windows.Forms.Application.StartupPath + "/content/Wallpaper/hot/detail" + path);
         }        
     }
 }

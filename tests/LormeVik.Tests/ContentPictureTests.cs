@@ -1,0 +1,279 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using LormeVik.AnimationForm;
+using LormeVik.ContentPanels.Animation;
+using LormeVik.ContentPanels.Game;
+using LormeVik.ContentPanels.Wallpaper;
+using LormeVik.DIYDialog;
+using LormeVik.Library.CoolButton;
+using LormeVik.WallPaperForm;
+using Xunit;
+
+namespace LormeVik.Tests
+{
+	/// <summary>
+	/// The picture pages of the home screen: wallpapers, animations and games, each shown in a DIY dialog as the
+	/// home screen shows it. The shipped pictures are plain colours, one colour a file.
+	/// </summary>
+	public class ContentPictureTests
+	{
+		static void show(DIYFormDialog dialog, Control page)
+		{
+			Ui.Content();
+			dialog.Show();
+			dialog.showContentPage(page);
+			Application.DoEvents();
+		}
+
+		static string content(string folder)
+		{
+			return Path.Combine(Path.Combine(Application.StartupPath, "content"), folder);
+		}
+
+		static int middle(Image image)
+		{
+			return ((Bitmap)image).GetPixel(image.Width / 2, image.Height / 2).ToArgb();
+		}
+
+		/// <summary>The colour of a picture file.</summary>
+		static int colour(string file)
+		{
+			using (Bitmap b = new Bitmap(file))
+				return middle(b);
+		}
+
+		/// <summary>The colours of the pictures in a folder, sorted.</summary>
+		static ArrayList colours(string folder)
+		{
+			ArrayList list = new ArrayList();
+			foreach (string file in Directory.GetFiles(content(folder)))
+				list.Add(colour(file));
+			list.Sort();
+			return list;
+		}
+
+		/// <summary>The colours a grid shows in its rows (139 x 53 each), as drawn on the screen, sorted.</summary>
+		static ArrayList shown(System.Windows.Forms.DataGrid grid)
+		{
+			CurrencyManager cm = (CurrencyManager)grid.BindingContext[grid.DataSource, grid.DataMember];
+			ArrayList list = new ArrayList();
+			using (Bitmap b = new Bitmap(grid.Width, grid.Height))
+			{
+				grid.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+				for (int i = 0; i < cm.Count; i++)
+				{
+					Rectangle cell = grid.GetCellBounds(i, 0);
+					Assert.Equal(new Size(139, 53), cell.Size);
+					list.Add(b.GetPixel(cell.X + cell.Width / 2, cell.Y + cell.Height / 2).ToArgb());
+				}
+			}
+			list.Sort();
+			return list;
+		}
+
+		/// <summary>The colours of the visible thumbnails named coolButton0.., sorted.</summary>
+		static ArrayList thumbnails(object panel, int count)
+		{
+			ArrayList list = new ArrayList();
+			for (int i = 0; i < count; i++)
+			{
+				CoolButton b = (CoolButton)Ui.Get(panel, "coolButton" + i);
+				if (b.Visible)
+					list.Add(middle(b.OriginalImage));
+			}
+			list.Sort();
+			return list;
+		}
+
+		static void click(object o, string handler)
+		{
+			Ui.Call(o, handler, null, EventArgs.Empty);
+			Application.DoEvents();
+		}
+
+		/// <summary>Double-clicks the grid's row that holds the file.</summary>
+		static void doubleClick(object page, string gridName, string file)
+		{
+			System.Windows.Forms.DataGrid grid = (System.Windows.Forms.DataGrid)Ui.Get(page, gridName);
+			CurrencyManager cm = (CurrencyManager)grid.BindingContext[grid.DataSource, grid.DataMember];
+			for (int i = 0; i < cm.Count; i++)
+				if (Path.GetFileName(grid[i, 0].ToString()) == file)
+					grid.CurrentCell = new DataGridCell(i, 0);
+			click(page, gridName + "_DoubleClick");
+		}
+
+		/// <summary>The colour of the picture open in the wallpaper editor.</summary>
+		static int edited(DIYFormDialog dialog)
+		{
+			WallPaperPanel editor = dialog.getWallPaperPanel();
+			Assert.True(editor.Visible);
+			return middle((Bitmap)Ui.Get(editor, "selectorbitmap"));
+		}
+
+		static string pageNumber(object panel)
+		{
+			return ((TextBox)Ui.Get(panel, "pageTextBox")).Text;
+		}
+
+		[Fact]
+		public void WallpaperListsShowTheirPicturesAndOpenTheDetailInTheEditor()
+		{
+			WallpaperContentPanel page = new WallpaperContentPanel();
+			DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYVoiceRecord);
+			page.setDiyDialog(dialog);
+			show(dialog, page);
+
+			Assert.Equal(colours("Wallpaper/latest/intro"), shown((System.Windows.Forms.DataGrid)Ui.Get(page, "latestDataGrid")));
+			Assert.Equal(colours("Wallpaper/hot/intro"), shown((System.Windows.Forms.DataGrid)Ui.Get(page, "hotDataGrid")));
+
+			doubleClick(page, "latestDataGrid", "wlatest2.png");
+			Assert.Equal(colour(content("Wallpaper/latest/detail/wlatest2.png")), edited(dialog));
+			Assert.False(page.Visible);
+
+			dialog.showContentPage(page);
+			doubleClick(page, "hotDataGrid", "whot1.png");
+			Assert.Equal(colour(content("Wallpaper/hot/detail/whot1.png")), edited(dialog));
+			dialog.Dispose();
+		}
+
+		[Fact]
+		public void WallpaperCategoriesPageTwelveAtATimeAndStarsOpenTheirOwnPictures()
+		{
+			WallpaperContentPanel page = new WallpaperContentPanel();
+			DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYVoiceRecord);
+			page.setDiyDialog(dialog);
+			show(dialog, page);
+			ImagesPanel images = (ImagesPanel)Ui.Get(page, "imagesPanel");
+			Assert.False(images.Visible);
+
+			// 13 views: 12 on page 1, 1 on page 2.
+			click(page, "viewCoolButton_Click");
+			Assert.True(images.Visible);
+			ArrayList all = colours("Wallpaper/view");
+			ArrayList first = thumbnails(images, 12);
+			Assert.Equal(12, first.Count);
+			click(images, "nextCoolButton_Click");
+			Assert.Equal("2", pageNumber(images));
+			ArrayList second = thumbnails(images, 12);
+			Assert.Equal(1, second.Count);
+			first.AddRange(second);
+			first.Sort();
+			Assert.Equal(all, first);
+			click(images, "previousCoolButton_Click");
+			click(images, "lastCoolButton_Click");
+			Assert.Equal("2", pageNumber(images));
+			int picture = middle(((CoolButton)Ui.Get(images, "coolButton0")).OriginalImage);
+			click(images, "coolButton0_Click");
+			Assert.Equal(picture, edited(dialog));
+
+			// A star: its thumbnail opens the star's own pictures, which open in the editor.
+			dialog.showContentPage(page);
+			click(images, "homeCoolButton_Click");
+			click(page, "girlStarCoolButton_Click");
+			Assert.Equal(colours("Wallpaper/girlStar"), thumbnails(images, 12));
+			string star = Path.GetFileNameWithoutExtension((string)((ArrayList)Ui.Get(images, "realFilename"))[1]);
+			click(images, "coolButton1_Click");
+			LormeVik.ContentPanels.Wallpaper.StarPanel stars = (LormeVik.ContentPanels.Wallpaper.StarPanel)Ui.Get(images, "starPanel1");
+			Assert.True(stars.Visible);
+			Assert.Equal(colours("Wallpaper/girlStar/" + star), thumbnails(stars, 12));
+			picture = middle(((CoolButton)Ui.Get(stars, "coolButton1")).OriginalImage);
+			click(stars, "coolButton1_Click");
+			Assert.Equal(picture, edited(dialog));
+			dialog.Dispose();
+		}
+
+		[Fact]
+		public void AnimationPageShowsItsPicturesAndOpensTheAnimationEditor()
+		{
+			AnimationContentPanel page = new AnimationContentPanel();
+			DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYVoiceRecord);
+			page.setDiyDialog(dialog);
+			show(dialog, page);
+
+			Assert.Equal(colours("Animation/latest/intro"), shown((System.Windows.Forms.DataGrid)Ui.Get(page, "latestDataGrid")));
+			Assert.Equal(colours("Animation/hot/intro"), shown((System.Windows.Forms.DataGrid)Ui.Get(page, "hotDataGrid")));
+			doubleClick(page, "hotDataGrid", "ahot2.png");
+			AnimationPanel editor = (AnimationPanel)Ui.Get(dialog, "animationPanel");
+			Assert.True(editor.Visible);
+			Assert.False(page.Visible);
+
+			// 17 views: 16 on page 1, 1 on page 2; a thumbnail opens the editor.
+			dialog.showContentPage(page);
+			editor.Visible = false;
+			AnimationImagesPanel images = (AnimationImagesPanel)Ui.Get(page, "imagesPanel");
+			click(page, "viewCoolButton_Click");
+			Assert.True(images.Visible);
+			Assert.Equal(16, thumbnails(images, 16).Count);
+			click(images, "lastCoolButton_Click");
+			Assert.Equal("2", pageNumber(images));
+			Assert.Equal(1, thumbnails(images, 16).Count);
+			click(images, "coolButton0_Click");
+			Assert.True(editor.Visible);
+
+			// A star's thumbnail opens the star's own pictures.
+			dialog.showContentPage(page);
+			click(page, "manStarCoolButton_Click");
+			Assert.Equal(colours("Animation/manStar"), thumbnails(images, 16));
+			string star = Path.GetFileNameWithoutExtension((string)((ArrayList)Ui.Get(images, "realFilename"))[0]);
+			click(images, "coolButton0_Click");
+			LormeVik.ContentPanels.Animation.StarPanel stars = (LormeVik.ContentPanels.Animation.StarPanel)Ui.Get(images, "starPanel1");
+			Assert.True(stars.Visible);
+			Assert.Equal(colours("Animation/manStar/" + star), thumbnails(stars, 16));
+			dialog.Dispose();
+		}
+
+		[Fact]
+		public void GamePageShowsDetailsAndTheGamesOfACategory()
+		{
+			GameContentPanel page = new GameContentPanel();
+			DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYVoiceRecord);
+			show(dialog, page);
+
+			Assert.Equal(colours("game/latest/intro"), shown((System.Windows.Forms.DataGrid)Ui.Get(page, "latestDataGrid")));
+			Assert.Equal(colours("game/hot/intro"), shown((System.Windows.Forms.DataGrid)Ui.Get(page, "hotDataGrid")));
+			GameInfoPanel info = (GameInfoPanel)Ui.Get(page, "gameInfoPanel1");
+			doubleClick(page, "latestDataGrid", "glatest1.png");
+			Assert.True(info.Visible);
+			Assert.Equal(colour(content("game/latest/detail/glatest1.png")), middle(((PictureBox)Ui.Get(info, "mainPictureBox")).Image));
+			doubleClick(page, "hotDataGrid", "ghot2.png");
+			Assert.Equal(colour(content("game/hot/detail/ghot2.png")), middle(((PictureBox)Ui.Get(info, "mainPictureBox")).Image));
+			click(info, "homeCoolButton_Click_1");
+			Assert.False(info.Visible);
+
+			// 9 shooting games: 8 on page 1, 1 on page 2; a click shows the game's picture.
+			GamesPanel games = (GamesPanel)Ui.Get(page, "gamesPanel");
+			click(page, "shootingCoolButton_Click");
+			Assert.True(games.Visible);
+			ArrayList seen = thumbnails(games, 8);
+			Assert.Equal(8, seen.Count);
+			click(games, "nextCoolButton_Click");
+			Assert.Equal("2", pageNumber(games));
+			seen.AddRange(thumbnails(games, 8));
+			seen.Sort();
+			Assert.Equal(colours("game/shooting"), seen);
+			click(games, "coolButton_Click", Ui.Get(games, "coolButton0"));
+			GameInfoPanel gameInfo = (GameInfoPanel)Ui.Get(games, "gameInfoPanel1");
+			Assert.True(gameInfo.Visible);
+			Assert.Equal(middle(((CoolButton)Ui.Get(games, "coolButton0")).OriginalImage), middle(((PictureBox)Ui.Get(gameInfo, "mainPictureBox")).Image));
+
+			// Home, then another category: its games, on page 1.
+			click(games, "homeCoolButton_Click");
+			Assert.False(games.Visible);
+			click(page, "cardCoolButton_Click");
+			Assert.True(games.Visible);
+			Assert.False(gameInfo.Visible);
+			Assert.Equal("1", pageNumber(games));
+			Assert.Equal(colours("game/card"), thumbnails(games, 8));
+			dialog.Dispose();
+		}
+
+		static void click(object o, string handler, object sender)
+		{
+			Ui.Call(o, handler, sender, EventArgs.Empty);
+			Application.DoEvents();
+		}
+	}
+}
