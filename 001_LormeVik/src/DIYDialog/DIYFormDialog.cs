@@ -316,14 +316,14 @@ namespace LormeVik.DIYDialog
 		}
 
 		/// <summary>
-		/// A content page of the home screen; the dialog grows to hold it, and the page's double-clicks open
+		/// A content page of the home screen (735 x 660, scrolled where larger); the page's double-clicks open
 		/// this dialog's editors.
 		/// </summary>
 		public void showContentPage(Control page)
 		{
 			contentPanel.AutoScroll = true;
-			this.ClientSize = new Size(Math.Max(this.ClientSize.Width, page.Width), Math.Max(this.ClientSize.Height, contentPanel.Top + Math.Min(page.Height, 660)));
-			contentPanel.Size = new Size(this.ClientSize.Width, this.ClientSize.Height - contentPanel.Top);
+			contentPanel.Height = 660;
+			this.ClientSize = new Size(this.ClientSize.Width, contentPanel.Bottom);
 			showPanel(page);
 		}
 
