@@ -1,32 +1,10 @@
-using System;
-using System.Windows.Forms;
-
 namespace LormeVik.SMSMessage.SMSSaveMessage
 {
 	/// <summary>
-	/// The saved-messages grid; its own scroll bars are shrunk to nothing and the form's CoolScrollBar follows
-	/// the vertical one.
+	/// The saved-messages grid: the content pages' grid, whose own scroll bars are shrunk to nothing; the form's
+	/// CoolScrollBar follows the vertical one and scrolls it.
 	/// </summary>
-	public class MyDataGrid : System.Windows.Forms.DataGrid
+	public class MyDataGrid : LormeVik.ContentPanels.SMS.DataGrid.LatestDataGrid
 	{
-		public MyDataGrid()
-		{
-			try
-			{
-				this.VertScrollBar.Width = 0;
-				this.VertScrollBar.Height = 0;
-				this.HorizScrollBar.Width = 0;
-				this.HorizScrollBar.Height = 0;
-			}
-			catch (Exception exp)
-			{
-				if (Global.Debug > 0) MessageBox.Show("MyDataGrid: " + exp.ToString());
-			}
-		}
-
-		public System.Windows.Forms.ScrollBar getVerScrollBar()
-		{
-			return this.VertScrollBar;
-		}
 	}
 }

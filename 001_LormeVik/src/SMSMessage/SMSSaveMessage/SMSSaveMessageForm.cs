@@ -639,6 +639,7 @@ namespace LormeVik.SMSMessage.SMSSaveMessage
 			objCoolScrollBar.Minimum = objSaveMessageDataGrid.getVerScrollBar().Minimum;
 			objCoolScrollBar.LargeChange = objSaveMessageDataGrid.getVerScrollBar().LargeChange;
 			objCoolScrollBar.SmallChange = objSaveMessageDataGrid.getVerScrollBar().SmallChange;
+			objCoolScrollBar.setDataGrid(objSaveMessageDataGrid);
 			objCoolScrollBar.setRowsDisplay(intRowsDisplay);
 			objCoolScrollBar.setTotalNumOfRow(intNumOfRow);
 			objSaveMessageDataGrid.Focus();
