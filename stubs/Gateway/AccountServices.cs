@@ -1,4 +1,5 @@
-// Stand-in for the server's account services: 32 registration, 33 confirmation code, 34 login, 44 offline.
+// Stand-in for the server's account services: 32 registration, 33 confirmation code, 34 login, 44 offline,
+// 99/100 settings, 101 password, 106 credit balance.
 using System;
 using System.Collections;
 
@@ -14,6 +15,10 @@ namespace Gateway
 			Server.Add(33, new ServiceHandler(Confirm));
 			Server.Add(34, new ServiceHandler(Login));
 			Server.Add(44, new ServiceHandler(Offline));
+			Server.Add(99, new ServiceHandler(GetSetting));
+			Server.Add(100, new ServiceHandler(ChangeSetting));
+			Server.Add(101, new ServiceHandler(ChangePassword));
+			Server.Add(106, new ServiceHandler(CreditBalance));
 		}
 
 		/// <summary>
@@ -125,6 +130,71 @@ namespace Gateway
 					Accounts.Save(request.Mobile, account);
 				}
 			}
+		}
+	
+		/// <summary>
+		/// 99: "M0001," + the account's settings as the client last sent them ("idle,logout" in seconds).
+		/// </summary>
+		private static void GetSetting(Connection connection, Request request)
+		{
+			ReplyValue(connection, request, "M0001,", "setting", "600,0");
+		}
+
+		/// <summary>
+		/// 106: "M0001" + the account's credit (the data file's credit=, 0.00 when unset).
+		/// </summary>
+		private static void CreditBalance(Connection connection, Request request)
+		{
+			ReplyValue(connection, request, "M0001", "credit", "0.00");
+		}
+
+		/// <summary>
+		/// The code and an account value (its default when unset) to the account's own login; E0001 to others.
+		/// </summary>
+		private static void ReplyValue(Connection connection, Request request, string code, string key, string unset)
+		{
+			Hashtable account;
+			lock (Accounts.Sync)
+				account = Accounts.Load(request.Mobile);
+			if (account == null || Accounts.Value(account, "password") != request.Password)
+				connection.ReplyText(request, "E0001");
+			else
+				connection.ReplyText(request, code + (Accounts.Value(account, key).Length > 0 ? Accounts.Value(account, key) : unset));
+		}
+
+		/// <summary>
+		/// 100: data = the settings; the client reads no reply.
+		/// </summary>
+		private static void ChangeSetting(Connection connection, Request request)
+		{
+			lock (Accounts.Sync)
+			{
+				Hashtable account = Accounts.Load(request.Mobile);
+				if (account != null && Accounts.Value(account, "password") == request.Password)
+				{
+					account["setting"] = request.Text.Trim();
+					Accounts.Save(request.Mobile, account);
+				}
+			}
+		}
+
+		/// <summary>
+		/// 101: data = the new password; the next login needs it.
+		/// </summary>
+		private static void ChangePassword(Connection connection, Request request)
+		{
+			string reply = "E0001";
+			lock (Accounts.Sync)
+			{
+				Hashtable account = Accounts.Load(request.Mobile);
+				if (account != null && Accounts.Value(account, "password") == request.Password && request.Text.Length > 0)
+				{
+					account["password"] = request.Text;
+					Accounts.Save(request.Mobile, account);
+					reply = "M0001";
+				}
+			}
+			connection.ReplyText(request, reply);
 		}
 	}
 }

@@ -99,7 +99,7 @@ namespace LormeVik.MainForm
 		// content panels, created when first shown
 		private LormeVik.HomePanel.HomePanel homePanel1;
 		public LormeVik.UsersForm.UsersPanel usersPanel;
-		private MelrerelMusicPlayerPanel melrerelMusicPlayerPanel1;
+		public MelrerelMusicPlayerPanel melrerelMusicPlayerPanel1;
 
 		// timers and components
 		public System.Windows.Forms.Timer loginRetryTimer;
