@@ -61,7 +61,9 @@ namespace LormeVik.Tests
 					Assert.Equal(1800u, Global.logoutSecond);
 					Global.idleSecond = 600;
 					Global.logoutSecond = 0;
-					System.Threading.Thread.Sleep(500);
+					// The settings go out with no reply to wait for.
+					for (int i = 0; i < 50 && gateway.Account("91231301", "setting") != "300,1800"; i++)
+						System.Threading.Thread.Sleep(100);
 					Assert.Equal("300,1800", gateway.Account("91231301", "setting"));
 
 					using (SettingDialog dialog = new SettingDialog())
