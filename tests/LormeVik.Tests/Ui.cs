@@ -61,6 +61,15 @@ namespace LormeVik.Tests
 		{
 			const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic;
 			FileDialog owner = (FileDialog)typeof(CommonDialog).GetNestedType("DialogForm", Fields).GetField("owner", Fields).GetValue(dialog);
+			// Mono's dialog makes thumbnails of the folder's pictures on a thread that holds a lock while it invokes
+			// the window, and closing the dialog takes that lock: closed at once, the two wait for each other. The
+			// thread is told to stop and given time to leave its last invoke.
+			object view = typeof(FileDialog).GetField("mwfFileView", Fields).GetValue(owner);
+			object thumbnails = view.GetType().GetField("thumbCreator", Fields).GetValue(view);
+			if (thumbnails != null)
+				thumbnails.GetType().GetField("stopped", Fields).SetValue(thumbnails, true);
+			for (DateTime until = DateTime.Now.AddMilliseconds(500); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+				Application.DoEvents();
 			((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Fields).GetValue(owner)).Text = path;
 			((Button)typeof(FileDialog).GetField("openSaveButton", Fields).GetValue(owner)).PerformClick();
 		}
