@@ -46,6 +46,9 @@ namespace LormeVik.Tests
 					Assert.StartsWith("http://example.com/a", Global.bannerLink);
 				}
 			}
+			// Left behind, the banners would rotate in every later test's main window, set from their own thread.
+			File.Delete(Global.File_ConfBanner);
+			Directory.Delete(Path.Combine(Application.StartupPath, "banners"), true);
 		}
 
 		[Fact]
