@@ -18,7 +18,7 @@ namespace LormeVik.Tests
 	{
 		static void show(DIYFormDialog dialog, Control page)
 		{
-			Ui.Content();
+			Ui.Shipped("content");
 			dialog.Show();
 			dialog.showContentPage(page);
 			Application.DoEvents();

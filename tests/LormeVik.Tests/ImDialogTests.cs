@@ -86,10 +86,7 @@ namespace LormeVik.Tests
 		[Fact]
 		public void PickingTheFirstIconOfTheSecondRowGivesItsIndex()
 		{
-			string smiley = Path.Combine(Application.StartupPath, "smiley");
-			Directory.CreateDirectory(smiley);
-			foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "smiley")))
-				File.Copy(file, Path.Combine(smiley, Path.GetFileName(file)), true);
+			Ui.Shipped("smiley");
 			Global.mobileNo = "91230810";
 			Global.imAdmin = new IMAdmin();
 			using (Form chat = new Form())

@@ -36,11 +36,12 @@ namespace LormeVik.Tests
 		}
 
 		/// <summary>
-		/// Copies the content folder shipped with the program to the program's folder, where the pages read it.
+		/// Copies a folder shipped with the program (content, smiley, template) from the test's output to the
+		/// program's folder, where the program reads it.
 		/// </summary>
-		public static void Content()
+		public static void Shipped(string folder)
 		{
-			copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "content"), System.IO.Path.Combine(Application.StartupPath, "content"));
+			copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder), System.IO.Path.Combine(Application.StartupPath, folder));
 		}
 
 		static void copy(string from, string to)

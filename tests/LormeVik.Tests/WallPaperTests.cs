@@ -237,10 +237,7 @@ namespace LormeVik.Tests
 			}
 			string saved = Path.Combine(folder(), "edited.jpg");
 			File.Delete(saved);
-			string frames = Path.Combine(Application.StartupPath, "template");
-			Directory.CreateDirectory(frames);
-			foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "template")))
-				File.Copy(file, Path.Combine(frames, Path.GetFileName(file)), true);
+			Ui.Shipped("template");
 
 			using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYWallpaper))
 			{
