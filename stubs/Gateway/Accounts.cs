@@ -64,7 +64,12 @@ namespace Gateway
 				if (Array.IndexOf(order, key) < 0)
 					text.Append(key + "=" + Value(values, key) + "\n");
 			}
-			File.WriteAllText(FileOf(mobile), text.ToString(), new UTF8Encoding(false));
+			// Written beside and renamed over the old file, so that a reader never finds it half written.
+			File.WriteAllText(FileOf(mobile) + ".new", text.ToString(), new UTF8Encoding(false));
+			if (File.Exists(FileOf(mobile)))
+				File.Replace(FileOf(mobile) + ".new", FileOf(mobile), null);
+			else
+				File.Move(FileOf(mobile) + ".new", FileOf(mobile));
 		}
 
 		/// <summary>

@@ -133,6 +133,9 @@ namespace LormeVik.Tests
 					Assert.False(Global.isLogin);
 					Assert.False(File.Exists(Global.File_AutoLogin));
 					Assert.True(((Panel)Ui.Get(form, "loginPanel")).Visible);
+					// The logout goes out with no reply to wait for.
+					for (int i = 0; i < 50 && gateway.Account("91230003", "online") != "0"; i++)
+						System.Threading.Thread.Sleep(100);
 					Assert.Equal("0", gateway.Account("91230003", "online"));
 				}
 			}

@@ -99,7 +99,7 @@ namespace LormeVik.Tests
 					until = DateTime.Now.AddSeconds(20);
 					while (success[0] == null && DateTime.Now < until)
 					{
-						foreach (Form f in new ArrayList(Application.OpenForms))
+						foreach (Form f in Ui.OpenForms())
 						{
 							if (f.GetType().Name == "SendSuccessDialog")
 								success[0] = f;

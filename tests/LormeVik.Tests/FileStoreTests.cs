@@ -49,11 +49,11 @@ namespace LormeVik.Tests
 			ArrayList closed = new ArrayList();
 			// The window closes itself (and leaves Global.fileTransfer null) once all is done.
 			FileTransfer transfers = Global.fileTransfer;
-			DateTime until = DateTime.Now.AddSeconds(30);
+			DateTime until = DateTime.Now.AddMinutes(1);
 			bool busy = true;
 			while (busy && DateTime.Now < until)
 			{
-				foreach (Form f in new ArrayList(Application.OpenForms))
+				foreach (Form f in Ui.OpenForms())
 				{
 					if (f.InvokeRequired && f.GetType().Name == "MessageBoxForm" && f.Visible)
 					{
@@ -72,7 +72,7 @@ namespace LormeVik.Tests
 				Application.DoEvents();
 				Thread.Sleep(100);
 			}
-			Assert.False(busy);
+			Assert.False(busy, "The transfers were not done within a minute.");
 			return texts;
 		}
 

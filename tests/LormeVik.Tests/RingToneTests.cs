@@ -261,8 +261,8 @@ namespace LormeVik.Tests
 					if (d is DIYFormDialog)
 					{
 						opened = text((RingTonePanel)Ui.Get(d, "ringTonePanel"), "txtBoxFile");
-						d.Close();
 					}
+					d.Close();
 				});
 				Assert.True(seen.Contains("DIYFormDialog"));
 				Assert.Equal(wav, opened);

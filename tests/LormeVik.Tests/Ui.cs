@@ -53,6 +53,23 @@ namespace LormeVik.Tests
 				copy(dir, System.IO.Path.Combine(to, System.IO.Path.GetFileName(dir)));
 		}
 
+		/// <summary>
+		/// A copy of the open forms, taken again when a form of another thread opened meanwhile.
+		/// </summary>
+		public static ArrayList OpenForms()
+		{
+			while (true)
+			{
+				try
+				{
+					return new ArrayList(Application.OpenForms);
+				}
+				catch (ArgumentException)
+				{
+				}
+			}
+		}
+
 		public delegate void Answer(Form dialog);
 
 		/// <summary>
@@ -110,28 +127,86 @@ namespace LormeVik.Tests
 		}
 
 		/// <summary>
-		/// Runs the action; every modal form that opens meanwhile is recorded and handed to answer,
-		/// which must end it; the answer may open further dialogs.
+		/// Hands each modal form of this thread not yet seen to answer, from the form's own message loop.
+		/// </summary>
+		static void lookForDialogs(ArrayList handled, ArrayList seen, ArrayList faults, Answer answer)
+		{
+			foreach (Form f in OpenForms())
+			{
+				if (!f.InvokeRequired && f.Modal && !handled.Contains(f))
+				{
+					handled.Add(f);
+					seen.Add(f.GetType().Name);
+					Form dialog = f;
+					// Mono drops what a delegate begun on a form throws: the failure is kept and the dialog closed.
+					f.BeginInvoke(new MethodInvoker(delegate
+					{
+						try
+						{
+							answer(dialog);
+						}
+						catch (Exception e)
+						{
+							faults.Add(dialog.GetType().Name + ": " + e.Message);
+							dialog.Close();
+						}
+					}));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs the action; every modal form that this thread opens meanwhile is recorded and handed to answer,
+		/// which must end it; the answer may open further dialogs. An answer that fails, or a dialog still open a
+		/// minute after it opened, is closed and fails the call with its message.
 		/// </summary>
 		public static ArrayList Dialogs(Action action, Answer answer)
 		{
 			ArrayList seen = new ArrayList();
-			ArrayList handled = new ArrayList();
+			Hashtable opened = Hashtable.Synchronized(new Hashtable());
+			ArrayList handled = ArrayList.Synchronized(new ArrayList());
+			ArrayList faults = ArrayList.Synchronized(new ArrayList());
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
-				foreach (Form f in new ArrayList(Application.OpenForms))
+				// Mono never ticks a timer again once its tick has thrown: a failure here is kept instead.
+				try
 				{
-					if (!f.InvokeRequired && f.Modal && !handled.Contains(f))
-					{
-						handled.Add(f);
-						seen.Add(f.GetType().Name);
-						Form dialog = f;
-						f.BeginInvoke(new MethodInvoker(delegate { answer(dialog); }));
-					}
+					lookForDialogs(handled, seen, faults, answer);
+				}
+				catch (Exception e)
+				{
+					faults.Add("Looking for dialogs: " + e.Message);
 				}
 			};
+			// A thread of the pool closes a dialog of this thread that is still open after a minute, answered or not.
+			System.Threading.Thread self = System.Threading.Thread.CurrentThread;
+			FieldInfo creator = typeof(Control).GetField("creator_thread", All);
+			System.Threading.Timer watch = new System.Threading.Timer(delegate
+			{
+				foreach (Form f in OpenForms())
+				{
+					if (creator.GetValue(f) != self || !f.Modal || f.IsDisposed)
+						continue;
+					if (!opened.Contains(f))
+						opened[f] = DateTime.Now;
+					else if (DateTime.Now - (DateTime)opened[f] > TimeSpan.FromMinutes(1))
+					{
+						faults.Add(f.GetType().Name + " was left open");
+						opened[f] = DateTime.MaxValue.AddYears(-1);
+						Form dialog = f;
+						try
+						{
+							f.BeginInvoke(new MethodInvoker(dialog.Close));
+						}
+						catch (InvalidOperationException)
+						{
+							// Its window went away meanwhile.
+						}
+					}
+				}
+			}, null, 1000, 1000);
 			timer.Start();
 			try
 			{
@@ -139,8 +214,11 @@ namespace LormeVik.Tests
 			}
 			finally
 			{
-				timer.Stop();
+				timer.Dispose();
+				watch.Dispose();
 			}
+			if (faults.Count > 0)
+				throw new Xunit.Sdk.XunitException(string.Join("\n", (string[])faults.ToArray(typeof(string))));
 			return seen;
 		}
 	}

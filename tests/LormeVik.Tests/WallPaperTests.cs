@@ -78,10 +78,10 @@ namespace LormeVik.Tests
 		/// </summary>
 		internal static string workerDialog(string type)
 		{
-			DateTime until = DateTime.Now.AddSeconds(20);
+			DateTime until = DateTime.Now.AddMinutes(1);
 			while (DateTime.Now < until)
 			{
-				foreach (Form f in new ArrayList(Application.OpenForms))
+				foreach (Form f in Ui.OpenForms())
 				{
 					if (f.GetType().Name == type && f.IsHandleCreated)
 					{

@@ -225,18 +225,22 @@ namespace LormeVik.RingTone
                             }
                         }
                         // 2012/06/22 : ñ▀¡▒╗┘│£ : ñU©þª═ªn│Èñ@¸ô¡ÿ¯ðè▐╗s
-                        objMusicPlayer.openMusicFile(strMusicFile);
-                        openNewMusicFileProcedure();
+                        // Opened on the panel's own thread, as a cut tune is.
+                        onPanelThread(delegate
+                        {
+                            objMusicPlayer.openMusicFile(strMusicFile);
+                            openNewMusicFileProcedure();
 
 
-                        // A freshly opened file is unedited and not pending save, so the next open
-                        // skips the warning and goes straight to the file dialog.
-                        boolMusicHasEdited = false;
-                        txtBoxOriginalFile.Text = pathSoundFile;
-                        originalFilePath = txtBoxOriginalFile.Text;
-                        boolCanDisposeRingTone = false;
-                        boolSaveRingTone = false;
-                        isOpenFileOK = true;
+                            // A freshly opened file is unedited and not pending save, so the next open
+                            // skips the warning and goes straight to the file dialog.
+                            boolMusicHasEdited = false;
+                            txtBoxOriginalFile.Text = pathSoundFile;
+                            originalFilePath = txtBoxOriginalFile.Text;
+                            boolCanDisposeRingTone = false;
+                            boolSaveRingTone = false;
+                            isOpenFileOK = true;
+                        }, true);
                     }
                     else
                     {
@@ -377,6 +381,28 @@ namespace LormeVik.RingTone
             }
         }
 
+        /// <summary>
+        /// Runs a change of the panel's controls on the panel's own thread, as Windows does for the
+        /// workers that change them: on Mono a control changed from another thread is drawn by both
+        /// threads at once, which breaks GDI+. A panel with no window yet is changed at once. The
+        /// timeline does not wait, since the panel's thread may be waiting for it to end.
+        /// </summary>
+        private void onPanelThread(MethodInvoker change, bool wait)
+        {
+            if (!this.IsHandleCreated)
+            {
+                change();
+            }
+            else if (wait)
+            {
+                this.Invoke(change);
+            }
+            else
+            {
+                this.BeginInvoke(change);
+            }
+        }
+
         //-------------------------------------------------------------
         // RingTonePanel -> Function : updateTimeLine
         // °ïùãÑ½Çö°rúI×Ö
@@ -403,9 +429,13 @@ namespace LormeVik.RingTone
                         doubleCurrentPos = objMusicPlayer.CurrentPosition * picBoxWave.Width / objMusicPlayer.Duration;
                         if (doubleCurrentPos < doubleStopPos)
                         {
-                            txtBoxTime.Text = displayTime(objMusicPlayer.CurrentPosition);
-                            picBoxWave.Refresh();
-                            picBoxTimeLine.Refresh();
+                            string time = displayTime(objMusicPlayer.CurrentPosition);
+                            onPanelThread(delegate
+                            {
+                                txtBoxTime.Text = time;
+                                picBoxWave.Refresh();
+                                picBoxTimeLine.Refresh();
+                            }, false);
                         }
                     }
 
@@ -423,13 +453,16 @@ namespace LormeVik.RingTone
                         {
                             objMusicPlayer.stopMusic();
                             doubleCurrentPos = doubleStopPos;
-                            picBoxWave.Refresh();
-                            picBoxTimeLine.Refresh();
-                            txtBoxTime.Text = displayTime(musicStopLocation);
+                            onPanelThread(delegate
+                            {
+                                picBoxWave.Refresh();
+                                picBoxTimeLine.Refresh();
+                                txtBoxTime.Text = displayTime(musicStopLocation);
 
-                            btnPlayMusic.EnableBtn = true;
-                            btnPauseMusic.EnableBtn = false;
-                            btnStopMusic.EnableBtn = false;
+                                btnPlayMusic.EnableBtn = true;
+                                btnPauseMusic.EnableBtn = false;
+                                btnStopMusic.EnableBtn = false;
+                            }, false);
                             break;
                         }
                     }
@@ -441,9 +474,12 @@ namespace LormeVik.RingTone
                         {
                             objMusicPlayer.stopMusic();
                             doubleCurrentPos = doubleInitPos;
-                            picBoxWave.Refresh();
-                            picBoxTimeLine.Refresh();
-                            txtBoxTime.Text = displayTime(musicCurrentLocation);
+                            onPanelThread(delegate
+                            {
+                                picBoxWave.Refresh();
+                                picBoxTimeLine.Refresh();
+                                txtBoxTime.Text = displayTime(musicCurrentLocation);
+                            }, false);
 
                             objMusicPlayer.setPosition(musicCurrentLocation);
                             objMusicPlayer.playMusic();
@@ -798,59 +834,63 @@ namespace LormeVik.RingTone
                     // the current file and edit state stay as they were.
                     if (File.Exists(ringtoneStoreMusicDir + strTempFile))
                     {
-                        setButtonsDisable();
-
-                        string tempfilepath = ringtoneStoreMusicDir + Path.GetFileNameWithoutExtension(strTempFile) + "_TempFile" + Path.GetExtension(strTempFile);
-                        try
+                        // The cut tune is opened on the panel's own thread.
+                        onPanelThread(delegate
                         {
-                            if (File.Exists(tempfilepath))
+                            setButtonsDisable();
+
+                            string tempfilepath = ringtoneStoreMusicDir + Path.GetFileNameWithoutExtension(strTempFile) + "_TempFile" + Path.GetExtension(strTempFile);
+                            try
                             {
-                                File.Delete(tempfilepath);
+                                if (File.Exists(tempfilepath))
+                                {
+                                    File.Delete(tempfilepath);
+                                }
                             }
-                        }
-                        catch (Exception ex)
-                        {
-                            Console.WriteLine("43.0 = " + ex.ToString());
-                        }
-
-                        // The format is re-read from a copy of the cut output, so a further cut
-                        // starts from this segment rather than the original file.
-                        File.Copy(ringtoneStoreMusicDir + strTempFile, tempfilepath, true);
-                        readMusicFileFormat(musicFileType, tempfilepath);
-
-                        objMusicPlayer.openMusicFile(ringtoneStoreMusicDir + strTempFile);
-                        // 2012/06/22 : ñ▀¡▒╗┘│£ : ñU©þª═ªn│Èñ@¸ô¡ÿ¯ðè▐╗s
-                        openNewMusicFileProcedure();
-
-                        // The "*" is appended once, on the first edit. Later cuts keep the same
-                        // title text.
-                        if (!boolMusicHasEdited)
-                        {
-                            boolMusicHasEdited = true;
-                            txtBoxOriginalFile.Text = originalFilePath + "*";
-                            originalFilePath = txtBoxOriginalFile.Text;
-                        }
-                        else
-                        {
-                            txtBoxOriginalFile.Text = originalFilePath;
-                        }
-
-                        //2012/03/06 ¡ò§«¥Û««¡û : CR
-                        boolCanDisposeRingTone = false;
-                        // Marks the ringtone as unsaved so the next open shows the save warning.
-                        boolSaveRingTone = true;
-
-                        try
-                        {
-                            if (File.Exists(tempfilepath))
+                            catch (Exception ex)
                             {
-                                File.Delete(tempfilepath);
+                                Console.WriteLine("43.0 = " + ex.ToString());
                             }
-                        }
-                        catch (Exception ex)
-                        {
-                            Console.WriteLine("43.1 = " + ex.ToString());
-                        }
+
+                            // The format is re-read from a copy of the cut output, so a further cut
+                            // starts from this segment rather than the original file.
+                            File.Copy(ringtoneStoreMusicDir + strTempFile, tempfilepath, true);
+                            readMusicFileFormat(musicFileType, tempfilepath);
+
+                            objMusicPlayer.openMusicFile(ringtoneStoreMusicDir + strTempFile);
+                            // 2012/06/22 : ñ▀¡▒╗┘│£ : ñU©þª═ªn│Èñ@¸ô¡ÿ¯ðè▐╗s
+                            openNewMusicFileProcedure();
+
+                            // The "*" is appended once, on the first edit. Later cuts keep the same
+                            // title text.
+                            if (!boolMusicHasEdited)
+                            {
+                                boolMusicHasEdited = true;
+                                txtBoxOriginalFile.Text = originalFilePath + "*";
+                                originalFilePath = txtBoxOriginalFile.Text;
+                            }
+                            else
+                            {
+                                txtBoxOriginalFile.Text = originalFilePath;
+                            }
+
+                            //2012/03/06 ¡ò§«¥Û««¡û : CR
+                            boolCanDisposeRingTone = false;
+                            // Marks the ringtone as unsaved so the next open shows the save warning.
+                            boolSaveRingTone = true;
+
+                            try
+                            {
+                                if (File.Exists(tempfilepath))
+                                {
+                                    File.Delete(tempfilepath);
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                Console.WriteLine("43.1 = " + ex.ToString());
+                            }
+                        }, true);
                     }
                 }
                 catch (Exception ex)

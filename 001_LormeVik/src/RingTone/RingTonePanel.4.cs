@@ -330,56 +330,60 @@ namespace LormeVik.RingTone
 							return;
 						}
 
-						setButtonsDisable();
-
-						// For example, "TTTT.mp3" gives ringtoneStoreMusicDir +
-						// "TTTT_TempFile.mp3". The format is read from this copy while the player
-						// opens the original, and the copy is deleted afterwards.
-						string tempFileDestPath = this.ringtoneStoreMusicDir + Path.GetFileNameWithoutExtension(deleteMusicFilePath_After) + "_TempFile" + Path.GetExtension(deleteMusicFilePath_After);
-						try
+						// Opened on the panel's own thread, as a cut tune is.
+						onPanelThread(delegate
 						{
-							if(File.Exists(tempFileDestPath))
+							setButtonsDisable();
+
+							// For example, "TTTT.mp3" gives ringtoneStoreMusicDir +
+							// "TTTT_TempFile.mp3". The format is read from this copy while the player
+							// opens the original, and the copy is deleted afterwards.
+							string tempFileDestPath = this.ringtoneStoreMusicDir + Path.GetFileNameWithoutExtension(deleteMusicFilePath_After) + "_TempFile" + Path.GetExtension(deleteMusicFilePath_After);
+							try
 							{
-								File.Delete(tempFileDestPath);
+								if(File.Exists(tempFileDestPath))
+								{
+									File.Delete(tempFileDestPath);
+								}
 							}
-						}
-						catch(Exception err)
-						{
-							System.Console.WriteLine("51.0 = " + err.ToString());
-						}
-						File.Copy(this.ringtoneStoreMusicDir + deleteMusicFilePath_After, tempFileDestPath, true);
-						readMusicFileFormat(musicFileType, tempFileDestPath);
-
-						objMusicPlayer.openMusicFile(this.ringtoneStoreMusicDir + deleteMusicFilePath_After);
-
-						openNewMusicFileProcedure();
-
-						// The first edit appends one "*" to the stored name, so "a.mp3" becomes
-						// "a.mp3*". Later edits reuse that name, so the mark never doubles.
-						if(boolMusicHasEdited == false)
-						{
-							boolMusicHasEdited = true;
-							this.txtBoxOriginalFile.Text = originalFilePath + "*";
-							originalFilePath = this.txtBoxOriginalFile.Text;
-						}
-						else
-						{
-							this.txtBoxOriginalFile.Text = originalFilePath;
-						}
-						boolCanDisposeRingTone = false;
-						this.boolSaveRingTone = true;
-
-						try
-						{
-							if(File.Exists(tempFileDestPath))
+							catch(Exception err)
 							{
-								File.Delete(tempFileDestPath);
+								System.Console.WriteLine("51.0 = " + err.ToString());
 							}
-						}
-						catch(Exception err)
-						{
-							System.Console.WriteLine("51.1 = " + err.ToString());
-						}
+							File.Copy(this.ringtoneStoreMusicDir + deleteMusicFilePath_After, tempFileDestPath, true);
+							readMusicFileFormat(musicFileType, tempFileDestPath);
+
+							objMusicPlayer.openMusicFile(this.ringtoneStoreMusicDir + deleteMusicFilePath_After);
+
+							openNewMusicFileProcedure();
+
+							// The first edit appends one "*" to the stored name, so "a.mp3" becomes
+							// "a.mp3*". Later edits reuse that name, so the mark never doubles.
+							if(boolMusicHasEdited == false)
+							{
+								boolMusicHasEdited = true;
+								this.txtBoxOriginalFile.Text = originalFilePath + "*";
+								originalFilePath = this.txtBoxOriginalFile.Text;
+							}
+							else
+							{
+								this.txtBoxOriginalFile.Text = originalFilePath;
+							}
+							boolCanDisposeRingTone = false;
+							this.boolSaveRingTone = true;
+
+							try
+							{
+								if(File.Exists(tempFileDestPath))
+								{
+									File.Delete(tempFileDestPath);
+								}
+							}
+							catch(Exception err)
+							{
+								System.Console.WriteLine("51.1 = " + err.ToString());
+							}
+						}, true);
 					}
 					catch(Exception err)
 					{
@@ -885,12 +889,16 @@ namespace LormeVik.RingTone
 								boolSaveRingTone = false;
 							}
 
-							if(boolMusicHasEdited == true)
+							// The saved name is shown on the panel's own thread.
+							onPanelThread(delegate
 							{
-								boolMusicHasEdited = false;
-								this.txtBoxOriginalFile.Text = saveFilePath;
-								originalFilePath = this.txtBoxOriginalFile.Text;
-							}
+								if(boolMusicHasEdited == true)
+								{
+									boolMusicHasEdited = false;
+									this.txtBoxOriginalFile.Text = saveFilePath;
+									originalFilePath = this.txtBoxOriginalFile.Text;
+								}
+							}, true);
 						}
 					}
 					catch(Exception err)

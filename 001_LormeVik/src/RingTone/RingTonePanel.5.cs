@@ -470,14 +470,32 @@ namespace LormeVik.RingTone
         #region ====== WaitingDialog ======
         private void WaitingDialogThread()
         {
-            Waiting.WaitingForm waitingForm = new Waiting.WaitingForm();
+            Waiting.WaitingForm waitingForm = null;
             try
             {
-                waitingForm.ShowDialog();
+                // The sender ends this wait by aborting the thread. An abort waits while a finally block
+                // runs, so the form is made and shown there until the abort is asked for: the abort then
+                // ends the thread outside the window's and GDI+'s code, which it would leave broken.
+                try
+                {
+                }
+                finally
+                {
+                    waitingForm = new Waiting.WaitingForm();
+                    waitingForm.Show();
+                    while ((Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) == 0)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(Global.WAITINGSLEEP);
+                    }
+                }
             }
             catch (Exception e)
             {
-                waitingForm.Dispose();
+                if (waitingForm != null)
+                {
+                    waitingForm.Dispose();
+                }
                 if (Global.Debug > 1)
                 {
                     MessageBox.Show("WaitingDialogThread: " + e.ToString());

@@ -207,18 +207,7 @@ namespace LormeVik.Waiting
             catch
             {
             }
-            try
-            {
-                base.WndProc(ref m);
-            }
-            catch (System.Threading.ThreadAbortException)
-            {
-                // A sender ends its waiting thread by aborting it. An abort that comes while a
-                // message is handled ends the wait here; in the message loop it would be taken
-                // for an error of the program, which closes every window.
-                System.Threading.Thread.ResetAbort();
-                this.endWait();
-            }
+            base.WndProc(ref m);
         }
     }
 }
