@@ -27,7 +27,7 @@ namespace LormeVik.Tests
 		{
 			string root = Path.Combine(Path.GetTempPath(), "lormevik-edit-" + Guid.NewGuid().ToString("N"));
 			string lists = Path.Combine(root, "lists");
-			string music = Path.Combine(root, "music");
+			string music = Path.Combine(root, "Music");
 			Directory.CreateDirectory(lists);
 			Directory.CreateDirectory(music);
 			string song = Path.Combine(music, "song.mp3");
@@ -135,6 +135,13 @@ namespace LormeVik.Tests
 				Assert.True(panel.autoListOn.Checked);
 				Assert.False(panel.autoListOff.Checked);
 				Assert.True(panel.MusicAutoSearch(music, false));
+				// The folder's list names the folder and its files as written, so it is found again as that
+				// folder's own list, and no "Music(2)" is made.
+				string auto = File.ReadAllText(Path.Combine(lists, "Music.m3u"));
+				Assert.Contains("#" + music + "\r\n", auto);
+				Assert.Contains(other + "\r\n", auto);
+				panel.MusicAutoSearch(music, false);
+				Assert.False(File.Exists(Path.Combine(lists, "Music(2).m3u")));
 			}
 			finally
 			{

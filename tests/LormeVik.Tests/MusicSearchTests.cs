@@ -19,7 +19,7 @@ namespace LormeVik.Tests
 		static PlayListInfo listOf(ArrayList lists, string folder)
 		{
 			foreach (PlayListInfo pli in lists)
-				if (pli.IsFolderList && pli.PlayListFolder == folder.ToLower())
+				if (pli.IsFolderList && pli.PlayListFolder == folder)
 					return pli;
 			return null;
 		}
@@ -44,8 +44,11 @@ namespace LormeVik.Tests
 				Ui.Call(panel, "searchAll_Click", null, EventArgs.Empty);
 				Form dialog = (Form)Ui.Get(panel, "searchDialog");
 				Thread search = (Thread)Ui.Get(dialog, "searchThread");
-				// No message pumping meanwhile: the walk sets the dialog's label from its own thread.
-				Assert.True(search.Join(TimeSpan.FromMinutes(5)));
+				// The dialog's loop runs meanwhile, as a user's does.
+				DateTime until = DateTime.Now.AddMinutes(5);
+				while (search.IsAlive && DateTime.Now < until)
+					Application.DoEvents();
+				Assert.False(search.IsAlive, "The search did not end within five minutes.");
 				found.AddRange((ArrayList)Ui.Get(dialog, "SearchTempList"));
 				Assert.Equal(Global.Text_SearchComplete, ((Label)Ui.Get(dialog, "SearchFolder")).Text);
 
@@ -60,8 +63,8 @@ namespace LormeVik.Tests
 				Assert.NotNull(rockList);
 				Assert.Equal("Jazz", jazzList.PlayListName);
 				Assert.Equal("Rock Hits", rockList.PlayListName);
-				Assert.Equal("#EXTM3U\r\n#" + jazz.ToLower() + "\r\n" + wav + "\r\n", File.ReadAllText(jazzList.PlayListPath));
-				Assert.Equal("#EXTM3U\r\n#" + rock.ToLower() + "\r\n" + mp3 + "\r\n", File.ReadAllText(rockList.PlayListPath));
+				Assert.Equal("#EXTM3U\r\n#" + jazz + "\r\n" + wav + "\r\n", File.ReadAllText(jazzList.PlayListPath));
+				Assert.Equal("#EXTM3U\r\n#" + rock + "\r\n" + mp3 + "\r\n", File.ReadAllText(rockList.PlayListPath));
 
 				ArrayList tracks = new ArrayList();
 				new PlayListManage().LoadPlayList(rockList.PlayListPath, ref tracks);

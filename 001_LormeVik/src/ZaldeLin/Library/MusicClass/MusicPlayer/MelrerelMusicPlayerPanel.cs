@@ -752,8 +752,10 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 // than one character is reported only when Global.Debug is above 0.
                 if ( ! System.IO.Directory.Exists( playlistLocation) ) {
                     string tmpCreateListDir = Tools.GetRunPath();
+                    // "/" (Windows takes it too): the folder of a list must come back from
+                    // GetDirectoryName as playlistLocation, or rewriting a list drops its folder line.
                     if(!tmpCreateListDir.EndsWith("\\")) {
-                        tmpCreateListDir += "\\" ;
+                        tmpCreateListDir += "/" ;
                     }
                     tmpCreateListDir = tmpCreateListDir+P_SearchResultListStorPath;
                     tmpCreateListDir = tmpCreateListDir.Replace("\\\\", "\\");
@@ -1373,11 +1375,10 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 if (P_CurrentPlayListHome == null || P_CurrentPlayListHome.Length < 1) {
                     P_CurrentPlayListHome = readPlayListHomeFolder(P_LastPlayListPath);
                 }
-                // readPlayListHomeFolder returns the home folder lowercased, hence ToLower here. A
-                // match means the track lives in the open list's folder. That list is then
-                // rewritten keeping its entries, and reloaded when files were added or went
-                // missing.
-                if ( tmpFolder2.ToLower() == P_CurrentPlayListHome ) {
+                // Folders are compared regardless of case. A match means the track lives in the
+                // open list's folder. That list is then rewritten keeping its entries, and
+                // reloaded when files were added or went missing.
+                if ( tmpFolder2.ToLower() == P_CurrentPlayListHome.ToLower() ) {
                     keepExist = true;
                 }
                 if ( MusicAutoSearch(tmpFolder2, keepExist) ) {
@@ -3718,23 +3719,23 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 }
                 ArrayList arlist = new ArrayList();
                 string listStr = "#EXTM3U\r\n";
-                // The second line records the folder, lowercased; readPlayListHomeFolder and
+                // The second line records the folder; readPlayListHomeFolder and
                 // isPlayListFileExist rely on it.
-                listStr += ("#"+di.FullName.ToLower()+"\r\n");
+                listStr += ("#"+di.FullName+"\r\n");
                 // keepExisting starts from the current entries that still exist, so the rewritten
                 // list keeps their order with new files after them.
                 if ( keepExisting ) {
                     for( int index=0; index<P_PlayList.Count; index++) {
                         MusicInfo mi3 = (MusicInfo)P_PlayList[index];
                         if ( System.IO.File.Exists(mi3.MusicPath) ) {
-                            arlist.Add(mi3.MusicPath.ToLower());
+                            arlist.Add(mi3.MusicPath);
                         }else {
                             akFind = true;
                         }
                     }
                 }
-                // dirMusicFile returns lowercased paths, matching the lowercased entries kept
-                // above, so no file is listed twice.
+                // dirMusicFile returns full paths as the entries kept above are, so no file is
+                // listed twice.
                 ArrayList tmpMusicList = dirMusicFile(tmpFilePath);
                 foreach(string str in tmpMusicList) {
                     if ( !arlist.Contains(str) ) {
@@ -3787,7 +3788,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         dp.SavePlayList(playListFileName, listStr);
                         PlayListInfo plif = new PlayListInfo();
                         plif.IsFolderList = true;
-                        plif.PlayListFolder = di.FullName.ToLower();
+                        plif.PlayListFolder = di.FullName;
                         plif.PlayListName = playlistName;
                         plif.PlayListPath = playListFileName;
                         if ( samelist < 2 ) {
@@ -3805,8 +3806,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         }
 
         /// <summary>
-        /// Returns the first "#" line, lowercased, that names an existing folder, or "" when the
-        /// file is missing or has no such line.
+        /// Returns the first "#" line that names an existing folder, or "" when the file is
+        /// missing or has no such line.
         /// </summary>
         private string readPlayListHomeFolder(string playlistFile) {
             try {				
@@ -3817,7 +3818,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 string line="";
                 while((line=sr.ReadLine())!=null){
                     if ( line[0] == '#' ) {
-                        string otherInfo = line.Substring(1).ToLower() ;
+                        string otherInfo = line.Substring(1) ;
                         if ( System.IO.Directory.Exists(otherInfo) ) {
                             sr.Close();
                             return otherInfo;
@@ -3841,7 +3842,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     return 0;
                 }
                 string readPlayLisFolder = readPlayListHomeFolder(listname);
-                if ( readPlayLisFolder == filefrom.ToLower() ) {
+                if ( readPlayLisFolder.ToLower() == filefrom.ToLower() ) {
                     return 2;						
                 }else {
                     return 1;
@@ -4460,7 +4461,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         }
 
         /// <summary>
-        /// Lists music files directly inside folder, without subfolders, as lowercased full paths.
+        /// Lists music files directly inside folder, without subfolders, as full paths.
         /// Extensions are compared as written, so only lowercase extensions match. A missing
         /// folder, or one whose attributes hit mask 6, gives an empty list.
         /// </summary>
@@ -4479,7 +4480,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     if( dft.Extension==".mp3" || dft.Extension == ".wma" || 
                         dft.Extension == ".wav" || dft.Extension==".mid" || 
                         dft.Extension == ".midi" ){
-                        inkal.Add(dft.FullName.ToLower());
+                        inkal.Add(dft.FullName);
                     }
                 }
                 return inkal;

@@ -218,14 +218,15 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         {
             try
             {
+                // Non-modal. It returns at once while the thread keeps scanning. Shown first, so that the
+                // thread finds the window that its texts go to.
+                this.Show();
                 if (!searchBegin)
                 {
                     // searchBegin is set after Start, so it stays false if Start throws.
                     searchThread.Start();        // Start a thread to scan all the MP3 file.
                     searchBegin = true;
                 }
-                // Non-modal. It returns at once while the thread keeps scanning.
-                this.Show();
             }
             catch (Exception exp)
             {
@@ -258,9 +259,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 }
 
                 string content = "#EXTM3U" + "\r\n";
-                // The second line records the folder, lowercased. IsPlayListFileExist reads it
+                // The second line records the folder as it is written. IsPlayListFileExist reads it
                 // back to tell which folder an existing list belongs to.
-                content = content + "#" + dirfrom.FullName.ToLower() + "\r\n";
+                content = content + "#" + dirfrom.FullName + "\r\n";
 
                 // On a listing error, the entries already gathered are kept and saving goes on
                 // with a partial count.
@@ -387,8 +388,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
 
                         // Set the information of ListInfo.
                         pli.IsFolderList = true;
-                        // Lowercased to match the "#folder" header written into the file.
-                        pli.PlayListFolder = dirfrom.FullName.ToLower();
+                        pli.PlayListFolder = dirfrom.FullName;
                         pli.PlayListName = fileName;
                         pli.PlayListPath = savefile;
                     }
@@ -533,8 +533,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     // Pop the top of stack.
                     string search_dir = (string)st.Pop();
                     // A folder whose path contains "temporary" is skipped together with all its
-                    // subfolders, because they are never pushed. SavePlayListByPath lowercases the
-                    // saved playlist header itself.
+                    // subfolders, because they are never pushed.
                     if (search_dir.ToLower().IndexOf("temporary") > 0)
                     {
                         // Search these temporary directory spent shorter time.
@@ -545,7 +544,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         continue;
                     }
 
-                    SearchFolder.Text = search_dir;
+                    // The dialog's texts are set on its own thread: on Mono a label changed from this
+                    // thread is drawn by both at once, which breaks the dialog and closes every window.
+                    this.Invoke(new MethodInvoker(delegate { SearchFolder.Text = search_dir; }));
 
                     // find all the dirs in the current dirs and push it in stack
                     DirectoryInfo searchDirFrom = new DirectoryInfo(search_dir);
@@ -591,8 +592,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 }
             }
 
-            SearchFolder.Text = Global.Text_SearchComplete;
-            Cancel.Text = Global.Text_Close;
+            this.Invoke(new MethodInvoker(delegate
+            {
+                SearchFolder.Text = Global.Text_SearchComplete;
+                Cancel.Text = Global.Text_Close;
+            }));
         }
 
         /// <summary>
