@@ -142,7 +142,7 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
-		public void DisabledAccountAndAStoppedGatewayThatComesBack()
+		public void DisabledAccountAndAStoppedGatewayThatComesBackWhileTheCannotConnectBoxIsOpen()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
 			using (MainForm.MainForm form = Ui.MainWindow())
@@ -156,12 +156,23 @@ namespace LormeVik.Tests
 
 				gateway.Stop();
 				logIn(form, "91230004", "secret4");
-				form.loginRetryTimer.Enabled = true;
-				Assert.Equal(new object[] { "CannotConnectToServerDialog" }, tick(form).ToArray());
-				Assert.True(form.loginRetryTimer.Enabled);
-				gateway.Start();
-				Assert.Empty(tick(form));
+				form.Show();
+				Form box = null;
+				using (Timer back = new Timer())
+				{
+					// The box is left open; the gateway comes back after one more failed retry (every 5 seconds).
+					back.Interval = 7000;
+					back.Tick += delegate { back.Stop(); gateway.Start(); };
+					ArrayList seen = Ui.Dialogs(delegate
+					{
+						Ui.Call(form, "loginCoolButton_Click", null, EventArgs.Empty);
+						for (DateTime until = DateTime.Now.AddSeconds(30); !Global.isLogin && DateTime.Now < until; System.Threading.Thread.Sleep(50))
+							Application.DoEvents();
+					}, delegate(Form dialog) { box = dialog; back.Start(); });
+					Assert.Equal(new object[] { "CannotConnectToServerDialog" }, seen.ToArray());
+				}
 				Assert.True(Global.isLogin);
+				Assert.True(box.IsDisposed);
 				Assert.False(form.loginRetryTimer.Enabled);
 				Ui.Call(form, "closeCoolButton_Click", null, EventArgs.Empty);
 			}

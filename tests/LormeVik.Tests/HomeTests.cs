@@ -11,6 +11,19 @@ namespace LormeVik.Tests
 	/// </summary>
 	public class HomeTests
 	{
+		/// <summary>Registers and confirms the number, then logs it in through the login panel.</summary>
+		static void logIn(GatewayProcess gateway, MainForm.MainForm form, string mobile)
+		{
+			Assert.Equal(0, new CooLProtocol1().registration(mobile, "secret1", "101", "2", "V3"));
+			Global.password = "secret1";
+			Assert.True(new CooLProtocol1().auth(mobile, gateway.Account(mobile, "code")));
+			form.mobileTextBox.Text = mobile;
+			form.passwordTextBox.Text = "secret1";
+			Global.loginTriedOnce = false;
+			Assert.Empty(Ui.Dialogs(delegate { Ui.Call(form, "loginRetryTimer_Tick", null, EventArgs.Empty); }));
+			Assert.True(Global.isLogin);
+		}
+
 		[Fact]
 		public void HomeScreenShowsAfterLoginAndFromTheHomeButtonItsTilesOnlyWhenLoggedIn()
 		{
@@ -26,14 +39,7 @@ namespace LormeVik.Tests
 				Assert.True(home.Visible);
 				Assert.False(sms.Enabled);
 
-				Assert.Equal(0, new CooLProtocol1().registration("91230901", "secret1", "101", "2", "V3"));
-				Global.password = "secret1";
-				Assert.True(new CooLProtocol1().auth("91230901", gateway.Account("91230901", "code")));
-				form.mobileTextBox.Text = "91230901";
-				form.passwordTextBox.Text = "secret1";
-				Global.loginTriedOnce = false;
-				Assert.Empty(Ui.Dialogs(delegate { Ui.Call(form, "loginRetryTimer_Tick", null, EventArgs.Empty); }));
-				Assert.True(Global.isLogin);
+				logIn(gateway, form, "91230901");
 				Assert.True(home.Visible);
 				Assert.True(sms.Enabled);
 
@@ -50,6 +56,28 @@ namespace LormeVik.Tests
 				});
 				Assert.Equal(new object[] { "DIYFormDialog" }, seen.ToArray());
 				Assert.True(shown);
+			}
+		}
+
+		[Fact]
+		public void ContactListShowsAfterLoginWhenItIsTheMainScreen()
+		{
+			string saved = Global.ini.IniReadValue("CoOL!", "MainScreen");
+			Global.ini.IniWriteValue("CoOL!", "MainScreen", "2");
+			try
+			{
+				using (GatewayProcess gateway = new GatewayProcess())
+				using (MainForm.MainForm form = Ui.MainWindow())
+				{
+					form.Show();
+					logIn(gateway, form, "91230902");
+					Assert.True(((Control)Ui.Get(form, "usersPanel")).Visible);
+					Assert.False(((Control)Ui.Get(form, "homePanel1")).Visible);
+				}
+			}
+			finally
+			{
+				Global.ini.IniWriteValue("CoOL!", "MainScreen", saved);
 			}
 		}
 	}

@@ -24,7 +24,7 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
-		public void BannersOfTheGatewayAreFetchedAndShown()
+		public void BannersOfTheGatewayAreFetchedAndShownInTurn()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
 			{
@@ -38,15 +38,28 @@ namespace LormeVik.Tests
 				using (MainForm.MainForm form = Ui.MainWindow())
 				{
 					PictureBox box = (PictureBox)Ui.Get(form, "bannerPictureBox");
-					for (int i = 0; i < 100 && box.Image == null; i++)
-						Thread.Sleep(100);
-					Assert.NotNull(box.Image);
+					// Each banner is put into the box on the window's own thread (this one) and painted there.
+					Thread self = Thread.CurrentThread;
+					ArrayList painted = new ArrayList();
+					ArrayList threads = ArrayList.Synchronized(new ArrayList());
+					box.Invalidated += delegate
+					{
+						string thread = Thread.CurrentThread == self ? "window" : Thread.CurrentThread.Name;
+						if (!threads.Contains(thread))
+							threads.Add(thread);
+					};
+					box.Paint += delegate { if (box.Image != null && !painted.Contains(box.Image)) painted.Add(box.Image); };
+					form.Show();
+					for (DateTime until = DateTime.Now.AddSeconds(20); painted.Count < 2 && DateTime.Now < until; Thread.Sleep(50))
+						Application.DoEvents();
+					Assert.Equal(2, painted.Count);
+					Assert.Equal(new object[] { "window" }, threads.ToArray());
 					Assert.True(File.Exists(Path.Combine(Application.StartupPath, "banners/a1.png")));
 					Assert.True(File.Exists(Path.Combine(Application.StartupPath, "banners/a2.png")));
 					Assert.StartsWith("http://example.com/a", Global.bannerLink);
 				}
 			}
-			// Left behind, the banners would rotate in every later test's main window, set from their own thread.
+			// Left behind, the banners would rotate in every later test's main window.
 			File.Delete(Global.File_ConfBanner);
 			Directory.Delete(Path.Combine(Application.StartupPath, "banners"), true);
 		}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using LormeVik.SetPortNumberForm;
 using Xunit;
@@ -111,33 +109,6 @@ namespace LormeVik.Tests
 				seen = Ui.Dialogs(delegate { Ui.Call(form, "loginCoolButton_Click", null, EventArgs.Empty); });
 				Assert.Empty(seen);
 				Assert.True(form.loginRetryTimer.Enabled);
-				form.loginRetryTimer.Stop();
-			}
-		}
-
-		[Fact]
-		public void LoginWithNoServerShowsCannotConnectOnceAndKeepsRetrying()
-		{
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			Global.port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			Global.isLogin = false;
-
-			using (MainForm.MainForm form = Ui.MainWindow())
-			{
-				form.mobileTextBox.Text = "91234567";
-				form.passwordTextBox.Text = "secret1";
-				Global.loginTriedOnce = false;
-				form.loginRetryTimer.Enabled = true;
-				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "loginRetryTimer_Tick", null, EventArgs.Empty); });
-				Assert.Equal(new object[] { "CannotConnectToServerDialog" }, seen.ToArray());
-				Assert.True(form.loginRetryTimer.Enabled);
-
-				seen = Ui.Dialogs(delegate { Ui.Call(form, "loginRetryTimer_Tick", null, EventArgs.Empty); });
-				Assert.Empty(seen);
-				Assert.True(form.loginRetryTimer.Enabled);
-				Assert.False(Global.isLogin);
 				form.loginRetryTimer.Stop();
 			}
 		}

@@ -914,7 +914,9 @@ namespace LormeVik.MainForm
 						this.loginRetryTimer.Enabled = true;
 
 						this.cannotConnectToServerDialog = new CannotConnectToServerDialog();
-						this.cannotConnectToServerDialog.ShowDialog(this);
+						// Shown once this tick has returned: Mono fires no tick of a timer whose tick is still
+						// running, and the later ticks retry and close the box on success.
+						this.BeginInvoke(new MethodInvoker(delegate { this.cannotConnectToServerDialog.ShowDialog(this); }));
 
 						break;
 					case (int)CooLProtocol1.LoginConst.ACCOUNTDISABLE:

@@ -171,6 +171,9 @@ namespace LormeVik.MainForm
 				historyCoolButton.EnableBtn = true;
 				showHomeScreen();
 				homePanel1.setEnable(true);
+				// MainScreen "2" (the settings' contact list) shows the contact list instead.
+				if (Global.ini.IniReadValue("CoOL!", "MainScreen") == "2")
+					IMCoolButton_Click(null, null);
 				checkIMConnectedTimer.Start();
 			}
 			catch (Exception ex)

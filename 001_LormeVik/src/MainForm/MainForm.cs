@@ -673,6 +673,19 @@ namespace LormeVik.MainForm
             return true;
         }
 
+        /// <summary>
+        /// Puts a banner into the box on the window's own thread, which made the box and repaints it,
+        /// not on the banner thread. Before the window has a handle the picture is set at once and
+        /// shows with the window.
+        /// </summary>
+        private void showBanner(Image image)
+        {
+            if (!bannerPictureBox.IsHandleCreated)
+                bannerPictureBox.Image = image;
+            else
+                bannerPictureBox.BeginInvoke(new MethodInvoker(delegate { bannerPictureBox.Image = image; }));
+        }
+
         private void changeBanner()
         {
             string[] bannerFileList = new String[0];
@@ -744,7 +757,7 @@ namespace LormeVik.MainForm
                                                 bannerArrayList.Add(path, Image.FromFile(path));
                                             int index = bannerArrayList.IndexOfKey(path);
                                             if (index >= 0)
-                                                bannerPictureBox.Image = (Image)bannerArrayList.GetByIndex(index);
+                                                showBanner((Image)bannerArrayList.GetByIndex(index));
                                         }
                                         // Only a banner actually shown holds the rotation.
                                         // interval is in seconds and clamped to 7..3600, so each
@@ -782,7 +795,7 @@ namespace LormeVik.MainForm
                                 bannerArrayList.Add(path, Image.FromFile(path));
                             int index = bannerArrayList.IndexOfKey(path);
                             if (index >= 0)
-                                bannerPictureBox.Image = (Image)bannerArrayList.GetByIndex(index);
+                                showBanner((Image)bannerArrayList.GetByIndex(index));
                         }
                         // The display time is the text between the first "_" and the last "." of
                         // the full path. For example, "banners\ad_15.jpg" gives "15", which means
