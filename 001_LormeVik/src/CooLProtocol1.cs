@@ -753,6 +753,8 @@ namespace LormeVik
             }
         }
 
+        private delegate int ErrorHandlerCall(string errorString, bool suppressError);
+
         public static int errorHandler(string errorString, bool suppressError)
         {
             string message = "";
@@ -761,6 +763,14 @@ namespace LormeVik
 
             try
             {
+                // Called from a worker, the boxes are shown on the main window's thread: on Mono two
+                // threads drawing at once break GDI+ and end the program.
+                if (!suppressError && Global.mainform != null && !Global.mainform.IsDisposed
+                    && Global.mainform.IsHandleCreated && Global.mainform.InvokeRequired)
+                {
+                    return (int)Global.mainform.Invoke(new ErrorHandlerCall(errorHandler), new object[] { errorString, suppressError });
+                }
+
                 if (errorString.Length > 4)
                     errorCode = errorString.Substring(0, 5);
                 else

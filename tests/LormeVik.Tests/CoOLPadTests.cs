@@ -40,8 +40,6 @@ namespace LormeVik.Tests
 				pad.Activate();
 				((TextBox)Ui.Get(pad, "padBox")).Text = "Bring the café map\r\nand two tickets";
 				Ui.Call(pad, "btnSend_Click", null, EventArgs.Empty);
-				pad.Close();
-				Assert.False(Global.coOLPadManager.CoOLPads.Contains("91231202"));
 
 				actAs("91231202", "91231201", "Ann");
 				Global.imAdmin = new IMAdmin();
@@ -52,6 +50,16 @@ namespace LormeVik.Tests
 				Assert.True(friendPad.flashWindowTimer.Enabled);
 				Assert.Equal("Bring the café map\r\nand two tickets", ((TextBox)Ui.Get(friendPad, "padBox")).Text);
 				Assert.False(Global.imAdmin.imForms.Contains("91231201"));
+
+				// The reply reaches the first pad, still open and active.
+				((TextBox)Ui.Get(friendPad, "padBox")).AppendText("\r\nSee you at 8");
+				Ui.Call(friendPad, "btnSend_Click", null, EventArgs.Empty);
+				actAs("91231201", "91231202", "Ben");
+				pad.Activate();
+				Global.imAdmin.popIMWindow(null, null, null, false);
+				Assert.EndsWith("See you at 8", ((TextBox)Ui.Get(pad, "padBox")).Text);
+				pad.Close();
+				Assert.False(Global.coOLPadManager.CoOLPads.Contains("91231202"));
 				friendPad.Close();
 				Global.isLogin = false;
 			}

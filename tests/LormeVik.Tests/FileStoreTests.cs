@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -41,7 +42,8 @@ namespace LormeVik.Tests
 
 		/// <summary>
 		/// Pumps messages until every transfer of the transfer window is done and its thread has ended; the
-		/// message boxes the transfer threads show meanwhile are recorded and closed.
+		/// message boxes the transfers show meanwhile (on the main window's thread when there is one, else on
+		/// their own) are recorded and closed.
 		/// </summary>
 		static ArrayList waitForTransfers()
 		{
@@ -49,29 +51,36 @@ namespace LormeVik.Tests
 			ArrayList closed = new ArrayList();
 			// The window closes itself (and leaves Global.fileTransfer null) once all is done.
 			FileTransfer transfers = Global.fileTransfer;
-			DateTime until = DateTime.Now.AddMinutes(1);
 			bool busy = true;
-			while (busy && DateTime.Now < until)
+			Ui.Dialogs(delegate
 			{
-				foreach (Form f in Ui.OpenForms())
+				DateTime until = DateTime.Now.AddMinutes(1);
+				while (busy && DateTime.Now < until)
 				{
-					if (f.InvokeRequired && f.GetType().Name == "MessageBoxForm" && f.Visible)
+					foreach (Form f in Ui.OpenForms())
 					{
-						if (!closed.Contains(f))
+						if (f.InvokeRequired && f.GetType().Name == "MessageBoxForm" && f.Visible)
 						{
-							closed.Add(f);
-							texts.Add(Ui.Get(f, "msgbox_text"));
+							if (!closed.Contains(f))
+							{
+								closed.Add(f);
+								texts.Add(Ui.Get(f, "msgbox_text"));
+							}
+							Form box = f;
+							box.BeginInvoke(new MethodInvoker(delegate { if (box.Visible) box.Close(); }));
 						}
-						Form box = f;
-						box.BeginInvoke(new MethodInvoker(delegate { if (box.Visible) box.Close(); }));
 					}
+					busy = transfers.totalTransferring > 0;
+					foreach (Control unit in ((Panel)Ui.Get(transfers, "panel1")).Controls)
+						busy |= ((Thread)Ui.Get(unit, "updownloadThread")).IsAlive;
+					Application.DoEvents();
+					Thread.Sleep(100);
 				}
-				busy = transfers.totalTransferring > 0;
-				foreach (Control unit in ((Panel)Ui.Get(transfers, "panel1")).Controls)
-					busy |= ((Thread)Ui.Get(unit, "updownloadThread")).IsAlive;
-				Application.DoEvents();
-				Thread.Sleep(100);
-			}
+			}, delegate(Form box)
+			{
+				texts.Add(Ui.Get(box, "msgbox_text"));
+				box.Close();
+			});
 			Assert.False(busy, "The transfers were not done within a minute.");
 			return texts;
 		}
@@ -154,8 +163,10 @@ namespace LormeVik.Tests
 					Assert.Empty(waitForTransfers());
 					Assert.Equal(File.ReadAllBytes(second), File.ReadAllBytes(Path.Combine(saved, "photo.bin")));
 
-					// Renaming to a name the store has fails with a message; then to a free name.
-					select(view, "notes.txt");
+					// Renaming to a name the store has fails with a message; then to a free name. The right-click
+					// checks the file; the list shown after the rename has none checked.
+					Rectangle bounds = node(view, "notes.txt").Bounds;
+					Ui.Call(view, "treeView_MouseDown", null, new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + 2, 0));
 					texts.Clear();
 					seen = Ui.Dialogs(delegate { Ui.Call(view, "MenuRename_Click", null, EventArgs.Empty); }, delegate(Form d)
 					{
@@ -194,6 +205,23 @@ namespace LormeVik.Tests
 				{
 					closeWindows();
 				}
+			}
+		}
+
+		[Fact]
+		public void ABoxOfAnUploadThreadShowsOnTheMainWindowsThread()
+		{
+			using (MainForm.MainForm form = Ui.MainWindow())
+			{
+				form.Show();
+				Thread upload = new Thread(delegate() { CooLProtocol1.errorHandler("M0001", false); });
+				ArrayList seen = Ui.Dialogs(delegate
+				{
+					upload.Start();
+					for (DateTime until = DateTime.Now.AddSeconds(10); upload.IsAlive && DateTime.Now < until; Thread.Sleep(20))
+						Application.DoEvents();
+				});
+				Assert.Equal(new object[] { "MessageBoxForm" }, seen.ToArray());
 			}
 		}
 

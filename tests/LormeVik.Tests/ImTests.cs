@@ -86,13 +86,16 @@ namespace LormeVik.Tests
 					Application.DoEvents();
 				Assert.Equal((int)Global.NotifyIconsState.busy + 3, Global.friendImageIndex["91231012"]);
 
+				// Busy from the contact list's State menu, then idle; moving the mouse brings busy back.
+				Ui.Call(form.usersPanel.tree, "MenuState_Click", Ui.Get(form.usersPanel.tree, "MenuStateBusy"), EventArgs.Empty);
+				Assert.Equal("3", gateway.Account("91231011", "status"));
 				Global.idleSecond = 60;
 				Ui.Call(form, "ralnoTraControl1_Idle", form, new RalnoTra.IdleEventArgs(61000));
 				Assert.Equal(Global.NotifyIconsState.idle, Global.imState);
 				Assert.Equal("7", gateway.Account("91231011", "status"));
 				form.Application_Active();
-				Assert.Equal(Global.NotifyIconsState.online, Global.imState);
-				Assert.Equal("1", gateway.Account("91231011", "status"));
+				Assert.Equal(Global.NotifyIconsState.busy, Global.imState);
+				Assert.Equal("3", gateway.Account("91231011", "status"));
 				MainForm.MainForm.KillIMThread();
 				Global.isLogin = false;
 			}

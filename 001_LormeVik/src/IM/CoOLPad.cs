@@ -139,7 +139,7 @@ namespace LormeVik.IM
 		/// <summary>
 		/// Fetches the text the contact wrote to this account (service 12, ISO-8859-1) and shows it.
 		/// </summary>
-		private void loadFriendText()
+		public void loadFriendText()
 		{
 			try
 			{

@@ -33,6 +33,11 @@ namespace LormeVik.IM
 					CoOLPad cp = new CoOLPad(owner, name);
 					CoOLPads.Add(owner, cp);
 				}
+				else {
+					// A pad already open shows the contact's new text at once, even the active one,
+					// which is neither flashed nor activated again.
+					((CoOLPad) CoOLPads[owner]).loadFriendText();
+				}
 				return (CoOLPad) CoOLPads[owner];
 			}
 			catch (Exception e) {

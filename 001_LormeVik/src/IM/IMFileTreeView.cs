@@ -1047,6 +1047,8 @@ namespace LormeVik.IM {
 					fileList.Clear();
 					fileTime.Clear();
 					this.treeView.Nodes.Clear();
+					// The checked nodes of the old tree are gone with it.
+					selectedNode.Clear();
 					this.IMFileTreeView_Load(null, null);
 
 					ExpandTree(this.lastSelectedFolder, this.lastSelectedFile);

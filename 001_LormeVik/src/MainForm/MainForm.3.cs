@@ -525,8 +525,10 @@ namespace LormeVik.MainForm {
         }
         public void changeNotifyIconState(Global.NotifyIconsState iconState){
             try{
-                // myOnlineStatus follows every state, even one with no icon below, in which case
-                // the tray icon keeps its previous image.
+                // The state is Global.imState, which the idle switch saves and restores;
+                // myOnlineStatus follows it. Both follow every state, even one with no icon below,
+                // in which case the tray icon keeps its previous image.
+                Global.imState = iconState;
                 myOnlineStatus = (int)iconState;
                 // Icon slots: 0 offline, 1 online, 2 away and idle, 3 busy, 4 hidden, 5 meeting, 6
                 // meal.
