@@ -72,11 +72,11 @@ namespace LormeVik.Tests
 		}
 
 		/// <summary>
-		/// Waits for a form of the type that the upload thread opens, returns its message (if a message box) and
-		/// closes it on that thread. This thread pumps no messages meanwhile: the upload thread draws and sets the
-		/// panel's text boxes itself, and the two must not meet in GDI+.
+		/// Waits for a form of the type that the upload thread opens, returns its message (if a message box) or the
+		/// text of its label named, and closes it on that thread. This thread pumps no messages meanwhile: the
+		/// upload thread draws and sets the panel's text boxes itself, and the two must not meet in GDI+.
 		/// </summary>
-		internal static string workerDialog(string type)
+		internal static string workerDialog(string type, string label = null)
 		{
 			DateTime until = DateTime.Now.AddMinutes(1);
 			while (DateTime.Now < until)
@@ -87,6 +87,8 @@ namespace LormeVik.Tests
 					{
 						Form found = f;
 						string text = type == "MessageBoxForm" ? (string)Ui.Get(found, "msgbox_text") : type;
+						if (label != null)
+							text = ((Label)Ui.Get(found, label)).Text;
 						found.Invoke(new MethodInvoker(delegate { found.Close(); }));
 						Thread.Sleep(500);
 						return text;
@@ -325,14 +327,14 @@ namespace LormeVik.Tests
 				click(panel, "btnConfirmSend_Click");
 				Assert.Equal("SendSuccessDialog", workerDialog("SendSuccessDialog"));
 
-				// With a tune: an 11-digit mainland number goes by MMS, the other by WAP push.
+				// With a tune: an 11-digit mainland number goes by MMS, the other by WAP push; each box counts one.
 				string tune = Path.Combine(folder(), "tune.mid");
 				File.WriteAllBytes(tune, Encoding.ASCII.GetBytes("MThd tune"));
 				((TextBox)Ui.Get(panel, "txtBoxMidiFile")).Text = tune;
 				people.Text = "13912345678,91230904";
 				click(panel, "btnConfirmSend_Click");
-				Assert.NotNull(workerDialog("SendSuccessDialog"));
-				Assert.NotNull(workerDialog("SendSuccessDialog"));
+				Assert.Equal("1", workerDialog("SendSuccessDialog", "labelNoOfRecipients"));
+				Assert.Equal("1", workerDialog("SendSuccessDialog", "labelNoOfRecipients"));
 
 				string log = Path.Combine(Path.Combine(gateway.Data, "sent"), "91230901.txt");
 				string[] lines = File.ReadAllLines(log, Encoding.UTF8);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
@@ -504,9 +505,74 @@ namespace LormeVik.AnimationForm
 			}
         }
 
-        private void btnConfirmSend_Click(object sender, EventArgs e)
+        /// <summary>
+        /// Saves the picture as result.jpg beside the program and sends it by WAP push to the
+        /// recipients whose phone models take pictures; the file is deleted once sending ends.
+        /// </summary>
+        private unsafe void btnConfirmSend_Click(object sender, EventArgs e)
         {
-            
+            try
+            {
+                if (!Global.isLogin)
+                {
+                    Dialogs.ReLogin.ReLoginDialog rld = new Dialogs.ReLogin.ReLoginDialog();
+                    rld.ShowDialog(Global.mainform);
+                }
+                if (!Global.isLogin)
+                    return;
+                String finalRecipientList = checkRecipientMobileModelMMSSupport(Global.returnRecipientList(txtBoxPeople.Text, false));
+                if (finalRecipientList.Length < 1)
+                    return;
+                string filename = Application.StartupPath + "/result.jpg";
+                int result;
+                fixed (vicwin.imgdes* pvimage = &vimage)
+                    result = vicwinex.saveimagefile(filename, pvimage);
+                if (result != 0)
+                    error_handler(result, filename);
+                if (!File.Exists(filename))
+                {
+                    MessageBox.Show("Fatal error. " + filename + " disappears!", Global.Text_Error);
+                    return;
+                }
+                Global.intNoOfRecipientsHasSent = Library.Common.CountSubString(finalRecipientList, ',');
+                String strResult = new CooLProtocol1().uploadDiyFile(filename, finalRecipientList, 0, Global.Text_DefaultWAPMesgImage);
+                if (CooLProtocol1.errorHandler(strResult, true) > 0)
+                    txtBoxPeople.Text = "";
+                else
+                    CooLProtocol1.errorHandler(strResult, false);
+                Global.intNoOfRecipientsHasSent = 0;
+                File.Delete(filename);
+            }
+            catch (Exception exp)
+            {
+                if (Global.Debug > 0) MessageBox.Show("btnConfirmSend_Click: " + exp.ToString());
+                new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Returns the comma-joined recipients whose models take pictures, or "". Everyone left out
+        /// is listed in one warning.
+        /// </summary>
+        private string checkRecipientMobileModelMMSSupport(String inputRecipientList)
+        {
+            ArrayList supportedMobileType = Library.Common.readSupportMobile(256);
+            String[] recipientList = inputRecipientList.Split(',');
+            String allPeopleFinalStr = "";
+            String wrongMobileTypeRecipientList = "";
+            for (int recipientIndex = 0; recipientIndex < recipientList.Length; recipientIndex++)
+            {
+                if (Library.Common.checkRecipientSupport(recipientList[recipientIndex], supportedMobileType))
+                    allPeopleFinalStr = allPeopleFinalStr + "," + recipientList[recipientIndex];
+                else
+                    wrongMobileTypeRecipientList = wrongMobileTypeRecipientList + "," + recipientList[recipientIndex];
+            }
+            if (wrongMobileTypeRecipientList.Length > 0)
+                MessageBox.Show(wrongMobileTypeRecipientList.Substring(1) + Global.Text_WontSendJPG,
+                    Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            if (allPeopleFinalStr.Length > 0)
+                allPeopleFinalStr = allPeopleFinalStr.Substring(1);
+            return allPeopleFinalStr;
         }
     }
 }

@@ -381,8 +381,8 @@ namespace LormeVik.WallPaperForm
 
 					if (mmsRecipientList.Length > 0)
 					{
-						mmsRecipientList = mmsRecipientList.Substring(1, mmsRecipientList.Length - 1);
 						Global.intNoOfRecipientsHasSent = Common.CountSubString(mmsRecipientList,',');
+						mmsRecipientList = mmsRecipientList.Substring(1, mmsRecipientList.Length - 1);
 						String strResult =
 						new CooLProtocol1().sendMMS(mmsRecipientList, txtWapPushMessage.Text, filename, txtBoxMidiFile.Text);
 

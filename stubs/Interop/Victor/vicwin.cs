@@ -32,10 +32,11 @@ public unsafe class vicwin
 		return bmp;
 	}
 
-	/// <summary>Puts the bitmap into the descriptor.</summary>
+	/// <summary>Puts a 32-bit copy of the bitmap into the descriptor (Mono's PictureBox paints 24-bit images white).</summary>
 	internal static void fromBitmap(Bitmap bmp, imgdes* img)
 	{
-		img->hBitmap = bmp.GetHbitmap().ToInt64();
+		using (Bitmap copy = new Bitmap(bmp))
+			img->hBitmap = copy.GetHbitmap().ToInt64();
 	}
 
 	delegate void PixelWork(byte[] src, byte[] dst, int width, int height, int stride);
