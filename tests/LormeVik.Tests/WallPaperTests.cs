@@ -347,12 +347,21 @@ namespace LormeVik.Tests
 				using (Bitmap sent = new Bitmap(Path.Combine(Path.Combine(gateway.Data, "sent"), lines[0].Split('|')[3])))
 					Assert.Equal(canvas(panel).Size, sent.Size);
 
+				// Only China numbers: one MMS to both, and no WAP push to nobody after it.
+				people.Text = "13912345678,13912345679";
+				click(panel, "btnConfirmSend_Click");
+				Assert.Equal("2", workerDialog("SendSuccessDialog", "labelNoOfRecipients"));
+				Thread.Sleep(2000);
+				foreach (Form f in Ui.OpenForms())
+					Assert.NotEqual("SendFailDialog", f.GetType().Name);
+				Assert.Equal(4, File.ReadAllLines(log, Encoding.UTF8).Length);
+
 				// A tune that makes the MMS too large: the size message, nothing sent.
 				File.WriteAllBytes(tune, new byte[Global.MAX_MMS_SIZE]);
 				people.Text = "13912345678";
 				click(panel, "btnConfirmSend_Click");
 				Assert.Equal(Global.Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE, workerDialog("MessageBoxForm"));
-				Assert.Equal(3, File.ReadAllLines(log, Encoding.UTF8).Length);
+				Assert.Equal(4, File.ReadAllLines(log, Encoding.UTF8).Length);
 				dialog.Dispose();
 			}
 		}

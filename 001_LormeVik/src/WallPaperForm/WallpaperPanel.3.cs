@@ -401,7 +401,8 @@ namespace LormeVik.WallPaperForm
 						}
 						Global.intNoOfRecipientsHasSent = 0;
 					}
-					if (wapPushRecipientList.Length > 0)
+					// A list of the leading comma alone names nobody (only China numbers went by MMS).
+					if (wapPushRecipientList.Length > 1)
 					{
 						wapPushRecipientList = wapPushRecipientList.Substring(1, wapPushRecipientList.Length - 1);
 						Global.intNoOfRecipientsHasSent = Common.CountSubString(wapPushRecipientList, ',');
