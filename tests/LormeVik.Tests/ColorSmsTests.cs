@@ -57,8 +57,14 @@ namespace LormeVik.Tests
 		static void stopPreview(ColorSMSPanel panel)
 		{
 			Thread preview = (Thread)Ui.Get(panel, "threadUpdateContent");
-			if (preview != null)
-				preview.Abort();
+			if (preview == null)
+				return;
+			// Aborted only while it sleeps between renders: an abort inside GDI+ leaves its objects broken, and a
+			// later finalizer or free ends the whole test run.
+			for (DateTime until = DateTime.Now.AddSeconds(10); DateTime.Now < until
+				&& ((bool)Ui.Get(panel, "isTextUpdated") || (preview.ThreadState & ThreadState.WaitSleepJoin) == 0); )
+				Thread.Sleep(5);
+			preview.Abort();
 		}
 
 		[Fact]
