@@ -57,7 +57,7 @@ namespace LormeVik.Tests
 				actAs("91231201", "91231202", "Ben");
 				pad.Activate();
 				Global.imAdmin.popIMWindow(null, null, null, false);
-				Assert.EndsWith("See you at 8", ((TextBox)Ui.Get(pad, "padBox")).Text);
+				Assert.Equal("Bring the café map\r\nand two tickets\r\nSee you at 8", ((TextBox)Ui.Get(pad, "padBox")).Text);
 				pad.Close();
 				Assert.False(Global.coOLPadManager.CoOLPads.Contains("91231202"));
 				friendPad.Close();

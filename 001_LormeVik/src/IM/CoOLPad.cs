@@ -21,7 +21,7 @@ namespace LormeVik.IM
 
 		private string owner;
 		private string title;
-		/// <summary>The contact's text last shown, so the same text is not appended twice.</summary>
+		/// <summary>The contact's text last shown, so the same text does not replace later edits.</summary>
 		private string lastFriendText = "";
 		private Label labelName;
 		private TextBox padBox;
@@ -149,8 +149,12 @@ namespace LormeVik.IM
 					string text = Encoding.GetEncoding("iso-8859-1").GetString(cp.dataByte);
 					if (text != lastFriendText)
 					{
+						// Each side sends its whole pad, so the contact's text, which holds this side's
+						// earlier turns, takes the pad's place.
 						lastFriendText = text;
-						appendText(text);
+						padBox.Text = text;
+						padBox.Select(padBox.TextLength, 0);
+						padBox.ScrollToCaret();
 					}
 				}
 			}

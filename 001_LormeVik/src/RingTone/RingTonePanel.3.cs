@@ -415,7 +415,8 @@ namespace LormeVik.RingTone
 
                 while (boolStartPlayMusicThread)
                 {
-                    Application.DoEvents();
+                    // No DoEvents here: this thread owns no window, and on Mono it would take the display's
+                    // events from the panel's thread (a scroll there then waits for its event for good).
 
                     // currentPosition advances one pixel's worth (secondsPerPixel) per redraw, not
                     // to the player position. If playback moves more than one pixel per 100 ms
