@@ -63,7 +63,11 @@ namespace LormeVik.Tests
 			// later finalizer or free ends the whole test run.
 			for (DateTime until = DateTime.Now.AddSeconds(10); DateTime.Now < until
 				&& ((bool)Ui.Get(panel, "isTextUpdated") || (preview.ThreadState & ThreadState.WaitSleepJoin) == 0); )
+			{
+				// The worker renders on the panel's thread, so that thread pumps while it waits.
+				Application.DoEvents();
 				Thread.Sleep(5);
+			}
 			preview.Abort();
 		}
 

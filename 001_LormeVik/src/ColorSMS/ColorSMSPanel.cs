@@ -903,12 +903,21 @@ namespace LormeVik.ColorSMS
 
 						// The order matters. The GIF must be written before checkFileSize reads
 						// its length, and fileSize must be current before enableConfirmSendBtn
-						// compares it with Global.MAX_MMS_SIZE.
-						saveRTFtoBitmap(finalImagePath);
+						// compares it with Global.MAX_MMS_SIZE. They read the editor and paint the
+						// preview, so they run on the panel's thread: on Mono two threads drawing at
+						// once corrupt GDI+.
+						MethodInvoker render = delegate
+						{
+							saveRTFtoBitmap(finalImagePath);
 
-						checkFileSize();
+							checkFileSize();
 
-						enableConfirmSendBtn();
+							enableConfirmSendBtn();
+						};
+						if (InvokeRequired)
+							Invoke(render);
+						else
+							render();
 
 						// The flag is cleared only after the render and the size check have both
 						// run.
