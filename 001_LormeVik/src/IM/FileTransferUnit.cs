@@ -208,17 +208,31 @@ namespace LormeVik.IM
 		}
 		#endregion
 
+		/// <summary>
+		/// Runs a change of the unit's labels on the unit's own thread, as Windows does for the worker that
+		/// changes them: on Mono a label changed from another thread is measured and drawn by both threads at
+		/// once, which breaks GDI+. A unit with no window yet is changed at once.
+		/// </summary>
+		private void onUnitThread(MethodInvoker change) {
+			if (this.IsHandleCreated && this.InvokeRequired)
+				this.Invoke(change);
+			else
+				change();
+		}
+
 		private void uploadThreadFunction() {
 			try {
-				labelCancel.Enabled=true;
+				onUnitThread(delegate { labelCancel.Enabled=true; });
 				String ret = ccp.uploadIMFile(target, filename);
-				labelCancel.Enabled=false;
-				labelCancel.Text=Global.Text_Success;
-				transferComplete = true;
-				if (ret!="M0001" && ret!="M0301") {
-					progressTimer.Stop();
-					labelInfo.Text = source + " > " + dest + "\n" + fileSizeKB + "  " + Global.Text_Error;
-				}
+				onUnitThread(delegate {
+					labelCancel.Enabled=false;
+					labelCancel.Text=Global.Text_Success;
+					transferComplete = true;
+					if (ret!="M0001" && ret!="M0301") {
+						progressTimer.Stop();
+						labelInfo.Text = source + " > " + dest + "\n" + fileSizeKB + "  " + Global.Text_Error;
+					}
+				});
 			}
 			catch (Exception ex) {
 				if (Global.Debug>0) MessageBox.Show("uploadThreadFunction: " + ex.ToString());
