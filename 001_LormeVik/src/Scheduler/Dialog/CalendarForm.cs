@@ -85,9 +85,10 @@ namespace LormeVik.Scheduler.Dialog
 			try
 			{
 				selectedDate = e.Start.ToLocalTime();
-				// Picking a date ends the form at once; SelectedDate is a plain field, so it stays
-				// readable after disposal.
-				this.Dispose();
+				// Picking a date ends the form at once; SelectedDate is a plain field. Closed rather
+				// than disposed: on Mono the modal loop of a form disposed from its own handler can
+				// miss its end and keep the editor disabled.
+				this.Close();
 			}
 			catch
 			{
