@@ -27,9 +27,11 @@ namespace LormeVik.Tests
 		[Fact]
 		public void SearchAllFindsBothMusicFolders()
 		{
-			string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "musicsearch-tests-" + Guid.NewGuid().ToString("N"));
-			string jazz = Path.Combine(dir, "Jazz");
-			string rock = Path.Combine(dir, Path.Combine("More", "Rock Hits"));
+			string id = Guid.NewGuid().ToString("N");
+			string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "musicsearch-tests-" + id);
+			// Named apart from the lists a run that was ended early left in the program's folder.
+			string jazz = Path.Combine(dir, "Jazz " + id.Substring(0, 6));
+			string rock = Path.Combine(dir, Path.Combine("More", "Rock Hits " + id.Substring(0, 6)));
 			Directory.CreateDirectory(jazz);
 			Directory.CreateDirectory(rock);
 			string wav = Path.Combine(jazz, "Take Five.wav");
@@ -61,8 +63,8 @@ namespace LormeVik.Tests
 				PlayListInfo rockList = listOf(panel.GetAutoListInfo(), rock);
 				Assert.NotNull(jazzList);
 				Assert.NotNull(rockList);
-				Assert.Equal("Jazz", jazzList.PlayListName);
-				Assert.Equal("Rock Hits", rockList.PlayListName);
+				Assert.Equal(Path.GetFileName(jazz), jazzList.PlayListName);
+				Assert.Equal(Path.GetFileName(rock), rockList.PlayListName);
 				Assert.Equal("#EXTM3U\r\n#" + jazz + "\r\n" + wav + "\r\n", File.ReadAllText(jazzList.PlayListPath));
 				Assert.Equal("#EXTM3U\r\n#" + rock + "\r\n" + mp3 + "\r\n", File.ReadAllText(rockList.PlayListPath));
 
