@@ -906,18 +906,14 @@ namespace LormeVik.ColorSMS
 						// compares it with Global.MAX_MMS_SIZE. They read the editor and paint the
 						// preview, so they run on the panel's thread: on Mono two threads drawing at
 						// once corrupt GDI+.
-						MethodInvoker render = delegate
+						Library.Common.onOwnThread(this, delegate
 						{
 							saveRTFtoBitmap(finalImagePath);
 
 							checkFileSize();
 
 							enableConfirmSendBtn();
-						};
-						if (InvokeRequired)
-							Invoke(render);
-						else
-							render();
+						}, true);
 
 						// The flag is cleared only after the render and the size check have both
 						// run.

@@ -208,23 +208,12 @@ namespace LormeVik.IM
 		}
 		#endregion
 
-		/// <summary>
-		/// Runs a change of the unit's labels on the unit's own thread, as Windows does for the worker that
-		/// changes them: on Mono a label changed from another thread is measured and drawn by both threads at
-		/// once, which breaks GDI+. A unit with no window yet is changed at once.
-		/// </summary>
-		private void onUnitThread(MethodInvoker change) {
-			if (this.IsHandleCreated && this.InvokeRequired)
-				this.Invoke(change);
-			else
-				change();
-		}
-
 		private void uploadThreadFunction() {
 			try {
-				onUnitThread(delegate { labelCancel.Enabled=true; });
+				Common.onOwnThread(this, delegate { labelCancel.Enabled=true; }, true);
 				String ret = ccp.uploadIMFile(target, filename);
-				onUnitThread(delegate {
+				// The labels change on the unit's own thread.
+				Common.onOwnThread(this, delegate {
 					labelCancel.Enabled=false;
 					labelCancel.Text=Global.Text_Success;
 					transferComplete = true;
@@ -232,7 +221,7 @@ namespace LormeVik.IM
 						progressTimer.Stop();
 						labelInfo.Text = source + " > " + dest + "\n" + fileSizeKB + "  " + Global.Text_Error;
 					}
-				});
+				}, true);
 			}
 			catch (Exception ex) {
 				if (Global.Debug>0) MessageBox.Show("uploadThreadFunction: " + ex.ToString());

@@ -579,5 +579,21 @@ namespace LormeVik.Library
 				return "";
 			}
 		}
+
+		/// <summary>
+		/// Runs a change of a control's children on the control's own thread, as Windows does for the workers
+		/// that change them: on Mono a control changed from another thread is measured and drawn by both
+		/// threads at once, which breaks GDI+. A control with no window yet is changed at once. A caller
+		/// whose control's thread may be waiting for it to end does not wait.
+		/// </summary>
+		public static void onOwnThread(Control control, MethodInvoker change, bool wait)
+		{
+			if (!control.IsHandleCreated)
+				change();
+			else if (wait)
+				control.Invoke(change);
+			else
+				control.BeginInvoke(change);
+		}
 	}
 }

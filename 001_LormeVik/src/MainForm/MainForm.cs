@@ -675,15 +675,11 @@ namespace LormeVik.MainForm
 
         /// <summary>
         /// Puts a banner into the box on the window's own thread, which made the box and repaints it,
-        /// not on the banner thread. Before the window has a handle the picture is set at once and
-        /// shows with the window.
+        /// not on the banner thread.
         /// </summary>
         private void showBanner(Image image)
         {
-            if (!bannerPictureBox.IsHandleCreated)
-                bannerPictureBox.Image = image;
-            else
-                bannerPictureBox.BeginInvoke(new MethodInvoker(delegate { bannerPictureBox.Image = image; }));
+            Common.onOwnThread(bannerPictureBox, delegate { bannerPictureBox.Image = image; }, false);
         }
 
         private void changeBanner()

@@ -226,7 +226,7 @@ namespace LormeVik.RingTone
                         }
                         // 2012/06/22 : ñ▀¡▒╗┘│£ : ñU©þª═ªn│Èñ@¸ô¡ÿ¯ðè▐╗s
                         // Opened on the panel's own thread, as a cut tune is.
-                        onPanelThread(delegate
+                        Library.Common.onOwnThread(this, delegate
                         {
                             objMusicPlayer.openMusicFile(strMusicFile);
                             openNewMusicFileProcedure();
@@ -381,28 +381,6 @@ namespace LormeVik.RingTone
             }
         }
 
-        /// <summary>
-        /// Runs a change of the panel's controls on the panel's own thread, as Windows does for the
-        /// workers that change them: on Mono a control changed from another thread is drawn by both
-        /// threads at once, which breaks GDI+. A panel with no window yet is changed at once. The
-        /// timeline does not wait, since the panel's thread may be waiting for it to end.
-        /// </summary>
-        private void onPanelThread(MethodInvoker change, bool wait)
-        {
-            if (!this.IsHandleCreated)
-            {
-                change();
-            }
-            else if (wait)
-            {
-                this.Invoke(change);
-            }
-            else
-            {
-                this.BeginInvoke(change);
-            }
-        }
-
         //-------------------------------------------------------------
         // RingTonePanel -> Function : updateTimeLine
         // °ïùãÑ½Çö°rúI×Ö
@@ -431,7 +409,7 @@ namespace LormeVik.RingTone
                         if (doubleCurrentPos < doubleStopPos)
                         {
                             string time = displayTime(objMusicPlayer.CurrentPosition);
-                            onPanelThread(delegate
+                            Library.Common.onOwnThread(this, delegate
                             {
                                 txtBoxTime.Text = time;
                                 picBoxWave.Refresh();
@@ -454,7 +432,7 @@ namespace LormeVik.RingTone
                         {
                             objMusicPlayer.stopMusic();
                             doubleCurrentPos = doubleStopPos;
-                            onPanelThread(delegate
+                            Library.Common.onOwnThread(this, delegate
                             {
                                 picBoxWave.Refresh();
                                 picBoxTimeLine.Refresh();
@@ -475,7 +453,7 @@ namespace LormeVik.RingTone
                         {
                             objMusicPlayer.stopMusic();
                             doubleCurrentPos = doubleInitPos;
-                            onPanelThread(delegate
+                            Library.Common.onOwnThread(this, delegate
                             {
                                 picBoxWave.Refresh();
                                 picBoxTimeLine.Refresh();
@@ -836,7 +814,7 @@ namespace LormeVik.RingTone
                     if (File.Exists(ringtoneStoreMusicDir + strTempFile))
                     {
                         // The cut tune is opened on the panel's own thread.
-                        onPanelThread(delegate
+                        Library.Common.onOwnThread(this, delegate
                         {
                             setButtonsDisable();
 

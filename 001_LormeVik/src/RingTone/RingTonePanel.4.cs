@@ -331,7 +331,7 @@ namespace LormeVik.RingTone
 						}
 
 						// Opened on the panel's own thread, as a cut tune is.
-						onPanelThread(delegate
+						Library.Common.onOwnThread(this, delegate
 						{
 							setButtonsDisable();
 
@@ -890,7 +890,7 @@ namespace LormeVik.RingTone
 							}
 
 							// The saved name is shown on the panel's own thread.
-							onPanelThread(delegate
+							Library.Common.onOwnThread(this, delegate
 							{
 								if(boolMusicHasEdited == true)
 								{
