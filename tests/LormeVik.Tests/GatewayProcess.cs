@@ -14,21 +14,39 @@ namespace LormeVik.Tests
 	{
 		public readonly string Data = Path.Combine(Path.GetTempPath(), "gateway-" + Guid.NewGuid().ToString("N"));
 		public readonly int Port = FreePort();
-		public readonly int FtpPort = FreePort();
+		public readonly int FtpPort;
 		Process process;
+		static Random random = new Random();
 
 		public GatewayProcess()
 		{
+			do
+				FtpPort = FreePort();
+			while (FtpPort == Port);
 			Start();
 		}
 
+		/// <summary>
+		/// A free port below the range the system hands to outgoing connections (32768 on), so that none of
+		/// the program's connections takes it before the gateway listens on it.
+		/// </summary>
 		static int FreePort()
 		{
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
+			while (true)
+			{
+				TcpListener listener = new TcpListener(IPAddress.Loopback, random.Next(20000, 32000));
+				try
+				{
+					listener.Start();
+				}
+				catch (SocketException)
+				{
+					continue;
+				}
+				int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+				listener.Stop();
+				return port;
+			}
 		}
 
 		public void Start()
@@ -38,9 +56,12 @@ namespace LormeVik.Tests
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			process = Process.Start(info);
-			while (!process.StandardOutput.ReadLine().StartsWith("Gateway listening"))
+			string line;
+			while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("Gateway listening"))
 			{
 			}
+			if (line == null)
+				throw new Exception("The gateway ended before it listened on ports " + Port + " and " + FtpPort + ".");
 			Process started = process;
 			new System.Threading.Thread(delegate() { started.StandardOutput.ReadToEnd(); }).Start();
 			Global.server = Global.server1 = Global.server2 = "127.0.0.1";
