@@ -111,6 +111,9 @@ namespace LormeVik.Tests
 				form.Close();
 				panel.Dispose();
 				form.Dispose();
+				// The player keeps the list it opened in the program's playlist folder, which every run shares.
+				File.Delete(Path.Combine(Path.Combine(Application.StartupPath, "playlist"), Path.GetFileName(dir) + ".m3u"));
+				Directory.Delete(dir, true);
 			}
 		}
 	}
