@@ -152,9 +152,8 @@ namespace LormeVik.IM
 						// Each side sends its whole pad, so the contact's text, which holds this side's
 						// earlier turns, takes the pad's place.
 						lastFriendText = text;
-						padBox.Text = text;
-						padBox.Select(padBox.TextLength, 0);
-						padBox.ScrollToCaret();
+						padBox.Clear();
+						appendText(text);
 					}
 				}
 			}
