@@ -226,6 +226,43 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void AnUploadWaitsForItsUnitsWindowBeforeChangingIt()
+		{
+			using (GatewayProcess gateway = new GatewayProcess())
+			using (MainForm.MainForm main = Ui.MainWindow())
+			using (Form form = new Form())
+			{
+				main.Show();
+				gateway.LogIn("91232021");
+				actAs("91232021");
+				string dir = folder();
+				try
+				{
+					// The unit starts its upload before any window holds it, as the transfer window makes it.
+					FileTransferUnit unit = new FileTransferUnit("91232021", file(dir, "early.txt", 3000, 3), 0, 0, true);
+					LinkLabel cancel = (LinkLabel)Ui.Get(unit, "labelCancel");
+					Thread.Sleep(1000);
+					Assert.False(cancel.Enabled);
+					Thread upload = (Thread)Ui.Get(unit, "updownloadThread");
+					ArrayList seen = Ui.Dialogs(delegate
+					{
+						form.Controls.Add(unit);
+						form.Show();
+						for (DateTime until = DateTime.Now.AddSeconds(30); upload.IsAlive && DateTime.Now < until; Thread.Sleep(20))
+							Application.DoEvents();
+					});
+					Assert.Equal(new object[] { "MessageBoxForm" }, seen.ToArray());
+					Assert.Equal(Global.Text_Success, cancel.Text);
+					Assert.True(File.Exists(Path.Combine(Path.Combine(Path.Combine(gateway.Data, "files"), "91232021"), "91232021#early.txt")));
+				}
+				finally
+				{
+					Directory.Delete(dir, true);
+				}
+			}
+		}
+
+		[Fact]
 		public void FileDroppedOnAFriendReachesItsChatAndStore()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())

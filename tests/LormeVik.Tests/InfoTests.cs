@@ -70,6 +70,7 @@ namespace LormeVik.Tests
 			using (GatewayProcess gateway = new GatewayProcess())
 			using (MainForm.MainForm form = Ui.MainWindow())
 			{
+				form.Show();
 				Thread.Sleep(1000);
 				File.WriteAllText(Path.Combine(gateway.Data, "upgrade.txt"),
 					"VersionDate=20991231\nMandatoryUpgrade=0\nUpgradeURLLanguage1=setup.exe\nDescriptionLanguage1=Faster login.\n");
@@ -78,7 +79,15 @@ namespace LormeVik.Tests
 				Global.ini.IniWriteValue("Updates", "UpgradeSkipped", "");
 
 				Global.ini.IniWriteValue("Updates", "AutoUpdateLastCheckDate", old);
-				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "CheckAutoUpdateThread"); },
+				// Checked on a thread of its own, as the main window starts it: the dialog opens on the window's thread.
+				Thread check = new Thread(delegate() { Ui.Call(form, "CheckAutoUpdateThread"); });
+				check.IsBackground = true;
+				ArrayList seen = Ui.Dialogs(delegate
+				{
+					check.Start();
+					for (DateTime until = DateTime.Now.AddSeconds(30); check.IsAlive && DateTime.Now < until; Thread.Sleep(20))
+						Application.DoEvents();
+				},
 					delegate(Form dialog)
 					{
 						Assert.Equal("Faster login.", ((RichTextBox)Ui.Get(dialog, "richTextBox1")).Text);

@@ -525,14 +525,14 @@ namespace LormeVik.ColorSMS
 				if (CooLProtocol1.errorHandler(strTmp, true) > 0)
 				{
 					// Successful send, clear the recipient list
-					txtBoxPeople.Text = "";
+					Library.Common.onOwnThread(this, delegate { txtBoxPeople.Text = ""; }, false);
 				}
 				else
 				{
 					CooLProtocol1.errorHandler(strTmp, false);
 
 					// unsuccessful, enable the send button
-					btnConfirmSend.EnableBtn = true;
+					Library.Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
 				}  
 				// The recipient count is reset once the attempt is over, so it does not carry into
 				// the next send.

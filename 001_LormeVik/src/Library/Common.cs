@@ -583,14 +583,17 @@ namespace LormeVik.Library
 		/// <summary>
 		/// Runs a change of a control's children on the control's own thread, as Windows does for the workers
 		/// that change them: on Mono a control changed from another thread is measured and drawn by both
-		/// threads at once, which breaks GDI+. A control with no window yet is changed at once. A caller
-		/// whose control's thread may be waiting for it to end does not wait.
+		/// threads at once, which breaks GDI+. A control whose window is not made yet is changed once it is,
+		/// on the thread that made it; a closed one is not changed. A caller whose control's thread may be
+		/// waiting for it to end does not wait.
 		/// </summary>
 		public static void onOwnThread(Control control, MethodInvoker change, bool wait)
 		{
-			if (!control.IsHandleCreated)
-				change();
-			else if (wait)
+			while (!control.IsHandleCreated && !control.IsDisposed)
+				System.Threading.Thread.Sleep(50);
+			if (control.IsDisposed)
+				return;
+			if (wait)
 				control.Invoke(change);
 			else
 				control.BeginInvoke(change);

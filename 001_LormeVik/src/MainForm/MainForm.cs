@@ -226,8 +226,13 @@ namespace LormeVik.MainForm
                         Global.ini.IniWriteValue("Updates", "AutoUpdateLastCheckDate", DateTime.Now.ToString("yyyyMMdd"));
                         return;
                     }
-                    Dialogs.Upgrade.UpgradeForm vForm = new LormeVik.Dialogs.Upgrade.UpgradeForm(upgradeInfo);
-                    vForm.ShowDialog();
+                    // The dialog is made and shown on the main window's thread: this Mono keeps one caret for the
+                    // whole display, and text boxes of two threads would make and free it at once.
+                    Common.onOwnThread(this, delegate
+                    {
+                        Dialogs.Upgrade.UpgradeForm vForm = new LormeVik.Dialogs.Upgrade.UpgradeForm(upgradeInfo);
+                        vForm.ShowDialog();
+                    }, true);
                 }
             }
         }

@@ -632,7 +632,7 @@ namespace LormeVik.RingTone
                     // pick a lower rate or a shorter cut.
                     if (fileInfo.Length > (long)Global.MAX_UPLOAD_SIZE)
                     {
-                        btnConfirmSend.EnableBtn = true;
+                        Library.Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
                         MessageBox.Show(Global.Text_MaxUploadSize, Global.Text_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
@@ -646,12 +646,12 @@ namespace LormeVik.RingTone
                     // again with false and the send button is restored.
                     if (CooLProtocol1.errorHandler(xmlStr, true) > 0)
                     {
-                        txtBoxPeople.Text = "";
+                        Library.Common.onOwnThread(this, delegate { txtBoxPeople.Text = ""; }, false);
                     }
                     else
                     {
                         CooLProtocol1.errorHandler(xmlStr, false);
-                        btnConfirmSend.EnableBtn = true;
+                        Library.Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
                     }
                     Global.intNoOfRecipientsHasSent = 0;
                 }

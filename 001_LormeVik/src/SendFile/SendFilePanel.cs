@@ -314,12 +314,12 @@ namespace LormeVik.SendFile
 				string R =  new CooLProtocol1().uploadDiyFile(textBoxFile.Text,peopleList,0,txtWapPushMessage.Text);
 				if(CooLProtocol1.errorHandler(R,true)>0)
 				{
-					txtBoxPeople.Text ="";
+					Library.Common.onOwnThread(this, delegate { txtBoxPeople.Text = ""; }, false);
 				}
 				else
 				{
 					CooLProtocol1.errorHandler(R,false); //No Return
-					btnConfirmSend.EnableBtn = true;
+					Library.Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
 				}
 
 				Global.intNoOfRecipientsHasSent = 0; //Reset the variable

@@ -390,12 +390,13 @@ namespace LormeVik.WallPaperForm
 						// recipients. If it fails, the method returns and no WAP push is sent.
 						if (CooLProtocol1.errorHandler(strResult, true) > 0)
 						{
-							txtBoxPeople.Text = wapPushRecipientList;
+							string wapPushRecipients = wapPushRecipientList;
+							Common.onOwnThread(this, delegate { txtBoxPeople.Text = wapPushRecipients; }, false);
 						}
 						else
 						{
 							CooLProtocol1.errorHandler(strResult, false);
-							btnConfirmSend.EnableBtn = true;
+							Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
 							if (isfileDiy) System.IO.File.Delete(filename);
 							return;
 						}
@@ -411,12 +412,12 @@ namespace LormeVik.WallPaperForm
 
 						if (CooLProtocol1.errorHandler(strResult, true) > 0)
 						{
-							txtBoxPeople.Text = "";
+							Common.onOwnThread(this, delegate { txtBoxPeople.Text = ""; }, false);
 						}
 						else
 						{
 							CooLProtocol1.errorHandler(strResult, false);
-							btnConfirmSend.EnableBtn = true;
+							Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
 						}
 						Global.intNoOfRecipientsHasSent = 0;
 					}

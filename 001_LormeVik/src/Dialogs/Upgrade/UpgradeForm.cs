@@ -254,9 +254,13 @@ namespace LormeVik.Dialogs.Upgrade
 		{
 			try
 			{
-				buttonLater.Enabled = false;
-				buttonNo.Enabled = false;
-				buttonUpgrade.Enabled = false;
+				// The form's buttons and boxes change on the form's own thread.
+				Common.onOwnThread(this, delegate
+				{
+					buttonLater.Enabled = false;
+					buttonNo.Enabled = false;
+					buttonUpgrade.Enabled = false;
+				}, true);
 
 				if (Global.Debug > 0)
 				{
@@ -278,26 +282,32 @@ namespace LormeVik.Dialogs.Upgrade
 					psi.WorkingDirectory = Application.StartupPath + "\\temp";
 					Process.Start(psi);
 
-					Global.mainform.offline(0, true);
+					Common.onOwnThread(Global.mainform, delegate { Global.mainform.offline(0, true); }, true);
 
 					Environment.Exit(0);
 				}
 				else
 				{
-					MessageBox.Show("無法下載文件，請稍後再試。", Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					Common.onOwnThread(this, delegate
+					{
+						MessageBox.Show("無法下載文件，請稍後再試。", Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					}, true);
 				}
 			}
 			catch(Exception ex)
 			{
-				buttonLater.Enabled = true;
-				if (Global.Debug > 0)
+				Common.onOwnThread(this, delegate
 				{
-					MessageBox.Show("downloadThreadFunction: " + ex.ToString());
-				}
-				else
-				{
-					MessageBox.Show("無法下載文件，請稍後再試。", Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-				}
+					buttonLater.Enabled = true;
+					if (Global.Debug > 0)
+					{
+						MessageBox.Show("downloadThreadFunction: " + ex.ToString());
+					}
+					else
+					{
+						MessageBox.Show("無法下載文件，請稍後再試。", Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					}
+				}, true);
 			}
 		}
 

@@ -648,9 +648,9 @@ namespace LormeVik.UsersForm.TreeView
 			currentBlinking.Add(n);
 			for(int i=0;i<4;i++)
 			{
-				n.ForeColor = Color.White;
+				LormeVik.Library.Common.onOwnThread(treeView1, delegate { n.ForeColor = Color.White; }, false);
 				System.Threading.Thread.Sleep(500);
-				n.ForeColor = Global.Color_IM_Login;
+				LormeVik.Library.Common.onOwnThread(treeView1, delegate { n.ForeColor = Global.Color_IM_Login; }, false);
 				System.Threading.Thread.Sleep(1000);
 			}
 			currentBlinking.Remove(n);
