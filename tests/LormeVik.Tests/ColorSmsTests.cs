@@ -75,8 +75,10 @@ namespace LormeVik.Tests
 		public void ColouredSizedTextIsRenderedToAGifAndSentToARecipient()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
+			using (MainForm.MainForm main = Ui.MainWindow())
 			using (Form form = new Form())
 			{
+				main.Show();
 				logIn(gateway, "91230701");
 				ColorSMSPanel panel = new ColorSMSPanel();
 				form.ClientSize = new Size(800, 600);
@@ -101,24 +103,9 @@ namespace LormeVik.Tests
 					Assert.Equal(string.Format(Global.Text_FileSizeKB, Math.Ceiling(length / 1024.0)), size.Text);
 					Assert.NotNull(((PictureBox)Ui.Get(panel, "preview_PictureBox")).Image);
 
-					ArrayList seen = new ArrayList();
-					Form[] success = new Form[1];
-					ArrayList onUi = Ui.Dialogs(delegate { Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty); });
-					seen.AddRange(onUi);
-					// The upload runs on its own thread; its result dialog opens there.
-					until = DateTime.Now.AddSeconds(20);
-					while (success[0] == null && DateTime.Now < until)
-					{
-						foreach (Form f in Ui.OpenForms())
-						{
-							if (f.GetType().Name == "SendSuccessDialog")
-								success[0] = f;
-						}
-						Application.DoEvents();
-						Thread.Sleep(100);
-					}
-					Assert.NotNull(success[0]);
-					success[0].Invoke(new MethodInvoker(delegate { success[0].Close(); }));
+					// The upload runs on its own thread; its result dialog opens on the main window's.
+					ArrayList seen = Ui.WorkerDialogs(delegate { Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty); }, "uploadDIYColorSMS");
+					Assert.Equal(new object[] { "SendSuccessDialog" }, seen.ToArray());
 
 					string temp = Path.Combine(Application.StartupPath, "temp.gif");
 					Assert.True(File.Exists(temp));

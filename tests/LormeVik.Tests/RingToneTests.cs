@@ -203,7 +203,9 @@ namespace LormeVik.Tests
 		public void SentToTwoNumbersAt32KbpsAndATooLargeToneIsRefused()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
+			using (MainForm.MainForm main = Ui.MainWindow())
 			{
+				main.Show();
 				gateway.LogIn("91231001");
 				LormeVik.AddressBook.AddrBookGlobal.addrBookDataList = new SortedList();
 				Global.IMSENDER = "91231002,91231003";
@@ -215,8 +217,7 @@ namespace LormeVik.Tests
 					RingTonePanel panel = open(dialog, wav);
 					Assert.Equal("91231002,91231003", text(panel, "txtBoxPeople"));
 					Ui.Call(panel, "btn32kbps_Click", null, EventArgs.Empty);
-					Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty);
-					Assert.Equal("SendSuccessDialog", WallPaperTests.workerDialog("SendSuccessDialog"));
+					Assert.Equal(new object[] { "SendSuccessDialog" }, Ui.WorkerDialogs(delegate { Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty); }, "uploadRingtone").ToArray());
 
 					string log = Path.Combine(Path.Combine(gateway.Data, "sent"), "91231001.txt");
 					string[] line = File.ReadAllLines(log, Encoding.UTF8)[0].Split('|');
@@ -231,8 +232,7 @@ namespace LormeVik.Tests
 					dialog.showDIYRingTonePanel(wav);
 					Ui.Call(panel, "btn128kbps_Click", null, EventArgs.Empty);
 					((TextBox)Ui.Get(panel, "txtBoxPeople")).Text = "91231002";
-					Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty);
-					Assert.Equal(Global.Text_MaxUploadSize, WallPaperTests.workerDialog("MessageBoxForm"));
+					Assert.Equal(new object[] { Global.Text_MaxUploadSize }, Ui.WorkerDialogs(delegate { Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty); }, "uploadRingtone").ToArray());
 					Assert.Single(File.ReadAllLines(log, Encoding.UTF8));
 				}
 				finally

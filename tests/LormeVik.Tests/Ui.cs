@@ -70,6 +70,73 @@ namespace LormeVik.Tests
 			}
 		}
 
+		/// <summary>
+		/// Whether a thread of the name runs in this process: Mono names the system's thread after the managed one,
+		/// cut to the 15 characters that Linux keeps.
+		/// </summary>
+		public static bool Running(string thread)
+		{
+			if (thread.Length > 15)
+				thread = thread.Substring(0, 15);
+			foreach (string task in System.IO.Directory.GetDirectories("/proc/self/task"))
+			{
+				try
+				{
+					if (System.IO.File.ReadAllText(System.IO.Path.Combine(task, "comm")).Trim() == thread)
+						return true;
+				}
+				catch (System.IO.IOException)
+				{
+					// It ended meanwhile.
+				}
+			}
+			return false;
+		}
+
+		static string text(Form f, string label)
+		{
+			if (label != null)
+				return ((Label)Get(f, label)).Text;
+			return f.GetType().Name == "MessageBoxForm" ? (string)Get(f, "msgbox_text") : f.GetType().Name;
+		}
+
+		/// <summary>
+		/// Runs the send, then pumps this thread's messages until no thread of the name runs and what it left for this
+		/// thread is done. Each dialog that opens meanwhile is recorded by its label named, else by its message or its
+		/// type, and closed; one that opens on another thread than this one (the panel's) is recorded as such.
+		/// </summary>
+		public static ArrayList WorkerDialogs(Action send, string thread, string label = null)
+		{
+			ArrayList texts = ArrayList.Synchronized(new ArrayList());
+			ArrayList closed = new ArrayList();
+			bool running = true;
+			Dialogs(delegate
+			{
+				send();
+				for (DateTime until = DateTime.Now.AddMinutes(1); running && DateTime.Now < until; System.Threading.Thread.Sleep(100))
+				{
+					running = Running(thread);
+					foreach (Form f in OpenForms())
+					{
+						if (f.InvokeRequired && f.Modal && f.IsHandleCreated && !closed.Contains(f))
+						{
+							closed.Add(f);
+							texts.Add("on its own thread: " + text(f, label));
+							f.BeginInvoke(new MethodInvoker(f.Close));
+						}
+					}
+					Application.DoEvents();
+				}
+			}, delegate(Form d)
+			{
+				texts.Add(text(d, label));
+				d.Close();
+			});
+			if (running)
+				throw new Xunit.Sdk.XunitException("The thread " + thread + " still ran a minute after the send.");
+			return texts;
+		}
+
 		public delegate void Answer(Form dialog);
 
 		/// <summary>

@@ -71,32 +71,9 @@ namespace LormeVik.Tests
 			return Math.Abs(expected.R - actual.R) < 40 && Math.Abs(expected.G - actual.G) < 40 && Math.Abs(expected.B - actual.B) < 40;
 		}
 
-		/// <summary>
-		/// Waits for a form of the type that the upload thread opens, returns its message (if a message box) or the
-		/// text of its label named, and closes it on that thread. This thread pumps no messages meanwhile: the
-		/// upload thread draws and sets the panel's text boxes itself, and the two must not meet in GDI+.
-		/// </summary>
-		internal static string workerDialog(string type, string label = null)
+		static ArrayList send(WallPaperPanel panel, string label = null)
 		{
-			DateTime until = DateTime.Now.AddMinutes(1);
-			while (DateTime.Now < until)
-			{
-				foreach (Form f in Ui.OpenForms())
-				{
-					if (f.GetType().Name == type && f.IsHandleCreated)
-					{
-						Form found = f;
-						string text = type == "MessageBoxForm" ? (string)Ui.Get(found, "msgbox_text") : type;
-						if (label != null)
-							text = ((Label)Ui.Get(found, label)).Text;
-						found.Invoke(new MethodInvoker(delegate { found.Close(); }));
-						Thread.Sleep(500);
-						return text;
-					}
-				}
-				Thread.Sleep(100);
-			}
-			return null;
+			return Ui.WorkerDialogs(delegate { click(panel, "btnConfirmSend_Click"); }, "uploadDIYImage", label);
 		}
 
 		[Fact]
@@ -311,7 +288,10 @@ namespace LormeVik.Tests
 		public void SentAsWallpaperToTwoNumbersAndAsMmsWithATune()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())
+			using (MainForm.MainForm main = Ui.MainWindow())
 			{
+				// With a main window, as in the program, each box of a send opens on this thread.
+				main.Show();
 				gateway.LogIn("91230901");
 				AddrBookGlobal.addrBookDataList = new SortedList();
 				// The recipients as the contact list's MMS item hands them over.
@@ -324,17 +304,14 @@ namespace LormeVik.Tests
 				Assert.Equal("91230902,91230903", people.Text);
 				Assert.Equal("", Global.IMSENDER);
 
-				click(panel, "btnConfirmSend_Click");
-				Assert.Equal("SendSuccessDialog", workerDialog("SendSuccessDialog"));
+				Assert.Equal(new object[] { "SendSuccessDialog" }, send(panel).ToArray());
 
 				// With a tune: an 11-digit mainland number goes by MMS, the other by WAP push; each box counts one.
 				string tune = Path.Combine(folder(), "tune.mid");
 				File.WriteAllBytes(tune, Encoding.ASCII.GetBytes("MThd tune"));
 				((TextBox)Ui.Get(panel, "txtBoxMidiFile")).Text = tune;
 				people.Text = "13912345678,91230904";
-				click(panel, "btnConfirmSend_Click");
-				Assert.Equal("1", workerDialog("SendSuccessDialog", "labelNoOfRecipients"));
-				Assert.Equal("1", workerDialog("SendSuccessDialog", "labelNoOfRecipients"));
+				Assert.Equal(new object[] { "1", "1" }, send(panel, "labelNoOfRecipients").ToArray());
 
 				string log = Path.Combine(Path.Combine(gateway.Data, "sent"), "91230901.txt");
 				string[] lines = File.ReadAllLines(log, Encoding.UTF8);
@@ -349,18 +326,13 @@ namespace LormeVik.Tests
 
 				// Only China numbers: one MMS to both, and no WAP push to nobody after it.
 				people.Text = "13912345678,13912345679";
-				click(panel, "btnConfirmSend_Click");
-				Assert.Equal("2", workerDialog("SendSuccessDialog", "labelNoOfRecipients"));
-				Thread.Sleep(2000);
-				foreach (Form f in Ui.OpenForms())
-					Assert.NotEqual("SendFailDialog", f.GetType().Name);
+				Assert.Equal(new object[] { "2" }, send(panel, "labelNoOfRecipients").ToArray());
 				Assert.Equal(4, File.ReadAllLines(log, Encoding.UTF8).Length);
 
 				// A tune that makes the MMS too large: the size message, nothing sent.
 				File.WriteAllBytes(tune, new byte[Global.MAX_MMS_SIZE]);
 				people.Text = "13912345678";
-				click(panel, "btnConfirmSend_Click");
-				Assert.Equal(Global.Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE, workerDialog("MessageBoxForm"));
+				Assert.Equal(new object[] { Global.Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE }, send(panel).ToArray());
 				Assert.Equal(4, File.ReadAllLines(log, Encoding.UTF8).Length);
 				dialog.Dispose();
 			}

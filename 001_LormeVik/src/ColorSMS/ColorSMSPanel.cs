@@ -494,8 +494,12 @@ namespace LormeVik.ColorSMS
 
 				if(processedRecipientList.Length < 1 || processedRecipientList == string.Empty)
 				{
-					SendFailDialog SendFailDialog_objForm = new SendFailDialog();
-					SendFailDialog_objForm.ShowDialog(this);
+					// The boxes of this thread open on the panel's thread, which waits in Join meanwhile.
+					Library.Common.onOwnThread(this, delegate
+					{
+						SendFailDialog SendFailDialog_objForm = new SendFailDialog();
+						SendFailDialog_objForm.ShowDialog(this);
+					}, false);
 					return;
 				}
 
@@ -503,14 +507,14 @@ namespace LormeVik.ColorSMS
 				// is on disk at finalImagePath.
 				if(!File.Exists(finalImagePath))
 				{
-					MessageBox.Show(Global.Text_COLORSMS_IMAGE_NOT_FOUND, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					Library.Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_COLORSMS_IMAGE_NOT_FOUND, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 					return;
 				}
 
 				FileInfo f1 = new FileInfo(finalImagePath);
 				if(f1.Length > Global.MAX_MMS_SIZE)
 				{
-					MessageBox.Show(Global.Text_SENDFILE_SIZE_TOO_LARGE, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					Library.Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_SENDFILE_SIZE_TOO_LARGE, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 					return;
 				}
 
@@ -541,8 +545,11 @@ namespace LormeVik.ColorSMS
 			catch(Exception e)
 			{
 				if(Global.Debug > 0)MessageBox.Show("uploadFile: " + e.ToString());
-				SendFailDialog SendFailDialog_objForm = new SendFailDialog();
-				SendFailDialog_objForm.ShowDialog(this);
+				Library.Common.onOwnThread(this, delegate
+				{
+					SendFailDialog SendFailDialog_objForm = new SendFailDialog();
+					SendFailDialog_objForm.ShowDialog(this);
+				}, false);
 			}
 
 		}
@@ -576,7 +583,7 @@ namespace LormeVik.ColorSMS
 			{
 				//remove the starting ","
 				//skip the first character
-				MessageBox.Show(rejectStr.Substring(1,rejectStr.Length-1) +  Global.Text_WontSendJPG, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				Library.Common.onOwnThread(this, delegate { MessageBox.Show(rejectStr.Substring(1,rejectStr.Length-1) +  Global.Text_WontSendJPG, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning); }, false);
 			}
 			
 			//remove the starting ","

@@ -230,16 +230,21 @@ namespace LormeVik.IM
 		}
 		private void downloadThreadFunction() {
 			try {
-				labelCancel.Enabled=true;
+				// Run by a thread, the unit changes on its own thread; run by the constructor, at once.
+				MethodInvoker start = delegate { labelCancel.Enabled=true; };
+				if (runByThread) Common.onOwnThread(this, start, true); else start();
 				String ret = ccp.downloadIMFile(target, filename, fileSize);
 				transferComplete = true;
 
 				if (ret!="M0001") {
-					progressTimer.Stop();
-					MessageBox.Show(Global.Text_Download + Global.Text_File + Global.Text_Fail + ": " + filename,
-						Global.Text_CoOL , 
-						MessageBoxButtons.OK ,
-						MessageBoxIcon.Error);
+					MethodInvoker fail = delegate {
+						progressTimer.Stop();
+						MessageBox.Show(Global.Text_Download + Global.Text_File + Global.Text_Fail + ": " + filename,
+							Global.Text_CoOL , 
+							MessageBoxButtons.OK ,
+							MessageBoxIcon.Error);
+					};
+					if (runByThread) Common.onOwnThread(this, fail, false); else fail();
 				}
 			}
 			catch (Exception ex) {

@@ -561,7 +561,8 @@ namespace LormeVik.RingTone
                     if (noSupportArrList.Count > 0)
                     {
                         String[] strArr = (String[])noSupportArrList.ToArray(typeof(String));
-                        MessageBox.Show(String.Join(",", strArr) + " " + Global.Text_WontSend, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        // The boxes of this thread open on the panel's thread, which waits in Join meanwhile.
+                        Library.Common.onOwnThread(this, delegate { MessageBox.Show(String.Join(",", strArr) + " " + Global.Text_WontSend, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning); }, false);
                     }
 
                     if (recipient == String.Empty)
@@ -572,7 +573,7 @@ namespace LormeVik.RingTone
                     // Other file types are refused before the waiting dialog is started.
                     if (fileType != FileType.MP3 && fileType != FileType.WAV && fileType != FileType.MIDI)
                     {
-                        new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this);
+                        Library.Common.onOwnThread(this, delegate { new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this); }, false);
                         return;
                     }
 
@@ -632,8 +633,11 @@ namespace LormeVik.RingTone
                     // pick a lower rate or a shorter cut.
                     if (fileInfo.Length > (long)Global.MAX_UPLOAD_SIZE)
                     {
-                        Library.Common.onOwnThread(this, delegate { btnConfirmSend.EnableBtn = true; }, false);
-                        MessageBox.Show(Global.Text_MaxUploadSize, Global.Text_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        Library.Common.onOwnThread(this, delegate
+                        {
+                            btnConfirmSend.EnableBtn = true;
+                            MessageBox.Show(Global.Text_MaxUploadSize, Global.Text_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        }, false);
                         return;
                     }
 
@@ -664,8 +668,11 @@ namespace LormeVik.RingTone
                 {
                     MessageBox.Show("uploadRingtone() | 1 : " + e.ToString());
                 }
-                new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this);
-                btnConfirmSend.EnableBtn = true;
+                Library.Common.onOwnThread(this, delegate
+                {
+                    new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this);
+                    btnConfirmSend.EnableBtn = true;
+                }, false);
             }
             finally
             {

@@ -283,8 +283,12 @@ namespace LormeVik.SendFile
 
 				if (peopleList.Length < 1 || peopleList == string.Empty)
 				{
-					Dialogs.SendFail.SendFailDialog sendFailDialog = new Dialogs.SendFail.SendFailDialog();
-					sendFailDialog.ShowDialog(this);
+					// The boxes of this thread open on the panel's thread, which waits in Join meanwhile.
+					Library.Common.onOwnThread(this, delegate
+					{
+						Dialogs.SendFail.SendFailDialog sendFailDialog = new Dialogs.SendFail.SendFailDialog();
+						sendFailDialog.ShowDialog(this);
+					}, false);
 					return;
 				}
 
@@ -293,14 +297,14 @@ namespace LormeVik.SendFile
 				// picked.
 				if (!File.Exists(textBoxFile.Text))
 				{
-					MessageBox.Show(Global.Text_SENDFILE_FILE_NOT_FOUND, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					Library.Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_SENDFILE_FILE_NOT_FOUND, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 					return;
 				}
 
 				FileInfo fi = new FileInfo(textBoxFile.Text);
 				if (fi.Length > Global.MAX_UPLOAD_FILESIZE)
 				{
-					MessageBox.Show(Global.Text_SENDFILE_SIZE_TOO_LARGE, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					Library.Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_SENDFILE_SIZE_TOO_LARGE, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 					return;
 				}
 
@@ -328,8 +332,11 @@ namespace LormeVik.SendFile
 			{
 				if(Global.Debug > 0) MessageBox.Show("uploadFile: " + ex.ToString());
 
-				Dialogs.SendFail.SendFailDialog sendFailDialog = new Dialogs.SendFail.SendFailDialog();
-				sendFailDialog.ShowDialog(this);
+				Library.Common.onOwnThread(this, delegate
+				{
+					Dialogs.SendFail.SendFailDialog sendFailDialog = new Dialogs.SendFail.SendFailDialog();
+					sendFailDialog.ShowDialog(this);
+				}, false);
 			}
 		}
 
@@ -364,7 +371,7 @@ namespace LormeVik.SendFile
 
 			if ( notInGroup.Length > 0 )
 			{
-				MessageBox.Show(notInGroup.Substring(1, notInGroup.Length - 1) + Global.Text_WontSendJPG , Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				Library.Common.onOwnThread(this, delegate { MessageBox.Show(notInGroup.Substring(1, notInGroup.Length - 1) + Global.Text_WontSendJPG , Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }, false);
 			}
 
 			if ( inGroup.Length > 0 )

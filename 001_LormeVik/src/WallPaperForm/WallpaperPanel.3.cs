@@ -281,8 +281,12 @@ namespace LormeVik.WallPaperForm
 			{
 				if (comboBoxMobileBrandName.Text == "" || comboBoxMobileBrandNo.Text == "")
 				{
-					Dialogs.ErrorMessages.SelectMobileModel.frmSelectMobileModel f = new LormeVik.Dialogs.ErrorMessages.SelectMobileModel.frmSelectMobileModel();
-					f.ShowDialog(this);					
+					// The boxes of this thread open on the panel's thread, which waits in Join meanwhile.
+					Common.onOwnThread(this, delegate
+					{
+						Dialogs.ErrorMessages.SelectMobileModel.frmSelectMobileModel f = new LormeVik.Dialogs.ErrorMessages.SelectMobileModel.frmSelectMobileModel();
+						f.ShowDialog(this);					
+					}, false);
 					return;
 				}
 				
@@ -326,12 +330,12 @@ namespace LormeVik.WallPaperForm
 				// The file can be missing here if saving failed above.
 				if (!File.Exists(filename))
 				{
-					MessageBox.Show("Fatal error. " + filename + " disappears!", Global.Text_Error);
+					Common.onOwnThread(this, delegate { MessageBox.Show("Fatal error. " + filename + " disappears!", Global.Text_Error); }, false);
 					return;
 				}
 				if (finalRecipientList.Length < 1 || finalRecipientList == string.Empty)
 				{
-					new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this);
+					Common.onOwnThread(this, delegate { new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this); }, false);
 				}
 				else
 				{
@@ -362,8 +366,8 @@ namespace LormeVik.WallPaperForm
 						}
 						else
 						{
-							MessageBox.Show(Global.Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE,
-								Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information);
+							Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_WALLPAPERPANEL_MMS_SIZE_TOO_LARGE,
+								Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 							if (isfileDiy) System.IO.File.Delete(filename);
 							return;
 						}
@@ -372,8 +376,8 @@ namespace LormeVik.WallPaperForm
 					{
 						if (txtBoxMidiFile.Text.Trim().Length > 0 && !File.Exists(txtBoxMidiFile.Text.Trim()))
 						{
-							MessageBox.Show(Global.Text_WALLPAPERPANEL_MIDI_NOT_FOUND,
-								Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information);
+							Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_WALLPAPERPANEL_MIDI_NOT_FOUND,
+								Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 							return;
 						}
 						wapPushRecipientList = string.Format(",{0}", finalRecipientList);
@@ -428,7 +432,7 @@ namespace LormeVik.WallPaperForm
 			{
 				if (Global.Debug > 0)
 					MessageBox.Show("uploadDIYImage: " + exc.ToString());
-				new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this);
+				Common.onOwnThread(this, delegate { new LormeVik.Dialogs.SendFail.SendFailDialog().ShowDialog(this); }, false);
 			}
 
 		}
@@ -475,8 +479,8 @@ namespace LormeVik.WallPaperForm
 			}
 			if (wrongMobileTypeRecipientList.Length > 0)
 			{
-				MessageBox.Show(wrongMobileTypeRecipientList.Substring(1, wrongMobileTypeRecipientList.Length - 1) + Global.Text_WontSendJPG,
-					Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				Common.onOwnThread(this, delegate { MessageBox.Show(wrongMobileTypeRecipientList.Substring(1, wrongMobileTypeRecipientList.Length - 1) + Global.Text_WontSendJPG,
+					Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Warning); }, false);
 			}
 
 			if (allPeopleFinalStr.Length > 0)
