@@ -64,6 +64,21 @@ namespace LormeVik.Tests
 			Directory.Delete(Path.Combine(Application.StartupPath, "banners"), true);
 		}
 
+		/// <summary>
+		/// Checks on a thread of its own, as the main window starts it: the dialog opens on the window's thread.
+		/// </summary>
+		static ArrayList checkUpgrade(MainForm.MainForm form, Ui.Answer answer)
+		{
+			Thread check = new Thread(delegate() { Ui.Call(form, "CheckAutoUpdateThread"); });
+			check.IsBackground = true;
+			return Ui.Dialogs(delegate
+			{
+				check.Start();
+				for (DateTime until = DateTime.Now.AddSeconds(30); check.IsAlive && DateTime.Now < until; Thread.Sleep(20))
+					Application.DoEvents();
+			}, answer);
+		}
+
 		[Fact]
 		public void UpgradeOfferedLaterAndSkipped()
 		{
@@ -79,16 +94,7 @@ namespace LormeVik.Tests
 				Global.ini.IniWriteValue("Updates", "UpgradeSkipped", "");
 
 				Global.ini.IniWriteValue("Updates", "AutoUpdateLastCheckDate", old);
-				// Checked on a thread of its own, as the main window starts it: the dialog opens on the window's thread.
-				Thread check = new Thread(delegate() { Ui.Call(form, "CheckAutoUpdateThread"); });
-				check.IsBackground = true;
-				ArrayList seen = Ui.Dialogs(delegate
-				{
-					check.Start();
-					for (DateTime until = DateTime.Now.AddSeconds(30); check.IsAlive && DateTime.Now < until; Thread.Sleep(20))
-						Application.DoEvents();
-				},
-					delegate(Form dialog)
+				ArrayList seen = checkUpgrade(form, delegate(Form dialog)
 					{
 						Assert.Equal("Faster login.", ((RichTextBox)Ui.Get(dialog, "richTextBox1")).Text);
 						Ui.Call(dialog, "buttonLater_Click", null, EventArgs.Empty);
@@ -97,13 +103,12 @@ namespace LormeVik.Tests
 				Assert.Equal(today, Global.ini.IniReadValue("Updates", "AutoUpdateLastCheckDate"));
 
 				Global.ini.IniWriteValue("Updates", "AutoUpdateLastCheckDate", old);
-				seen = Ui.Dialogs(delegate { Ui.Call(form, "CheckAutoUpdateThread"); },
-					delegate(Form dialog) { Ui.Call(dialog, "buttonNo_Click", null, EventArgs.Empty); });
+				seen = checkUpgrade(form, delegate(Form dialog) { Ui.Call(dialog, "buttonNo_Click", null, EventArgs.Empty); });
 				Assert.Equal(new object[] { "UpgradeForm" }, seen.ToArray());
 				Assert.Equal("20991231", Global.ini.IniReadValue("Updates", "UpgradeSkipped"));
 
 				Global.ini.IniWriteValue("Updates", "AutoUpdateLastCheckDate", old);
-				Assert.Empty(Ui.Dialogs(delegate { Ui.Call(form, "CheckAutoUpdateThread"); }));
+				Assert.Empty(checkUpgrade(form, delegate(Form dialog) { dialog.Close(); }));
 				Assert.Equal(today, Global.ini.IniReadValue("Updates", "AutoUpdateLastCheckDate"));
 			}
 		}

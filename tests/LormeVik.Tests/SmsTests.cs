@@ -226,7 +226,9 @@ namespace LormeVik.Tests
 			string big = Path.Combine(Path.GetTempPath(), "sms-big-" + Guid.NewGuid().ToString("N") + ".jpg");
 			File.WriteAllBytes(big, new byte[Global.MAX_UPLOAD_SIZE + 1]);
 			using (GatewayProcess gateway = new GatewayProcess())
+			using (MainForm.MainForm main = Ui.MainWindow())
 			{
+				main.Show();
 				logIn(gateway, "91230650");
 				using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.SendFile))
 				{
@@ -239,8 +241,9 @@ namespace LormeVik.Tests
 					dialog.showSendFilePanel(file);
 					Assert.Equal(file, ((TextBox)Ui.Get(panel, "textBoxFile")).Text);
 					((TextBox)Ui.Get(panel, "txtBoxPeople")).Text = "91230651,91230652";
-					seen = Ui.Dialogs(delegate { Ui.Call(panel, "uploadFile"); });
-					Assert.Contains("SendSuccessDialog", seen.ToArray());
+					// The upload runs on its own thread; its result dialog opens on the main window's.
+					seen = Ui.WorkerDialogs(delegate { Ui.Call(panel, "btnConfirmSend_Click", null, EventArgs.Empty); }, "uploadDIYImage");
+					Assert.Equal(new object[] { "SendSuccessDialog" }, seen.ToArray());
 					string[] lines = sent(gateway, "91230650");
 					Assert.Equal(1, lines.Length);
 					Assert.Contains("|103|91230651,91230652", lines[0]);

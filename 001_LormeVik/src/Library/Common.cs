@@ -584,8 +584,9 @@ namespace LormeVik.Library
 		/// Runs a change of a control's children on the control's own thread, as Windows does for the workers
 		/// that change them: on Mono a control changed from another thread is measured and drawn by both
 		/// threads at once, which breaks GDI+. A control whose window is not made yet is changed once it is,
-		/// on the thread that made it; a closed one is not changed. A caller on the control's own thread changes
-		/// it at once. A caller whose control's thread may be waiting for it to end does not wait.
+		/// on the thread that made it; a closed one is not changed. A caller whose control's thread may be waiting
+		/// for it to end does not wait. The change is always posted: while the window is being made, Mono's
+		/// InvokeRequired (and so its Invoke) takes every thread for the control's own.
 		/// </summary>
 		public static void onOwnThread(Control control, MethodInvoker change, bool wait)
 		{
@@ -593,12 +594,9 @@ namespace LormeVik.Library
 				System.Threading.Thread.Sleep(50);
 			if (control.IsDisposed)
 				return;
-			if (!control.InvokeRequired)
-				change();
-			else if (wait)
-				control.Invoke(change);
-			else
-				control.BeginInvoke(change);
+			IAsyncResult posted = control.BeginInvoke(change);
+			if (wait)
+				control.EndInvoke(posted);
 		}
 	}
 }
