@@ -76,6 +76,7 @@ namespace LormeVik.Tests
 				Assert.StartsWith("M0001", new CooLProtocol1().sendIMStatus((int)Global.NotifyIconsState.busy, ""));
 				actAs("91231011");
 				book("91231012");
+				Ui.Shipped("user");
 				new AddrBookDataManager().saveAddressBookFile(false);
 				Global.friendImageIndex.Clear();
 				Global.imState = Global.NotifyIconsState.offline;

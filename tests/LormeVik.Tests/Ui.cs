@@ -36,7 +36,7 @@ namespace LormeVik.Tests
 		}
 
 		/// <summary>
-		/// Copies a folder shipped with the program (content, smiley, template) from the test's output to the
+		/// Copies a folder shipped with the program (content, smiley, template, user) from the test's output to the
 		/// program's folder, where the program reads it.
 		/// </summary>
 		public static void Shipped(string folder)
