@@ -57,11 +57,10 @@ namespace LormeVik.AddressBook
                     bIsValid = false;
                 }
 
-                // The group is rejected only when it holds both a comma and an opening
-                // parenthesis. Either one alone passes.
+                // The group is rejected when it holds a comma or an opening parenthesis.
                 if ((bIsValid == true) &&                           //check input have delimiter "," & "("
-                    inputContainDelimiter(group, ",") &&
-                    inputContainDelimiter(group, "("))
+                    (inputContainDelimiter(group, ",") ||
+                    inputContainDelimiter(group, "(")))
                 {
                     bIsValid = false;
                 }
@@ -124,7 +123,7 @@ namespace LormeVik.AddressBook
         		int index = str.IndexOf(delimiter);
         		if (index >= 0)
         		{
-        			str = str.Substring(0,index - 1);
+        			str = str.Substring(0,index);
         		}
         		
         		return str;
