@@ -128,6 +128,41 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void AWrongCharacterInTheEditKeepsTheEditOpenForCorrection()
+		{
+			newBook("91239005");
+			using (AddrBookForm form = new AddrBookForm(Global.AddrBookState.NORMAL))
+			{
+				form.Show();
+				add(form, "Family", "Ann", "91230501");
+				select(form, "91230501");
+				bool stillOpen = false;
+				ArrayList seen = Ui.Dialogs(delegate { Ui.Call(form, "btnEdit_Click", null, EventArgs.Empty); }, delegate(Form d)
+				{
+					if (!(d is EditForm))
+					{
+						d.Close();
+						return;
+					}
+					((TextBox)Ui.Get(d, "txtBoxNickname")).Text = "Annie";
+					((ComboBox)Ui.Get(d, "comboBoxGroup")).Text = "Family,Work";
+					Ui.Call(d, "picBoxConfirmBtn_Click", null, EventArgs.Empty);
+					stillOpen = !d.IsDisposed;
+					if (stillOpen)
+					{
+						((ComboBox)Ui.Get(d, "comboBoxGroup")).Text = "Work";
+						Ui.Call(d, "picBoxConfirmBtn_Click", null, EventArgs.Empty);
+					}
+				});
+				Assert.Equal(new object[] { "EditForm", "MessageBoxForm" }, seen.ToArray());
+				Assert.True(stillOpen);
+			}
+			AddrBookData saved = (AddrBookData)savedBook()["91230501"];
+			Assert.Equal("Annie", saved.Nickname);
+			Assert.Equal("Work", saved.Group);
+		}
+
+		[Fact]
 		public void RenameAGroupAndMoveAContact()
 		{
 			newBook("91239003");

@@ -624,6 +624,7 @@ namespace LormeVik.AddressBook.Dialog
 
 		private void picBoxConfirmBtn_Click(object sender, System.EventArgs e)
 		{
+			bool closeForm = true;
 			try
 			{
 				string newGroup = this.comboBoxGroup.Text;
@@ -690,6 +691,7 @@ namespace LormeVik.AddressBook.Dialog
 				else
 				{
 					MessageBox.Show(Global.Text_InvaildCharacterInput,Global.Text_Error,MessageBoxButtons.OK,MessageBoxIcon.Warning);
+					closeForm = false;
 				}
 			}
 			catch (Exception  exc)
@@ -697,9 +699,10 @@ namespace LormeVik.AddressBook.Dialog
 				MessageBox.Show(": " + exc.ToString());}
 			finally
 			{
-				// This runs on every path, including after the invalid-character warning and after
-				// an exception. The dialog always closes and anything the user typed is dropped.
-				this.Dispose();
+				// This runs on every path. The dialog closes except after the invalid-character
+				// warning, where it stays open so the user can correct the input.
+				if (closeForm)
+					this.Dispose();
 			}
 		}
 
@@ -876,18 +879,19 @@ namespace LormeVik.AddressBook.Dialog
 
 				if (canProceed)
 				{
-					// An already loaded record is reused, and the list is read only when none is
-					// loaded yet.
-					if (objData == null)
+					// An already loaded record is reused when it belongs to this mobile number, and
+					// the list is read otherwise.
+					AddrBookData tempData = objData;
+					if (tempData == null || AddrBookGlobal.addrBookDataList[mobileNo] != tempData)
 					{
 						int tempIndex = AddrBookGlobal.addrBookDataList.IndexOfKey(mobileNo);
-						objData = (AddrBookData)AddrBookGlobal.addrBookDataList.GetByIndex(tempIndex);
+						tempData = (AddrBookData)AddrBookGlobal.addrBookDataList.GetByIndex(tempIndex);
 					}
 
 					// The file is saved only when the group actually changes.
-					if (objData.Group != newGroup)
+					if (tempData.Group != newGroup)
 					{
-						objData.Group = newGroup;
+						tempData.Group = newGroup;
 
 						// When this method is called without a data manager, one is created.
 						if (objDataManager == null)
