@@ -242,8 +242,11 @@ namespace LormeVik.AnimationForm
                         res = vicwinex.saveimagefile(filename, pvimage);
                         // After a confirmed save, nothing is pending, but the image is still kept
                         // from disposal.
-                        boolCanDisposeAnimation = false;
-                        boolSaveAnimation = false;
+                        if (res == 0)
+                        {
+                            boolCanDisposeAnimation = false;
+                            boolSaveAnimation = false;
+                        }
                     }
                     if (res != 0)
                         error_handler(res, filename);
@@ -331,6 +334,7 @@ namespace LormeVik.AnimationForm
                 fname = errmes.Substring(1,errmes.Length-1);
                 if (!errmes.StartsWith("0"))
                     fname += " " + filname;
+                MessageBox.Show(fname);
             }
         }
 
