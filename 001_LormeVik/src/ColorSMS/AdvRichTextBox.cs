@@ -85,7 +85,7 @@ namespace LormeVik.ColorSMS
             LormeVik.IM.Library.HtmlRichTextBox.CHARFORMAT fmt = new LormeVik.IM.Library.HtmlRichTextBox.CHARFORMAT();
             fmt.cbSize = Marshal.SizeOf(fmt);
             fmt.dwMask = 0x80000000;
-            fmt.yHeight = fontSize;
+            fmt.yHeight = fontSize * 20;
             this.SetCharFormatMessage(ref fmt);
         }
 
