@@ -628,12 +628,23 @@ namespace LormeVik.ContentPanels.Animation
 				// 20 files, page 2 covers indices 16..31, fills buttons 0..3 and hides buttons
 				// 4..15.
 				while(startIndex<(pageNumber*16)) {
+					Library.CoolButton.CoolButton button=(Library.CoolButton.CoolButton)buttonArray[buttonIndex];
+					System.Drawing.Image oldImage=button.OriginalImage;
 					if(startIndex<filename.Length) {
-						((Library.CoolButton.CoolButton)buttonArray[buttonIndex]).OriginalImage=System.Drawing.Image.FromFile(filename[startIndex]);
 						realFilename.Add(filename[startIndex]);
-						((Library.CoolButton.CoolButton)(buttonArray[buttonIndex])).Visible=true;
+						try {
+							button.OriginalImage=System.Drawing.Image.FromFile(filename[startIndex]);
+							button.Visible=true;
+						} catch {
+							button.OriginalImage=null;
+							button.Visible=false;
+						}
 					} else {
-						((Library.CoolButton.CoolButton)(buttonArray[buttonIndex])).Visible=false;
+						button.OriginalImage=null;
+						button.Visible=false;
+					}
+					if(oldImage!=null) {
+						oldImage.Dispose();
 					}
 					startIndex=startIndex+1;
 					buttonIndex=buttonIndex+1;
