@@ -609,7 +609,15 @@ namespace LormeVik.ContentPanels.Animation
 				{
 					if(i < filename.Length)
 					{	
-						((LormeVik.Library.CoolButton.CoolButton)(buttonArray[j])).OriginalImage = System.Drawing.Image.FromFile(filename[i]);
+						try
+						{
+							((LormeVik.Library.CoolButton.CoolButton)(buttonArray[j])).OriginalImage = System.Drawing.Image.FromFile(filename[i]);
+						}
+						catch
+						{
+							// 無法讀取的檔案不顯示舊圖片
+							((LormeVik.Library.CoolButton.CoolButton)(buttonArray[j])).OriginalImage = null;
+						}
 						((LormeVik.Library.CoolButton.CoolButton)(buttonArray[j])).Visible = true;
 						//button要關連到初始化的圖片路徑
 						realFilename.Add(filename[i]);
