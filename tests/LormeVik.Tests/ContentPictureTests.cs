@@ -267,6 +267,10 @@ namespace LormeVik.Tests
 			Assert.False(gameInfo.Visible);
 			Assert.Equal("1", pageNumber(games));
 			Assert.Equal(colours("game/card"), thumbnails(games, 8));
+			click(games, "coolButton_Click", Ui.Get(games, "coolButton0"));
+			Assert.True(gameInfo.Visible);
+			click(Ui.Get(gameInfo, "confirmCoolButton"), "mainPictureBox_Click");
+			Assert.False(gameInfo.Visible);
 			dialog.Dispose();
 		}
 

@@ -124,6 +124,7 @@ namespace LormeVik.ContentPanels.Game
 			this.confirmCoolButton.Size = new System.Drawing.Size(70, 35);
 			this.confirmCoolButton.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
 			this.confirmCoolButton.TabIndex = 48;
+			this.confirmCoolButton.Click += new System.EventHandler(this.confirmCoolButton_Click_1);
 			// 
 			// GameInfoPanel
 			// 
