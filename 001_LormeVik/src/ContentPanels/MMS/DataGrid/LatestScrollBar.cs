@@ -247,6 +247,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
 
             PageUp = new Timer();
             PageDown = new Timer();
+            PageUp.Tick += PageUp_Tick;
+            PageDown.Tick += PageDown_Tick;
             PageUp.Enabled = false;
             PageUp.Interval = 500;//500 ms
             PageDown.Enabled = false;
@@ -471,6 +473,7 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     g.DrawImage(bitmapArrowDownMouseDown, 0, Y, W, H + 2);
                     break;
             }//switch
+            g.Dispose();
         } //Draw_Arrow_Down
 
 
@@ -510,6 +513,7 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     g.DrawImage(bitmapArrowUp, 0, Y, W, H + 2);
                     break;
             }//switch
+            g.Dispose();
         } //Draw_Arrow_Up
 
 
@@ -580,6 +584,7 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     g.DrawImage(bitmapBottom, 0, Y + H - bitmapBottom.Height + 1);
                     break;
             }//switch
+            g.Dispose();
         } //Draw_Thumb
 
 
@@ -622,6 +627,7 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     Info[2].Name = "Shaft Above";
                     break;
             }//switch
+            g.Dispose();
         } //Draw_Shaft_Above
 
 
@@ -664,12 +670,13 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     Info[3].Name = "Shaft Below";
                     break;
             }//switch
+            g.Dispose();
         } //Draw_Shaft_Below
 
         private void drawShaftBelowImage(Graphics g, int X, int Y, int W, int H) {
             // The clip keeps the repeat image inside the shaft, so it cannot paint over the thumb
             // or the down arrow.
-            g.Clip = new Region(new Rectangle(X, Y, W, H));
+            g.SetClip(new Rectangle(X, Y, W, H));
             // DrawImageUnscaled draws at the image's own size, so the clip, not W and H, bounds
             // it.
             g.DrawImageUnscaled(this.bitmapDown, 0, Y, W, H > this.bitmapDown.Height ? this.bitmapDown.Height : H);
@@ -678,7 +685,7 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
 
         private void drawShaftAboveImage(Graphics g, int X, int Y, int W, int H) {
             // Replaces any previous clip on this Graphics.
-            g.Clip = new Region(new Rectangle(X, Y, W, H));
+            g.SetClip(new Rectangle(X, Y, W, H));
             g.DrawImageUnscaled(this.bitmapUp, 0, H - this.bitmapUp.Height, W, this.bitmapUp.Height);
             g.DrawImage(this.bitmapUpRepeat, X, Y);
         }
