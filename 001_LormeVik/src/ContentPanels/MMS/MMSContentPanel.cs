@@ -683,6 +683,9 @@ public class MMSContentPanel : System.Windows.Forms.UserControl
             }
             catch
             {
+                data = new ArrayList();
+                MMSArray = new ArrayList();
+                refreshData();
             }
         }
 
