@@ -235,6 +235,8 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			this.Info[5] = new ControlInfo();
 			this.PageUp = new Timer();
 			this.PageDown = new Timer();
+			this.PageUp.Tick += new EventHandler(this.PageUp_Tick);
+			this.PageDown.Tick += new EventHandler(this.PageDown_Tick);
 			this.PageUp.Enabled = false;
 			this.PageUp.Interval = 500;
 			this.PageDown.Enabled = false;
@@ -395,7 +397,8 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 		/// </summary>
 		public void Draw_Arrow_Down(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			Graphics graphics = base.CreateGraphics();
+			using (Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 			LatestScrollBar.ControlEvents controlEvents = EventOf;
 			if (controlEvents == LatestScrollBar.ControlEvents.None)
@@ -434,11 +437,13 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			this.Info[4].Y2 = Y + H;
 			this.Info[4].Name = "Arrow Down";
 			graphics.DrawImage(this.bitmapArrowDownMouseDown, 0, Y, W, H + 2);
+			}
 		}
 
 		public void Draw_Arrow_Up(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			Graphics graphics = base.CreateGraphics();
+			using (Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 			LatestScrollBar.ControlEvents controlEvents = EventOf;
 			if (controlEvents == LatestScrollBar.ControlEvents.None)
@@ -477,6 +482,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			this.Info[5].Y2 = Y + H;
 			this.Info[5].Name = "Arrow Up";
 			graphics.DrawImage(this.bitmapArrowUp, 0, Y, W, H + 2);
+			}
 		}
 
 		/// <summary>
@@ -497,7 +503,8 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				this.Info[1].Name = "Thumb";
 				return;
 			}
-			Graphics graphics = base.CreateGraphics();
+			using (Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 			LatestScrollBar.ControlEvents controlEvents = EventOf;
 			if (controlEvents == LatestScrollBar.ControlEvents.None)
@@ -554,11 +561,13 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				}
 				graphics.DrawImage(this.bitmapBottom, 0, Y + H - this.bitmapBottom.Height + 1);
 			}
+			}
 		}
 
 		public void Draw_Shaft_Above(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			Graphics graphics = base.CreateGraphics();
+			using (Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 			LatestScrollBar.ControlEvents controlEvents = EventOf;
 			if (controlEvents == LatestScrollBar.ControlEvents.None)
@@ -597,11 +606,13 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			this.Info[2].X2 = X + W;
 			this.Info[2].Y2 = Y + H;
 			this.Info[2].Name = "Shaft Above";
+			}
 		}
 
 		public void Draw_Shaft_Below(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			Graphics graphics = base.CreateGraphics();
+			using (Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 			LatestScrollBar.ControlEvents controlEvents = EventOf;
 			if (controlEvents == LatestScrollBar.ControlEvents.None)
@@ -640,6 +651,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			this.Info[3].X2 = X + W;
 			this.Info[3].Y2 = Y + H;
 			this.Info[3].Name = "Shaft Below";
+			}
 		}
 
 		private void drawShaftBelowImage(Graphics g, int X, int Y, int W, int H)
