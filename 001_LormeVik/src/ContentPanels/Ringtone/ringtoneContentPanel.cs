@@ -628,11 +628,11 @@ namespace LormeVik.ContentPanels.Ringtone
 				int j=(pageNumber-1)*8, u=0;
 				while (j < pageNumber*8)
 				{
-					// This loop never makes a tile visible, so callers must show the tiles first.
-					// A tile hidden on an earlier page stays hidden until vis(true) or the home
-					// button shows it again.
+					// This loop shows each tile that has a folder and hides the rest, so a tile
+					// hidden on an earlier page is shown again when its slot has a folder.
 					if (j < dirnames.Count)
 					{
+						((Library.CoolButton.CoolButton) buttonList[u]).Visible=true;
 						((Library.CoolButton.CoolButton) buttonList[u]).OriginalImage=Image.FromFile(dirImageNames[j].ToString());
 						
 					}
@@ -730,7 +730,8 @@ namespace LormeVik.ContentPanels.Ringtone
 		/// </summary>
 		private void RingtoneContentDataGrid_DoubleClick(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYRingTonePanel(filenames[RingtoneContentDataGrid.CurrentCell.RowNumber]);
+			if (RingtoneContentDataGrid.CurrentCell.RowNumber < filenames.Length)
+				diyDialog.showDIYRingTonePanel(filenames[RingtoneContentDataGrid.CurrentCell.RowNumber]);
 		}
 
 		private void nextPageCoolButton_Click(object sender, System.EventArgs e)
@@ -918,8 +919,8 @@ namespace LormeVik.ContentPanels.Ringtone
 		}
 							
 		/// <summary>
-		/// The tiles are made visible before loadData, because loadData can only hide slots that
-		/// have no folder.
+		/// Goes back to the top folder; loadData shows its tiles and hides the slots that have no
+		/// folder.
 		/// </summary>
 		private void homeCoolButton_Click(object sender, System.EventArgs e)
 		{
