@@ -440,7 +440,8 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 		}
 		public void Draw_Arrow_Down(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			System.Drawing.Graphics graphics = base.CreateGraphics();
+			using (System.Drawing.Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 			LatestScrollBar.ControlEvents eventType = EventOf;
 			switch (eventType)
@@ -479,10 +480,12 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 					default:
 						return;
 			}
+			}
 		}
 		public void Draw_Arrow_Up(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			System.Drawing.Graphics graphics = base.CreateGraphics();
+			using (System.Drawing.Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 			LatestScrollBar.ControlEvents eventType = EventOf;
 			switch (eventType)
@@ -520,6 +523,7 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 					default:
 						return;
 			}
+			}
 		}
 		public void Draw_Thumb(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
@@ -535,7 +539,8 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				this.Info[1].Name = "Thumb";
 				return;
 			}
-			System.Drawing.Graphics graphics = base.CreateGraphics();
+			using (System.Drawing.Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 			LatestScrollBar.ControlEvents eventType = EventOf;
 			switch (eventType)
@@ -598,10 +603,12 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 					default:
 						return;
 			}
+			}
 		}
 		public void Draw_Shaft_Above(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			System.Drawing.Graphics graphics = base.CreateGraphics();
+			using (System.Drawing.Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 			LatestScrollBar.ControlEvents eventType = EventOf;
 			switch (eventType)
@@ -639,10 +646,12 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 					default:
 						return;
 			}
+			}
 		}
 		public void Draw_Shaft_Below(int X, int Y, int W, int H, LatestScrollBar.ControlEvents EventOf)
 		{
-			System.Drawing.Graphics graphics = base.CreateGraphics();
+			using (System.Drawing.Graphics graphics = base.CreateGraphics())
+			{
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 			LatestScrollBar.ControlEvents eventType = EventOf;
 			switch (eventType)
@@ -679,6 +688,7 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 						return;
 					default:
 						return;
+			}
 			}
 		}
 		private void drawShaftBelowImage(System.Drawing.Graphics g, int X, int Y, int W, int H){
@@ -1297,9 +1307,11 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 							break;
 						case System.Windows.Forms.Keys.Right:
 							break;
+						default:
+							return base.ProcessDialogKey(keyData);
 				}
-				// Every dialog key, including ones not listed, is reported as handled, so none is
-				// passed on to the parent's handling. An exception while drawing makes it report
+				// The listed keys are reported as handled; any other key is passed on to the
+				// parent's handling. An exception while drawing makes it report
 				// the key as unhandled instead.
 				FUNCTION_RESULT = true;
 			}
