@@ -268,6 +268,8 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 			// The Info rectangles and both timers are rebuilt on every call.
 			this.PageUp = new System.Windows.Forms.Timer();
 			this.PageDown = new System.Windows.Forms.Timer();
+			this.PageUp.Tick += new System.EventHandler(this.PageUp_Tick);
+			this.PageDown.Tick += new System.EventHandler(this.PageDown_Tick);
 
 			this.PageUp.Enabled = false;
 			// This is the delay before the first repeat while a button or key is held.
@@ -502,6 +504,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					break;
 				}
 			}
+			GDI.Dispose();
 		}
 
 		// draw_Arrow_Up
@@ -551,6 +554,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					break;
 				}
 			}
+			GDI.Dispose();
 		}
 		
 		// draw Thumb
@@ -639,6 +643,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					break;
 				}
 			}
+			GDI.Dispose();
 		}
 
 		// draw Shaft_Above
@@ -688,6 +693,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					break;
 				}
 			}
+			GDI.Dispose();
 		}
 
 		// Draw the Shaft_Below
@@ -738,13 +744,14 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					break;
 				}
 			}
+			GDI.Dispose();
 		}
 
         private void drawShaftBelowImage(Graphics g, int X, int Y, int W, int H)
         {
             // The clip keeps the repeat image inside the shaft. Each Draw_ method creates its own
             // Graphics, so the clip does not carry over to other drawing.
-            g.Clip = new Region(new Rectangle(X, Y, W, H));
+            g.SetClip(new Rectangle(X, Y, W, H));
             g.DrawImageUnscaled(bitmapDown, 0, Y, W,
                  (H > bitmapDown.Height) ? bitmapDown.Height : H);
             // The repeat image is drawn below the cap, and the clip cuts it off at the bottom of
@@ -754,7 +761,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 
         private void drawShaftAboveImage(Graphics g, int X, int Y, int W, int H)
         {
-            g.Clip = new Region(new Rectangle(X, Y, W, H));
+            g.SetClip(new Rectangle(X, Y, W, H));
             g.DrawImageUnscaled(bitmapUp, 0, H - bitmapUp.Height, W, bitmapUp.Height);
             g.DrawImage(bitmapUpRepeat, X, Y);
         }
