@@ -230,6 +230,7 @@ namespace LormeVik.ContentPanels.Voice
             this.FirstCoolButton.Size = new System.Drawing.Size(68, 30);
             this.FirstCoolButton.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
             this.FirstCoolButton.TabIndex = 67;
+            this.FirstCoolButton.Click += new System.EventHandler(this.FirstCoolButton_Click);
             // 
             // lastCoolButton
             // 
@@ -244,6 +245,7 @@ namespace LormeVik.ContentPanels.Voice
             this.lastCoolButton.Size = new System.Drawing.Size(64, 30);
             this.lastCoolButton.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
             this.lastCoolButton.TabIndex = 66;
+            this.lastCoolButton.Click += new System.EventHandler(this.lastCoolButton_Click);
             // 
             // nextCoolButton
             // 
@@ -258,6 +260,7 @@ namespace LormeVik.ContentPanels.Voice
             this.nextCoolButton.Size = new System.Drawing.Size(80, 30);
             this.nextCoolButton.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
             this.nextCoolButton.TabIndex = 65;
+            this.nextCoolButton.Click += new System.EventHandler(this.nextCoolButton_Click);
             // 
             // previousCoolButton
             // 
@@ -272,6 +275,7 @@ namespace LormeVik.ContentPanels.Voice
             this.previousCoolButton.Size = new System.Drawing.Size(80, 30);
             this.previousCoolButton.sizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
             this.previousCoolButton.TabIndex = 64;
+            this.previousCoolButton.Click += new System.EventHandler(this.previousCoolButton_Click);
             // 
             // songCoolButton
             // 
