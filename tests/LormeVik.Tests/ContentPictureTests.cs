@@ -186,6 +186,44 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void TheFourthStarOpensItsOwnPicturesToo()
+		{
+			// Two more stars beside the two shipped, each with its folder of pictures.
+			string stars = content("Wallpaper/girlStar");
+			Ui.Shipped("content");
+			for (int i = 3; i <= 4; i++)
+			{
+				File.Copy(Path.Combine(stars, "girlStar01.png"), Path.Combine(stars, "girlStar0" + i + ".png"), true);
+				Directory.CreateDirectory(Path.Combine(stars, "girlStar0" + i));
+				File.Copy(Path.Combine(stars, "girlStar02/girlStar02-1.png"), Path.Combine(stars, "girlStar0" + i + "/girlStar0" + i + "-1.png"), true);
+			}
+			try
+			{
+				WallpaperContentPanel page = new WallpaperContentPanel();
+				DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYVoiceRecord);
+				page.setDiyDialog(dialog);
+				show(dialog, page);
+				ImagesPanel images = (ImagesPanel)Ui.Get(page, "imagesPanel");
+				click(page, "girlStarCoolButton_Click");
+				Assert.Equal(4, thumbnails(images, 12).Count);
+				string star = Path.GetFileNameWithoutExtension((string)((ArrayList)Ui.Get(images, "realFilename"))[3]);
+				click(images, "coolButton3_Click");
+				LormeVik.ContentPanels.Wallpaper.StarPanel starPanel = (LormeVik.ContentPanels.Wallpaper.StarPanel)Ui.Get(images, "starPanel1");
+				Assert.True(starPanel.Visible);
+				Assert.Equal(colours("Wallpaper/girlStar/" + star), thumbnails(starPanel, 12));
+				dialog.Dispose();
+			}
+			finally
+			{
+				for (int i = 3; i <= 4; i++)
+				{
+					File.Delete(Path.Combine(stars, "girlStar0" + i + ".png"));
+					Directory.Delete(Path.Combine(stars, "girlStar0" + i), true);
+				}
+			}
+		}
+
+		[Fact]
 		public void AnimationPageShowsItsPicturesAndOpensTheAnimationEditor()
 		{
 			AnimationContentPanel page = new AnimationContentPanel();

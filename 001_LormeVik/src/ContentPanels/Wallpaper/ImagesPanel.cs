@@ -609,47 +609,64 @@ namespace LormeVik.ContentPanels.Wallpaper
 
 		private void coolButton3_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[3]);
+			showPicture(3);
 		}
 
 		private void coolButton4_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[4]);
+			showPicture(4);
 		}
 
 		private void coolButton5_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[5]);
+			showPicture(5);
 		}
 
 		private void coolButton6_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[6]);
+			showPicture(6);
 		}
 
 		private void coolButton7_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[7]);
+			showPicture(7);
 		}
 
 		private void coolButton8_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[8]);
+			showPicture(8);
 		}
 
 		private void coolButton9_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[9]);
+			showPicture(9);
 		}
 
 		private void coolButton10_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[10]);
+			showPicture(10);
 		}
 
 		private void coolButton11_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showDIYWallpaperPanel((string)realFilename[11]);
+			showPicture(11);
+		}
+
+		private void showPicture(int i)
+		{
+			if(state=="manStar"||state=="girlStar"||state=="com")
+			{
+				string temp = (string) realFilename[i];
+				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
+				temp = temp.Substring(0,temp.IndexOf("."));
+				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
+				this.starPanel1.BringToFront();
+				this.starPanel1.Visible = true;
+			}
+			else
+			{
+				diyDialog.showDIYWallpaperPanel((string)realFilename[i]);
+			}
 		}
 
 		private void homeCoolButton_Click(object sender, System.EventArgs e)
