@@ -482,7 +482,7 @@ namespace LormeVik.ContentPanels.Wallpaper {
         private void lastCoolButton_Click(object sender, System.EventArgs e) {
             // Rounds the page count up: 24 files give page 2, and 25 files give page 3.
             if (this.filename.Length%12 == 0) {
-                this.pageNumber = this.filename.Length/12;
+                this.pageNumber = Math.Max(1, this.filename.Length/12);
             } else {
                 this.pageNumber = this.filename.Length/12 + 1;
             }
@@ -507,7 +507,11 @@ namespace LormeVik.ContentPanels.Wallpaper {
                 if (counter < this.filename.Length) {
                     CoolButton test = (CoolButton) this.buttonArray[counterJ];
                     // Image.FromFile keeps the file open until the returned Image is disposed.
+                    Image oldImage = test.OriginalImage;
                     test.OriginalImage = Image.FromFile(this.filename[counter]);
+                    if (oldImage != null) {
+                        oldImage.Dispose();
+                    }
                     test.Visible = true;
                     this.realFilename.Add(this.filename[counter]);
                 } else {
