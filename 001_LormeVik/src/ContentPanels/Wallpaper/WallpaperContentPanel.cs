@@ -658,6 +658,7 @@ namespace LormeVik.ContentPanels.Wallpaper
             // The grid row number indexes the table rows directly. This holds only while the grid
             // shows rows in table order and adds no blank new row, which AllowSorting = false and
             // AllowNew = false ensure.
+            if (this.latestDataGrid.CurrentCell.RowNumber >= this.latestDataTable.Rows.Count) return;
             string path = this.latestDataTable.Rows[this.latestDataGrid.CurrentCell.RowNumber][0].ToString();
             // Substring keeps the leading backslash, so "...\latest\intro\a.jpg" becomes "\a.jpg"
             // and is appended directly to the detail folder. A detail file must therefore share
@@ -671,6 +672,7 @@ namespace LormeVik.ContentPanels.Wallpaper
 
         private void hotDataGrid_DoubleClick(object sender, System.EventArgs e)
         {
+            if (this.hotDataGrid.CurrentCell.RowNumber >= this.hotDataTable.Rows.Count) return;
             string path = this.hotDataTable.Rows[this.hotDataGrid.CurrentCell.RowNumber][0].ToString();
             path = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar));
             diyDialog.showDIYWallpaperPanel(System.Windows.Forms.Application.StartupPath + "/content/Wallpaper/hot/detail" + path);
