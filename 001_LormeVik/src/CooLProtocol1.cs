@@ -590,7 +590,10 @@ namespace LormeVik
             }
 
             if (this.dataSize < 1)
+            {
+                this.dataByte = new byte[0];
                 return receiveLen;
+            }
 
             try
             {
@@ -1293,7 +1296,8 @@ namespace LormeVik
                 dataType = 4;
 
                 this.showProgressBar = false;
-                this.send(true);
+                if (this.send(true) < 1)
+                    return -1;
 
                 string lastToken = "";
                 do
@@ -1309,6 +1313,8 @@ namespace LormeVik
                 }
                 while (temp > 0 && (this.status & 1) == 0 && checkReturnValue > 0);
 
+                if (checkReturnValue < 1)
+                    return -1;
                 return 1;
             }
             catch (Exception exp)
@@ -2180,7 +2186,7 @@ namespace LormeVik
                     return 0;
 
                 int dataType = 4;
-                string extension = Path.GetExtension(filename);
+                string extension = Path.GetExtension(filename).ToLower();
                 if (extension == ".jpg")
                     dataType |= 256;
                 else if (extension == ".gif")

@@ -337,5 +337,21 @@ namespace LormeVik.Tests
 				dialog.Dispose();
 			}
 		}
+
+		[Fact]
+		public void MmsTakesAPictureAndTuneWithUpperCaseExtensions()
+		{
+			using (GatewayProcess gateway = new GatewayProcess())
+			{
+				gateway.LogIn("91230911");
+				string jpg = Path.Combine(folder(), "PHOTO.JPG");
+				string mid = Path.Combine(folder(), "TUNE.MID");
+				File.WriteAllBytes(jpg, new byte[2000]);
+				File.WriteAllBytes(mid, Encoding.ASCII.GetBytes("MThd tune"));
+				string reply = null;
+				Ui.Dialogs(delegate { reply = new CooLProtocol1().sendMMS("13912345678", "", jpg, mid); });
+				Assert.Equal("M0002", reply);
+			}
+		}
 	}
 }
