@@ -354,6 +354,7 @@ namespace LormeVik.Dialogs.ReLogin
             }
 			catch(Exception ex)
 			{
+				loggingNow = false;
 				if (Global.Debug > 0)
 				{
                     MessageBox.Show("okCoolButton_Click: "+ex.ToString());
