@@ -82,8 +82,11 @@ namespace LormeVik.IM.DataGrid
                 }
                 else
                 {
-                    g.DrawString(this.GetColumnValueAtRow(source, rowNum).ToString(), new Font("Arial", 12, FontStyle.Bold), foreBrush,
-                         (RectangleF)bounds, this.sf);
+                    using (Font boldFont = new Font("Arial", 12, FontStyle.Bold))
+                    {
+                        g.DrawString(this.GetColumnValueAtRow(source, rowNum).ToString(), boldFont, foreBrush,
+                             (RectangleF)bounds, this.sf);
+                    }
                 }
             }
             catch (Exception ex)
