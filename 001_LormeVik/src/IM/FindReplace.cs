@@ -358,6 +358,8 @@ namespace LormeVik.IM
 				}
 
 				foundPosition = -1;
+				searchStart = Math.Min(searchStart, rtb.TextLength);
+				searchStop = Math.Min(searchStop, rtb.TextLength);
 				if (radioUp.Checked)
 				{
 					foundPosition = rtb.Find(comboBoxFind.Text, 0,
@@ -387,6 +389,9 @@ namespace LormeVik.IM
                             rtb.SelectedText = comboBoxReplace.Text;
                             // Select the inserted text so the user sees what was replaced.
                             rtb.Select(foundPosition, comboBoxReplace.Text.Length);
+                            // Continue after the inserted text and target a new match next time.
+                            searchStart = foundPosition + comboBoxReplace.Text.Length;
+                            foundPosition = -1;
                         }
 					}
 				}
@@ -463,7 +468,7 @@ namespace LormeVik.IM
 				do
 				{
 						foundPosition = rtb.Find(comboBoxFind.Text, searchStart,
-							rtb.TextLength, searchOptions);
+							rtb.TextLength, searchOptions & ~RichTextBoxFinds.Reverse);
 
 					if (foundPosition > -1)
 					{
