@@ -65,6 +65,35 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void MessagesOfTwoSendersInOnePollOpenBothChats()
+		{
+			using (GatewayProcess gateway = new GatewayProcess())
+			{
+				gateway.LogIn("91231021");
+				gateway.LogIn("91231022");
+				gateway.LogIn("91231023");
+				actAs("91231022");
+				Assert.Contains("M0001", new CooLProtocol1().sendIM("91231021", "Lunch at noon?"));
+				actAs("91231023");
+				Assert.Contains("M0001", new CooLProtocol1().sendIM("91231021", "Call me back"));
+
+				// With a history file, opening the first sender's chat reads that history.
+				actAs("91231021");
+				book("91231022");
+				AddrBookGlobal.addrBookDataList.Add("91231023", new AddrBookData("Friends", "Bob", "91231023", "101", "2", "V3", 3, 0, 1, "", "Bob", "", ""));
+				Global.imAdmin = new IMAdmin();
+				File.Delete(Global.imAdmin.mesgFile);
+				Global.imAdmin.appendMesg("91231022", "Earlier words", null, true, false);
+				Global.imAdmin.popIMWindow(null, null, null, false);
+				Assert.True(Global.imAdmin.imForms.Contains("91231023"));
+				Assert.Contains("Lunch at noon?", ((IMChat)Global.imAdmin.imForms["91231022"]).chatBox.Text);
+				Assert.Contains("Call me back", ((IMChat)Global.imAdmin.imForms["91231023"]).chatBox.Text);
+				((IMChat)Global.imAdmin.imForms["91231023"]).Close();
+				((IMChat)Global.imAdmin.imForms["91231022"]).Close();
+			}
+		}
+
+		[Fact]
 		public void BusyFriendIsShownBusyAndIdleTimeTurnsTheStateIdleUntilTheMouseMoves()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())

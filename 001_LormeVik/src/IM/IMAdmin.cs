@@ -527,9 +527,10 @@ namespace LormeVik.IM
 					    }
 					    // Second pass: a window opens, minimised, only when more than 30
 					    // characters remain after notices are filtered out.
+					    SortedList pollSL = (SortedList)mesgSL.Clone();
 					    foreach(string s in senderList) {
 						  if (Global.verifyMobileNoInput(s)) {
-						        string evalString = filterSystemMessage((string)mesgSL[s]);
+						        string evalString = filterSystemMessage((string)pollSL[s]);
 						        if (evalString!=null && evalString.Length>30) {
 						        	thisIMForm = getIMFormObj(s, false);
 						                thisIMForm.replySMSalert = true;
