@@ -197,6 +197,8 @@ namespace LormeVik.Tests
 					Assert.Equal(Global.Text_Delete + "\nphoto.bin?", texts[0]);
 					Assert.Null(node(view, "photo.bin"));
 					Assert.Equal(Global.Text_CoOLFileTreeView + " - 4.88 KB", view.Text);
+					Ui.Call(view, "submenuSort_Click", Ui.Get(view, "submenuSortSize"), EventArgs.Empty);
+					Assert.Null(node(view, "photo.bin"));
 					string list = new CooLProtocol1().getIMFileList();
 					Assert.Contains("91232001#minutes.txt\t5000\t", list);
 					Assert.DoesNotContain("photo.bin", list);

@@ -137,7 +137,7 @@ namespace LormeVik.IM {
 			this.fileListRet = ccp.getIMFileList();
 			// A valid reply starts with "M0001", then the quota, then a newline at or after index
 			// 4. Anything else counts as an empty list, and Load then disables the tree.
-			if( this.fileListRet.IndexOf("\n",4)<0 || this.fileListRet.Substring(0,5)!="M0001") {
+			if( this.fileListRet.Length<5 || this.fileListRet.IndexOf("\n",4)<0 || this.fileListRet.Substring(0,5)!="M0001") {
 				MessageBox.Show(Global.Text_NoFileInServerORDownloadFailure);
 				this.fileListRet="";
 			}
@@ -897,6 +897,13 @@ namespace LormeVik.IM {
 								n.Remove();
 							}
 							this.fileList.Remove(s);
+							this.fileTime.Remove(s);
+							for(int i=this.fileInfoAL.Count-1; i>=0; i--) {
+								CoOLFileInfo c = (CoOLFileInfo)this.fileInfoAL[i];
+								if(c.uid.Split('\t')[0]==s) {
+									this.fileInfoAL.RemoveAt(i);
+								}
+							}
 							// After a delete, the title shows only the total, without the quota.
 							this.calculateTotalFileSize();
 						} else {
@@ -1086,6 +1093,7 @@ namespace LormeVik.IM {
 
 				rememberSelectedNode();
 				treeView.Nodes.Clear();
+				selectedNode.Clear();
 
 				
 				// The tree is rebuilt from fileInfoAL in sorted order because addMember appends
