@@ -490,7 +490,7 @@ namespace LormeVik.IM
 				}
 			}
 			// Strips the "\n\n" appended after the last record.
-			return tempString.Substring(0,tempString.Length - 2);
+			return tempString.Length < 2 ? tempString : tempString.Substring(0,tempString.Length - 2);
 		}
 
 		/// <summary>
