@@ -207,7 +207,7 @@ namespace LormeVik.IM
 						// and is caught below.
 						AddrBookData detailData = objDataManager.inputCheckAddressBook(Global.Text_NotGrouped, tmpDetail[0], trimmedMobileNo, tmpDetail[1], tmpDetail[2], tmpDetail[3], "3","0","0","","","","");
 						if(!LormeVik.AddressBook.AddrBookGlobal.addrBookDataList.Contains(trimmedMobileNo))
-							LormeVik.AddressBook.AddrBookGlobal.addrBookDataList.Add(this.requester , detailData);
+							LormeVik.AddressBook.AddrBookGlobal.addrBookDataList.Add(trimmedMobileNo , detailData);
 						else
 							detailData = (LormeVik.AddressBook.Data.AddrBookData)LormeVik.AddressBook.AddrBookGlobal.addrBookDataList[trimmedMobileNo];
 						// Collects each distinct group name once, in sortByGroup order, for the
@@ -222,7 +222,7 @@ namespace LormeVik.IM
 						}
 						detailData.CanViewOnline = 3;
 						LormeVik.AddressBook.AddrBookGlobal.boolHasModified=true;
-						LormeVik.AddressBook.Dialog.EditForm ef=new LormeVik.AddressBook.Dialog.EditForm(this.objDataManager, this.requester, groupList);
+						LormeVik.AddressBook.Dialog.EditForm ef=new LormeVik.AddressBook.Dialog.EditForm(this.objDataManager, trimmedMobileNo, groupList);
 						ef.ShowDialog();
 						// Saved after EditForm closes, so the user's edits are written too.
 						objDataManager.updateAddressBookFile();
@@ -283,7 +283,7 @@ namespace LormeVik.IM
 				// opened in EditForm.
 				if(!LormeVik.AddressBook.AddrBookGlobal.addrBookDataList.Contains(trimmedMobileNo)){
 					AddrBookData detailData = objDataManager.inputCheckAddressBook(Global.Text_BlackList, tmpDetail[0], trimmedMobileNo, tmpDetail[1], tmpDetail[2], tmpDetail[3],"4","0","0","","","","");
-					LormeVik.AddressBook.AddrBookGlobal.addrBookDataList.Add(this.requester , detailData);
+					LormeVik.AddressBook.AddrBookGlobal.addrBookDataList.Add(trimmedMobileNo , detailData);
 					LormeVik.AddressBook.AddrBookGlobal.boolHasModified=true;
 					objDataManager.updateAddressBookFile();
 					ArrayList groupList = new ArrayList();
@@ -294,7 +294,7 @@ namespace LormeVik.IM
 						if(!groupList.Contains(detail.Group))
 							groupList.Add(detail.Group);
 					}
-					LormeVik.AddressBook.Dialog.EditForm ef=new LormeVik.AddressBook.Dialog.EditForm(this.objDataManager, this.requester, groupList);
+					LormeVik.AddressBook.Dialog.EditForm ef=new LormeVik.AddressBook.Dialog.EditForm(this.objDataManager, trimmedMobileNo, groupList);
 					ef.ShowDialog();
 				}else{
 					AddrBookData detailData = (AddrBookData)LormeVik.AddressBook.AddrBookGlobal.addrBookDataList[trimmedMobileNo];
