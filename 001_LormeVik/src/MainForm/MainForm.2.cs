@@ -64,7 +64,10 @@ namespace LormeVik.MainForm
 		{
 			try
 			{
-				this.usersPanel.Visible = false;
+				if(this.usersPanel != null)
+				{
+					this.usersPanel.Visible = false;
+				}
 				this.showHomeScreen();
 			}
 			catch (System.Exception ex) 
@@ -761,7 +764,7 @@ namespace LormeVik.MainForm
 					{
 						throw new ArgumentException("Invalid file name in URL: " + URL);
 					}
-					Client.Credentials = CredentialCache.DefaultCredentials;
+					Client.UseDefaultCredentials = false;
 					Client.DownloadFile(URL, fileName);
 				}
 				catch (Exception ex)
