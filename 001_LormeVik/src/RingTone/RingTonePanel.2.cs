@@ -767,7 +767,7 @@ namespace LormeVik.RingTone
 
 			// The file is opened outside the try, so a missing or locked file throws to the caller
 			// instead of returning false. Closing br in finally also closes fs.
-			FileStream fs = new FileStream(srcFileName, System.IO.FileMode.Open);
+			FileStream fs = new FileStream(srcFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 			BinaryReader br = new BinaryReader(fs);
 
             try
