@@ -569,6 +569,9 @@ namespace LormeVik.SMSMessage.SMSSaveMessage
 		/// </summary>
 		private void objSaveMessageDataGrid_DoubleClick(object sender, EventArgs e)
 		{
+			if (objSaveMessageDataTable == null || objSaveMessageDataTable.Rows.Count == 0) {
+				return;
+			}
 			objSMSMessageBoxPanel.SaveNewMessage = true;
 			objSMSMessageBoxPanel.setMessageText(objSaveMessageDataGrid[objSaveMessageDataGrid.CurrentCell.RowNumber,1].ToString());
 			Dispose();
