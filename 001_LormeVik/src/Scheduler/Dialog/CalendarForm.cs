@@ -84,7 +84,7 @@ namespace LormeVik.Scheduler.Dialog
 		{
 			try
 			{
-				selectedDate = e.Start.ToLocalTime();
+				selectedDate = e.Start;
 				// Picking a date ends the form at once; SelectedDate is a plain field. Closed rather
 				// than disposed: on Mono the modal loop of a form disposed from its own handler can
 				// miss its end and keep the editor disabled.
