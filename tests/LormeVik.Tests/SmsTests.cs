@@ -252,5 +252,26 @@ namespace LormeVik.Tests
 			File.Delete(file);
 			File.Delete(big);
 		}
+
+		[Fact]
+		public void FileDroppedAfterTheRecipientsIsSizedAndCanBeSent()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "sms-dropped-" + Guid.NewGuid().ToString("N") + ".jpg");
+			File.WriteAllBytes(file, new byte[2048]);
+			using (MainForm.MainForm main = Ui.MainWindow())
+			using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.SendFile))
+			{
+				main.Show();
+				dialog.Show();
+				Control panel = ((Control)Ui.Get(dialog, "sendFilePanel"));
+				((TextBox)Ui.Get(panel, "txtBoxPeople")).Text = "91230661";
+				DataObject data = new DataObject(DataFormats.FileDrop, new string[] { file });
+				Ui.Call(panel, "SendFilePanel_DragDrop", panel, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+				Assert.Equal(file, ((TextBox)Ui.Get(panel, "textBoxFile")).Text);
+				Assert.Equal(Library.Common.byteFormat(2048), ((TextBox)Ui.Get(panel, "textFileSize")).Text);
+				Assert.True(((Library.CoolButton.CoolButton)Ui.Get(panel, "btnConfirmSend")).EnableBtn);
+			}
+			File.Delete(file);
+		}
 	}
 }

@@ -269,6 +269,7 @@ namespace LormeVik.SendFile
 		private string selectedFile = string.Empty;
 		private string lastDir = string.Empty;
 		private bool sendingNow = false;
+		private string uploadPath = string.Empty;
 
 		private void uploadFile()
 		{
@@ -295,13 +296,13 @@ namespace LormeVik.SendFile
 				// The file is checked again at send time, this time against
 				// Global.MAX_UPLOAD_FILESIZE, because it may have changed or vanished since it was
 				// picked.
-				if (!File.Exists(textBoxFile.Text))
+				if (!File.Exists(uploadPath))
 				{
 					Library.Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_SENDFILE_FILE_NOT_FOUND, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
 					return;
 				}
 
-				FileInfo fi = new FileInfo(textBoxFile.Text);
+				FileInfo fi = new FileInfo(uploadPath);
 				if (fi.Length > Global.MAX_UPLOAD_FILESIZE)
 				{
 					Library.Common.onOwnThread(this, delegate { MessageBox.Show(Global.Text_SENDFILE_SIZE_TOO_LARGE, Global.Text_CoOL, MessageBoxButtons.OK, MessageBoxIcon.Information); }, false);
@@ -315,7 +316,7 @@ namespace LormeVik.SendFile
 				// The recipient box is cleared only when errorHandler reports success. Otherwise
 				// the error is handled again without a return value, and the send button is
 				// re-enabled so the user can retry.
-				string R =  new CooLProtocol1().uploadDiyFile(textBoxFile.Text,peopleList,0,txtWapPushMessage.Text);
+				string R =  new CooLProtocol1().uploadDiyFile(uploadPath,peopleList,0,txtWapPushMessage.Text);
 				if(CooLProtocol1.errorHandler(R,true)>0)
 				{
 					Library.Common.onOwnThread(this, delegate { txtBoxPeople.Text = ""; }, false);
@@ -571,12 +572,13 @@ namespace LormeVik.SendFile
 
 				if (Global.isLogin)
 				{
-					// uploadFile reads textBoxFile.Text on the worker thread, so the converted
-					// UTF-8 path has to be in the box before Start. The original path is put back
-					// only after Join.
+					// uploadFile reads uploadPath on the worker thread, so the converted
+					// UTF-8 path has to be stored there before Start. The original path is put back
+					// in the box only after Join.
 					string tempFile = textBoxFile.Text;
 					if (Path.GetExtension(textBoxFile.Text) == ".txt")
 							textBoxFile.Text = Library.Common.convertTXTFileToUTF8(textBoxFile.Text);
+					uploadPath = textBoxFile.Text;
 						
 					Thread t = new Thread(new ThreadStart(uploadFile));
 					t.Name = "uploadDIYImage";
@@ -670,7 +672,7 @@ namespace LormeVik.SendFile
 					this.selectedFile = fileNames[0].ToString();
 					this.lastDir = this.selectedFile;
 					iniFile.IniWriteValue("LastOpenDir", "SendOpenLastOpenDir", Path.GetDirectoryName(lastDir));
-					this.textBoxFile.Text = this.selectedFile;
+					openFile(this.selectedFile);
 				}
 				catch
 				{
