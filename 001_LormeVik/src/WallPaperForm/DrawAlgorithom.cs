@@ -182,16 +182,14 @@ namespace LormeVik.WallPaperForm {
 			DrawTools.ExtFloodFill(hResultDC.ToInt32(),Pt.X,Pt.Y,DrawTools.GetPixel(hResultDC,Pt.X,Pt.Y),(int)DrawTools.FLOODFILLSURFACE);
 			// The result bitmap must be built here, before the DIB is deleted below.
 			mbmp = System.Drawing.Image.FromHbitmap(memBmp);
+			DrawTools.SelectObject(hResultDC,hOldTmpBmp);
 			DrawTools.DeleteObject(tmpBrush);
 
-			DrawTools.DeleteObject(DrawTools.SelectObject(hResultDC,tmpBrush));
-			DrawTools.DeleteObject(DrawTools.SelectObject(hResultDC,memBmp));
-			DrawTools.DeleteObject(DrawTools.SelectObject(hMemDC,hBmp));
+			DrawTools.SelectObject(hResultDC,hOldResultBmp);
+			DrawTools.SelectObject(hMemDC,hOldMemBmp);
 
-			DrawTools.DeleteObject(hOldTmpBmp);
 			DrawTools.DeleteObject(hbitmap);
-			DrawTools.DeleteObject(hOldResultBmp);
-			DrawTools.DeleteObject(hOldMemBmp);
+			DrawTools.DeleteObject(hBmp);
 			DrawTools.DeleteObject(memBmp);
 			DrawTools.DeleteDC(hResultDC);
 			DrawTools.DeleteDC(hMemDC); 		
