@@ -178,6 +178,12 @@ namespace LormeVik.WallPaperForm
         [DllImport("gdi32.dll")]
         private static extern IntPtr GetStockObject(int brStyle);
 
+        [DllImport("gdi32.dll")]
+        private static extern bool MoveToEx(IntPtr hdc, int X, int Y, IntPtr lpPoint);
+
+        [DllImport("gdi32.dll")]
+        private static extern bool LineTo(IntPtr hdc, int nXEnd, int nYEnd);
+
 
         /// <summary>
         /// Selects the created pen and the null brush into the device context and restores the
@@ -193,7 +199,8 @@ namespace LormeVik.WallPaperForm
             SetROP2(hdc, R2_XORPEN);
             IntPtr oldPen = SelectObject(hdc, pn);
             IntPtr hBrushOld = SelectObject(hdc, GetStockObject(NULL_BRUSH));
-            grp.DrawLine(pen, base.StartX, base.StartY, base.EndX, base.EndY);
+            MoveToEx(hdc, base.StartX, base.StartY, IntPtr.Zero);
+            LineTo(hdc, base.EndX, base.EndY);
             SelectObject(hdc, hBrushOld);
             SelectObject(hdc, oldPen);
             DeleteObject(pn);
