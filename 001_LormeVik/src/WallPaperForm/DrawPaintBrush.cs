@@ -189,6 +189,12 @@ namespace LormeVik.WallPaperForm
         [DllImport("gdi32.dll")]
         private static extern IntPtr GetStockObject(int brStyle);
 
+        [DllImport("gdi32.dll")]
+        private static extern bool MoveToEx(IntPtr hdc, int X, int Y, IntPtr lpPoint);
+
+        [DllImport("gdi32.dll")]
+        private static extern bool LineTo(IntPtr hdc, int nXEnd, int nYEnd);
+
 
         /// <summary>
         /// Same device context sequence as DrawLine.DrawXOR. Pen and brush are selected in, then
@@ -203,7 +209,8 @@ namespace LormeVik.WallPaperForm
             SetROP2(hdc, R2_XORPEN);
             IntPtr oldPen = SelectObject(hdc, pn);
             IntPtr hBrushOld = SelectObject(hdc, GetStockObject(NULL_BRUSH));
-            grp.DrawLine(pen, base.StartX, base.StartY, base.EndX, base.EndY);
+            MoveToEx(hdc, base.StartX, base.StartY, IntPtr.Zero);
+            LineTo(hdc, base.EndX, base.EndY);
             SelectObject(hdc, hBrushOld);
             SelectObject(hdc, oldPen);
             DeleteObject(pn);
