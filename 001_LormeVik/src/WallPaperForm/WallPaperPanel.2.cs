@@ -201,9 +201,12 @@ namespace LormeVik.WallPaperForm
             blnmouseDown = false;
             mainPictureBox.Invalidate();
             // The text is drawn onto a copy, which then replaces bitmap.
-            Bitmap _bitmap = Image.FromHbitmap(bitmap.GetHbitmap());
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            Bitmap _bitmap = Image.FromHbitmap(hBitmap);
+            deleteHBitmap(hBitmap);
             Graphics g = Graphics.FromImage(_bitmap);
             drawText.DrawToGraphics(g);
+            g.Dispose();
             bitmap = _bitmap;
             this.convertImageColorBit(ref bitmap);
             // setDirty must come after bitmap is replaced, because it hands bitmap to coolImage
@@ -211,6 +214,9 @@ namespace LormeVik.WallPaperForm
             setDirty();
             hiddenTypingTool();
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern bool deleteHBitmap(IntPtr hObject);
 
         /// <summary>
         /// 隐藏输入文字的textBox
@@ -634,7 +640,9 @@ namespace LormeVik.WallPaperForm
                 drawRect.Draw(graph);
                 graph.Dispose();
 
-                Bitmap _sourBitmap = Image.FromHbitmap(bitmap.GetHbitmap());
+                IntPtr hSourBitmap = bitmap.GetHbitmap();
+                Bitmap _sourBitmap = Image.FromHbitmap(hSourBitmap);
+                deleteHBitmap(hSourBitmap);
                 graph = Graphics.FromImage(_sourBitmap);
                 // The display image is shrunk to bitmap's size. For example, at zoom 2 a 256x320
                 // display image becomes the 128x160 bitmap.
