@@ -49,7 +49,7 @@ namespace LormeVik.WallPaperForm
 					case ACTIVEELLIPSETOOL:
 						// Shapes are drawn onto a new bitmap made from the current one, and that
 						// copy then replaces bitmap.
-						bmpResult = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+						bmpResult = copyBitmapFromHbitmap(bitmap);
 						g = Graphics.FromImage(bmpResult);
 						// Dividing by ZoomRatio turns screen coordinates into bitmap pixels; at
 						// zoom 2, a mouse X of 300 gives EndX 150.
@@ -66,7 +66,7 @@ namespace LormeVik.WallPaperForm
 						break;
 
 					case ACTIVERECTANGLETOOL:
-						bmpResult = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+						bmpResult = copyBitmapFromHbitmap(bitmap);
 						g = Graphics.FromImage(bmpResult);
 						drawRect.EndX = (int) (ptEnd.X / coolImage.ZoomRatio);
 						drawRect.EndY = (int) (ptEnd.Y / coolImage.ZoomRatio);
@@ -79,7 +79,7 @@ namespace LormeVik.WallPaperForm
 						break;
 
 					case ACTIVELINETOOL:
-						bmpResult = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+						bmpResult = copyBitmapFromHbitmap(bitmap);
 						g = Graphics.FromImage(bmpResult);
 						drawLine.EndX = (int) (ptEnd.X / coolImage.ZoomRatio);
 						drawLine.EndY = (int) (ptEnd.Y / coolImage.ZoomRatio);
@@ -97,7 +97,7 @@ namespace LormeVik.WallPaperForm
 						bmpTemp =  new Bitmap(this.mainPictureBox.Image);
 
 						DrawTools.FloodFill(ref bmpTemp, colorLabel.BackColor, ptEnd);
-						bmpResult = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+						bmpResult = copyBitmapFromHbitmap(bitmap);
 						g = Graphics.FromImage(bmpResult);
 						g.DrawImage(bmpTemp, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), new System.Drawing.Rectangle(0, 0, bmpTemp.Width, bmpTemp.Height), System.Drawing.GraphicsUnit.Pixel);
 						g.Dispose();
@@ -110,7 +110,7 @@ namespace LormeVik.WallPaperForm
 					case ACTIVEBRUSHTOOL:
 						if (blnmouseDown)
 						{
-							bmpResult = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+							bmpResult = copyBitmapFromHbitmap(bitmap);
 							g = Graphics.FromImage(bmpResult);
 							// The source rectangle is the displayed image and the destination is
 							// the bitmap's own size, so DrawImage scales the stroke back down; at
@@ -203,12 +203,16 @@ namespace LormeVik.WallPaperForm
 							ptEnd.Y = e.Y;
 							drawPaintBrush.EndX = ptEnd.X;
 							drawPaintBrush.EndY = ptEnd.Y;
+							Bitmap previousBrushBitmap = paintBrushBitmap;
+							bool previousBrushShown = previousBrushBitmap != null && mainPictureBox.Image == previousBrushBitmap;
 							paintBrushBitmap = new Bitmap(mainPictureBox.Image);
 							Graphics gPaintBrush = Graphics.FromImage(paintBrushBitmap);
 							drawPaintBrush.PaintBrush(gPaintBrush);
 							gPaintBrush.Dispose();
 
 							mainPictureBox.Image = paintBrushBitmap;
+							if (previousBrushShown && previousBrushBitmap != bitmap)
+								previousBrushBitmap.Dispose();
 							// Each segment starts where the previous one ended, which keeps the
 							// stroke joined while the mouse moves.
 							ptStart = ptEnd;
@@ -442,7 +446,7 @@ namespace LormeVik.WallPaperForm
 						g.FillRectangle(selectedBrush, this.internalPictureBox.Left, this.internalPictureBox.Top, this.internalPictureBox.Width, this.internalPictureBox.Height);
 						//(b)  draw back to big picture box
 						g.Dispose();
-						backgroundBitmap = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+						backgroundBitmap = copyBitmapFromHbitmap(bitmap);
 						g = Graphics.FromImage(backgroundBitmap);
 						g.DrawImage(tempBitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), new System.Drawing.Rectangle(0, 0, tempBitmap.Width, tempBitmap.Height), System.Drawing.GraphicsUnit.Pixel);
 						selectedBrush.Dispose();
@@ -464,7 +468,7 @@ namespace LormeVik.WallPaperForm
 						// dismissed afterwards.
 						g.DrawImage(this.internalPictureBox.Image, this.internalPictureBox.Left, this.internalPictureBox.Top, this.internalPictureBox.Width, this.internalPictureBox.Height);
 						g.Dispose();
-						backgroundBitmap = System.Drawing.Image.FromHbitmap(bitmap.GetHbitmap());
+						backgroundBitmap = copyBitmapFromHbitmap(bitmap);
 						g = Graphics.FromImage(backgroundBitmap);
 						g.DrawImage(tempBitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), new System.Drawing.Rectangle(0, 0, tempBitmap.Width, tempBitmap.Height), System.Drawing.GraphicsUnit.Pixel);
 						bitmap = backgroundBitmap;
@@ -896,6 +900,19 @@ namespace LormeVik.WallPaperForm
 			private void swapColorpictureBox_Click(object sender, System.EventArgs e)
 			{
 				swapColor();
+			}
+
+			private static Bitmap copyBitmapFromHbitmap(Bitmap source)
+			{
+				IntPtr hBitmap = source.GetHbitmap();
+				try
+				{
+					return System.Drawing.Image.FromHbitmap(hBitmap);
+				}
+				finally
+				{
+					deleteHBitmap(hBitmap);
+				}
 			}
 		}
 }
