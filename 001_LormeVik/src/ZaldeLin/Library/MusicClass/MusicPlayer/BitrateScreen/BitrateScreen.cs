@@ -228,11 +228,12 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.BitrateScreen
 		{
 			try
 			{
-				System.Drawing.Graphics painter = this.CreateGraphics();
+				using (System.Drawing.Graphics painter = this.CreateGraphics())
+				{
+					painter.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 
-				painter.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
-
-				painter.DrawImage(bitmap, Convert.ToInt32(X), Convert.ToInt32(Y));
+					painter.DrawImage(bitmap, Convert.ToInt32(X), Convert.ToInt32(Y));
+				}
 			}
 			catch
 			{
