@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer;
+using LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.Util;
 using Xunit;
 
 namespace LormeVik.Tests
@@ -112,6 +113,49 @@ namespace LormeVik.Tests
 				panel.Dispose();
 				form.Dispose();
 				// The player keeps the list it opened in the program's playlist folder, which every run shares.
+				File.Delete(Path.Combine(Path.Combine(Application.StartupPath, "playlist"), Path.GetFileName(dir) + ".m3u"));
+				Directory.Delete(dir, true);
+			}
+		}
+
+		/// <summary>
+		/// A second list, with a blank line before its track, is read while a track plays: its track is
+		/// added and measured, and the playing track goes on.
+		/// </summary>
+		[Fact]
+		public void ListWithABlankLineIsReadWhileATrackPlays()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "musicplayer-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string first = Path.Combine(dir, "first.wav");
+			string third = Path.Combine(dir, "third.wav");
+			WriteWav(first, 3.0);
+			WriteWav(third, 2.0);
+			string list = Path.Combine(dir, "one.m3u");
+			File.WriteAllText(list, "#EXTM3U\r\n" + first + "\r\n");
+			string more = Path.Combine(dir, "more.m3u");
+			File.WriteAllText(more, "#EXTM3U\r\n\r\n" + third + "\r\n");
+
+			Form form = new Form();
+			MelrerelMusicPlayerPanel panel = new MelrerelMusicPlayerPanel();
+			form.Controls.Add(panel);
+			form.Show();
+			try
+			{
+				panel.rightClickM3UFile(list);
+				Assert.True(panel.IsPlaying());
+				panel.readPlayList(more, null);
+				Assert.Equal(2, panel.P_PlayList.Count);
+				Assert.Equal(third, ((MusicInfo)panel.P_PlayList[1]).MusicPath);
+				Assert.Equal("0:02", ((MusicInfo)panel.P_PlayList[1]).MusicTime);
+				Assert.True(panel.IsPlaying());
+				Assert.Equal(first, panel.MusicFile);
+			}
+			finally
+			{
+				form.Close();
+				panel.Dispose();
+				form.Dispose();
 				File.Delete(Path.Combine(Path.Combine(Application.StartupPath, "playlist"), Path.GetFileName(dir) + ".m3u"));
 				Directory.Delete(dir, true);
 			}

@@ -66,6 +66,10 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         /// manual stops.
         /// </summary>
         private bool P_AutoStop;
+        /// <summary>
+        /// Number of nested skips past unmeasurable tracks in PlaySelectMusic.
+        /// </summary>
+        private int P_SkipDepth = 0;
         public ArrayList P_PlayList;
         /// <summary>
         /// Tag cache keyed by file path, shared by all lists.
@@ -1213,9 +1217,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         public bool IsClosed() {
             try {
                 // Each state check ORs both players, since one of them is empty at any time. For
-                // this check, closed means mpClosed on the legacy control but media ended on
-                // Windows Media Player.
-                if ( objAxMediaPlayer.PlayState == MediaPlayer.MPPlayStateConstants.mpClosed
+                // this check, closed means mpClosed on the legacy control while Windows Media
+                // Player is neither playing nor paused, or media ended on Windows Media Player.
+                if ( ( objAxMediaPlayer.PlayState == MediaPlayer.MPPlayStateConstants.mpClosed
+                    && objAxWindowsMediaPlayer.playState != WMPPlayState.wmppsPlaying
+                    && objAxWindowsMediaPlayer.playState != WMPPlayState.wmppsPaused )
                     || objAxWindowsMediaPlayer.playState == WMPPlayState.wmppsMediaEnded ) {
                     return true;
                 }else{
@@ -1361,8 +1367,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 MusicInfoSL[P_CurrentMusicInfo.MusicPath] = mi2;
                 P_PlayList[selectNum] = mi2;
                 P_CurrentMusicInfo = mi2;
-                // SetMusicInfo leaves the players on whatever file it measured. Opening the track
-                // here makes the Duration test read this track.
+                // Opening the track here makes the Duration test read this track.
                 openMusicFile(P_CurrentMusicInfo.MusicPath);
                 P_CurrentPlayNum = selectNum;
                 P_CurrentPlaySeq = getPlaySeqByPlayNum(selectNum);
@@ -1397,15 +1402,19 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         P_CurrentMusicInfo.MusicTime = "0";
                     }
                     playListBox1.RefreshList(selectNum);
+                    if ( P_SkipDepth >= P_PlayList.Count ) {
+                        return;
+                    }
+                    P_SkipDepth++;
                     if ( lastnum > P_CurrentPlayNum ) {
                         PlayLastMusic();
                     }else {
                         PlayNextMusic();
                     }
+                    P_SkipDepth--;
                     return;
                 }
-                // Reopened because LoadPlayList and MusicAutoSearch can call SetMusicInfo, which
-                // points the players at other files.
+                // Reopened so that the players hold this track when playback starts.
                 openMusicFile(P_CurrentMusicInfo.MusicPath);
                 this.playMusic();
                 playListBox1.RefreshList();
@@ -1605,6 +1614,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 System.IO.StreamReader sr = new System.IO.StreamReader(playListPath, System.Text.Encoding.Default);
                 string line="";
                 while((line=sr.ReadLine())!=null){
+                    if ( line.Length == 0 ) {
+                        continue;
+                    }
                     if ( line[0] == '#' ) {
                         string otherInfo = line.Trim().Substring(1);
                         if ( System.IO.Directory.Exists(otherInfo) ) {
@@ -1718,7 +1730,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         System.IO.File.Delete(pli.PlayListPath);
                     }
                     P_AutoCreateList.RemoveAt(selectNum);
-                    P_CurrentListIndex = 0;
+                    if ( pli.PlayListPath == P_LastPlayListPath ) {
+                        P_CurrentListIndex = 0;
+                    }else if ( selectNum < P_CurrentListIndex ) {
+                        P_CurrentListIndex--;
+                    }
                     if ( pli.PlayListPath == P_LastPlayListPath ) {
                         playListBox1.UpdateFile() ;
                         P_PlayList.Clear();
@@ -2951,13 +2967,13 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         }
 
         /// <summary>
-        /// Fills mi from tags, and by loading the file to measure its length. For mp3, artist and
-        /// title come from ID3v1 only; a file with only ID3v2 gets none here.
+        /// Fills mi from tags, and its length from a media object, so the players keep the file
+        /// they hold. For mp3, artist and title come from ID3v1 only; a file with only ID3v2 gets
+        /// none here.
         /// </summary>
         private void SetMusicInfo(string filename, ref MusicInfo mi)
         {
             try {
-                string musicFile;
                 System.IO.FileInfo file = new System.IO.FileInfo(filename);
                 FileInfoReadWrite fileinfo = new FileInfoReadWrite(file.FullName);
                 mi.MusicPath = file.FullName ;
@@ -2994,11 +3010,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                             mi.MusicArtist = "";
                             mi.HasTag = false;
                         }
-                        // The mp3 branch leaves the players on this file. The other branches
-                        // reopen the file that was loaded before.
-                        musicFile = this.MusicFile;
-                        openMusicFile(mi.MusicPath);
-                        mi.MusicTime = displayTime(Duration);
+                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
                         break;
                     case ".wma":
                         WmaInfo tagWma;
@@ -3025,32 +3037,20 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         OpenWmaFile(file.FullName);
                         GetFileMpeg(ref Mpegs, file.Length);
                         OpenWmaFile("");
-                        musicFile = this.MusicFile;
-                        openMusicFile(file.FullName);
-                        mi.MusicTime = displayTime(Duration);
-                        openMusicFile(musicFile);
+                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(file.FullName).duration);
 		
                         break;
                     case ".wav":
                         mi.MusicTitle = mi.MusicFileName;
-                        musicFile = this.MusicFile;
-                        openMusicFile(mi.MusicPath);
-                        mi.MusicTime = displayTime(Duration);
-                        openMusicFile(musicFile);
+                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
                         break;
                     case ".mid":
                         mi.MusicTitle = mi.MusicFileName;
-                        musicFile = this.MusicFile;
-                        openMusicFile(mi.MusicPath);
-                        mi.MusicTime = displayTime(Duration);
-                        openMusicFile(musicFile);
+                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
                         break;
                     case ".midi":
                         mi.MusicTitle = mi.MusicFileName;
-                        musicFile = this.MusicFile;
-                        openMusicFile(mi.MusicPath);
-                        mi.MusicTime = displayTime(Duration);
-                        openMusicFile(musicFile);
+                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
                         break;
                     default:
                         GetFileMpeg(ref Mpegs, file.Length);
@@ -3817,7 +3817,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 System.IO.StreamReader sr = new System.IO.StreamReader(playlistFile, System.Text.Encoding.Default);
                 string line="";
                 while((line=sr.ReadLine())!=null){
-                    if ( line[0] == '#' ) {
+                    if ( line.Length > 0 && line[0] == '#' ) {
                         string otherInfo = line.Substring(1) ;
                         if ( System.IO.Directory.Exists(otherInfo) ) {
                             sr.Close();
