@@ -181,6 +181,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.PlayListBox
 				if(System.IO.File.Exists(newFileName))
 				{					
 					MessageBox.Show(Global.Text_FilenameDuplicated,Global.Text_CoOL,MessageBoxButtons.OK,MessageBoxIcon.Exclamation);					
+					hasChanged = false;
 				}
 				else
 				{
