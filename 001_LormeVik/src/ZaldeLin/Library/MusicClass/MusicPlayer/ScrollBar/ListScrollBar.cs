@@ -545,7 +545,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
         {
             try
             {
-                Graphics G = this.CreateGraphics();
+                using (Graphics G = this.CreateGraphics())
+                {
                 G.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
                 switch (EventOf)
                 {
@@ -581,6 +582,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         G.DrawImage(bitmapArrowDownMouseDown, 0, Y, W, H + 2);
                         break;
                 }
+                }
             }
             catch
             {
@@ -590,7 +592,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
         {
             try
             {
-                Graphics G = this.CreateGraphics();
+                using (Graphics G = this.CreateGraphics())
+                {
                 G.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
                 switch (EventOf)
                 {
@@ -625,6 +628,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         G.DrawImage(bitmapArrowUp, 0, Y, W, H + 2);
                         break;
                 }
+                }
             }
             catch
             {
@@ -646,7 +650,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                     Info[1].Name = "Thumb";
                     return;
                 }
-                Graphics G = this.CreateGraphics();
+                using (Graphics G = this.CreateGraphics())
+                {
                 int I;
                 G.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
                 switch (EventOf)
@@ -699,6 +704,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         G.DrawImage(bitmapBottom, 0, Y + H - bitmapBottom.Height + 1);
                         break;
                 }
+                }
             }
             catch
             {
@@ -709,7 +715,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
         {
             try
             {
-                Graphics G = this.CreateGraphics();
+                using (Graphics G = this.CreateGraphics())
+                {
                 G.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
                 switch (EventOf)
                 {
@@ -747,6 +754,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Info[2].Name = "Shaft Above";
                         break;
                 }
+                }
             }
             catch
             {
@@ -758,7 +766,8 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
             try
             {
 
-                Graphics G = this.CreateGraphics();
+                using (Graphics G = this.CreateGraphics())
+                {
                 G.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
                 switch (EventOf)
                 {
@@ -792,6 +801,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Info[3].Y2 = Y + H;
                         Info[3].Name = "Shaft Below";
                         break;
+                }
                 }
             }
             catch
@@ -1587,9 +1597,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         break;
                     case Keys.Right:
                         break;
+                    default:
+                        return base.ProcessDialogKey(keyData);
                 }
-                // Returns true for every key, including the ones not handled, so the base class
-                // never processes them. Tab does not move focus out of this control.
+                // The listed keys are reported as handled; any other key, such as Tab, gets the
+                // base class's handling.
                 return true;
             }
             catch
