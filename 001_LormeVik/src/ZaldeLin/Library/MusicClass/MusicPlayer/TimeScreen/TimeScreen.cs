@@ -338,9 +338,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.TimeScreen
 		{
 			try
 			{
-				Graphics g = this.CreateGraphics();
-				g.SmoothingMode = SmoothingMode.HighQuality;
-				g.DrawImage(bitmap,X,Y);
+				using (Graphics g = this.CreateGraphics())
+				{
+					g.SmoothingMode = SmoothingMode.HighQuality;
+					g.DrawImage(bitmap,X,Y);
+				}
 			}
 			catch
 			{}
