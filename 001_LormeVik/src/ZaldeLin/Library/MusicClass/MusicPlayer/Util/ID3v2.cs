@@ -76,7 +76,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.Util {
             // Each size byte carries 7 bits. The 10 added bytes are the header itself, so
             // headerSize counts from the start of the file. Example: 00 00 02 01 gives 2*128 + 1 +
             // 10 = 267.
-            headerSize = ((headSize[0] & 0x7F) * 0x200000) + ((headSize[1] & 0x7F) * 0x400) + ((headSize[2] & 0x7F) * 0x80) + (headSize[3] & 0x7F) + 10; //get the header size
+            headerSize = ((headSize[0] & 0x7F) * 0x200000) + ((headSize[1] & 0x7F) * 0x4000) + ((headSize[2] & 0x7F) * 0x80) + (headSize[3] & 0x7F) + 10; //get the header size
             // Matches the 10 header bytes already consumed, so readSize and headerSize use the
             // same origin.
             readSize = 10;
