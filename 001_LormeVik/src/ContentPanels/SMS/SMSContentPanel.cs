@@ -712,8 +712,7 @@ namespace LormeVik.ContentPanels.SMS
 
         private void loadData(int x)
         {
-            // If the directory lookup throws, data keeps the previous category's lines and the
-            // grid is not refreshed, though the page is already reset to 1.
+            // If the directory lookup throws, the list comes up empty on page 1.
             try
             {
                 // Every new category starts on page 1, and the page box shows that before any
@@ -793,6 +792,8 @@ namespace LormeVik.ContentPanels.SMS
             }
             catch
             {
+                data = new System.Collections.ArrayList();
+                refreshData();
             }
             
         }
