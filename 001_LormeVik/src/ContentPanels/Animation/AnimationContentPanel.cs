@@ -675,7 +675,8 @@ namespace LormeVik.ContentPanels.Animation
 		private void latestDataGrid_DoubleClick(object sender, System.EventArgs e)
 		{
 			// The grid row number is used directly as a table row index. Sorting is turned off in
-			// the style, so the two stay aligned. With no rows this index throws.
+			// the style, so the two stay aligned. With no rows there is nothing to open.
+			if (latestDataGrid.CurrentCell.RowNumber >= latestDataTable.Rows.Count) return;
 			string strFile = latestDataTable.Rows[latestDataGrid.CurrentCell.RowNumber][0].ToString();
 			strFile = strFile.Substring(strFile.LastIndexOf(Path.DirectorySeparatorChar));
 			// diyDialog must be set through setDiyDialog before any double-click, or this call
@@ -685,6 +686,7 @@ namespace LormeVik.ContentPanels.Animation
 
 		private void hotDataGrid_DoubleClick(object sender, System.EventArgs e)
 		{
+			if (hotDataGrid.CurrentCell.RowNumber >= hotDataTable.Rows.Count) return;
 			string strFile = hotDataTable.Rows[hotDataGrid.CurrentCell.RowNumber][0].ToString();
 			strFile = strFile.Substring(strFile.LastIndexOf(Path.DirectorySeparatorChar));
 			diyDialog.showVideoPanel();

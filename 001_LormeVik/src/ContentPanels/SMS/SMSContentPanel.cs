@@ -868,18 +868,21 @@ namespace LormeVik.ContentPanels.SMS
             // These handlers use the public diyDialog field, not objDIYDialog from setDIYDialog,
             // so diyDialog must be assigned before any double-click. The SMS editor is opened
             // before its text is set.
+            if (this.latestDataGrid.CurrentCell.RowNumber >= latestDataTable.Rows.Count) return;
             diyDialog.picBoxDIYSMS_Click(sender, e);
             diyDialog.getSMSMessageBoxPanel().setMessageText(latestDataTable.Rows[this.latestDataGrid.CurrentCell.RowNumber][0].ToString());
         }
 
         private void hotDataGrid_DoubleClick(object sender, System.EventArgs e)
         {
+            if (this.hotDataGrid.CurrentCell.RowNumber >= hotDataTable.Rows.Count) return;
             diyDialog.picBoxDIYSMS_Click(sender, e);
             diyDialog.getSMSMessageBoxPanel().setMessageText(hotDataTable.Rows[this.hotDataGrid.CurrentCell.RowNumber][0].ToString());
         }
 
         private void smsContentDataGrid_DoubleClick(object sender, System.EventArgs e)
         {
+            if (this.smsContentDataGrid.CurrentCell.RowNumber >= smsContentDataTable.Rows.Count) return;
             diyDialog.picBoxDIYSMS_Click(sender, e);
             // The row index comes from the current page's table, not from data, because the table
             // holds only that page's lines.
