@@ -740,67 +740,88 @@ namespace LormeVik.ContentPanels.Animation
 
 	 private void coolButton3_Click(object sender, System.EventArgs e)
 		{
-			 diyDialog.showVideoPanel();
+			showPicture(3);
 		}
 
 		private void coolButton4_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(4);
 		}
 
 		private void coolButton5_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(5);
 		}
 
 		private void coolButton6_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(6);
 		}
 
 		private void coolButton7_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(7);
 		}
 
 		private void coolButton8_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(8);
 		}
 
 		private void coolButton9_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(9);
 		}
 
 		private void coolButton10_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(10);
 		}
 
 		private void coolButton11_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(11);
 		}
 
 		private void coolButton12_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(12);
 		}
 		
 		private void coolButton13_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(13);
 		}
 
 		private void coolButton14_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(14);
 		}
 
 		private void coolButton15_Click(object sender, System.EventArgs e)
 		{
-			diyDialog.showVideoPanel();
+			showPicture(15);
+		}
+
+		/// <summary>
+		/// A star category opens the star's own pictures, as buttons 0 to 2 do; any other
+		/// category opens the animation editor.
+		/// </summary>
+		private void showPicture(int i)
+		{
+			try{
+				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
+					string temp=(string)realFilename[i];
+					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
+					temp=temp.Substring(0,temp.IndexOf("."));
+					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
+					starPanel1.BringToFront();
+					starPanel1.Visible=true;
+				} else {
+					diyDialog.showVideoPanel();
+				}
+			}
+			catch{}
 		}
 
 		#endregion
