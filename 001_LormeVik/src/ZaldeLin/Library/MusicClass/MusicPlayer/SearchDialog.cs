@@ -428,7 +428,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                     while ((sLine = objReader.ReadLine()) != null)
                     {
                         sLine = objReader.ReadLine();
-                        if (sLine != null && sLine[0] == '#')
+                        if (sLine != null && sLine.Length > 0 && sLine[0] == '#')
                         {
                             folderpath = sLine.Substring(1, sLine.Length - 1);
                         }
