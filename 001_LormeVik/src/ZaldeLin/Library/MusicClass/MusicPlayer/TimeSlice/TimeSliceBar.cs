@@ -528,6 +528,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.TimeSlice
 #endregion
 
 				}
+				g1.Dispose();
 			}
 			catch{}
 		}
@@ -615,6 +616,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.TimeSlice
 #endregion
 
 				}
+				g1.Dispose();
 			}
 			catch{}
 		}
@@ -697,6 +699,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.TimeSlice
 					#endregion
 #endregion
 				}
+				g1.Dispose();
 			}
 			catch{}
 		}
