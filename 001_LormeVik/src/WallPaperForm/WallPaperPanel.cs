@@ -493,6 +493,7 @@ enum wpfunction : int{
                 finalerrmsg = errmsg.Substring(1, (errmsg.Length - 1));
                 if (!errmsg.StartsWith("0"))
                     finalerrmsg += " " + filname;
+                Library.Common.onOwnThread(this, delegate { MessageBox.Show(finalerrmsg); }, false);
             }
         }
 

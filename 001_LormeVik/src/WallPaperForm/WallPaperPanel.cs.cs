@@ -158,9 +158,12 @@ namespace LormeVik.WallPaperForm
                             g.DrawImage(coolImage.TheBitmap, new Rectangle(0, 0, coolImage.Width, coolImage.Height));
                             bitmapToVicimage(bitmap, t);
                             int ret = vicwinex.saveimagefile(fileName, t);
-                            // Both flags are cleared before the save result is checked.
-                            boolCanDisposeWallPaper = false;
-                            boolSaveWallPaper = false;
+                            // Both flags are cleared only when the save succeeds.
+                            if (ret == 0)
+                            {
+                                boolCanDisposeWallPaper = false;
+                                boolSaveWallPaper = false;
+                            }
                             if (ret != 0)
                                 error_handler(ret, fileName);
                         }
@@ -204,7 +207,7 @@ namespace LormeVik.WallPaperForm
 
                 // The result is drawn onto a new bitmap built from an HBITMAP of the current one,
                 // then colour-converted before it replaces the live bitmap.
-                Bitmap dstBmp = Image.FromHbitmap(bitmap.GetHbitmap());
+                Bitmap dstBmp = copyBitmapFromHbitmap(bitmap);
                 graphics = Graphics.FromImage(dstBmp);
                 graphics.DrawImage(srcBmp, new Rectangle(0, 0, bitmap.Width, bitmap.Height), new Rectangle(0,
                     0, srcBmp.Width, srcBmp.Height), GraphicsUnit.Pixel);
