@@ -1,4 +1,4 @@
-/* Stands in for the Win32 gdi32 calls of DrawTools.FloodFill (001_LormeVik/src/WallPaperForm/
+/* Stands in for the Win32 gdi32 calls of DrawTools.FloodFill (LormeVik/src/WallPaperForm/
  * DrawAlgorithom.cs). There is no GDI here, so there is no flood fill: the calls return, the
  * "DIB section" is the picture's own bitmap last selected into a DC, and the paint bucket leaves
  * the picture as it was. Built with user32.c into libuser32.so by native.targets, mapped by App.config. */

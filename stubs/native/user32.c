@@ -1,5 +1,5 @@
 /* Stands in for the Win32 user32/kernel32 calls the program makes on its start path
- * (002_RalnoTra/src/Module.cs: GetLastInputInfo, GetTickCount, GetLastError; MainForm:
+ * (RalnoTra/src/Module.cs: GetLastInputInfo, GetTickCount, GetLastError; MainForm:
  * GetWindow, SendMessage). Idle time comes from the X server's screen saver extension.
  * Built by stubs/native/native.targets into libuser32.so, mapped by the dllmaps in App.config. */
 #include <stddef.h>
