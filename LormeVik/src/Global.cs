@@ -162,7 +162,7 @@ namespace LormeVik
 		public static LormeVik.IM.IMFileTreeView fileTreeView;
 		public static CooLProtocol1 ccp;
 		public static CooLProtocol1 ccp2 = new CooLProtocol1();
-		public static CooLProtocol1 cydevex2 = new CooLProtocol1();
+		public static CooLProtocol1 addrBookProtocol = new CooLProtocol1();
 		public static Thread IMThread;
 		public static int IMPacketLoss = 0;
 		public static string IMSENDER = "";

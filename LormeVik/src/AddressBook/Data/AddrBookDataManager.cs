@@ -70,12 +70,12 @@ namespace LormeVik.AddressBook.Data
                     objDirInfo.Create();
 
                 // Ensure Protocol Instance
-                if (Global.cydevex2 == null)
-                    Global.cydevex2 = new CooLProtocol1();
+                if (Global.addrBookProtocol == null)
+                    Global.addrBookProtocol = new CooLProtocol1();
 
                 // Download Server Address Book File
                 string downloadFileName = AddrBookGlobal.serverAddrBookDir + Global.mobileNo;
-                bool downloaded = Global.cydevex2.downloadAddressBook(downloadFileName);
+                bool downloaded = Global.addrBookProtocol.downloadAddressBook(downloadFileName);
 
                 if (downloaded)
                     File.Move(downloadFileName, AddrBookGlobal.addrBookFilePath + Global.mobileNo);
@@ -535,7 +535,7 @@ namespace LormeVik.AddressBook.Data
 
                     // If the upload throws, boolHasModified stays true, so the next call saves and
                     // uploads again.
-                    Global.cydevex2.uploadAddressBook(Global.mobileNo);
+                    Global.addrBookProtocol.uploadAddressBook(Global.mobileNo);
 
                     // Sleep 1000ms
                     Thread.Sleep(1000);
