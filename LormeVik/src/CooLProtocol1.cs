@@ -1194,7 +1194,7 @@ namespace LormeVik
             this.data = serverFile;
             this.dataType = 8;
 
-            this.connect(30000);
+            this.connect(Global.RECEIVETIMEOUT);
             int temp = this.send(false);
             if (temp < 1)
             {
@@ -1398,24 +1398,24 @@ namespace LormeVik
                             this.mobileNo = newMobileNo;
                         }
                     }
-                    temp = 1;
+                    temp = (int)LoginConst.LOGINOK;
                 }
                 else if (token == "E0001")
-                    temp = 0;
+                    temp = (int)LoginConst.WRONGPASSWORD;
                 else if (token == "M0007")
-                    temp = 2;
+                    temp = (int)LoginConst.LOGINIGNORE;
                 else if (token == "E0013")
-                    temp = -3;
+                    temp = (int)LoginConst.ACCOUNTDISABLE;
                 else if (token == "E0023")
-                    temp = -23;
+                    temp = (int)LoginConst.POPSERVERLOSES;
                 else
-                    temp = -1;
+                    temp = (int)LoginConst.UNABLETOCONNECTCOOLSERVER;
             }
             catch (Exception exp)
             {
                 if (Global.Debug > 0)
                     MessageBox.Show("34::login = " + exp.ToString());
-                temp = -1;
+                temp = (int)LoginConst.UNABLETOCONNECTCOOLSERVER;
             }
 
 
@@ -2222,7 +2222,7 @@ namespace LormeVik
                     this.dataType = 8;
 
                     int noOFDest = Common.CountSubString(destination, ',');
-                    this.connect((int)(noOFDest * 1000));
+                    this.connect(noOFDest * 1000);
                     temp = this.send(false);
                     if (temp < 1)
                     {

@@ -581,7 +581,7 @@ namespace LormeVik.IM
 		/// <returns></returns>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData) 
 		{
-			if(msg.Msg == 0x100 || msg.Msg == 0x104) 
+			if(msg.Msg == Global.WM_KEYDOWN || msg.Msg == Global.WM_SYSKEYDOWN) 
 			{
 				switch(keyData) 
 				{

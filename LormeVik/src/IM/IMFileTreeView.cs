@@ -238,7 +238,6 @@ namespace LormeVik.IM {
 				TreeNodeCollection nodes = this.treeView.Nodes;
 				foreach (TreeNode n in nodes) {
 					if (n.Text == group) {
-						int count = (int) n.Nodes.Count;
 						n.Nodes.Add(memberNode);
 						firstFolder=true;
 						break;
@@ -765,7 +764,7 @@ namespace LormeVik.IM {
 							continue;
 						}
 						
-						if(!Global.fileTransfer.download(fileKey, savedFile, (int) size, false)) {
+						if(!Global.fileTransfer.download(fileKey, savedFile, size, false)) {
 							failDownload.Add(n);
 							continue;
 						}
@@ -839,7 +838,7 @@ namespace LormeVik.IM {
 						if(Global.fileTransfer==null) {
 							Global.fileTransfer = new FileTransfer();
 						}
-						if(!Global.fileTransfer.download(fileKey, savedFile, (int) size, true)) {
+						if(!Global.fileTransfer.download(fileKey, savedFile, size, true)) {
 							failDownload.Add(n);
 							continue;
 						}
@@ -1305,8 +1304,8 @@ namespace LormeVik.IM {
 				if(x1.Length<1 || y1.Length<1) {
 					return;
 				}
-				int x= (int) int.Parse(x1);
-				int y= (int) int.Parse(y1);
+				int x= int.Parse(x1);
+				int y= int.Parse(y1);
 
 				// Keeps the window inside the virtual screen measured from 0,0. Example: screen
 				// width 1920, window 400 wide, saved X 1800 gives 1520.

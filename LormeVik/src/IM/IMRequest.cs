@@ -176,8 +176,7 @@ namespace LormeVik.IM
 					data = dataString.Substring(startPos);
 					// The ISO text is turned back into Latin-1 bytes and reread as UTF-16, so
 					// every two characters become one: 8 characters give 4.
-					byte[] teststrbyte = System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(data);
-					data = System.Text.Encoding.Unicode.GetString(teststrbyte);
+					data = System.Text.Encoding.Unicode.GetString(System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(data));
 				}else{
 					startPos = dataString.LastIndexOf(Global.InviteString)+Global.InviteString.Length;
 					data = dataString.Substring(startPos);

@@ -2118,7 +2118,7 @@ namespace LormeVik.ImageViewer
 		{
 			// 0x0100 and 0x0104 are WM_KEYDOWN and WM_SYSKEYDOWN. Handling both lets Alt-modified
 			// presses reach the switch too.
-			if ( msg.Msg == 0x0100 || msg.Msg == 0x0104)
+			if ( msg.Msg == Global.WM_KEYDOWN || msg.Msg == Global.WM_SYSKEYDOWN)
 			{
 				switch ( keyData )
 				{

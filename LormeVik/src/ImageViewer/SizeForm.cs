@@ -718,7 +718,7 @@ namespace LormeVik.ImageViewer
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			if (msg.Msg == 0x100 || msg.Msg == 0x104) {
+			if (msg.Msg == Global.WM_KEYDOWN || msg.Msg == Global.WM_SYSKEYDOWN) {
 				switch (keyData) {
 					case Keys.Enter:
 						buttonOK_Click(null, null);

@@ -1797,16 +1797,16 @@ namespace LormeVik.UsersForm.TreeView
 							{
 								if((d.CanViewOnline & 4) > 0)	// valid blacklist
 								{
-									bufferString += (string)Global.Text_BlackList;
+									bufferString += Global.Text_BlackList;
 									if((d.CanViewOnline & 2) > 0 )
-										bufferString += " " + (string)Global.Text_Friend;
+										bufferString += " " + Global.Text_Friend;
 								}
 								else if(d.CanViewOnline == 0)	// stranger
-									bufferString += (string)Global.Text_Stranger;
+									bufferString += Global.Text_Stranger;
 								else if(d.CanViewOnline == 1) // wait for approve
-									bufferString += (string)Global.Text_WaitForApproval;
+									bufferString += Global.Text_WaitForApproval;
 								else if(d.CanViewOnline == 3)	// friend
-									bufferString += (string)Global.Text_Friend;
+									bufferString += Global.Text_Friend;
 							}
 						}
 
