@@ -67,7 +67,7 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
         /// <summary>
         /// Backing list for the Scroll event. Null while nobody is subscribed.
         /// </summary>
-        private ScrollEventHandler bd; //Delegate
+        private ScrollEventHandler scrollHandlers; //Delegate
         private Timer PageUp;
         private Timer PageDown;
         private ControlInfo[] Info;
@@ -182,9 +182,9 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
         /// </summary>
         public delegate void ScrollEventHandler();
         public event ScrollEventHandler Scroll {
-            add { bd += value; }
+            add { scrollHandlers += value; }
             // ReSharper disable once DelegateSubtraction
-            remove { bd -= value; }
+            remove { scrollHandlers -= value; }
         }
         #endregion
 
@@ -760,8 +760,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                 }
 
                 // Scroll carries no arguments, so handlers read Value.
-                if (bd != null) {
-                    bd();
+                if (scrollHandlers != null) {
+                    scrollHandlers();
                 }
             }
         } //Move_ShaftDown
@@ -789,8 +789,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     Draw_Shaft_Below(0, Y + Info[1].H + 1, Width, Height - 18 - Info[1].Y - Info[1].H, ControlEvents.None);
                 }
 
-                if (bd != null) {
-                    bd();
+                if (scrollHandlers != null) {
+                    scrollHandlers();
                 }
             }
         } //Move_ThumbDown
@@ -819,8 +819,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     Draw_Shaft_Below(0, Y + Info[1].H + 1, Width, Height - 18 - Info[1].Y - Info[1].H, ControlEvents.None);
                 }
 
-                if (bd != null) {
-                    bd();
+                if (scrollHandlers != null) {
+                    scrollHandlers();
                 }
             }
         } //Move_ShaftUp
@@ -848,8 +848,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     Draw_Shaft_Below(0, Y + Info[1].H + 1, Width, Height - 18 - Info[1].Y - Info[1].H, ControlEvents.None);
                 }
 
-                if (bd != null) {
-                    bd();
+                if (scrollHandlers != null) {
+                    scrollHandlers();
                 }
             }
         } //Move_ThumbUp
@@ -872,8 +872,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                         ControlEvents.None);
 
                     Value = Minimum;
-                    if (bd != null) {
-                        bd();
+                    if (scrollHandlers != null) {
+                        scrollHandlers();
                     }
                 }
             }
@@ -886,8 +886,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                     Draw_Shaft_Below(0, 0, Width, 0, ControlEvents.None);
 
                     Value = Maximum;
-                    if (bd != null) {
-                        bd();
+                    if (scrollHandlers != null) {
+                        scrollHandlers();
                     }
                 }
             }
@@ -906,8 +906,8 @@ namespace LormeVik.ContentPanels.MMS.DataGrid {
                 // 246, so a thumb at Y 141 gives 100 / 246 * 123 = 50 with Maximum 100.
                 Value = (int)Math.Round(((double)Maximum) / m * (Info[1].Y - 17 - 1));
 
-                if (bd != null) {
-                    bd();
+                if (scrollHandlers != null) {
+                    scrollHandlers();
                 }
             }
         } //ThumbMover

@@ -7,7 +7,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 {
 	/// <summary>
 	/// A vertical scroll bar painted from embedded images. Its part rectangles in Info drive both
-	/// hit testing and drawing, so a part's rectangle must be updated whenever that part is drawn.
+	/// hit testing and drawing, so a part's rectangle must scrollHandlers updated whenever that part is drawn.
 	/// </summary>
 	public class LatestScrollBar : UserControl
 	{
@@ -126,14 +126,14 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			{
 				lock (this)
 				{
-					this.be = (LatestScrollBar.ScrollEventHandler)Delegate.Combine(this.be, value);
+					this.scrollHandlers = (LatestScrollBar.ScrollEventHandler)Delegate.Combine(this.scrollHandlers, value);
 				}
 			}
 			remove
 			{
 				lock (this)
 				{
-					this.be = (LatestScrollBar.ScrollEventHandler)Delegate.Remove(this.be, value);
+					this.scrollHandlers = (LatestScrollBar.ScrollEventHandler)Delegate.Remove(this.scrollHandlers, value);
 				}
 			}
 		}
@@ -252,10 +252,10 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			this.Info[0].X2 = x + w;
 			this.Info[0].Y2 = y + h;
 			this.Info[0].Name = "ALL";
-			int num = this.Get_Thumb_Height();
+			int thumbHeight = this.Get_Thumb_Height();
 			x = 0;
 			y = 17;
-			h = num;
+			h = thumbHeight;
 			w = base.Width;
 			this.Info[1].X = x;
 			this.Info[1].Y = y;
@@ -280,13 +280,13 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			// The shaft below starts one pixel after the thumb because the thumb's bottom cap is
 			// drawn one pixel lower. With a height of 330 it starts at 17 + 51 = 68 and is 330 -
 			// 34 - 51 = 245 tall.
-			if (num > 0)
+			if (thumbHeight > 0)
 			{
-				num++;
+				thumbHeight++;
 			}
 			x = 0;
-			y = 17 + num;
-			h = base.Height - 34 - num;
+			y = 17 + thumbHeight;
+			h = base.Height - 34 - thumbHeight;
 			w = base.Width;
 			this.Info[3].X = x;
 			this.Info[3].Y = y;
@@ -324,66 +324,66 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 
 		private void ReDraw()
 		{
-			int num = this.Info[1].X;
-			int num2 = this.Info[1].Y;
-			int num3 = this.Info[1].H;
-			int num4 = this.Info[1].W;
-			this.Info[1].X = num;
-			this.Info[1].Y = num2;
-			this.Info[1].H = num3;
-			this.Info[1].W = num4;
-			this.Info[1].X2 = num + num4;
-			this.Info[1].Y2 = num2 + num3;
+			int x = this.Info[1].X;
+			int y = this.Info[1].Y;
+			int h = this.Info[1].H;
+			int w = this.Info[1].W;
+			this.Info[1].X = x;
+			this.Info[1].Y = y;
+			this.Info[1].H = h;
+			this.Info[1].W = w;
+			this.Info[1].X2 = x + w;
+			this.Info[1].Y2 = y + h;
 			this.Info[1].Name = "Thumb";
-			this.Draw_Thumb(num, num2, num4, num3, LatestScrollBar.ControlEvents.None);
-			num = this.Info[2].X;
-			num2 = this.Info[2].Y;
-			num3 = this.Info[2].H;
-			num4 = this.Info[2].W;
-			this.Info[2].X = num;
-			this.Info[2].Y = num2;
-			this.Info[2].H = num3;
-			this.Info[2].W = num4;
-			this.Info[2].X2 = num + num4;
-			this.Info[2].Y2 = num2 + num3;
+			this.Draw_Thumb(x, y, w, h, LatestScrollBar.ControlEvents.None);
+			x = this.Info[2].X;
+			y = this.Info[2].Y;
+			h = this.Info[2].H;
+			w = this.Info[2].W;
+			this.Info[2].X = x;
+			this.Info[2].Y = y;
+			this.Info[2].H = h;
+			this.Info[2].W = w;
+			this.Info[2].X2 = x + w;
+			this.Info[2].Y2 = y + h;
 			this.Info[2].Name = "Shaft Above";
-			this.Draw_Shaft_Above(num, num2, num4, num3, LatestScrollBar.ControlEvents.None);
-			num = this.Info[3].X;
-			num2 = this.Info[3].Y;
-			num3 = this.Info[3].H;
-			num4 = this.Info[3].W;
-			this.Info[3].X = num;
-			this.Info[3].Y = num2;
-			this.Info[3].H = num3;
-			this.Info[3].W = num4;
-			this.Info[3].X2 = num + num4;
-			this.Info[3].Y2 = num2 + num3;
+			this.Draw_Shaft_Above(x, y, w, h, LatestScrollBar.ControlEvents.None);
+			x = this.Info[3].X;
+			y = this.Info[3].Y;
+			h = this.Info[3].H;
+			w = this.Info[3].W;
+			this.Info[3].X = x;
+			this.Info[3].Y = y;
+			this.Info[3].H = h;
+			this.Info[3].W = w;
+			this.Info[3].X2 = x + w;
+			this.Info[3].Y2 = y + h;
 			this.Info[3].Name = "Shaft Below";
-			this.Draw_Shaft_Below(num, num2, num4, num3, LatestScrollBar.ControlEvents.None);
-			num = this.Info[4].X;
-			num2 = this.Info[4].Y;
-			num3 = this.Info[4].H;
-			num4 = this.Info[4].W;
-			this.Info[4].X = num;
-			this.Info[4].Y = num2;
-			this.Info[4].H = num3;
-			this.Info[4].W = num4;
-			this.Info[4].X2 = num + num4;
-			this.Info[4].Y2 = num2 + num3;
+			this.Draw_Shaft_Below(x, y, w, h, LatestScrollBar.ControlEvents.None);
+			x = this.Info[4].X;
+			y = this.Info[4].Y;
+			h = this.Info[4].H;
+			w = this.Info[4].W;
+			this.Info[4].X = x;
+			this.Info[4].Y = y;
+			this.Info[4].H = h;
+			this.Info[4].W = w;
+			this.Info[4].X2 = x + w;
+			this.Info[4].Y2 = y + h;
 			this.Info[4].Name = "Arrow Down";
-			this.Draw_Arrow_Down(num, num2, num4, num3, LatestScrollBar.ControlEvents.None);
-			num = this.Info[5].X;
-			num2 = this.Info[5].Y;
-			num3 = this.Info[5].H;
-			num4 = this.Info[5].W;
-			this.Info[5].X = num;
-			this.Info[5].Y = num2;
-			this.Info[5].H = num3;
-			this.Info[5].W = num4;
-			this.Info[5].X2 = num + num4;
-			this.Info[5].Y2 = num2 + num3;
+			this.Draw_Arrow_Down(x, y, w, h, LatestScrollBar.ControlEvents.None);
+			x = this.Info[5].X;
+			y = this.Info[5].Y;
+			h = this.Info[5].H;
+			w = this.Info[5].W;
+			this.Info[5].X = x;
+			this.Info[5].Y = y;
+			this.Info[5].H = h;
+			this.Info[5].W = w;
+			this.Info[5].X2 = x + w;
+			this.Info[5].Y2 = y + h;
 			this.Info[5].Name = "Arrow Up";
-			this.Draw_Arrow_Up(num, num2, num4, num3, LatestScrollBar.ControlEvents.None);
+			this.Draw_Arrow_Up(x, y, w, h, LatestScrollBar.ControlEvents.None);
 		}
 
 		private int Get_Thumb_Height()
@@ -679,13 +679,13 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 		{
 			Bitmap bitmap = (Bitmap)b.Clone();
 			b = new Bitmap(nWidth, nHeight, bitmap.PixelFormat);
-			double num = (double)bitmap.Width / (double)nWidth;
-			double num2 = (double)bitmap.Height / (double)nHeight;
+			double xFactor = (double)bitmap.Width / (double)nWidth;
+			double yFactor = (double)bitmap.Height / (double)nHeight;
 			for (int i = 0; i < b.Width; i++)
 			{
 				for (int j = 0; j < b.Height; j++)
 				{
-					b.SetPixel(i, j, bitmap.GetPixel((int)Math.Floor((double)i * num), (int)Math.Floor((double)j * num2)));
+					b.SetPixel(i, j, bitmap.GetPixel((int)Math.Floor((double)i * xFactor), (int)Math.Floor((double)j * yFactor)));
 				}
 			}
 			return b;
@@ -730,12 +730,12 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				// The proportional formula would give 263 here.
 				if (this.Value == this.Maximum)
 				{
-					int num = this.Info[4].Y - this.Info[1].H - 1;
-					// The thumb must be drawn first. The shaft calls below read the updated
+					int thumbY = this.Info[4].Y - this.Info[1].H - 1;
+					// The thumb must scrollHandlers drawn first. The shaft calls below read the updated
 					// Info[1].Y to size the gap above and below the new thumb position.
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.OnMouseDown);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.OnMouseDown);
 				}
 				else
 				{
@@ -743,14 +743,14 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 					// arrows. With a height of 330 the down arrow is at 313 and the thumb is 50
 					// tall, so the track is 313 - 50 - 17 = 246. Value 50 of 100 gives round(0.5 *
 					// 246 + 17) = 140.
-					int num = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
+					int thumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.OnMouseDown);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.OnMouseDown);
 				}
-				if (this.be != null)
+				if (this.scrollHandlers != null)
 				{
-					this.be();
+					this.scrollHandlers();
 				}
 			}
 		}
@@ -769,21 +769,21 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				}
 				if (this.Value == this.Maximum)
 				{
-					int num = this.Info[4].Y - this.Info[1].H - 1;
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
+					int thumbY = this.Info[4].Y - this.Info[1].H - 1;
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
 				else
 				{
-					int num = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
+					int thumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
-				if (this.be != null)
+				if (this.scrollHandlers != null)
 				{
-					this.be();
+					this.scrollHandlers();
 				}
 			}
 		}
@@ -802,21 +802,21 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				}
 				if (this.Value == 0)
 				{
-					int num = 17;
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
+					int thumbY = 17;
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, 0, LatestScrollBar.ControlEvents.OnMouseDown);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
 				else
 				{
-					int num = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
+					int thumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.OnMouseDown);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
-				if (this.be != null)
+				if (this.scrollHandlers != null)
 				{
-					this.be();
+					this.scrollHandlers();
 				}
 			}
 		}
@@ -835,21 +835,21 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				}
 				if (this.Value == 0)
 				{
-					int num = 17;
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
+					int thumbY = 17;
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Above(0, 17, base.Width, 0, LatestScrollBar.ControlEvents.None);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
 				else
 				{
-					int num = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
-					this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
+					int thumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
+					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
-					this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
+					this.Draw_Shaft_Below(0, thumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
-				if (this.be != null)
+				if (this.scrollHandlers != null)
 				{
-					this.be();
+					this.scrollHandlers();
 				}
 			}
 		}
@@ -861,10 +861,10 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			// accepted move. MeterY is only advanced in the middle branch, so once the thumb is
 			// clamped at an end, the cursor has to come back past the anchor before the thumb
 			// moves again.
-			int num = point.Y + this.Info[1].Y - this.MeterY;
+			int y = point.Y + this.Info[1].Y - this.MeterY;
 			// Upper clamp: the thumb snaps to the top of the track at 17, and Value becomes
 			// Minimum. Nothing is redrawn or raised if the thumb is already there.
-			if (num <= 18)
+			if (y <= 18)
 			{
 				if (this.Info[1].Y != 17)
 				{
@@ -872,16 +872,16 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 					this.Draw_Shaft_Above(0, 0, base.Width, 0, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Below(0, this.Info[1].H + 18, base.Width, base.Height - 18 - 17 - this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Value = this.Minimum;
-					if (this.be != null)
+					if (this.scrollHandlers != null)
 					{
-						this.be();
+						this.scrollHandlers();
 					}
 				}
 				return;
 			}
 			// Lower clamp: the thumb snaps to Height - H - 18, which is 262 for a height of 330
 			// and a thumb of 50, and Value becomes Maximum.
-			if (num >= base.Height - this.Info[1].H - 19)
+			if (y >= base.Height - this.Info[1].H - 19)
 			{
 				if (this.Info[1].Y != base.Height - this.Info[1].H - 18)
 				{
@@ -889,25 +889,25 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Below(0, 0, base.Width, 0, LatestScrollBar.ControlEvents.None);
 					this.Value = this.Maximum;
-					if (this.be != null)
+					if (this.scrollHandlers != null)
 					{
-						this.be();
+						this.scrollHandlers();
 					}
 				}
 				return;
 			}
-			this.Draw_Thumb(this.Info[1].X, num, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
+			this.Draw_Thumb(this.Info[1].X, y, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 			this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
-			this.Draw_Shaft_Below(0, num + this.Info[1].H + 1, base.Width, base.Height - 18 - num - this.Info[1].H, LatestScrollBar.ControlEvents.None);
+			this.Draw_Shaft_Below(0, y + this.Info[1].H + 1, base.Width, base.Height - 18 - y - this.Info[1].H, LatestScrollBar.ControlEvents.None);
 			this.MeterY = point.Y;
-			int num2 = base.Height - 34 - this.Info[1].H;
+			int trackHeight = base.Height - 34 - this.Info[1].H;
 			// Maps the thumb top back to a value over the free track. With a height of 330 the
 			// free track is 330 - 34 - 50 = 246, so a thumb top of 141 gives round(100 / 246 *
 			// 123) = 50. The exact ends come from the two clamps above, not from this line.
-			this.Value = (int)Math.Round((double)this.Maximum / (double)num2 * (double)(this.Info[1].Y - 17 - 1));
-			if (this.be != null)
+			this.Value = (int)Math.Round((double)this.Maximum / (double)trackHeight * (double)(this.Info[1].Y - 17 - 1));
+			if (this.scrollHandlers != null)
 			{
-				this.be();
+				this.scrollHandlers();
 			}
 		}
 
@@ -974,28 +974,27 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 			// guard covers moves, leaves, releases and key ups.
 			if (this.intTotalNumOfRows >= this.intRowsDisplay)
 			{
-				int num = this.CursorPOS();
-				int num2 = num;
-				if (num2 != 1)
+				int controlSelected = this.CursorPOS();
+				if (controlSelected != 1)
 				{
-					if (num2 != 2)
+					if (controlSelected != 2)
 					{
-						if (num2 != 3)
+						if (controlSelected != 3)
 						{
-							if (num2 != 4)
+							if (controlSelected != 4)
 							{
-								if (num2 == 5)
+								if (controlSelected == 5)
 								{
 									// An arrow press steps once at once, then the timer repeats
 									// the step while it stays enabled.
-									this.Draw_Arrow_Up(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseDown);
+									this.Draw_Arrow_Up(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseDown);
 									this.Move_ThumbUp();
 									this.PageUp.Enabled = true;
 								}
 							}
 							else
 							{
-								this.Draw_Arrow_Down(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseDown);
+								this.Draw_Arrow_Down(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseDown);
 								this.Move_ThumbDown();
 								this.PageDown.Enabled = true;
 							}
@@ -1004,7 +1003,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 						{
 							// A press in the shaft pages by LargeChange. The flag makes later
 							// timer ticks keep paging instead of stepping.
-							this.Draw_Shaft_Below(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseDown);
+							this.Draw_Shaft_Below(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseDown);
 							this.Move_ShaftDown();
 							this.ShaftMovingDown = true;
 							this.PageDown.Enabled = true;
@@ -1012,7 +1011,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 					}
 					else
 					{
-						this.Draw_Shaft_Above(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseDown);
+						this.Draw_Shaft_Above(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseDown);
 						this.Move_ShaftUp();
 						this.ShaftMovingUp = true;
 						this.PageUp.Enabled = true;
@@ -1022,7 +1021,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				{
 					// A thumb press only starts a drag. Value changes as the mouse moves.
 					this.ThumbMoving = true;
-					this.Draw_Thumb(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseDown);
+					this.Draw_Thumb(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseDown);
 				}
 				// Marks a button as held and anchors MeterY at the press point, so the first drag
 				// move is measured from here.
@@ -1106,10 +1105,10 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				{
 					return;
 				}
-				int num = this.CursorPOS();
+				int controlSelected = this.CursorPOS();
 				// The hover highlight is only redrawn when the cursor crosses into a different
 				// part: the old part is drawn plain, then the new one lit.
-				if (num == this.CurrentMouseMove)
+				if (controlSelected == this.CurrentMouseMove)
 				{
 					return;
 				}
@@ -1125,25 +1124,24 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 					this.Draw_Arrow_Up(this.Info[5].X, this.Info[5].Y, this.Info[5].W, this.Info[5].H, LatestScrollBar.ControlEvents.None);
 					break;
 				}
-				this.CurrentMouseMove = num;
-				int num2 = num;
-				if (num2 != 1)
+				this.CurrentMouseMove = controlSelected;
+				if (controlSelected != 1)
 				{
-					if (num2 != 4)
+					if (controlSelected != 4)
 					{
-						if (num2 == 5)
+						if (controlSelected == 5)
 						{
-							this.Draw_Arrow_Up(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseMove);
+							this.Draw_Arrow_Up(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseMove);
 						}
 					}
 					else
 					{
-						this.Draw_Arrow_Down(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseMove);
+						this.Draw_Arrow_Down(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseMove);
 					}
 				}
 				else
 				{
-					this.Draw_Thumb(this.Info[num].X, this.Info[num].Y, this.Info[num].W, this.Info[num].H, LatestScrollBar.ControlEvents.OnMouseMove);
+					this.Draw_Thumb(this.Info[controlSelected].X, this.Info[controlSelected].Y, this.Info[controlSelected].W, this.Info[controlSelected].H, LatestScrollBar.ControlEvents.OnMouseMove);
 				}
 				this.myDataGrid.scrollToRow(this.Value);
 			}
@@ -1343,7 +1341,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 
 		private LatestScrollBar.OrientationMode P_Orientation = LatestScrollBar.OrientationMode.VERTICAL;
 
-		private LatestScrollBar.ScrollEventHandler be;
+		private LatestScrollBar.ScrollEventHandler scrollHandlers;
 
 		private Timer PageUp;
 

@@ -76,7 +76,7 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 		private int P_SmallChange = 1;
 		private int P_Value = 0;
 		private LatestScrollBar.OrientationMode P_Orientation = LatestScrollBar.OrientationMode.VERTICAL;
-		private LatestScrollBar.ScrollEventHandler bf;
+		private LatestScrollBar.ScrollEventHandler scrollHandlers;
 		private System.Windows.Forms.Timer PageUp;
 		private System.Windows.Forms.Timer PageDown;
 		private ControlInfo[] Info;
@@ -173,12 +173,12 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add 
 			{ 
-				bf += value;
+				scrollHandlers += value;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove 
 			{ 
-				bf -= value;
+				scrollHandlers -= value;
 			}
 		}
 		public int LargeChange 
@@ -782,14 +782,14 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 					// arrow, less the thumb. With Height 330 the down arrow sits at 313 and the
 					// thumb is 50, giving a 246 px track. Value 50 of Maximum 100 puts the thumb
 					// at 0.5 × 246 + 17 = 140.
-					ThumbY = (int)Math.Round((double)((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0));
+					ThumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
 					this.Draw_Thumb(this.Info[1].X, ThumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Below(0, ThumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.OnMouseDown);
 				}
-				if (this.bf != null)
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}
 		}
@@ -815,14 +815,14 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				}
 				else
 				{
-					ThumbY = (int)Math.Round((double)((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0));
+					ThumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
 					this.Draw_Thumb(this.Info[1].X, ThumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Below(0, ThumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
-				if (this.bf != null)
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}
 		}
@@ -849,14 +849,14 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				}
 				else
 				{
-					ThumbY = (int)Math.Round((double)((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0));
+					ThumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
 					this.Draw_Thumb(this.Info[1].X, ThumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Below(0, ThumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
-				if (this.bf != null)
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}			
 		}
@@ -882,14 +882,14 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				}
 				else
 				{
-					ThumbY = (int)Math.Round((double)((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0));
+					ThumbY = (int)Math.Round((double)this.Value / (double)this.Maximum * (double)(this.Info[4].Y - this.Info[1].H - 17) + 17.0);
 					this.Draw_Thumb(this.Info[1].X, ThumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
 					this.Draw_Shaft_Below(0, ThumbY + this.Info[1].H + 1, base.Width, base.Height - 18 - (this.Info[1].Y + this.Info[1].H), LatestScrollBar.ControlEvents.None);
 				}
-				if (this.bf != null)
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}			
 		}
@@ -914,9 +914,9 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				// Dragging to the top sets Value to Minimum, while the Move_ methods floor at 0.
 				// The two agree only while Minimum is 0.
 				this.Value = this.Minimum;
-				if (this.bf != null)
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}
 			else if (y >= base.Height - this.Info[1].H - 19)
@@ -930,9 +930,9 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
 				this.Draw_Shaft_Below(0, 0, base.Width, 0, LatestScrollBar.ControlEvents.None);
 				this.Value = this.Maximum;
-				if (this.bf != null)
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}
 			else
@@ -943,14 +943,14 @@ namespace LormeVik.ContentPanels.SMS.DataGrid
 				// MeterY only advances in this branch. After a snap to either end, the thumb stays
 				// there until the pointer comes back past the point where it last moved freely.
 				this.MeterY = p.Y;
-				int Percentage = base.Height - 34 - this.Info[1].H;
+				int trackHeight = base.Height - 34 - this.Info[1].H;
 				// Value is taken from the thumb's top after the move, scaled over Height − 34 −
 				// thumb. With Height 330 and the thumb at 140 this is 100 / 246 × 122 ≈ 49.6,
 				// rounded to 50.
-				this.Value = (int)Math.Round((double)((double)this.Maximum / (double)Percentage * (double)(this.Info[1].Y - 17 - 1)));
-				if (this.bf != null)
+				this.Value = (int)Math.Round((double)this.Maximum / (double)trackHeight * (double)(this.Info[1].Y - 17 - 1));
+				if (this.scrollHandlers != null)
 				{
-					this.bf();
+					this.scrollHandlers();
 				}
 			}
 		}

@@ -49,12 +49,12 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 		/// Handlers get no arguments and read Value after the change.
 		/// </summary>
 		public delegate void ScrollEventHandler();
-		private ScrollEventHandler bg;
+		private ScrollEventHandler scrollHandlers;
 
 		public event ScrollEventHandler Scroll
 		{
-			add {bg += value;}
-			remove{bg -= value;}
+			add {scrollHandlers += value;}
+			remove{scrollHandlers -= value;}
 		}
 		
 		// define some constant
@@ -849,7 +849,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 				}
 
 				// Trigger
-				if (this.bg != null )this.bg();
+				if (this.scrollHandlers != null )this.scrollHandlers();
 
 			}
 		}
@@ -893,7 +893,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					this.Draw_Shaft_Below(0,_thumb_y+Info[1].H+1,this.Width,this.Height-18-(Info[1].Y+Info[1].H),ControlEvents.None);
 				}
 				// Trigger
-				if (this.bg != null) this.bg();
+				if (this.scrollHandlers != null) this.scrollHandlers();
 			}
 		}
 		
@@ -939,7 +939,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					this.Draw_Shaft_Below(0,_thumb_y+Info[1].H+1,this.Width,(this.Height-18-(Info[1].Y+Info[1].H)),ControlEvents.None);
 				}
 
-				if (bg != null) bg();
+				if (scrollHandlers != null) scrollHandlers();
 			}
 
 		}
@@ -983,7 +983,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					this.Draw_Shaft_Below(0,_thumb_y+Info[1].H+1,this.Width,(this.Height-18-(Info[1].Y+Info[1].H)),ControlEvents.None);
 				}
 
-				if (bg != null) bg();
+				if (scrollHandlers != null) scrollHandlers();
 			}
 
 		}
@@ -1009,7 +1009,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					this.Draw_Shaft_Below(0,Info[1].H+18,this.Width,this.Height-18-17-Info[1].H,ControlEvents.None);
 					
 					this.P_Value = this.Minimum;
-					if (bg != null) bg();
+					if (scrollHandlers != null) scrollHandlers();
 				}
 				return ;
 			}
@@ -1025,7 +1025,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 					this.Draw_Shaft_Below(0,0,this.Width,0,ControlEvents.None);
 
 					P_Value = P_Maximum;
-					if (bg != null) bg();	
+					if (scrollHandlers != null) scrollHandlers();	
 				}
 				return ;
 			}
@@ -1044,7 +1044,7 @@ namespace LormeVik.ContentPanels.Voice.DataGrid
 			// gives 100/246*122, about 49.6, so Value is 50.
 			P_Value = (int) Math.Round((double)P_Maximum/(double)_h*(Info[1].Y-17-1));
 		
-			if ( bg != null ) bg();
+			if ( scrollHandlers != null ) scrollHandlers();
 		}
 		
 		#region Control Events

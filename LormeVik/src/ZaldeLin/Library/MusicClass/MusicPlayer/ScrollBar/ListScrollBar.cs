@@ -81,7 +81,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
         private Timer triggerTimer;
         private System.ComponentModel.IContainer components;
         public delegate void ScrollEventHandler();
-        ScrollEventHandler bi;
+        ScrollEventHandler scrollHandlers;
         Timer PageUp;
         Timer PageDown;
         /// <summary>
@@ -254,13 +254,13 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                bi = bi
+                scrollHandlers = scrollHandlers
                 + value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                bi = bi
+                scrollHandlers = scrollHandlers
                 - value;
             }
         }
@@ -912,9 +912,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Draw_Shaft_Below(0, (Value_Y + Info[1].H) + 1, Width, Height - 18 - (Info[1].Y + Info[1].H), ControlEvents.OnMouseDown);
                     }
 
-                    if (bi != null)
+                    if (scrollHandlers != null)
                     {
-                        bi();
+                        scrollHandlers();
                     }
                 }
             }
@@ -948,9 +948,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Draw_Shaft_Below(0, Value_Y + Info[1].H + 1, Width, Height - 18 - (Info[1].Y + Info[1].H), ControlEvents.None);
                     }
 
-                    if (bi != null)
+                    if (scrollHandlers != null)
                     {
-                        bi();
+                        scrollHandlers();
                     }
                 }
             }
@@ -991,9 +991,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Draw_Shaft_Above(0, 17, Width, Info[1].Y - 17, ControlEvents.OnMouseDown);
                         Draw_Shaft_Below(0, Value_Y + Info[1].H + 1, Width, Height - 18 - (Info[1].Y + Info[1].H), ControlEvents.None);
                     }
-                    if (bi != null)
+                    if (scrollHandlers != null)
                     {
-                        bi();
+                        scrollHandlers();
                     }
                 }
             }
@@ -1025,9 +1025,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Draw_Shaft_Above(0, 17, Width, Info[1].Y - 17, ControlEvents.None);
                         Draw_Shaft_Below(0, Value_Y + Info[1].H + 1, Width, Height - 18 - (Info[1].Y + Info[1].H), ControlEvents.None);
                     }
-                    if (bi != null)
+                    if (scrollHandlers != null)
                     {
-                        bi();
+                        scrollHandlers();
                     }
                 }
             }
@@ -1053,9 +1053,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Draw_Shaft_Above(0, 0, Width, 0, ControlEvents.None);
                         Draw_Shaft_Below(0, Info[1].H + 18, Width, Height - 18 - 17 - Info[1].H, ControlEvents.None);
                         Value = Minimum;
-                        if (bi != null)
+                        if (scrollHandlers != null)
                         {
-                            bi();
+                            scrollHandlers();
                         }
                         if (this.playListBox != null)
                         {
@@ -1071,9 +1071,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                         Draw_Shaft_Above(0, 17, Width, Info[1].Y - 17, ControlEvents.None);
                         Draw_Shaft_Below(0, 0, Width, 0, ControlEvents.None);
                         Value = Maximum;
-                        if (bi != null)
+                        if (scrollHandlers != null)
                         {
-                            bi();
+                            scrollHandlers();
                         }
                         if (this.playListBox != null)
                         {
@@ -1094,9 +1094,9 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer.ScrollBar
                     // a thumb at 92 with Maximum 20 gives round(20 / 151 * 75) = 10.
                     int TrueHeight = Height - 34 - Info[1].H;
                     Value = (int)System.Math.Round((double)(((double)Maximum / (double)TrueHeight) * (Info[1].Y - 17)));
-                    if (bi != null)
+                    if (scrollHandlers != null)
                     {
-                        bi();
+                        scrollHandlers();
                     }
                     if (this.playListBox != null)
                     {
