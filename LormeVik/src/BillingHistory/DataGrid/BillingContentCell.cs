@@ -166,7 +166,7 @@ namespace LormeVik.BillingHistory.DataGrid
 		{
 			// For example, a height of 32 with zero padding gives 32. GetMinimumHeight returns the
 			// same value.
-			return (int) this.ControlSize.Height + Padding.Top + Padding.Bottom;
+			return this.ControlSize.Height + Padding.Top + Padding.Bottom;
 		}
 		#endregion
 
@@ -174,7 +174,7 @@ namespace LormeVik.BillingHistory.DataGrid
 		protected override Size GetPreferredSize(Graphics g, object value)
 		{
 			int width = this.ControlSize.Width + this.Padding.Left + this.Padding.Right;
-			int height = (int) this.ControlSize.Height + Padding.Top + Padding.Bottom; 
+			int height = this.ControlSize.Height + Padding.Top + Padding.Bottom; 
 			return new Size(width, height);
 		}
 		#endregion

@@ -167,7 +167,7 @@ namespace LormeVik.BillingHistory.DataGrid
 		{
 			// Preferred and minimum height is 32 plus top and bottom padding, which is 32 with the
 			// zero padding set above.
-			return (int) this.ControlSize.Height + Padding.Top + Padding.Bottom;
+			return this.ControlSize.Height + Padding.Top + Padding.Bottom;
 		}
 		#endregion
 
@@ -175,7 +175,7 @@ namespace LormeVik.BillingHistory.DataGrid
 		protected override Size GetPreferredSize(Graphics g, object value)
 		{
 			int width = this.ControlSize.Width + this.Padding.Left + this.Padding.Right;
-			int height = (int) this.ControlSize.Height + Padding.Top + Padding.Bottom; 
+			int height = this.ControlSize.Height + Padding.Top + Padding.Bottom; 
 			return new Size(width, height);
 		}
 		#endregion

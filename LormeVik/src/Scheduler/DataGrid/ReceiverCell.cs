@@ -76,10 +76,10 @@ namespace LormeVik.Scheduler.DataGrid
 
 		private Rectangle GetControlBounds(Rectangle cellBounds)
 		{
-			Rectangle b = new Rectangle((int)(cellBounds.X + this.Padding.Left),
-				(int)(cellBounds.Y + this.Padding.Top),
-				(int)(this.ControlSize.Width),
-				(int)(this.ControlSize.Height));
+			Rectangle b = new Rectangle(cellBounds.X + this.Padding.Left,
+				cellBounds.Y + this.Padding.Top,
+				this.ControlSize.Width,
+				this.ControlSize.Height);
 			return b;
 		}		
 
