@@ -666,14 +666,14 @@ namespace LormeVik.WallPaperForm
 			textBoxForMainPictureBox.Focus();
 			switch (intActiveToolNo)
 			{
-				case 2:
-				case 3:
+				case ACTIVEZOOMTOOL:
+				case ACTIVEZOOMOUTTOOL:
 					if (e.Button == MouseButtons.Left)
 						zoomIn();
 					else if (e.Button == MouseButtons.Right)
 						zoomOut();
 					break;
-				case 8:
+				case ACTIVETYPETOOL:
 					if(e.Button == MouseButtons.Left)
 					{
 						blnmouseDown = true;
@@ -701,16 +701,16 @@ namespace LormeVik.WallPaperForm
 						
 					}
 					break;
-				case 5:
+				case ACTIVEDROPPERTOOL:
                     Color pixelColor = new Color();
 					Bitmap tempBitmap = new Bitmap(mainPictureBox.Image);
 					pixelColor = tempBitmap.GetPixel(e.X - mainPictureBox.Left, e.Y - mainPictureBox.Top);
 					colorLabel.BackColor = pixelColor;
 					break;
-				case 4:
-				case 6:
+				case ACTIVEERASERTOOL:
+				case ACTIVEBRUSHTOOL:
 					// Tool 6 paints in the foreground colour and tool 4 in the background colour.
-					if (intActiveToolNo == 6)
+					if (intActiveToolNo == ACTIVEBRUSHTOOL)
 					{
 						drawPaintBrush.Color = colorLabel.BackColor;
 					}
@@ -730,7 +730,7 @@ namespace LormeVik.WallPaperForm
 					graphicObj.Dispose();
 					mainPictureBox.Image = paintBrushBitmap;
 					break;
-				case 11:
+				case ACTIVEELLIPSETOOL:
 					drawEllipse.Color = colorLabel.BackColor;
 					drawEllipse.StartX = (int)(ptStart.X / coolImage.ZoomRatio);
 					drawEllipse.StartY = (int)(ptStart.Y / coolImage.ZoomRatio);
@@ -738,7 +738,7 @@ namespace LormeVik.WallPaperForm
 					drawEllipse.EndY = drawEllipse.StartY;
 					blnmouseDown = true;
 					break;
-				case 10:
+				case ACTIVERECTANGLETOOL:
 					drawRect.Color = colorLabel.BackColor;
 					drawRect.StartX = (int)(ptStart.X / coolImage.ZoomRatio);
 					drawRect.StartY = (int)(ptStart.Y / coolImage.ZoomRatio);
@@ -746,7 +746,7 @@ namespace LormeVik.WallPaperForm
 					drawRect.EndY = drawRect.StartY;
 					blnmouseDown = true;
 					break;
-				case 9:
+				case ACTIVELINETOOL:
 					drawLine.Color = colorLabel.BackColor;
 					drawLine.PenWidth = coolImage.PenWidth;
 					drawLine.StartX = (int)(ptStart.X / coolImage.ZoomRatio);
@@ -755,7 +755,7 @@ namespace LormeVik.WallPaperForm
 					drawLine.EndY = drawLine.StartY;
 					blnmouseDown = true;
 					break;
-				case 1:
+				case ACTIVESELECTIONTOOL:
 					if (e.Button == MouseButtons.Left)
 					{
 						blnhaveRect = false;

@@ -291,7 +291,7 @@ namespace LormeVik.WallPaperForm
             // Tool 8 is the text tool. Leaving it commits the pending text into the bitmap. This
             // needs the old tool number, which is why selectTools calls this method before
             // changing intActiveToolNo.
-            if(intActiveToolNo ==8){
+            if(intActiveToolNo ==ACTIVETYPETOOL){
                 drawTextToPicture();
             }
         }
@@ -305,11 +305,11 @@ namespace LormeVik.WallPaperForm
             this.unSelectAllToolBarToggleButton();
             intActiveToolNo = intToolsNo;
             switch (intToolsNo) {
-                case 1:
+                case ACTIVESELECTIONTOOL:
                     mainPictureBox.Cursor = selectionRect.Cursor;
                     selectionToggleButton.Selected = true;
                     break;
-                case 2:
+                case ACTIVEZOOMTOOL:
                     // With an animated GIF loaded, the zoom cursor goes on animatedPanel instead
                     // of mainPictureBox.
                     if (!this.isAnimatedGifLoaded) {
@@ -319,7 +319,7 @@ namespace LormeVik.WallPaperForm
                     }
                     zoomToggleButton.Selected = true;
                     break;
-                case 3:
+                case ACTIVEZOOMOUTTOOL:
                     if (!this.isAnimatedGifLoaded) {
                         mainPictureBox.Cursor = drawTools.CursorForZoom;
                     } else {
@@ -327,35 +327,35 @@ namespace LormeVik.WallPaperForm
                     }
                     zoomOutToggleButton.Selected = true;
                     break;
-                case 5:
+                case ACTIVEDROPPERTOOL:
                     dropperToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawTools.CursorForDropper;
                     break;
-                case 7:
+                case ACTIVEBUCKETTOOL:
                     bucketToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawTools.CursorForBucket;
                     break;
-                case 6:
+                case ACTIVEBRUSHTOOL:
                     this.cancelSelectionBox();
                     brushToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawPaintBrush.Cursor;
                     break;
-                case 4:
+                case ACTIVEERASERTOOL:
                     this.cancelSelectionBox();
                     eraserToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawPaintBrush.CursorForEraser;
                     break;
-                case 11:
+                case ACTIVEELLIPSETOOL:
                     this.cancelSelectionBox();
                     ellipseToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawEllipse.Cursor;
                     break;
-                case 10:
+                case ACTIVERECTANGLETOOL:
                     this.cancelSelectionBox();
                     rectangleToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawRect.Cursor;
                     break;
-                case 8:
+                case ACTIVETYPETOOL:
                     this.cancelSelectionBox();
                     typeToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawText.Cursor;
@@ -364,7 +364,7 @@ namespace LormeVik.WallPaperForm
                     drawText.theFont = new Font(coolImage.TheFont.FontFamily, coolImage.FontSize, coolImage.TheFontStyle);
                     drawText.Color = colorLabel.BackColor;
                     break;
-                case 9:
+                case ACTIVELINETOOL:
                     this.cancelSelectionBox();
                     lineToggleButton.Selected = true;
                     mainPictureBox.Cursor = drawLine.Cursor;
@@ -688,7 +688,7 @@ namespace LormeVik.WallPaperForm
 
                 hideInternalPictureBox();
                 blnmouseDown = false;
-                if (intActiveToolNo ==1) {
+                if (intActiveToolNo ==ACTIVESELECTIONTOOL) {
                     mainPictureBox.Cursor = selectionRect.Cursor;
                 }else {
                     mainPictureBox.Cursor = System.Windows.Forms.Cursors.Default;

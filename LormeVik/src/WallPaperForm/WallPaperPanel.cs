@@ -642,7 +642,7 @@ enum wpfunction : int{
                     updateZoomRatio();
                     animatedPanel.FileName = filePath;
                     animatedPanel.AnimateImage();
-                    selectTools(2);
+                    selectTools(ACTIVEZOOMTOOL);
                     enableConfirmSendBtn();
                 }
             }
