@@ -361,8 +361,7 @@ namespace LormeVik.AnimationForm
             try
             {
                 INIFile iniRW = new INIFile(settingINIPath);
-                string buff = iniRW.IniReadValue("LastOpenDir", "DIYAnimationOpenLastOpenDir");
-                pathAnimationFile = buff;
+                pathAnimationFile = iniRW.IniReadValue("LastOpenDir", "DIYAnimationOpenLastOpenDir");
             }
             catch
             {

@@ -35,10 +35,10 @@ namespace LormeVik.RingTone
 					picBoxWave.Refresh();
 				} // end if (boolHighLight)
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("82 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("picBoxWave_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("82 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("picBoxWave_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) : "+ex.ToString());
 			} // end try
 		} // end picBoxWave_MouseMove()
 
@@ -72,17 +72,17 @@ namespace LormeVik.RingTone
 				musicCurrentLocation=doubleInitPos*secondsPerPixel;
 				musicStopLocation=doubleStopPos*secondsPerPixel;
 
-				txtBoxStartCut.Text=displayTime((double)musicCurrentLocation);
-				txtBoxStopCut.Text=displayTime((double)musicStopLocation);
+				txtBoxStartCut.Text=displayTime(musicCurrentLocation);
+				txtBoxStopCut.Text=displayTime(musicStopLocation);
 				txtBoxTime.Text=displayTime((double)(objMusicPlayer.CurrentPosition));
 
 				picBoxWave.Refresh();
 				picBoxTimeLine.Refresh();
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("83 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("picBoxWave_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("83 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("picBoxWave_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) : "+ex.ToString());
 			} // end try
 		} // end picBoxWave_MouseUp()
 
@@ -132,17 +132,17 @@ namespace LormeVik.RingTone
 							returnValue=false;
 						}
 					}
-					catch(Exception squirrel)
+					catch(Exception ex)
 					{
-                        System.Console.WriteLine("84 ="+squirrel.ToString());
-						if(Global.Debug>0)MessageBox.Show("checkCutDeleteCondition() | 0 : "+squirrel.ToString());
+                        System.Console.WriteLine("84 ="+ex.ToString());
+						if(Global.Debug>0)MessageBox.Show("checkCutDeleteCondition() | 0 : "+ex.ToString());
 					} // end try
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("85 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("checkCutDeleteCondition() | 1 : "+squirrel.ToString());
+                System.Console.WriteLine("85 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("checkCutDeleteCondition() | 1 : "+ex.ToString());
 			} // end try
 			return returnValue;
 		} // end checkCutDeleteCondition()
@@ -166,10 +166,10 @@ namespace LormeVik.RingTone
 					enableConfirmSendBtn();
 				}
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("86 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxFile_TextChanged(object sender, System.EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("86 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxFile_TextChanged(object sender, System.EventArgs e) : "+ex.ToString());
 			} // end try 
 		}
 
@@ -193,10 +193,10 @@ namespace LormeVik.RingTone
 					btnDeleteMusic.EnableBtn=false;
 				}
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("87 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxStartCut_TextChanged(object sender, System.EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("87 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxStartCut_TextChanged(object sender, System.EventArgs e) : "+ex.ToString());
 			} // end try 
 		} // end txtBoxStartCut_TextChanged()
 
@@ -217,10 +217,10 @@ namespace LormeVik.RingTone
 					btnDeleteMusic.EnableBtn=false;
 				}
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("88 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxStopCut_TextChanged(object sender, System.EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("88 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxStopCut_TextChanged(object sender, System.EventArgs e) : "+ex.ToString());
 			} // end try 
 		} // end txtBoxStopCut_TextChanged()
 
@@ -241,10 +241,10 @@ namespace LormeVik.RingTone
 					btnDeleteMusic.EnableBtn=false;
 				}
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("89 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxDuration_TextChanged(object sender, System.EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("89 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxDuration_TextChanged(object sender, System.EventArgs e) : "+ex.ToString());
 			} // end try 
 		} // end txtBoxDuration_TextChanged()
 
@@ -254,10 +254,10 @@ namespace LormeVik.RingTone
 			{
 				enableConfirmSendBtn();
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("90 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxPeople_TextChanged(object sender, EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("90 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxPeople_TextChanged(object sender, EventArgs e) : "+ex.ToString());
 			} // end try	
 		} // end txtBoxPeople_TextChanged()
 
@@ -273,10 +273,10 @@ namespace LormeVik.RingTone
 					 //告訴KeyPree這別理我們，這不是我們要的輸入！ 
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("91 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxPeople_KeyPress(object sender, KeyPressEventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("91 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxPeople_KeyPress(object sender, KeyPressEventArgs e) : "+ex.ToString());
 			} // end try 
 		} // end txtBoxPeople_KeyPress()
 
@@ -291,10 +291,10 @@ namespace LormeVik.RingTone
 					txtBoxPeople.SelectionStart=txtBoxPeople.Text.Length;
 				} // end if(txtBoxPeople.Text!=String.Empty)
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("92 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("txtBoxPeople_Leave(object sender, EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("92 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("txtBoxPeople_Leave(object sender, EventArgs e) : "+ex.ToString());
 			} // end try 
 		} // end txtBoxPeople_Leave()
 		
@@ -314,10 +314,10 @@ namespace LormeVik.RingTone
 					btnStopCut.EnableBtn=true;
 				}
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("93 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("btnPlayMusic_EnabledChanged(object sender, System.EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("93 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("btnPlayMusic_EnabledChanged(object sender, System.EventArgs e) : "+ex.ToString());
 			} // end try 
 		} // end btnPlayMusic_EnabledChanged()
 
@@ -345,10 +345,10 @@ namespace LormeVik.RingTone
                     Global.ini.IniWriteValue("LastOpenDir", "DIYRingToneSaveLastOpenDir", saveFilePath);
                 }
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("94 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("writeSettingINIFile() : "+squirrel.ToString());
+                System.Console.WriteLine("94 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("writeSettingINIFile() : "+ex.ToString());
 			} // end try
 		} // writeSettingINIFile()
 
@@ -359,10 +359,10 @@ namespace LormeVik.RingTone
 				// Only the volume is saved on dispose.
 				Global.ini.IniWriteValue("DIYRingTone" ,"scrollBarValue", objVolumeScrollBar.Value.ToString() );
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("95 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("RingTonePanel_Disposed(object sender, EventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("95 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("RingTonePanel_Disposed(object sender, EventArgs e) : "+ex.ToString());
 			} // end try
 		}
 
@@ -383,17 +383,17 @@ namespace LormeVik.RingTone
 							openFile(fileList[0]);
 						} // end if
 					}
-					catch(Exception squirrel)
+					catch(Exception ex)
 					{
-                        System.Console.WriteLine("96 ="+squirrel.ToString());
-						if(Global.Debug>0)MessageBox.Show("RingTonePanel_DragDrop(object sender, DragEventArgs e) | 96 : "+squirrel.ToString());
+                        System.Console.WriteLine("96 ="+ex.ToString());
+						if(Global.Debug>0)MessageBox.Show("RingTonePanel_DragDrop(object sender, DragEventArgs e) | 96 : "+ex.ToString());
 					} // end try
 				} // end if(e.Data.GetDataPresent(DataFormats.FileDrop))
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("97 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("RingTonePanel_DragDrop(object sender, DragEventArgs e) | 97 : "+squirrel.ToString());
+                System.Console.WriteLine("97 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("RingTonePanel_DragDrop(object sender, DragEventArgs e) | 97 : "+ex.ToString());
 			} // end try
 		} // end RingTonePanel_DragDrop()
 
@@ -404,10 +404,10 @@ namespace LormeVik.RingTone
 				// Copy is accepted for any drag; filtering happens on drop.
 				e.Effect = DragDropEffects.Copy;
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-                System.Console.WriteLine("98 ="+squirrel.ToString());
-				if(Global.Debug>0)MessageBox.Show("RingTonePanel_DragEnter(object sender, DragEventArgs e) : "+squirrel.ToString());
+                System.Console.WriteLine("98 ="+ex.ToString());
+				if(Global.Debug>0)MessageBox.Show("RingTonePanel_DragEnter(object sender, DragEventArgs e) : "+ex.ToString());
 			} // end try
 		} // end RingTonePanel_DragEnter
 
@@ -476,9 +476,9 @@ namespace LormeVik.RingTone
 
 				return FileType.ErrorType;
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("checkMusicFileType(string inputFile) : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("checkMusicFileType(string inputFile) : "+ex.ToString());
 			} // end try
 
 			return FileType.ErrorType;
@@ -581,9 +581,9 @@ namespace LormeVik.RingTone
 				} // end if
 				
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("readMusicFileFormat(FileType inputFileFormat, string strFileName) : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("readMusicFileFormat(FileType inputFileFormat, string strFileName) : "+ex.ToString());
 				result=false;
 			} // end try
 			return result;
@@ -621,9 +621,9 @@ namespace LormeVik.RingTone
 
 				displayMusicFileSize(objMusicPlayer.MusicFile);
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("openNewMusicFileProcedure() : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("openNewMusicFileProcedure() : "+ex.ToString());
 			} // end try		
 		} // end openNewMusicFileProcedure()
 
@@ -675,9 +675,9 @@ namespace LormeVik.RingTone
 					txtBoxFileSize.Text=LormeVik.Library.Common.byteFormat(musicSize);
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("displayMusicFileSize() : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("displayMusicFileSize() : "+ex.ToString());
 			} // end try
 		} // end displayMusicFileSize()
 
@@ -735,9 +735,9 @@ namespace LormeVik.RingTone
 					File.Delete(ringtoneStoreMusicDir+"TTTT_MP3.wav");
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("deleteTempFiles() : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("deleteTempFiles() : "+ex.ToString());
 			} // end try
 		} // end deleteTempFiles()
 
@@ -753,9 +753,9 @@ namespace LormeVik.RingTone
 					File.Move(outputFile,inputFile);
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("TouchFile(string inputFile, string outputFile) : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("TouchFile(string inputFile, string outputFile) : "+ex.ToString());
 			} // end try
 		} // end TouchFile()
 
@@ -793,9 +793,9 @@ namespace LormeVik.RingTone
 				} // end if
 
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("displayTime(double time) : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("displayTime(double time) : "+ex.ToString());
 			} // end try
 			if(strText==String.Empty)
 			{
@@ -827,9 +827,9 @@ namespace LormeVik.RingTone
 					btnConfirmSend.EnableBtn=false;
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("enableConfirmSendBtn() : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("enableConfirmSendBtn() : "+ex.ToString());
 			} // end try			
 		} // end enableConfirmSendBtn()
 
@@ -849,9 +849,9 @@ namespace LormeVik.RingTone
 					txtBoxPeople.SelectionStart=txtBoxPeople.Text.Length;
 				} // end if
 			}
-			catch(Exception squirrel)
+			catch(Exception ex)
 			{
-				if(Global.Debug>0)MessageBox.Show("setTxtBoxPeople(string inputList) : "+squirrel.ToString());
+				if(Global.Debug>0)MessageBox.Show("setTxtBoxPeople(string inputList) : "+ex.ToString());
 			} // end try			
 		} // end setTxtBoxPeople
 

@@ -164,8 +164,7 @@ namespace LormeVik.RingTone
                     resetMusicPlayerObj();
                     deleteTempFiles();
                     terminatePlayMusicThread();
-                    string strTxtBoxFile = pathSoundFile;
-                    FileType musicFileType = checkMusicFileType(strTxtBoxFile);
+                    FileType musicFileType = checkMusicFileType(pathSoundFile);
 
                     if (musicFileType == FileType.NoSupport)
                     {

@@ -438,8 +438,7 @@ namespace LormeVik.SendFile
 			try
 			{
 				iniFile = new INIFile(Global.File_SettingINI);
-				String valueStr = iniFile.IniReadValue("LastOpenDir","SendOpenLastOpenDir");
-				lastDir = valueStr;
+				lastDir = iniFile.IniReadValue("LastOpenDir","SendOpenLastOpenDir");
 			}
 			catch
 			{

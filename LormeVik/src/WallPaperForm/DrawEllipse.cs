@@ -40,7 +40,7 @@ namespace LormeVik.WallPaperForm
             this.brush = new SolidBrush(base.Color);
             // Unlike DrawRect, the corners are not ordered here, so width and height go negative
             // when the end lies left of or above the start.
-            g.FillEllipse(this.brush, (int) base.StartX, (int) base.StartY, (int) (base.EndX - base.StartX), (int) (base.EndY - base.StartY));
+            g.FillEllipse(this.brush, base.StartX, base.StartY, base.EndX - base.StartX, base.EndY - base.StartY);
             this.brush.Dispose();
         }
 

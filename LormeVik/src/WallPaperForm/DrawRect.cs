@@ -33,7 +33,7 @@ namespace LormeVik.WallPaperForm
             {
                 this.ptTemp.Y = base.EndY;
             }
-            g.FillRectangle(this.brush, new Rectangle(this.ptTemp.X, this.ptTemp.Y, Math.Abs((int) (base.EndX - base.StartX)), Math.Abs((int) (base.EndY - base.StartY))));
+            g.FillRectangle(this.brush, new Rectangle(this.ptTemp.X, this.ptTemp.Y, Math.Abs(base.EndX - base.StartX), Math.Abs(base.EndY - base.StartY)));
             this.brush.Dispose();
         }
 
@@ -56,7 +56,7 @@ namespace LormeVik.WallPaperForm
             else {
                 this.ptTemp.Y = base.EndY;
             }
-            g.DrawRectangle(pen, new Rectangle(this.ptTemp.X, this.ptTemp.Y, Math.Abs((int)(base.EndX - base.StartX)), Math.Abs((int)(base.EndY - base.StartY))));
+            g.DrawRectangle(pen, new Rectangle(this.ptTemp.X, this.ptTemp.Y, Math.Abs(base.EndX - base.StartX), Math.Abs(base.EndY - base.StartY)));
             this.brush.Dispose();
             pen.Dispose();
         }

@@ -295,7 +295,7 @@ namespace LormeVik.SMSMessage.SMSLimitExceed
 			try
 			{
 				// The process exits at once when Windows asks to end the session.
-				if ( m.Msg == (int)Winapi.WM_QUERYENDSESSION )
+				if ( m.Msg == Winapi.WM_QUERYENDSESSION )
 				{
 					Environment.Exit(0);
 				}
