@@ -727,8 +727,7 @@ namespace LormeVik.MainForm {
                 // key; all other keys go to the base handler, which also runs if anything here
                 // throws.
                 if(msg.Msg==((int)WindowMessage.WM_KEYDOWN) || msg.Msg==((int)WindowMessage.WM_SYSKEYDOWN)){ 
-                    Keys key=(Keys)(keyData);
-                    switch(key){
+                    switch(keyData){
                         case Keys.F1:
                             this.popHelpLink();
                             return true;

@@ -3189,8 +3189,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 locat = locat.Replace("\\\\", "\\");
 
                 PlayListManage dp = new PlayListManage();
-                bool issuccess = dp.SavePlayList(locat, listcontent);
-                return issuccess;
+                return dp.SavePlayList(locat, listcontent);
             }catch(Exception ue){
                 if ( Global.Debug > 0 ) MessageBox.Show("SavePlayList: "+ue.ToString());
                 return false;
@@ -3697,11 +3696,11 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         /// exists. Returns false without writing while auto search is off.
         /// </summary>
         public bool MusicAutoSearch(string filePath, bool keepExisting) {
-            bool akFind = false;
+            bool foundChange = false;
             try {
                 getMP3AutoSearch();
                 if ( Global.MP3AutoSearch == 0 ) {
-                    return akFind;
+                    return foundChange;
                 }
                 string tmpFilePath = filePath;
                 // A drive such as "D:" gets a backslash so it names the root. The list is then
@@ -3730,7 +3729,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         if ( System.IO.File.Exists(mi3.MusicPath) ) {
                             arlist.Add(mi3.MusicPath);
                         }else {
-                            akFind = true;
+                            foundChange = true;
                         }
                     }
                 }
@@ -3740,18 +3739,18 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 foreach(string str in tmpMusicList) {
                     if ( !arlist.Contains(str) ) {
                         arlist.Add(str);
-                        akFind = true;
+                        foundChange = true;
                     }
                 }
                 for( int i=0; i<arlist.Count; i++) {
                     listStr +=((string)arlist[i]+"\r\n");
                 }
                 if ( Global.Debug > 1 ) {
-                    string islerok = listStr;
-                    if ( islerok.Length > 600 ) {
-                        islerok= islerok.Substring(0,600);
+                    string shownList = listStr;
+                    if ( shownList.Length > 600 ) {
+                        shownList= shownList.Substring(0,600);
                     }
-                    MessageBox.Show("MusicAutoSearch: after searching "+tmpFilePath+"\n"+islerok);
+                    MessageBox.Show("MusicAutoSearch: after searching "+tmpFilePath+"\n"+shownList);
                 }
                 string playlistFileFolder = playlistLocation+"\\";
                 System.IO.DirectoryInfo di2 = new System.IO.DirectoryInfo(playlistFileFolder);
@@ -3779,7 +3778,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         playListFileName = playlistFileFolder+playlistName+".m3u";
                     }
                 }
-                if ( akFind ) {
+                if ( foundChange ) {
                     // A new name (0) is always written. This folder's existing list (2) is
                     // overwritten only with keepExisting. Only lists written under a new name are
                     // collected, since a list of state 2 already existed as a file.
@@ -3798,10 +3797,10 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                 }
                 playListBox1.SetListMenu() ;
 
-                return akFind;
+                return foundChange;
             }catch(Exception ue){
                 if ( Global.Debug > 0 ) MessageBox.Show("MusicAutoSearch2: "+ue.ToString());
-                return akFind;
+                return foundChange;
             }
         }
 
@@ -4466,27 +4465,27 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         /// folder, or one whose attributes hit mask 6, gives an empty list.
         /// </summary>
         private System.Collections.ArrayList dirMusicFile(string folder) {
-            System.Collections.ArrayList inkal = new System.Collections.ArrayList();
+            System.Collections.ArrayList musicFiles = new System.Collections.ArrayList();
             try {
                 if ( !System.IO.Directory.Exists(folder) ) {
-                    return inkal;
+                    return musicFiles;
                 }
                 System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(folder);
                 if ( ((int)di.Attributes & 6) > 0 ) {
-                    return inkal;
+                    return musicFiles;
                 }
                 System.IO.FileInfo[] df = di.GetFiles();
                 foreach( System.IO.FileInfo dft in df ) {
                     if( dft.Extension==".mp3" || dft.Extension == ".wma" || 
                         dft.Extension == ".wav" || dft.Extension==".mid" || 
                         dft.Extension == ".midi" ){
-                        inkal.Add(dft.FullName);
+                        musicFiles.Add(dft.FullName);
                     }
                 }
-                return inkal;
+                return musicFiles;
             }catch(Exception ue){
                 if ( Global.Debug > 0 ) MessageBox.Show("dirMusicFile: "+ue.ToString());
-                return inkal;
+                return musicFiles;
             }
         }
 
@@ -4549,15 +4548,13 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
         /// </summary>
         protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, System.Windows.Forms.Keys keyData)
         {
-            bool boo;
             try {		
-                if(( msg.Msg == 256 || msg.Msg == 260 )) {    
+                if(( msg.Msg == Global.WM_KEYDOWN || msg.Msg == Global.WM_SYSKEYDOWN )) {    
                     switch(keyData)    
                     {    
                         case System.Windows.Forms.Keys.F1:
                             popHelpLink();							
-                            boo = true;
-                            return  boo;
+                            return true;
                     }
                 }    
             }catch{}
