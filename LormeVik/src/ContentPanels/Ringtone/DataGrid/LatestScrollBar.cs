@@ -7,7 +7,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 {
 	/// <summary>
 	/// A vertical scroll bar painted from embedded images. Its part rectangles in Info drive both
-	/// hit testing and drawing, so a part's rectangle must scrollHandlers updated whenever that part is drawn.
+	/// hit testing and drawing, so a part's rectangle must be updated whenever that part is drawn.
 	/// </summary>
 	public class LatestScrollBar : UserControl
 	{
@@ -731,7 +731,7 @@ namespace LormeVik.ContentPanels.Ringtone.DataGrid
 				if (this.Value == this.Maximum)
 				{
 					int thumbY = this.Info[4].Y - this.Info[1].H - 1;
-					// The thumb must scrollHandlers drawn first. The shaft calls below read the updated
+					// The thumb must be drawn first. The shaft calls below read the updated
 					// Info[1].Y to size the gap above and below the new thumb position.
 					this.Draw_Thumb(this.Info[1].X, thumbY, this.Info[1].W, this.Info[1].H, LatestScrollBar.ControlEvents.OnMouseDown);
 					this.Draw_Shaft_Above(0, 17, base.Width, this.Info[1].Y - 17, LatestScrollBar.ControlEvents.None);
