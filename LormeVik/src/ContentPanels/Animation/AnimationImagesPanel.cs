@@ -681,61 +681,17 @@ namespace LormeVik.ContentPanels.Animation
 		#region 图片点击事件
 		private void coolButton0_Click(object sender, System.EventArgs e)
 		{
-			try{
-				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
-					string temp=(string)realFilename[0];
-					// Keeps the leading backslash, so "...\girlStar\abc.jpg" becomes "\abc.jpg"
-					// and then "\abc", and the star panel directory is
-					// content\Animation\girlStar\abc.
-					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
-					// Cuts at the first dot, so "a.b.jpg" yields "\a"; a name with no dot makes
-					// Substring throw, and the catch below ignores the click.
-					temp=temp.Substring(0,temp.IndexOf("."));
-					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
-					starPanel1.Visible=true;
-					starPanel1.BringToFront();
-				} else {
-					diyDialog.showVideoPanel();
-				}
-			}
-			catch{}
+			showPicture(0);
 		}
 
 		private void coolButton1_Click(object sender, System.EventArgs e)
 		{
-			try{
-				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
-					string temp=(string)realFilename[1];
-					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
-					temp=temp.Substring(0,temp.IndexOf("."));
-					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
-					starPanel1.BringToFront();
-					starPanel1.Visible=true;
-				} else {
-					diyDialog.showVideoPanel();
-				}
-
-			}
-			catch{}
+			showPicture(1);
 		}
-
 
 		private void coolButton2_Click(object sender, System.EventArgs e)
 		{
-	  try{
-				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
-					string temp=(string)realFilename[2];
-					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
-					temp=temp.Substring(0,temp.IndexOf("."));
-					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
-					starPanel1.BringToFront();
-					starPanel1.Visible=true;
-				} else {
-					diyDialog.showVideoPanel();
-				}
-
-			}
-			catch{}
+			showPicture(2);
 		}
 
 	 private void coolButton3_Click(object sender, System.EventArgs e)
@@ -804,15 +760,20 @@ namespace LormeVik.ContentPanels.Animation
 		}
 
 		/// <summary>
-		/// A star category opens the star's own pictures, as buttons 0 to 2 do; any other
-		/// category opens the animation editor.
+		/// A star category opens the star's own pictures; any other category opens the animation
+		/// editor.
 		/// </summary>
 		private void showPicture(int i)
 		{
 			try{
 				if(this.state=="manStar"||this.state=="girlStar"||this.state=="com") {
 					string temp=(string)realFilename[i];
+					// Keeps the leading backslash, so "...\girlStar\abc.jpg" becomes "\abc.jpg"
+					// and then "\abc", and the star panel directory is
+					// content\Animation\girlStar\abc.
 					temp=temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
+					// Cuts at the first dot, so "a.b.jpg" yields "\a"; a name with no dot makes
+					// Substring throw, and the catch below ignores the click.
 					temp=temp.Substring(0,temp.IndexOf("."));
 					starPanel1.dir=System.Windows.Forms.Application.StartupPath+"/content/Animation/"+state+temp;
 					starPanel1.BringToFront();

@@ -550,61 +550,17 @@ namespace LormeVik.ContentPanels.Wallpaper
 
 		private void coolButton0_Click(object sender, System.EventArgs e)
 		{
-			// These three categories open a detail panel for the picture, and every other category
-			// opens it for customisation.
-			if(state=="manStar"||state=="girlStar"||state=="com")
-			{
-				
-				string temp = (string) realFilename[0];
-				// Keeps the file name from its last backslash up to its first dot. For example,
-				// "...\\ab.jpg" becomes "\\ab", so dir ends in "Wallpaper\\<state>\\ab".
-				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
-				temp = temp.Substring(0,temp.IndexOf("."));
-				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
-				this.starPanel1.BringToFront();
-				this.starPanel1.Visible = true;
-			}
-			else
-			{
-				diyDialog.showDIYWallpaperPanel((string)realFilename[0]);
-			}
-			
+			showPicture(0);
 		}
 
 		private void coolButton1_Click(object sender, System.EventArgs e)
 		{
-			if(state=="manStar"||state=="girlStar"||state=="com")
-			{
-				string temp = (string) realFilename[1];
-				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
-				temp = temp.Substring(0,temp.IndexOf("."));
-				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
-				this.starPanel1.BringToFront();
-				this.starPanel1.Visible = true;
-			}
-			else
-			{
-				diyDialog.showDIYWallpaperPanel((string)realFilename[1]);
-			}
-			
+			showPicture(1);
 		}
 
 		private void coolButton2_Click(object sender, System.EventArgs e)
 		{
-			if(state=="manStar"||state=="girlStar"||state=="com")
-			{
-				string temp = (string) realFilename[2];
-				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
-				temp = temp.Substring(0,temp.IndexOf("."));
-				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
-				this.starPanel1.BringToFront();
-				this.starPanel1.Visible = true;
-			}
-			else
-			{
-				diyDialog.showDIYWallpaperPanel((string)realFilename[2]);
-			}
-			
+			showPicture(2);
 		}
 
 		private void coolButton3_Click(object sender, System.EventArgs e)
@@ -654,9 +610,13 @@ namespace LormeVik.ContentPanels.Wallpaper
 
 		private void showPicture(int i)
 		{
+			// These three categories open a detail panel for the picture, and every other category
+			// opens it for customisation.
 			if(state=="manStar"||state=="girlStar"||state=="com")
 			{
 				string temp = (string) realFilename[i];
+				// Keeps the file name from its last backslash up to its first dot. For example,
+				// "...\\ab.jpg" becomes "\\ab", so dir ends in "Wallpaper\\<state>\\ab".
 				temp = temp.Substring(temp.LastIndexOf(Path.DirectorySeparatorChar));
 				temp = temp.Substring(0,temp.IndexOf("."));
 				starPanel1.dir = Application.StartupPath+"/content/Wallpaper/"+state+temp;
