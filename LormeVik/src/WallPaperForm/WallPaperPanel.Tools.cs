@@ -201,9 +201,7 @@ namespace LormeVik.WallPaperForm
             blnmouseDown = false;
             mainPictureBox.Invalidate();
             // The text is drawn onto a copy, which then replaces bitmap.
-            IntPtr hBitmap = bitmap.GetHbitmap();
-            Bitmap _bitmap = Image.FromHbitmap(hBitmap);
-            deleteHBitmap(hBitmap);
+            Bitmap _bitmap = copyBitmapFromHbitmap(bitmap);
             Graphics g = Graphics.FromImage(_bitmap);
             drawText.DrawToGraphics(g);
             g.Dispose();
@@ -640,9 +638,7 @@ namespace LormeVik.WallPaperForm
                 drawRect.Draw(graph);
                 graph.Dispose();
 
-                IntPtr hSourBitmap = bitmap.GetHbitmap();
-                Bitmap _sourBitmap = Image.FromHbitmap(hSourBitmap);
-                deleteHBitmap(hSourBitmap);
+                Bitmap _sourBitmap = copyBitmapFromHbitmap(bitmap);
                 graph = Graphics.FromImage(_sourBitmap);
                 // The display image is shrunk to bitmap's size. For example, at zoom 2 a 256x320
                 // display image becomes the 128x160 bitmap.

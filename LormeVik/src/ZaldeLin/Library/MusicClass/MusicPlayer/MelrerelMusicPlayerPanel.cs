@@ -3041,13 +3041,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
 		
                         break;
                     case ".wav":
-                        mi.MusicTitle = mi.MusicFileName;
-                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
-                        break;
                     case ".mid":
-                        mi.MusicTitle = mi.MusicFileName;
-                        mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
-                        break;
                     case ".midi":
                         mi.MusicTitle = mi.MusicFileName;
                         mi.MusicTime = displayTime(objAxWindowsMediaPlayer.newMedia(mi.MusicPath).duration);
