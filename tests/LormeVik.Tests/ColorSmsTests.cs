@@ -170,6 +170,32 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void DisposingThePanelEndsItsPreviewWorker()
+		{
+			Form form = new Form();
+			ColorSMSPanel panel = new ColorSMSPanel();
+			form.Controls.Add(panel);
+			form.Show();
+			Thread preview = (Thread)Ui.Get(panel, "threadUpdateContent");
+			try
+			{
+				// The first preview is rendered on the panel's thread, which pumps meanwhile.
+				for (DateTime until = DateTime.Now.AddSeconds(10); (bool)Ui.Get(panel, "isTextUpdated") && DateTime.Now < until; )
+				{
+					Application.DoEvents();
+					Thread.Sleep(5);
+				}
+				form.Dispose();
+				Assert.True(preview.Join(5000));
+			}
+			finally
+			{
+				if (preview.IsAlive)
+					preview.Abort();
+			}
+		}
+
+		[Fact]
 		public void AFileOverOneAckBlockAndAnMmsAreStoredWithTheirRecipients()
 		{
 			using (GatewayProcess gateway = new GatewayProcess())

@@ -148,20 +148,6 @@ namespace LormeVik.ColorSMS
 			loadSmileyIcon (Color.White);
 
 			g = this.CreateGraphics();
-
-			// Set the default font and color for the editor is not empty ("" is empty, so length must more than 1)
-			String lastSelFontFamlilyName = Global.ini.IniReadValue("ColorSMS", "familyName");
-			String lastSelFontSize = Global.ini.IniReadValue("ColorSMS", "emSize");
-			String lastSelFontColor = Global.ini.IniReadValue("ColorSMS", "ForeColor");
-			if (lastSelFontFamlilyName.Length > 0 && lastSelFontSize.Length > 0)
-			{
-				contentRTB.Font = new System.Drawing.Font(lastSelFontFamlilyName, (float)Convert.ToDouble(lastSelFontSize));
-			}
-
-			if (lastSelFontColor.Length > 0)
-			{
-				contentRTB.ForeColor = System.Drawing.Color.FromArgb(int.Parse(lastSelFontColor));
-			}
 		}
 
 		/// <summary>
@@ -903,7 +889,8 @@ namespace LormeVik.ColorSMS
 		{
 			try
 			{
-				while (true)
+				// The worker ends once the panel is disposed (the DIY dialog disposes it when it closes).
+				while (!this.IsDisposed)
 				{
 					if (isTextUpdated)
 					{
@@ -920,11 +907,11 @@ namespace LormeVik.ColorSMS
 							checkFileSize();
 
 							enableConfirmSendBtn();
-						}, true);
 
-						// The flag is cleared only after the render and the size check have both
-						// run.
-						isTextUpdated = false;
+							// The flag is cleared only after the render and the size check have both
+							// run, on the panel's thread, so an edit made after them sets it again.
+							isTextUpdated = false;
+						}, true);
 
 						//Force Fresh Garbage Collection
 						GC.Collect();
@@ -1371,6 +1358,19 @@ namespace LormeVik.ColorSMS
 			preview_PictureBox.BackColor					= contentRTB.BackColor;
 			this.previewPanel.BackColor						= contentRTB.BackColor;
 			contentRTB.Font = new Font(contentRTB.Font.FontFamily.Name,20);
+			// Set the default font and color for the editor is not empty ("" is empty, so length must more than 1)
+			String lastSelFontFamlilyName = Global.ini.IniReadValue("ColorSMS", "familyName");
+			String lastSelFontSize = Global.ini.IniReadValue("ColorSMS", "emSize");
+			String lastSelFontColor = Global.ini.IniReadValue("ColorSMS", "ForeColor");
+			if (lastSelFontFamlilyName.Length > 0 && lastSelFontSize.Length > 0)
+			{
+				contentRTB.Font = new System.Drawing.Font(lastSelFontFamlilyName, (float)Convert.ToDouble(lastSelFontSize));
+			}
+
+			if (lastSelFontColor.Length > 0)
+			{
+				contentRTB.ForeColor = System.Drawing.Color.FromArgb(int.Parse(lastSelFontColor));
+			}
 			#region Right Click Context menu items
 			rightClickLine = new MenuItem("-");
 			rightClickLine2 = new MenuItem("-");
