@@ -211,6 +211,34 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void AnUploadTheFullStoreRefusesIsShownAsAnError()
+		{
+			using (GatewayProcess gateway = new GatewayProcess())
+			{
+				gateway.LogIn("91232031");
+				actAs("91232031");
+				Global.ini.IniWriteValue("CoOL!", "AutoOpenAfterSend", "0");
+				string dir = folder();
+				try
+				{
+					Global.fileTransfer = new FileTransfer();
+					FileTransfer transfers = Global.fileTransfer;
+					Assert.True(transfers.upload(Global.mobileNo, file(dir, "big.bin", 10 * 1024 * 1024 + 1, 4)));
+					ArrayList texts = waitForTransfers();
+					Assert.Equal(new object[] { "Not enough space left in the CoOL! disk of 91232031" }, texts.ToArray());
+					Control unit = ((Panel)Ui.Get(transfers, "panel1")).Controls[0];
+					Assert.EndsWith(Global.Text_Error, ((Label)Ui.Get(unit, "labelInfo")).Text);
+					Assert.Equal(Global.Text_Error, ((LinkLabel)Ui.Get(unit, "labelCancel")).Text);
+				}
+				finally
+				{
+					closeWindows();
+					Directory.Delete(dir, true);
+				}
+			}
+		}
+
+		[Fact]
 		public void ABoxOfAnUploadThreadShowsOnTheMainWindowsThread()
 		{
 			using (MainForm.MainForm form = Ui.MainWindow())

@@ -137,5 +137,29 @@ namespace LormeVik.Tests
 				history.Close();
 			}
 		}
+
+		[Fact]
+		public void ADeletePressedButReleasedOutsideTheRowsLeavesNoPressForALaterRelease()
+		{
+			chatted();
+			string[] before = records();
+			System.Windows.Forms.DataGrid grid;
+			RichTextBox text;
+			IMHistory history = open(out grid, out text);
+			try
+			{
+				Rectangle last = grid.GetCellBounds(2, 1);
+				mouse(grid, "OnMouseDown", deleteButton(grid, 0));
+				mouse(grid, "OnMouseUp", new Point(last.X + 10, last.Bottom + 40));
+				mouse(grid, "OnMouseUp", deleteButton(grid, 0));
+
+				Assert.Equal(before, records());
+				Assert.Equal(3, ((DataTable)grid.DataSource).Rows.Count);
+			}
+			finally
+			{
+				history.Close();
+			}
+		}
 	}
 }

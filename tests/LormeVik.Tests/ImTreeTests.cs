@@ -59,5 +59,45 @@ namespace LormeVik.Tests
 				Global.UsersPanel = null;
 			}
 		}
+
+		[Fact]
+		public void TwoContactsComingOnlineTogetherEachBlink()
+		{
+			using (MainForm.MainForm form = Ui.MainWindow())
+			{
+				Global.mobileNo = "91239910";
+				Global.ini.IniWriteValue("IM", "viewMode", "1");
+				Global.friendImageIndex.Clear();
+				Global.friendImageIcon.Clear();
+				AddrBookGlobal.addrBookDataList = new SortedList();
+				contact("Family", "Ann", "91239911");
+				contact("Family", "Cat", "91239912");
+
+				UsersPanel panel = new UsersPanel();
+				Global.UsersPanel = panel;
+				panel.initIMTreeView(true, false, false);
+				panel.CreateControl();
+				TreeNodeCollection family = panel.tree.treeView1.Nodes[0].Nodes;
+				panel.tree.setStyle("91239911", panel.tree.onlineColor, 4, true);
+				panel.tree.setStyle("91239912", panel.tree.onlineColor, 4, true);
+
+				// A blink lasts 6 seconds; both have begun well before that.
+				ArrayList blinking = (ArrayList)Ui.Get(panel.tree, "currentBlinking");
+				DateTime until = DateTime.Now.AddSeconds(4);
+				while (blinking.Count < 2 && DateTime.Now < until)
+					System.Threading.Thread.Sleep(20);
+				ArrayList blinked = new ArrayList(blinking);
+				until = DateTime.Now.AddSeconds(20);
+				while (Ui.Running("BlinkingThread") && DateTime.Now < until)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(50);
+				}
+				Assert.True(blinked.Contains(family[0]), "Ann does not blink");
+				Assert.True(blinked.Contains(family[1]), "Cat does not blink");
+				panel.Dispose();
+				Global.UsersPanel = null;
+			}
+		}
 	}
 }

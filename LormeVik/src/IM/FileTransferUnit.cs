@@ -219,6 +219,7 @@ namespace LormeVik.IM
 					transferComplete = true;
 					if (ret!="M0001" && ret!="M0301") {
 						progressTimer.Stop();
+						labelCancel.Text=Global.Text_Error;
 						labelInfo.Text = source + " > " + dest + "\n" + fileSizeKB + "  " + Global.Text_Error;
 					}
 				}, true);
@@ -248,6 +249,8 @@ namespace LormeVik.IM
 				}
 			}
 			catch (Exception ex) {
+				// A download that throws is over too: FileTransfer.download waits for it.
+				transferComplete = true;
 				if (Global.Debug>0) MessageBox.Show("downloadThreadFunction: " + ex.ToString());
 			}
 		}

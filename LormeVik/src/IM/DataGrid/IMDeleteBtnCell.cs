@@ -229,6 +229,8 @@ namespace LormeVik.IM.DataGrid
                 }
                 catch (Exception ex)
                 {
+                    // A release outside the cells has no cell bounds; the press is cleared too.
+                    m_depressedBounds = Rectangle.Empty;
                     Common.log(ex.ToString());
                 }
 
@@ -266,19 +268,20 @@ namespace LormeVik.IM.DataGrid
         void updateIMValueFromCell(int selectedRow)
         {
             // Steps run in this order: decrypt the log in place, rewrite it without the chosen
-            // entry, reload the grid from the plain bytes, then encrypt the file again. Any
-            // exception ends the method silently.
+            // entry, reload the grid from the plain bytes, then encrypt the file again. An
+            // exception is logged, and a log decrypted here is encrypted again.
+            string strIMLogPath = Application.StartupPath + "\\message\\" + Global.mobileNo + ".txt";
+            bool decrypted = false;
             try
             {
-                string strIMLogPath = Application.StartupPath + "\\message\\" + Global.mobileNo + ".txt";
-
                 // Separator between entries. Every kept entry is written back followed by it.
                 byte[] deleteToken = new byte[] { 35, 28, 35 };
                 if (System.IO.File.Exists(strIMLogPath))
                 {
                     // The reads below expect plain bytes. If the file does not exist, the FileInfo
-                    // length below throws and the method exits through the empty catch.
+                    // length below throws and the method exits through the catch.
                     Common.DecryptFile(strIMLogPath, Global.encryptionPassword);
+                    decrypted = true;
                 }
 
                 String finalFileData = "";
@@ -358,8 +361,12 @@ namespace LormeVik.IM.DataGrid
                 }
 
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                if (decrypted)
+                    Common.EncryptFile(strIMLogPath, Global.encryptionPassword);
+                Common.log(ex.ToString());
+            }
         }
 
         #region OverrideFunction

@@ -78,7 +78,7 @@ namespace LormeVik.UsersForm.TreeView
 		public Color defaultColor = Global.Color_IM_Logoff;
 		public Color onlineColor = Global.Color_IM_Login;
 		public Color nonMember = Global.Color_IM_nonMember;
-		private ArrayList currentBlinking = new ArrayList();
+		private ArrayList currentBlinking = ArrayList.Synchronized(new ArrayList());
 		private TreeNode blinkingNode = null;
 		/// <summary>
 		/// The index order matches imageList1 and TreeNode.ImageIndex: 0 group closed, 1 group
@@ -642,9 +642,9 @@ namespace LormeVik.UsersForm.TreeView
 		}
 
 		#region blinkingBlink
-		public void blinking()
+		public void blinking(object node)
 		{
-			TreeNode n = this.blinkingNode;
+			TreeNode n = (TreeNode) node;
 			currentBlinking.Add(n);
 			for(int i=0;i<4;i++)
 			{
@@ -685,12 +685,13 @@ namespace LormeVik.UsersForm.TreeView
 					if(imageIndex == 4)
 					{
 						System.Threading.Thread thread1 = new 
-							System.Threading.Thread(new System.Threading.ThreadStart(blinking));
+							System.Threading.Thread(new System.Threading.ParameterizedThreadStart(blinking));
 						thread1.Name = "BlinkingThread";
-						// The thread reads blinkingNode when it starts, so the field is set before
-						// Start. It is created and named even when blinkMode is false.
+						// The thread is handed the node at Start, so a later call that sets
+						// blinkingNode again does not change the node it blinks. It is created and
+						// named even when blinkMode is false.
 						this.blinkingNode = treeView1.Nodes[i].Nodes[j];
-						if(blinkMode) thread1.Start();
+						if(blinkMode) thread1.Start(this.blinkingNode);
 					}
 					else if(imageIndex == 3 || imageIndex == 7|| imageIndex == 12)
 					{
