@@ -44,6 +44,17 @@ namespace LormeVik.Tests
 			return result;
 		}
 
+		/// <summary>Checks that a WAV's header describes it: the RIFF size is the file's length less 8 and the data chunk ends the file.</summary>
+		static void headerFits(string path)
+		{
+			byte[] b = File.ReadAllBytes(path);
+			Assert.Equal(b.Length - 8, BitConverter.ToInt32(b, 4));
+			int data = 12;
+			while (Encoding.ASCII.GetString(b, data, 4) != "data")
+				data += 8 + BitConverter.ToInt32(b, data + 4);
+			Assert.Equal(b.Length - data - 8, BitConverter.ToInt32(b, data + 4));
+		}
+
 		static RingTonePanel open(DIYFormDialog dialog, string file)
 		{
 			dialog.Show();
@@ -107,6 +118,7 @@ namespace LormeVik.Tests
 			File.Delete(savedMp3);
 			saveAs(panel, savedWav);
 			Assert.Equal(new int[] { 3000, 4000 }, peaks(savedWav));
+			headerFits(savedWav);
 			saveAs(panel, savedMp3);
 			Assert.InRange(seconds(savedMp3), 1.9, 2.4);
 			dialog.Dispose();
@@ -155,6 +167,27 @@ namespace LormeVik.Tests
 			int[] expected = { 1000, 4000, 5000, 6000 };
 			for (int i = 0; i < 4; i++)
 				Assert.True(near(expected[i], p[i]), i + ": " + p[i]);
+			dialog.Dispose();
+		}
+
+		[Fact]
+		public void WavDeletesAPartAndSavesAsWav()
+		{
+			string wav = Path.Combine(folder(), "steps.wav");
+			writeWav(wav, 6, 8000);
+			DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYRingTone);
+			RingTonePanel panel = open(dialog, wav);
+			Ui.Call(panel, "btnStopMusic_Click", null, EventArgs.Empty);
+
+			select(panel, 3, 5, 6);
+			Ui.Call(panel, "btnDeleteMusic_Click", null, EventArgs.Empty);
+			Assert.InRange(double.Parse(text(panel, "txtBoxDuration").Substring(4)), 3.9, 4.1);
+
+			string saved = Path.Combine(folder(), "deleted.wav");
+			File.Delete(saved);
+			saveAs(panel, saved);
+			Assert.Equal(new int[] { 1000, 2000, 3000, 6000 }, peaks(saved));
+			headerFits(saved);
 			dialog.Dispose();
 		}
 

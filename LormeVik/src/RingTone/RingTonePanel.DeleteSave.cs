@@ -565,9 +565,14 @@ namespace LormeVik.RingTone
 				{
 					using(FileStream fileStream = new FileStream(strOutputFile, FileMode.Create))
 					{
+						// Two bytes for each sample the two loops below copy.
+						int newDataByteSize = (stopIndex - startIndex + dataTotleBlock - blockPos) * 2;
+
 						BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 						binaryWriter.Write(objWaveFile.Riff.RiffID);
-						binaryWriter.Write(objWaveFile.Riff.RiffSize);
+						// The RIFF size counts what follows it: "WAVE", the fmt and data chunks and
+						// the bytes after them.
+						binaryWriter.Write(4 + 8 + objWaveFile.Format.FmtSize + 8 + newDataByteSize + objWaveFile.RemainData.Size);
 						binaryWriter.Write(objWaveFile.Riff.RiffFormat);
 						binaryWriter.Write(objWaveFile.Format.FmtID);
 						binaryWriter.Write(objWaveFile.Format.FmtSize);
@@ -583,7 +588,6 @@ namespace LormeVik.RingTone
 						byte[] tempBuffer = new byte[objWaveFile.Format.FmtSize - 16];
 						binaryWriter.Write(tempBuffer);
 
-						int newDataByteSize = (stopIndex - startIndex + 1 + dataTotleBlock - blockPos + 1) * 2;
 						binaryWriter.Write(objWaveFile.Data.DataID);
 						binaryWriter.Write(newDataByteSize);
 						for(; startIndex < stopIndex; startIndex ++)
@@ -606,6 +610,9 @@ namespace LormeVik.RingTone
 			catch(Exception err)
 			{
 				System.Console.WriteLine("54 =" + err.ToString());
+				// A delete that fails leaves no output, so the caller does not open a partial or
+				// earlier file as the edited tune.
+				File.Delete(strOutputFile);
 				if(Global.Debug > 0)
 				{
 					MessageBox.Show("deleteWaveFile(string strOutputFile) : " + err.ToString());
@@ -809,22 +816,17 @@ namespace LormeVik.RingTone
 					}
 					else 
 					{
+						// The default is the first filter's extension; the dialog puts the chosen
+						// filter's extension on a name typed without one.
 						if(musicFileType == FileType.WAV)
 						{
 							saveFileDialog.Filter = Global.Text_Filter_WAV_MP3;
+							saveFileDialog.DefaultExt = "wav";
 						}
 						else if(musicFileType == FileType.MP3)
 						{
 							saveFileDialog.Filter = Global.Text_Filter_MP3_WAV;
-						}
-
-						if(saveFileDialog.FilterIndex == 1)
-						{
-							saveFileDialog.DefaultExt = "*.wav";
-						}
-						else if(saveFileDialog.FilterIndex == 2)
-						{
-							saveFileDialog.DefaultExt = "*.mp3";
+							saveFileDialog.DefaultExt = "mp3";
 						}
 					}
 

@@ -941,9 +941,14 @@ namespace LormeVik.RingTone
                 {
                     using (FileStream FileStreamSave = new FileStream(strOutputFile, FileMode.Create))
                     {
+                        // Two bytes for each sample the loop below copies.
+                        int iDataSize = (intCutEnd - intCutStart) * 2;
+
                         BinaryWriter BinaryWriterSave = new BinaryWriter(FileStreamSave);
                         BinaryWriterSave.Write(objWaveFile.Riff.RiffID);
-                        BinaryWriterSave.Write(objWaveFile.Riff.RiffSize);
+                        // The RIFF size counts what follows it: "WAVE", the fmt and data chunks and
+                        // the bytes after them.
+                        BinaryWriterSave.Write(4 + 8 + objWaveFile.Format.FmtSize + 8 + iDataSize + objWaveFile.RemainData.Size);
                         BinaryWriterSave.Write(objWaveFile.Riff.RiffFormat);
                         BinaryWriterSave.Write(objWaveFile.Format.FmtID);
                         BinaryWriterSave.Write(objWaveFile.Format.FmtSize);
@@ -958,8 +963,6 @@ namespace LormeVik.RingTone
                         // gives 2 bytes; FmtSize 16 gives none.
                         byte[] ExtraData = new byte[objWaveFile.Format.FmtSize - 16];
                         BinaryWriterSave.Write(ExtraData);
-
-                        int iDataSize = (intCutEnd - intCutStart + 1) * 2;
 
                         BinaryWriterSave.Write(objWaveFile.Data.DataID);
                         BinaryWriterSave.Write(iDataSize);
@@ -981,6 +984,9 @@ namespace LormeVik.RingTone
             catch (Exception ex)
             {
                 Console.WriteLine("44 =" + ex.ToString());
+                // A cut that fails leaves no output, so the caller does not open a partial or
+                // earlier file as the cut tune.
+                File.Delete(strOutputFile);
                 if (Global.Debug > 0)
                 {
                     MessageBox.Show("cutWaveFile(string strOutputFile) : " + ex.ToString());
