@@ -78,7 +78,7 @@ namespace LormeVik.Tests
 		public void ExportToCsvExcelAndTextThenImportIntoAnEmptiedBook()
 		{
 			AddrBookDataManager manager = emptyBook("91238801");
-			add(manager, "Friends,Ann,91230011,101,2,E398,0,0,0,NULL,Ann,ann@example.com,Acme");
+			add(manager, "Friends,Ann,91230011,101,2,E398,0,0,0,NULL,Ann,Ann@Example.com,Acme");
 			add(manager, "Work,陳大文,61230012,102,1,N70,0,0,0,NULL,陳大文,NULL,NULL");
 			Assert.Equal(2, AddrBookGlobal.addrBookDataList.Count);
 
@@ -99,7 +99,7 @@ namespace LormeVik.Tests
 				Assert.Equal(Global.Telco_CSL, contact("91230011").Telco);
 				Assert.Equal("Motorola", contact("91230011").MobileBrand);
 				Assert.Equal("E398", contact("91230011").MobileType);
-				Assert.Equal("ann@example.com", contact("91230011").Email);
+				Assert.Equal("Ann@Example.com", contact("91230011").Email);
 				Assert.Equal("Acme", contact("91230011").Company);
 				Assert.Equal("陳大文", contact("61230012").Nickname);
 				Assert.Equal("Work", contact("61230012").Group);

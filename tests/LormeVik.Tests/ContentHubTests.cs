@@ -98,6 +98,33 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void PeoplePageWithoutItsFolderIsEmptyAndStaysOnPageOne()
+		{
+			Ui.Shipped("content");
+			string female = System.IO.Path.Combine(Application.StartupPath, "content/coolpeople/female");
+			System.IO.Directory.Move(female, female + ".away");
+			try
+			{
+				using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYSMS))
+				{
+					CoolPeopleContentPanel page = new CoolPeopleContentPanel();
+					page.setDIYDialog(dialog);
+					dialog.Show();
+					dialog.showContentPage(page);
+					Application.DoEvents();
+					click(page, "nextCoolButton_Click");
+					click(page, "lastCoolButton_Click");
+					Assert.Equal("1", text(page, "pageTextBox"));
+					Assert.Empty(names(page));
+				}
+			}
+			finally
+			{
+				System.IO.Directory.Move(female + ".away", female);
+			}
+		}
+
+		[Fact]
 		public void PeopleSearchFindsByNameAndByHeightAndWeight()
 		{
 			using (DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYSMS))

@@ -224,6 +224,57 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
+		public void AStarWithoutAFolderShowsNoPicturesAndAFileThatIsNoPictureHasNoButton()
+		{
+			// girlStar03 has no folder of pictures; girlStar02's folder holds a text file too.
+			string stars = content("Wallpaper/girlStar");
+			Ui.Shipped("content");
+			File.Copy(Path.Combine(stars, "girlStar01.png"), Path.Combine(stars, "girlStar03.png"), true);
+			File.WriteAllText(Path.Combine(stars, "girlStar02/notes.txt"), "no picture");
+			try
+			{
+				WallpaperContentPanel page = new WallpaperContentPanel();
+				DIYFormDialog dialog = new DIYFormDialog(Global.DIYDialogState.DIYVoiceRecord);
+				page.setDiyDialog(dialog);
+				show(dialog, page);
+				ImagesPanel images = (ImagesPanel)Ui.Get(page, "imagesPanel");
+				click(page, "girlStarCoolButton_Click");
+				ArrayList names = new ArrayList();
+				foreach (string file in (ArrayList)Ui.Get(images, "realFilename"))
+					names.Add(Path.GetFileName(file));
+				LormeVik.ContentPanels.Wallpaper.StarPanel starPanel = (LormeVik.ContentPanels.Wallpaper.StarPanel)Ui.Get(images, "starPanel1");
+
+				click(images, "coolButton" + names.IndexOf("girlStar02.png") + "_Click");
+				ArrayList pictures = new ArrayList(new int[] { colour(Path.Combine(stars, "girlStar02/girlStar02-1.png")), colour(Path.Combine(stars, "girlStar02/girlStar02-2.png")) });
+				pictures.Sort();
+				Assert.Equal(pictures, thumbnails(starPanel, 12));
+				// The first button shown opens its own picture.
+				int first = 0;
+				while (!((CoolButton)Ui.Get(starPanel, "coolButton" + first)).Visible)
+					first++;
+				int picture = middle(((CoolButton)Ui.Get(starPanel, "coolButton" + first)).OriginalImage);
+				click(starPanel, "coolButton" + first + "_Click");
+				Assert.Equal(picture, edited(dialog));
+				dialog.showContentPage(page);
+
+				click(images, "homeCoolButton_Click");
+				click(page, "girlStarCoolButton_Click");
+				click(images, "coolButton" + names.IndexOf("girlStar03.png") + "_Click");
+				Assert.True(starPanel.Visible);
+				Assert.Empty(thumbnails(starPanel, 12));
+				click(starPanel, "nextCoolButton_Click");
+				click(starPanel, "lastCoolButton_Click");
+				Assert.Equal("1", pageNumber(starPanel));
+				dialog.Dispose();
+			}
+			finally
+			{
+				File.Delete(Path.Combine(stars, "girlStar03.png"));
+				File.Delete(Path.Combine(stars, "girlStar02/notes.txt"));
+			}
+		}
+
+		[Fact]
 		public void AnimationPageShowsItsPicturesAndOpensTheAnimationEditor()
 		{
 			AnimationContentPanel page = new AnimationContentPanel();
@@ -237,6 +288,10 @@ namespace LormeVik.Tests
 			AnimationPanel editor = (AnimationPanel)Ui.Get(dialog, "animationPanel");
 			Assert.True(editor.Visible);
 			Assert.False(page.Visible);
+			Assert.Equal(colour(content("Animation/hot/detail/ahot2.png")), middle(((PictureBox)Ui.Get(editor, "mainPictureBox")).Image));
+			dialog.showContentPage(page);
+			doubleClick(page, "latestDataGrid", "alatest1.png");
+			Assert.Equal(colour(content("Animation/latest/detail/alatest1.png")), middle(((PictureBox)Ui.Get(editor, "mainPictureBox")).Image));
 
 			// 17 views: 16 on page 1, 1 on page 2; a thumbnail opens the editor.
 			dialog.showContentPage(page);
@@ -248,18 +303,37 @@ namespace LormeVik.Tests
 			click(images, "lastCoolButton_Click");
 			Assert.Equal("2", pageNumber(images));
 			Assert.Equal(1, thumbnails(images, 16).Count);
+			int view = colour((string)((ArrayList)Ui.Get(images, "realFilename"))[0]);
 			click(images, "coolButton0_Click");
 			Assert.True(editor.Visible);
+			Assert.Equal(view, middle(((PictureBox)Ui.Get(editor, "mainPictureBox")).Image));
 
-			// A star's thumbnail opens the star's own pictures.
-			dialog.showContentPage(page);
-			click(page, "manStarCoolButton_Click");
-			Assert.Equal(colours("Animation/manStar"), thumbnails(images, 16));
-			string star = Path.GetFileNameWithoutExtension((string)((ArrayList)Ui.Get(images, "realFilename"))[0]);
-			click(images, "coolButton0_Click");
-			LormeVik.ContentPanels.Animation.StarPanel stars = (LormeVik.ContentPanels.Animation.StarPanel)Ui.Get(images, "starPanel1");
-			Assert.True(stars.Visible);
-			Assert.Equal(colours("Animation/manStar/" + star), thumbnails(stars, 16));
+			// A star's thumbnail opens the star's own pictures; a star without a folder shows none.
+			string manStar = content("Animation/manStar");
+			File.Copy(Directory.GetFiles(manStar)[0], Path.Combine(manStar, "zzNoFolder.png"), true);
+			try
+			{
+				dialog.showContentPage(page);
+				click(page, "manStarCoolButton_Click");
+				Assert.Equal(colours("Animation/manStar"), thumbnails(images, 16));
+				ArrayList names = (ArrayList)Ui.Get(images, "realFilename");
+				string star = Path.GetFileNameWithoutExtension((string)names[0]);
+				click(images, "coolButton0_Click");
+				LormeVik.ContentPanels.Animation.StarPanel stars = (LormeVik.ContentPanels.Animation.StarPanel)Ui.Get(images, "starPanel1");
+				Assert.True(stars.Visible);
+				Assert.Equal(colours("Animation/manStar/" + star), thumbnails(stars, 16));
+				click(stars, "homeCoolButton_Click");
+				int noFolder = 0;
+				while (!((string)names[noFolder]).EndsWith("zzNoFolder.png"))
+					noFolder++;
+				click(images, "coolButton" + noFolder + "_Click");
+				Assert.True(stars.Visible);
+				Assert.Empty(thumbnails(stars, 16));
+			}
+			finally
+			{
+				File.Delete(Path.Combine(manStar, "zzNoFolder.png"));
+			}
 			dialog.Dispose();
 		}
 

@@ -431,9 +431,8 @@ namespace LormeVik.AddressBook
                     return "";
                 }
                 
-                // The pattern has no ignore-case option, so upper-case letters are rejected. The
-                // last label must be two or three letters.
-                Regex emailData = new Regex(@"^[_a-z0-9-]+(.[_a-z0-9-]+)*@[a-z0-9-]+(.[a-z0-9-]+)*(.[a-z]{2,3})$");
+                // Letters match in either case. The last label must be two or three letters.
+                Regex emailData = new Regex(@"^[_a-z0-9-]+(.[_a-z0-9-]+)*@[a-z0-9-]+(.[a-z0-9-]+)*(.[a-z]{2,3})$", RegexOptions.IgnoreCase);
                 if (emailData.IsMatch(email))
                 {
                     return email;
@@ -456,7 +455,7 @@ namespace LormeVik.AddressBook
             {
                 //  Read mobile type file 
                 //  File_MobileType
-                //  MobileType,Brand,BrandCode
+                //  BrandName,ModelName,BrandCode
 
                 if (!File.Exists(mobileTypeFilePath))
                 {

@@ -68,6 +68,21 @@ namespace LormeVik.AnimationForm
             }
         }
 
+        /// <summary>
+        /// Opens the picture file a content page hands on and makes it the image.
+        /// </summary>
+        public void openFile(string filePath)
+        {
+            if (File.Exists(filePath))
+            {
+                Bitmap picture = new Bitmap(filePath);
+                showNewImage(new Bitmap(picture));
+                picture.Dispose();
+                boolCanDisposeAnimation = false;
+                boolSaveAnimation = false;
+            }
+        }
+
         private unsafe void showNewImage(Bitmap picture)
         {
             vicwin.imgdes timage;

@@ -315,6 +315,13 @@ namespace LormeVik.DIYDialog
 			showPanel(animationPanel);
 		}
 
+		/// <summary>The animation page with the picture opened.</summary>
+		public void showVideoPanel(string fileName)
+		{
+			showVideoPanel();
+			animationPanel.openFile(fileName);
+		}
+
 		/// <summary>
 		/// A content page of the home screen (735 x 660, scrolled where larger); the page's double-clicks open
 		/// this dialog's editors.

@@ -681,7 +681,7 @@ namespace LormeVik.ContentPanels.Animation
 			strFile = strFile.Substring(strFile.LastIndexOf(Path.DirectorySeparatorChar));
 			// diyDialog must be set through setDiyDialog before any double-click, or this call
 			// fails on null.
-			diyDialog.showVideoPanel();
+			diyDialog.showVideoPanel(Application.StartupPath + "/content/Animation/latest/detail" + strFile);
 		}
 
 		private void hotDataGrid_DoubleClick(object sender, System.EventArgs e)
@@ -689,7 +689,7 @@ namespace LormeVik.ContentPanels.Animation
 			if (hotDataGrid.CurrentCell.RowNumber >= hotDataTable.Rows.Count) return;
 			string strFile = hotDataTable.Rows[hotDataGrid.CurrentCell.RowNumber][0].ToString();
 			strFile = strFile.Substring(strFile.LastIndexOf(Path.DirectorySeparatorChar));
-			diyDialog.showVideoPanel();
+			diyDialog.showVideoPanel(Application.StartupPath + "/content/Animation/hot/detail" + strFile);
 
 		}
 	}

@@ -760,8 +760,8 @@ namespace LormeVik.ContentPanels.Animation
 		}
 
 		/// <summary>
-		/// A star category opens the star's own pictures; any other category opens the animation
-		/// editor.
+		/// A star category opens the star's own pictures; any other category opens the picture in
+		/// the animation editor.
 		/// </summary>
 		private void showPicture(int i)
 		{
@@ -779,7 +779,7 @@ namespace LormeVik.ContentPanels.Animation
 					starPanel1.BringToFront();
 					starPanel1.Visible=true;
 				} else {
-					diyDialog.showVideoPanel();
+					diyDialog.showVideoPanel((string)realFilename[i]);
 				}
 			}
 			catch{}

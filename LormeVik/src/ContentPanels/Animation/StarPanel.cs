@@ -638,7 +638,7 @@ namespace LormeVik.ContentPanels.Animation
 
 		/// <summary>
 		/// Runs on both show and hide, so every showing starts again at page 1 and rereads dir. dir
-		/// must be set before the panel is shown.
+		/// must be set before the panel is shown; a missing dir gives an empty list.
 		/// </summary>
 		private void StarPanel_VisibleChanged(object sender, System.EventArgs e)
 		{
@@ -651,7 +651,10 @@ namespace LormeVik.ContentPanels.Animation
 				refreshData();
 			}
 			catch
-			{ }
+			{
+				filename = new string[0];
+				refreshData();
+			}
 		}
 
 		private void coolButton0_DoubleClick(object sender, System.EventArgs e)

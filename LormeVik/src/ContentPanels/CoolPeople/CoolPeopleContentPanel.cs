@@ -133,9 +133,9 @@ namespace LormeVik.ContentPanels.CoolPeople{
         private TextBox pageTextBox;
         /// <summary>
         /// Photo paths for the current listing: every photo after Load, or only the matches after a
-        /// search. Paging indexes into this array.
+        /// search. Paging indexes into this array. Empty when Load can't list the folder.
         /// </summary>
-        private string[] filepath;
+        private string[] filepath = new string[0];
         /// <summary>
         /// The page number is 1-based.
         /// </summary>

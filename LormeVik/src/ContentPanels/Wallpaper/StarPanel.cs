@@ -498,7 +498,7 @@ namespace LormeVik.ContentPanels.Wallpaper {
         /// </summary>
         private void refreshData() {
             // realFilename is rebuilt in step with the buttons, so entry i is always the file
-            // shown on button i. Hidden buttons get no entry.
+            // of button i. Buttons past the last file get no entry.
             this.realFilename.Clear();
 
             int counter = (this.pageNumber-1)*12;
@@ -508,11 +508,17 @@ namespace LormeVik.ContentPanels.Wallpaper {
                     CoolButton test = (CoolButton) this.buttonArray[counterJ];
                     // Image.FromFile keeps the file open until the returned Image is disposed.
                     Image oldImage = test.OriginalImage;
-                    test.OriginalImage = Image.FromFile(this.filename[counter]);
+                    // A file that is no picture hides its button, and the files after it still
+                    // load.
+                    try {
+                        test.OriginalImage = Image.FromFile(this.filename[counter]);
+                    } catch {
+                        test.OriginalImage = null;
+                    }
                     if (oldImage != null) {
                         oldImage.Dispose();
                     }
-                    test.Visible = true;
+                    test.Visible = test.OriginalImage != null;
                     this.realFilename.Add(this.filename[counter]);
                 } else {
                     CoolButton test = (CoolButton) this.buttonArray[counterJ];
@@ -525,15 +531,17 @@ namespace LormeVik.ContentPanels.Wallpaper {
         }
         /// <summary>
         /// This fires on both show and hide, so each time the panel appears it rescans dir and
-        /// returns to page 1. Any exception from the scan or from loading an image is swallowed
-        /// here.
+        /// returns to page 1. A missing dir, or none set, gives an empty list.
         /// </summary>
         private void StarPanel_VisibleChanged(object sender, System.EventArgs e) {
             try {
                 this.pageNumber = 1;
                 this.filename = Directory.GetFiles(this.dir);
                 this.refreshData();
-            } catch {}
+            } catch {
+                this.filename = new string[0];
+                this.refreshData();
+            }
         }
 
         /// <summary>
