@@ -116,7 +116,7 @@ namespace LormeVik.Tests
 		}
 
 		[Fact]
-		public void ADeletePressedButReleasedOnAnotherRowDeletesNothing()
+		public void ADeletePressedButReleasedOnAnotherRowOrOutsideTheRowsDeletesNothing()
 		{
 			chatted();
 			string[] before = records();
@@ -128,26 +128,9 @@ namespace LormeVik.Tests
 				Rectangle message = grid.GetCellBounds(1, 0);
 				mouse(grid, "OnMouseDown", deleteButton(grid, 0));
 				mouse(grid, "OnMouseUp", new Point(message.X + 10, message.Y + 10));
-
 				Assert.Equal(before, records());
-				Assert.Equal(3, ((DataTable)grid.DataSource).Rows.Count);
-			}
-			finally
-			{
-				history.Close();
-			}
-		}
 
-		[Fact]
-		public void ADeletePressedButReleasedOutsideTheRowsLeavesNoPressForALaterRelease()
-		{
-			chatted();
-			string[] before = records();
-			System.Windows.Forms.DataGrid grid;
-			RichTextBox text;
-			IMHistory history = open(out grid, out text);
-			try
-			{
+				// Released outside every cell, the press leaves nothing for a later release on the button.
 				Rectangle last = grid.GetCellBounds(2, 1);
 				mouse(grid, "OnMouseDown", deleteButton(grid, 0));
 				mouse(grid, "OnMouseUp", new Point(last.X + 10, last.Bottom + 40));

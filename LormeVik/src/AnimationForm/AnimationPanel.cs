@@ -60,16 +60,12 @@ namespace LormeVik.AnimationForm
             {
                 pathAnimationFile = openFileDialog1.FileName;
                 boolCanChangeFilePath = true;
-                Bitmap picture = new Bitmap(openFileDialog1.FileName);
-                showNewImage(new Bitmap(picture));
-                picture.Dispose();
-                boolCanDisposeAnimation = false;
-                boolSaveAnimation = false;
+                openFile(openFileDialog1.FileName);
             }
         }
 
         /// <summary>
-        /// Opens the picture file a content page hands on and makes it the image.
+        /// Opens a picture file, picked with Open or handed on by a content page, and makes it the image.
         /// </summary>
         public void openFile(string filePath)
         {
