@@ -491,6 +491,9 @@ namespace LormeVik.RingTone
 				catch(Exception err)
 				{
 					System.Console.WriteLine("52 =" + err.ToString());
+					// A delete that fails leaves no output, so threadStartDeleteMusic stops at its
+					// File.Exists check instead of opening a partial file.
+					File.Delete(strOutputFile);
 					if(Global.Debug > 0)
 					{
 						MessageBox.Show("deleteMP3File(string strInputFile, string strOutputFile) | 0 : " + err.ToString());

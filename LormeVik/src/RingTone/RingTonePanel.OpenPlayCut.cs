@@ -1065,6 +1065,9 @@ namespace LormeVik.RingTone
             catch (Exception ex)
             {
                 Console.WriteLine("45 =cutMP3File = " + ex.ToString());
+                // A cut that fails leaves no output, so the caller does not open a partial file
+                // as the cut tune.
+                File.Delete(strOutputFile);
                 if (Global.Debug > 0)
                 {
                     MessageBox.Show("cutMP3File(string strInputFile, string strOutputFile) : " + ex.ToString());

@@ -565,11 +565,13 @@ namespace LormeVik.UsersForm.TreeView
 					}
 				}
 				if(!boolFound)
+				{
+					countRoot = treeView1.Nodes.Count;
 					treeView1.Nodes.AddRange(tr);
+				}
 				// In replace mode countRoot is the matching group's index, and index is the new
-				// member's position in it. When no group matches, countRoot equals the old root
-				// count, which is the index the appended group receives, and index 0 is its only
-				// member.
+				// member's position in it. Otherwise countRoot is the old root count, which is the
+				// index the appended group receives, and index 0 is its only member.
 				mobileNo[countRoot, index] = uniqueID;
 			}
 			catch(Exception ex)

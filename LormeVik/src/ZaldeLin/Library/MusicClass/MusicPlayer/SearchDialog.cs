@@ -563,7 +563,16 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
                         SearchTempList.Add(pli);
                     }
 
-                    DirectoryInfo[] dir_to_search = searchDirFrom.GetDirectories(); // Search all dir
+                    DirectoryInfo[] dir_to_search = new DirectoryInfo[0];
+                    try
+                    {
+                        dir_to_search = searchDirFrom.GetDirectories(); // Search all dir
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                        // A folder whose subfolders may not be listed is passed over, and the
+                        // scan goes on with the rest.
+                    }
                     foreach (DirectoryInfo dirInfo in dir_to_search)
                     {
                         // The system-root test ignores case. The "Program Files" and "System"
@@ -583,7 +592,7 @@ namespace LormeVik.ZaldeLin.Library.MusicClass.MusicPlayer
             }
             catch (Exception exp)
             {
-                // Any exception ends the whole scan. A ThreadAbortException is re-raised after
+                // Any other exception ends the whole scan. A ThreadAbortException is re-raised after
                 // this block, so the completion texts below are set only when the scan was not
                 // aborted.
                 if (Global.Debug > 0)
